@@ -1,0 +1,68 @@
+using System;
+using PELRENIX.STB.Utilities;
+using PELRENIX.STB.Messages;
+using PELRENIX.Simulator.Objects;
+using DeployableObjects;
+
+
+namespace PELRENIX.STB.Deployer
+{
+    /// <summary>
+    /// Only IsDeployable, which always refuses, and the simple flags are implemented; every other
+    /// member throws.
+    /// </summary>
+    public class SimConfigurationDeployer : DeployableObjects.DeployableObjects, IDeployableObjects
+    {
+
+        #region IDeployableObjects
+
+        public bool Deploy(out string errorMsg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Tristate IsCorrectVersion()
+        {
+            return Tristate.Unknown;
+        }
+
+        public bool IsDeployable(out string errorMsg)
+        {
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> SimConfigurationDeployer.IsDeployable()");
+            // Deploy is never reached through a deployable check, because this method always
+            // returns false.
+            errorMsg = "This facility is currently unavailable due to limitations in Prepar3D V4";
+            return false;
+        }
+
+        public bool IsDeployed()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Remove()
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool requiresElevation()
+        {
+            // IDeployable interface func.
+            return false;        // At the time of writing, the target PCs will all already have writable paths
+
+        }
+
+        public bool RemovalMayAffectOthers()
+        {
+            return true;
+        }
+
+        public bool isRemovable(out string errorMsg)
+        {
+            errorMsg=null;
+            // This reports removable, but Remove throws NotImplementedException.
+            return true;
+        }
+        #endregion
+    }
+}

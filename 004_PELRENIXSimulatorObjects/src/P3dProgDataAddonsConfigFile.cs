@@ -1,0 +1,38 @@
+using PELRENIX.STB.Messages;
+using PELRENIX.STB.Simulator;
+using PELRENIX.STB.Utilities;
+
+namespace PELRENIX.Simulator.Objects
+{
+    /// <see cref="SimContentConfigFile"/>
+    public class P3dProgDataAddonsConfigFile : P3dAddonsConfigFileAbstraction
+    {
+        /// <see cref="SimContentConfigFile.GetConfigFilePath"/>
+        public override string GetConfigFilePath()
+        {
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.WriteWithThreadId("> PELRENIX.Simulator.Objects.P3dAppDataAddonsConfigFile.GetConfigFilePath");
+
+            FileHelper helper = FileHelper.Instance;
+            // Same as the AppData reader except for the ProgramData location.
+            string file = helper.GetSimProgDataFilePath(FileHelper.SIM_PROG_DATA_FILES.P3D_ADD_ONS_CFG);
+
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.WriteWithThreadId("< PELRENIX.Simulator.Objects.P3dAppDataAddonsConfigFile.GetConfigFilePath {0}", file);
+
+            return file;
+        }
+
+        /// <see cref="SimContentConfigFile.GetPathKeyword"/>
+        public override string GetPathKeyword()
+        {
+            // Compared with an upper-cased key, so it must stay upper case.
+            return "PATH";
+        }
+
+        public override string ToString()
+        {
+            return "PELRENIX.Simulator.Objects.P3dProgDataAddonsConfigFile";
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace PELRENIX.STB.Client
+{
+    partial class SettingsNotebook
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Designer generated code
+        #endregion
+
+        private System.Windows.Forms.ComboBox F12HotKeyCommandCtrl;
+        private System.Windows.Forms.ComboBox F11HotKeyCommandCtrl;
+        private System.Windows.Forms.RadioButton aigLogosCtrl;
+        private System.Windows.Forms.CheckBox enableDepartureFlapsCtrl;
+    }
+}
