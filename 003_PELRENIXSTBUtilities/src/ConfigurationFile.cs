@@ -33,7 +33,7 @@ namespace PELRENIX.STB.Utilities
         public ConfigurationFile()
         {
             //Set by constructor as load process is common to two different derivations of configuration file.
-            if (FlightSimulator.GetSimulator() == FlightSimulator.SIMULATOR_TYPE.FSX || FlightSimulator.GetSimulator() == FlightSimulator.SIMULATOR_TYPE.FSX_SE)
+            if (FlightSimulator.GetSimulator() == FlightSimulator.SIMULATOR_TYPE.FSX || FlightSimulator.GetSimulator() == FlightSimulator.SIMULATOR_TYPE.FSXSE_SXS)
                 _ut2Supported = true;
             else
                 _ut2Supported = false;

@@ -12,8 +12,11 @@ namespace PELRENIX.STB.Utilities
             switch (FlightSimulator.GetSimulator())
             {
                 // Only the Prepar3D types are supported; any other type throws.
-                case FlightSimulator.SIMULATOR_TYPE.PREPAR3D_V1:
-                case FlightSimulator.SIMULATOR_TYPE.PREPAR3D_V4:
+                case FlightSimulator.SIMULATOR_TYPE.P3D:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV2:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV3:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV4:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV5:
                     try
                     {
                         return new P3dFileHelper();
@@ -35,7 +38,7 @@ namespace PELRENIX.STB.Utilities
         {
             string userDocs = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             // Overwrites StbException.txt in the user's Documents folder on each failure.
-            using (StreamWriter sw = new StreamWriter(userDocs + @"\StbException.txt"))
+            using (StreamWriter sw = new StreamWriter(Path.Combine(userDocs, "StbException.txt")))
             {
                 sw.WriteLine(e);
                 if (e.InnerException != null)

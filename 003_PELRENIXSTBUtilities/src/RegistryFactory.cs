@@ -52,7 +52,7 @@ namespace PELRENIX.STB.Utilities
                     {
                         case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSX:
                             return new FsxStbRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSXSE:
+                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSXSE_SXS:
                             return new FsxSeStbRegistry();
                         case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3D:
                             return new P3dStbRegistry();
@@ -75,7 +75,7 @@ namespace PELRENIX.STB.Utilities
                     {
                         case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSX:
                             return new FsxStbDsRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSXSE:
+                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSXSE_SXS:
                             return new FsxSeStbDsRegistry();
                         case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3D:
                             return new P3dStbDsRegistry();

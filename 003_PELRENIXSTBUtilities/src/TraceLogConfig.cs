@@ -30,7 +30,7 @@ namespace PELRENIX.STB.Utilities
         public void Load()
         {
             FileHelper helper = FileHelper.Instance;
-            string configFilePath = helper.GetStbFamilyAppDataFilePath(TraceConfigFile, FileHelper.StbFamilyAppDataFolders.Settings, false);
+            string configFilePath = helper.GetStbFamilyAppDataFilePath(TraceConfigFile, FileHelper.StbFamilyAppDataFolders.NoSubfolders, false);
             if (!File.Exists(configFilePath))
             {
                 SetDefaults();
@@ -49,7 +49,7 @@ namespace PELRENIX.STB.Utilities
         public void Save()
         {
             FileHelper helper = FileHelper.Instance;
-            string configFilePath = helper.GetStbFamilyAppDataFilePath(TraceConfigFile, FileHelper.StbFamilyAppDataFolders.Settings, false);
+            string configFilePath = helper.GetStbFamilyAppDataFilePath(TraceConfigFile, FileHelper.StbFamilyAppDataFolders.NoSubfolders, false);
             StreamWriter writer = new StreamWriter(configFilePath, false, Encoding.UTF8);
             writer.WriteLine(_traceLevel);
             writer.WriteLine(_autoFlush);
