@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using LockheedMartin.Prepar3D.SimConnect;
 using PELRENIX.STB.Client;
-using PELRENIX.STB.Client.Abstracts;
 using PELRENIX.STB.Messages;
 
 namespace PELRENIX.STB.SimConnectWrapper

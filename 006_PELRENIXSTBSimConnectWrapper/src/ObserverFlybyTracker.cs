@@ -1,4 +1,4 @@
-using PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Aircraft;
 using PELRENIX.STB.Client;
 using PELRENIX.STB.Messages;
 using LockheedMartin.Prepar3D.SimConnect;

@@ -210,7 +210,7 @@ namespace PELRENIX.STB.SimConnectWrapper
       {
          // Zoom out and zoom in differ only in the request ID. The handler of the returned
          // observer data applies the field-of-view change.
-         StbObserver.RequestActiveObserverData (StbSimConnect.DATA_REQUESTS.OBSERVER_DEC_SCREEN_FOV, _simconnect);
+         StbObserver.RequestActiveObserverData (StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ZOOM_OUT, _simconnect);
       }
 
       /// <summary>
@@ -218,7 +218,7 @@ namespace PELRENIX.STB.SimConnectWrapper
       /// </summary>
       protected override void RequestObserverZoomIn ()
       {
-         StbObserver.RequestActiveObserverData (StbSimConnect.DATA_REQUESTS.OBSERVER_INC_SCREEN_FOV, _simconnect);
+         StbObserver.RequestActiveObserverData (StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ZOOM_IN, _simconnect);
       }
 
       /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Aircraft;
 using PELRENIX.STB.Client;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
@@ -21,8 +21,8 @@ namespace PELRENIX.STB.SimConnectWrapper
             // cast here.
             switch ((StbSimConnect.DATA_REQUESTS) data.dwRequestID)
             {
-                case STBClient.StbSimConnect.DATA_REQUESTS.PERIODIC_SIGNAL:
-                case STBClient.StbSimConnect.DATA_REQUESTS.PERIODIC_SIGNAL_4Hz:
+                case StbSimConnect.DATA_REQUESTS.PERIODIC_SIGNAL:
+                case StbSimConnect.DATA_REQUESTS.PERIODIC_SIGNAL_4Hz:
                 {
                     // The simulator's day numbers are brought to the FSX form before anything else
                     // reads them. The time zone offset is zeroed when the default presentation is
@@ -59,7 +59,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FSNextFlightSchedule(data.dwObjectID, ref savedFlagsRef);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.CRASH_DETECTION_ENABLED:
+                case StbSimConnect.DATA_REQUESTS.CRASH_DETECTION_ENABLED:
                 {
                     var wrapper = (StbSimConnect.INTEGER_WRAPPER) ((object[]) data.dwData)[0];
                     // Any non-zero value counts as enabled.
@@ -72,13 +72,13 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FSChase_UserVector(ref userVectorRef);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.PERIODIC_CHASE_SECONDARY_DATA:
+                case StbSimConnect.DATA_REQUESTS.PERIODIC_CHASE_SECONDARY_DATA:
                 {
                     var aiVectorRef = (SIMPLE_VECTOR) ((object[]) data.dwData)[0];
                     this.FSChase_AIVector(ref aiVectorRef);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.PERIODIC_FOLLOW_USER_DATA:
+                case StbSimConnect.DATA_REQUESTS.PERIODIC_FOLLOW_USER_DATA:
                 {
                     var userVectorRef = (WORLD_COORDINATES_ALTITUDE_SPEED) ((object[]) data.dwData)[0];
                     this.FSFollow_UserVector(ref userVectorRef);
@@ -90,7 +90,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FSFollow_AIVector(ref aiVectorRef);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.SLEW_ON_OFF_CHASE:
+                case StbSimConnect.DATA_REQUESTS.SLEW_ON_OFF_CHASE:
                 {
                     StbSimConnect.INTEGER_WRAPPER slewMode = (StbSimConnect.INTEGER_WRAPPER) ((object[]) data.dwData)[0];
                     // Only a positive value turns slew on. Zero and negative values both mean off.
@@ -98,13 +98,13 @@ namespace PELRENIX.STB.SimConnectWrapper
                     else FSChase_SlewState(false);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.FS_REMOVE_AI_OBJECT:
+                case StbSimConnect.DATA_REQUESTS.FS_REMOVE_AI_OBJECT:
                 {
                     var lastCoordsRef = (WORLD_COORDINATES) ((object[]) data.dwData)[0];
                     this.FSDeleteAICoordinates(data.dwObjectID, ref lastCoordsRef);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.ALL_AI_GATE_DATA:
+                case StbSimConnect.DATA_REQUESTS.ALL_AI_GATE_DATA:
                 case StbSimConnect.DATA_REQUESTS.ALL_AI_GATE_DATA_ON_LIST_CALLBACK:
                 {
                     // The same handler serves both the direct gate request and the list callback
@@ -113,7 +113,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FsStbOperatedArrivalGate(data.dwObjectID, currentGateRef.value);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.SQUAKE_CHANGED:
+                case StbSimConnect.DATA_REQUESTS.SQUAKE_CHANGED:
                 {
                     var wrapper = (StbSimConnect.INTEGER_WRAPPER) ((object[]) data.dwData)[0];
                     this.FSAIComFrequency(wrapper.value);
@@ -125,7 +125,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FSBeginListenAI(wrapper.value);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.COM_FREQ_485:
+                case StbSimConnect.DATA_REQUESTS.COM_FREQ_485:
                 {
                     var comFreq = (StbSimConnect.INTEGER_WRAPPER) ((object[]) data.dwData)[0];
                     // The value is cast to unsigned, so a negative raw value becomes a large
@@ -147,37 +147,37 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FsUserScheduleUpdate(ref schedRef);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.ARRIVAL_RUNWAY:
+                case StbSimConnect.DATA_REQUESTS.ARRIVAL_RUNWAY:
                 {
                     var classRef = (StbSimConnect.STRING8_WRAPPER) ((object[]) data.dwData)[0];
                     this.FSArrivalRunway(data.dwObjectID, classRef.value);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.DEPARTURE_RUNWAY:
+                case StbSimConnect.DATA_REQUESTS.DEPARTURE_RUNWAY:
                 {
                     var classRef = (StbSimConnect.STRING8_WRAPPER) ((object[]) data.dwData)[0];
                     this.FSDepartureRunway(data.dwObjectID, classRef.value);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.ARRIVAL_GATE:
+                case StbSimConnect.DATA_REQUESTS.ARRIVAL_GATE:
                 {
                     var classRef = (StbSimConnect.STRING32_WRAPPER) ((object[]) data.dwData)[0];
                     this.FSArrivalParking(data.dwObjectID, classRef.value);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.DEPARTURE_GATE:
+                case StbSimConnect.DATA_REQUESTS.DEPARTURE_GATE:
                 {
                     var classRef = (StbSimConnect.STRING32_WRAPPER) ((object[]) data.dwData)[0];
                     this.FSDepartureParking(data.dwObjectID, classRef.value);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.BGL_FLIGHT_STRING:
+                case StbSimConnect.DATA_REQUESTS.BGL_FLIGHT_STRING:
                 {
                     var stringRef = (StbSimConnect.STRING8_WRAPPER) ((object[]) data.dwData)[0];
                     this.FSFlightNumber(data.dwObjectID, stringRef.value);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.ON_OFF_SLEW_CENTER:
+                case StbSimConnect.DATA_REQUESTS.ON_OFF_SLEW_CENTER:
                 {
                     var wrapper = (StbSimConnect.INTEGER_WRAPPER) ((object[]) data.dwData)[0];
                     this.FSUserSlewUpdate(Convert.ToBoolean(wrapper.value));
@@ -200,13 +200,13 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FsUserStateUpdate(ref userStateRef, false);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.USER_STATIC_PARAMETERS_FOR_SAVE:
+                case StbSimConnect.DATA_REQUESTS.USER_STATIC_PARAMETERS_FOR_SAVE:
                 {
                     var userStateRef = (UserAircraft.FS_STATE) ((object[]) data.dwData)[0];
                     this.FsUserStateUpdate(ref userStateRef, true);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA:
+                case StbSimConnect.DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA:
                 {
                     var vectorRef = (SIMPLE_VECTOR) ((object[]) data.dwData)[0];
                     // The "for save" vector passes true. The "not for save" case below passes
@@ -214,7 +214,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FsUserVectorUpdate(ref vectorRef, true);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA_NOT_FOR_SAVE:
+                case StbSimConnect.DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA_NOT_FOR_SAVE:
                 {
                     var vectorRef = (SIMPLE_VECTOR) ((object[]) data.dwData)[0];
                     // The flyby observer is only moved when a tracker exists, the flyby observer
@@ -244,7 +244,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     else if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnectWrapper.TimeZoneChange: Discarding time zone notification as zone has not changed.");
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.FLIGHT_SIM_FOR_SAVE:
+                case StbSimConnect.DATA_REQUESTS.FLIGHT_SIM_FOR_SAVE:
                 {
                     var flightRef = (FsTime.SIM_TIME) ((object[]) data.dwData)[0];
                     NormaliseDayNumberToFsxFormat(ref flightRef.simDayL);
@@ -255,13 +255,13 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FsTimeSimStart(ref flightRef);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA_SIM_START:
+                case StbSimConnect.DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA_SIM_START:
                 {
                     var vectorRef = (SIMPLE_VECTOR) ((object[]) data.dwData)[0];
                     this.FsUserVectorSimStart(ref vectorRef);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.FS_ARRIVAL_FINAL_PARKING:
+                case StbSimConnect.DATA_REQUESTS.FS_ARRIVAL_FINAL_PARKING:
                 {
                     var classRef = (StbSimConnect.STRING32_WRAPPER) ((object[]) data.dwData)[0];
                     // This is the final parking for arrival, which is separate from the
@@ -269,7 +269,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     this.FsArrivalParkingFinal(data.dwObjectID, classRef.value);
                     break;
                 }
-                case STBClient.StbSimConnect.DATA_REQUESTS.FLYBY_MOVE_OBSERVER:
+                case StbSimConnect.DATA_REQUESTS.FLYBY_MOVE_OBSERVER:
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbSimConnect.DATA_REQUESTS.FLYBY_MOVE_OBSERVER: received vector for {0}", data.dwObjectID);
                     SIMOBJECT_SITUATION_FOR_OBSERVER aiSituationObs = (SIMOBJECT_SITUATION_FOR_OBSERVER) ((object[]) data.dwData)[0];
 
@@ -344,7 +344,7 @@ namespace PELRENIX.STB.SimConnectWrapper
 
             // Tracking is set up with the callback request ID, so the reply after activation comes
             // back under a separate case from the activation data itself.
-            ConfigureObserverTracking(StbSimConnect.DATA_REQUESTS.FLYBY_ACTIVATE_OBSERVER_CALLBACK, data.dwObjectID, ref observerLocation, activateAiView);
+            ConfigureObserverTracking(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_FLYBY, data.dwObjectID, ref observerLocation, activateAiView);
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< SimConnect.ActivateFlybyObserver() simObjectId:#{0}#", data.dwObjectID);
         }
@@ -480,17 +480,21 @@ namespace PELRENIX.STB.SimConnectWrapper
                 TraceLogEx.Write("> OnReceiveAssignedObjectID: dwID:{0}, dwObjectID:{1}, dwRequestID:{2}, dwSize:{3}, dwVersion:{4}",
                                  ((SIMCONNECT_RECV) data).dwID, data.dwObjectID, data.dwRequestID, ((SIMCONNECT_RECV) data).dwSize, ((SIMCONNECT_RECV) data).dwVersion);
 
-            // Request IDs either name one of the enhanced AI view cameras or stand for an aircraft
+            // Request IDs either name one of the nine AI view cameras or stand for an aircraft
             // that STB asked to be created.
             StbSimConnect.DATA_REQUESTS requestID = (StbSimConnect.DATA_REQUESTS) data.dwRequestID;
 
             switch (requestID)
             {
-                case StbSimConnect.DATA_REQUESTS.ENHANCED_VIEW_AI_AIRSPACE:
-                case StbSimConnect.DATA_REQUESTS.ENHANCED_VIEW_AI_LARGE:
-                case StbSimConnect.DATA_REQUESTS.ENHANCED_VIEW_AI_MEDIUM:
-                case StbSimConnect.DATA_REQUESTS.ENHANCED_VIEW_AI_SMALL:
-                case StbSimConnect.DATA_REQUESTS.ENHANCED_VIEW_AI_GROUND:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_FRWD:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_REAR:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TOP:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_NOSE:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TAIL:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_WIN:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_WIN:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_BODY:
+                case StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_BODY:
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("OnReceiveAssignedObjectID: {0}", requestID);
                     try

@@ -27,7 +27,7 @@ namespace PELRENIX.STB.SimConnectWrapper
         protected override void RequestFsTimeForUserSchedule()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(USER_SCHEDULE_TIME, USER_SCHEDULE_TIME, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)");
-            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_SCHEDULE_TIME, DATA_DEFINITIONS.USER_SCHEDULE_TIME, SimConnect.SIMCONNECT_OBJECT_ID_USER,
+            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_SCHEDULE_UPDATE, DATA_DEFINITIONS.USER_SCHEDULE_TIME, SimConnect.SIMCONNECT_OBJECT_ID_USER,
                                         SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
 
         }
@@ -36,7 +36,7 @@ namespace PELRENIX.STB.SimConnectWrapper
         protected override void RequestFsFirstUserState()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(USER_FS_STATE_FIRST, USER_FS_STATE_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)");
-            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_FS_STATE_FIRST, DATA_DEFINITIONS.USER_FS_STATE_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
+            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_STATIC_PARAMETERS_FOR_SAVE, DATA_DEFINITIONS.USER_FS_STATE_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
 
         }
 
@@ -44,14 +44,14 @@ namespace PELRENIX.STB.SimConnectWrapper
         protected override void RequestFsUserRadio()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(COM1_FREQUENCY, COM1_ACTIVE_FREQUENCY_STATIC, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)");
-            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_RADIO_FREQUENCY, DATA_DEFINITIONS.COM1_ACTIVE_FREQUENCY_STATIC, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
+            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.COM_FREQ_485, DATA_DEFINITIONS.COM1_ACTIVE_FREQUENCY_STATIC, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
 
         }
 
         protected override void RequestFsFirstUserVector()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(USER_AIRCRAFT_VECTOR_FIRST, USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)");
-            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_AIRCRAFT_VECTOR_FIRST, DATA_DEFINITIONS.USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
+            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA, DATA_DEFINITIONS.USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
                                         SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
 
         }
@@ -65,14 +65,14 @@ namespace PELRENIX.STB.SimConnectWrapper
             if (withUpdates)
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(USER_AIRCRAFT_VECTOR_UPDATES, USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.SECONDS, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)");
-                _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_AIRCRAFT_VECTOR_UPDATES, DATA_DEFINITIONS.USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
+                _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA_NOT_FOR_SAVE, DATA_DEFINITIONS.USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
                                              SIMCONNECT_PERIOD.SECOND, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
             }
 
             else
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(USER_AIRCRAFT_VECTOR_UPDATES, USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)");
-                _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_AIRCRAFT_VECTOR_UPDATES, DATA_DEFINITIONS.USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
+                _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA_NOT_FOR_SAVE, DATA_DEFINITIONS.USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
                                              SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
             }
 
@@ -82,7 +82,7 @@ namespace PELRENIX.STB.SimConnectWrapper
         protected override void RequestFsUserVectorSimStart()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(USER_AIRCRAFT_VECTOR_SIMSTART, USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)");
-            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_AIRCRAFT_VECTOR_SIMSTART, DATA_DEFINITIONS.USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
+            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_DYNAMIC_VECTOR_DATA_SIM_START, DATA_DEFINITIONS.USER_AIRCRAFT_VECTOR_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
                                         SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
 
         }
@@ -90,7 +90,7 @@ namespace PELRENIX.STB.SimConnectWrapper
         protected override void RequestFsUserDescription()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(.USER_AIRCRAFT_DATA_UPDATES, USER_AIRCRAFT_DESCRIPTION_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)");
-            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_AIRCRAFT_DATA_UPDATES, DATA_DEFINITIONS.USER_AIRCRAFT_DESCRIPTION_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
+            _simconnect.RequestDataOnSimObject(DATA_REQUESTS.USER_DESCRIPTION_UPDATE, DATA_DEFINITIONS.USER_AIRCRAFT_DESCRIPTION_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER,
                                         SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
         }
 
@@ -130,7 +130,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write(">< SimConnectWrapper.RequestViewAiList()");
             // Asks for the titles of all aircraft within 200000 metres of the user for the AI view
             // list.
-            _simconnect.RequestDataOnSimObjectType(DATA_REQUESTS.AI_VIEW_LIST, DATA_DEFINITIONS.USER_AI_VIEW_TITLE, 200000, SIMCONNECT_SIMOBJECT_TYPE.AIRCRAFT);
+            _simconnect.RequestDataOnSimObjectType(DATA_REQUESTS.VIEW_AI_AIRCRAFT_LIST, DATA_DEFINITIONS.USER_AI_VIEW_TITLE, 200000, SIMCONNECT_SIMOBJECT_TYPE.AIRCRAFT);
         }
 
         #endregion

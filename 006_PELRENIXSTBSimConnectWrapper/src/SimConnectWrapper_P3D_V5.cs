@@ -2,10 +2,10 @@ using System;
 using System.Windows.Forms;
 
 using PELRENIX.STB.Client;
+using static PELRENIX.STB.Utilities.FlightIdRange;
 using PELRENIX.STB.Messages;
-using PELRENIX.Simulator.Managers;
 using LockheedMartin.Prepar3D.SimConnect;
-using PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Aircraft;
 
 namespace PELRENIX.STB.SimConnectWrapper
 {
@@ -28,7 +28,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(DATA_REQUESTS.COM1_FREQUENCY, DATA_DEFINITIONS.COM1_ACTIVE_FREQUENCY_DYNAMIC, fsObjectId:#{0}#, SIMCONNECT_PERIOD.SECOND, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)", fsObjectId);
             // Because of the CHANGED flag, an AI aircraft whose COM1 frequency stays the same
             // produces no reply after the first one.
-            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FSAI_COM1_FREQUENCY, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, fsObjectId, SIMCONNECT_PERIOD.SECOND, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
+            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.SQUAKE_CHANGED, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, fsObjectId, SIMCONNECT_PERIOD.SECOND, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
         }
 
 
@@ -77,7 +77,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.BEACON_RADIO_SELECTED, StbSimConnect.DATA_DEFINITIONS.BEACON_RADIO_SELECTED, false);
             // The user's COM1 uses the same data definition as the AI COM1 requests, but under its
             // own request ID, so replies for the user and for AI aircraft stay apart.
-            RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.USER_COM1_FREQUENCY, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, false);
+            RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.COM_FREQ_485, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, false);
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.USER_CHAT_MESSAGE, StbSimConnect.DATA_DEFINITIONS.USER_CHAT_MESSAGE, false);
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.USER_ATC_DATA, StbSimConnect.DATA_DEFINITIONS.USER_ATC_DATA, false);
         }
@@ -85,10 +85,10 @@ namespace PELRENIX.STB.SimConnectWrapper
 
         protected override void CancelFsFollowAiUpdates(uint fsObjectId)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("CancelFsFollowAiUpdates(): RequestDataOnSimObject(DATA_REQUESTS.FOLLOW_AI_AI_POSITION, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId:#{0}#, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)", fsObjectId);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("CancelFsFollowAiUpdates(): RequestDataOnSimObject(DATA_REQUESTS.PERIODIC_FOLLOW_SECONDARY_DATA, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId:#{0}#, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)", fsObjectId);
             // SIMCONNECT_PERIOD.NEVER stops the subscription. The request ID, definition and
             // object must equal those used when it was started.
-            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FSAI_POSITION_HEADING, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
+            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.PERIODIC_FOLLOW_SECONDARY_DATA, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
         }
 
 
@@ -108,7 +108,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("CancelFsAiCom1Updates(): RequestDataOnSimObject(DATA_REQUESTS.COM1_FREQUENCY, StbSimConnect.DATA_DEFINITIONS.COM1_ACTIVE_FREQUENCY_DYNAMIC, fsObjectId:#{0}#, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)", fsObjectId);
             // This cancels the per-second COM1 subscription made in RequestFsAiCom1Updates. All
             // three identifiers match that call.
-            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FSAI_COM1_FREQUENCY, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, fsObjectId, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
+            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.SQUAKE_CHANGED, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, fsObjectId, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
         }
 
 

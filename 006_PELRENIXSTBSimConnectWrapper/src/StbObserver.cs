@@ -285,7 +285,7 @@ namespace PELRENIX.STB.SimConnectWrapper
 
         public static bool IsFlybyObserverActive()
         {
-            return (_activeAbstractObserver != null && _activeAbstractObserver.GetObserverId() == StbSimConnect.DATA_REQUESTS.OBSERVER_FLYBY);
+            return (_activeAbstractObserver != null && _activeAbstractObserver.GetObserverId() == StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_FLYBY);
         }
 
         public static void DeleteActiveObserverAiView(bool isSubjectAiDeleted, SimConnect simconnect)

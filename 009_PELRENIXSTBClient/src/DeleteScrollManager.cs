@@ -1,5 +1,4 @@
 using System;
-using STBClient;
 
 namespace PELRENIX.STB.Client
 {

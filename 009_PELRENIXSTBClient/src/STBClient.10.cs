@@ -6,17 +6,12 @@ using System.Windows.Forms;
 using System.Media;
 
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.ExternalSharing.Client;
-using PELRENIX.STB.ExternalSharing.Common;
 using PELRENIX.STB.Messages;
-using PELRENIX.STB.Client.Common;
-using PELRENIX.STB.ExternalSharing.Common.STBprotoSettings;
 
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Weather;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 using static PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Airline;
+using static PELRENIX.Simulator.Objects.Airline;
 
 namespace PELRENIX.STB.Client
 {

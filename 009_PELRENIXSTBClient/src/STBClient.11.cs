@@ -1,10 +1,7 @@
-using PELRENIX.STB.Client.Wizard;
-using PELRENIX.STB.Configuration;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.Utilities.FlightIdRange;
-using PELRENIX.STB.Utilities.FsTime;
-using PELRENIX.STB.Utilities.OperatingState;
+using static PELRENIX.STB.Utilities.FlightIdRange;
+using static PELRENIX.STB.Utilities.FsTime;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -17,15 +14,11 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Airline;
-using PELRENIX.STB.Deployable;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Airline;
 
 using Timer = System.Threading.Timer;
-using PELRENIX.STB.External.Data;
-using PELRENIX.STB.UAC.Configurator;
-using PELRENIX.STB.Utilities.ExeConfigurator;
 
 
 namespace PELRENIX.STB.Client

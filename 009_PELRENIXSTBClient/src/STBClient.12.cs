@@ -9,17 +9,13 @@ using System.Linq;
 
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.Utilities.FsTime;
-using FS2020_TestClient;
+using static PELRENIX.STB.Utilities.FsTime;
 
 using PELRENIX.Simulator;
-using PELRENIX.Simulator.Objects.Aircraft.Events;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.CommonEvents;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.Simulator.Objects;
 
-using ut2sqlite;
 
 namespace PELRENIX.STB.Client
 {

@@ -8,18 +8,12 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Data;
 
-using Ini = PELRENIX.STB.Utilities.Ini;
-using CommandLine = PELRENIX.STB.Utilities.CommandLine;
 using PELRENIX.STB.Messages;
 using Language = PELRENIX.STB.Messages.Language;
 using PELRENIX.STB.Utilities;
-using PELRENIX.Simulator.Decisions;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.PreFlight;
+using static PELRENIX.Simulator.Objects.Aircraft;
 using PELRENIX.STB.Simulator.Names;
-using GlobalData = PELRENIX.STB.Client.Data.GlobalData;
-using PELRENIX.STB.DeployableObjects;
 
 namespace PELRENIX.STB.Client
 {
@@ -505,52 +499,52 @@ namespace PELRENIX.STB.Client
 		/// </summary>
 		private void SwitchToAiCam_Forward(object sender, EventArgs e)
 		{
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_FORWARD);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_FRWD);
 		}
 			
 		private void SwitchToAiCam_Rear(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_REAR);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_REAR);
 		}
 
 		private void SwitchToAiCam_TopDown(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_TOP_DOWN);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TOP);
 
 		}
         
 		private void SwitchToAiCam_Nose(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_NOSE);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_NOSE);
 
 		}
         
 		private void SwitchToAiCam_Tail(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_TAIL);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TAIL);
 		}
         
 		private void SwitchToAiCam_LeftWindow(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_LEFT_WINDOW);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_WIN);
 
 		}
         
 		private void SwitchToAiCam_RightWindow(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_RIGHT_WINDOW);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_WIN);
 
 		}
         
 		private void SwitchToAiCam_LeftBody(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_LEFT_BODY);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_BODY);
 
 		}
         
 		private void SwitchToAiCam_RightBody(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_RIGHT_BODY);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_BODY);
 		}
 
 		#endregion
@@ -800,7 +794,7 @@ namespace PELRENIX.STB.Client
 				if (distance1 > distance2)
 				{
 					ConfigureObserverTracking(
-						StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_RUNWAY, 
+						StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONRUNWAY, 
 						targetObjectId,
 						coordinates1.latitude, 
 						coordinates1.longitude,
@@ -810,7 +804,7 @@ namespace PELRENIX.STB.Client
 				else
 				{
 					ConfigureObserverTracking(
-						StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_RUNWAY, 
+						StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONRUNWAY, 
 						targetObjectId,
 						coordinates2.latitude, 
 						coordinates2.longitude,

@@ -6,25 +6,12 @@ using System.ServiceModel;
 using System.Windows.Forms;
 
 
-using PELRENIX.STB.Simulator.Types;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Interfaces;
-using PELRENIX.Simulator.Objects.Ai;
-using PELRENIX.Containers;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Messages;
-using PELRENIX.Containers.Types;
-using PELRENIX.Utilities;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Client.Properties;
-using PELRENIX.Simulator.Managers;
 using PELRENIX.STB.Simulator;
 using PELRENIX.STB.Simulator.Names;
-using PELRENIX.STB.Simulator.Interfaces;
-using PELRENIX.STB.Simulator.Types.FsObjects;
-using PELRENIX.STB.Simulator.Types.Ai;
-using PELRENIX.STB.Simulator.Types.Cameras;
-using PELRENIX.Simulator.Messages.WCF;
 using System.Linq;
 using static PELRENIX.STB.Messages.Language;
 
@@ -111,7 +98,7 @@ namespace PELRENIX.STB.Client
             _simLocalTimeHHMM, FlightSimulator.GetP3dV3SimName(), FormatFlightDescription(rowOfsimObjectIdObserved)));
             // The observer sits 500 above the airport's altitude, directly over the parking
             // latitude and longitude. Example: an airport at 1200 gives 1700.
-            ConfigureObserverTracking(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_PARKING, observeSimObjectIdUsingParking
+            ConfigureObserverTracking(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONPARKING, observeSimObjectIdUsingParking
                                 , parking.latitude, parking.longitude, currentAirport.altitude + 500, true);
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -187,15 +174,15 @@ namespace PELRENIX.STB.Client
             _viewAIIndex = (byte)(_flightContextMenu.MenuItems.Count - 1);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.AddViewsToMenu() _viewAIIndex is " + _viewAIIndex);
 
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_FORWARD, _aiViewExForwardEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_REAR, _aiViewExRearEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_TOP_DOWN, _aiViewExTopDownEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_NOSE, _aiViewExNoseEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_TAIL, _aiViewExTailEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_LEFT_WINDOW, _aiViewExLeftWindowEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_RIGHT_WINDOW, _aiViewExRightWindowEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_LEFT_BODY, _aiViewExLeftBodyEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_RIGHT_BODY, _aiViewExRightBodyEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_FRWD, _aiViewExForwardEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_REAR, _aiViewExRearEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TOP, _aiViewExTopDownEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_NOSE, _aiViewExNoseEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TAIL, _aiViewExTailEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_WIN, _aiViewExLeftWindowEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_WIN, _aiViewExRightWindowEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_BODY, _aiViewExLeftBodyEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_BODY, _aiViewExRightBodyEvent);
 
             //Optional Observers
             if (_liveSettings.enableAIObserver)
@@ -206,10 +193,10 @@ namespace PELRENIX.STB.Client
                 AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_AIRPORT, _aiObserverEventAirport);
                 _aiObsAirportIndex = _flightContextMenu.MenuItems.Count - 1;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.AddViewsToMenu() _aiObsRunwayIndex is " + _aiObsRunwayIndex);
-                AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_RUNWAY, _aiObserverEventRunway);
+                AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONRUNWAY, _aiObserverEventRunway);
                 _aiObsRunwayIndex = _flightContextMenu.MenuItems.Count - 1;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.AddViewsToMenu() _aiObsRunwayIndex is " + _aiObsRunwayIndex);
-                AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_PARKING, _aiObserverEventParking);
+                AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONPARKING, _aiObserverEventParking);
                 _aiObsParkingIndex = _flightContextMenu.MenuItems.Count - 1;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.AddViewsToMenu() _aiObsParkingIndex is " + _aiObsParkingIndex);
                 AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_FLYBY, _aiObserverEventFlyby);

@@ -7,70 +7,19 @@ namespace PELRENIX.STB.Client {
 
 	using PELRENIX.STB.Messages;
 	using PELRENIX.STB.Simulator;
-	using PELRENIX.STB.Simulator.Instances;
 	using PELRENIX.STB.Simulator.Names;
-	using PELRENIX.STB.Simulator.SimVars;
 	using PELRENIX.STB.Utilities;
-	using PELRENIX.STB.Utilities.FlightIdRange;
-	using PELRENIX.STB.Utilities.FsTime;
+	using static PELRENIX.STB.Utilities.FlightIdRange;
+	using static PELRENIX.STB.Utilities.FsTime;
 	using PELRENIX.Simulator.Objects;
-	using PELRENIX.Simulator.Objects.Aircraft;
-	using PELRENIX.Simulator.Objects.Flights;
+	using static PELRENIX.Simulator.Objects.Aircraft;
+	using static PELRENIX.Simulator.Objects.Flights;
 	using Ut2Interface;
 	using PELRENIX.Simulator;
 
-	using PELRENIX.Simulator.Objects.Settings;
 
 	public abstract partial class STBClient : System.Windows.Forms.Form {
 
-		#region Chase AI Constants
-
-		private const string NON_BGL_CHASE_AI_MSG =
-			"The flight you have selected for Chase AI was not created from a simulator traffic schedule file (BGL).  " +
-			"Chase AI may not work correctly for non-BGL flights and is disabled for the flight you have chosen.\r\n\r\n" +
-			"If you wish to enable Chase AI for non-BGL flights, please check 'Enable the Follow AI, Shadow AI and Chase AI commands for non-BGL flights' on the 'Commands' tab of the Settings Notebook.";
-
-		#endregion
-
-
-		private SIM_TIME _simTime;		// Records current date & time at Sim
-		protected string _simLocalTimeHHMM; // Sim time in local (HHMM) time format. 
-
-		private DataTable _aiDataTable;	
-
-		private uint _selectedObjectID;	// Records Flight List selection (where applicable).
-		private uint _replacementObjectID; // Records material object that we've been asked to departScheduledAi at this point.
-		private ConfigurationDatabase _aircraftDB;
-		private Ut2Database _ut2Database;
-
-		// Method definitions that must be defined by child types.
-		protected abstract void RequestFsAiChaseVector(uint fsObjectId);
-		protected abstract void RequestFsUserVectorForChaseAi();
-		protected abstract void CancelFsFollowAiUpdates(uint fsObjectId);
-		protected abstract void RequestFsUserSlewStateForChaseAi();
-		protected abstract void TransmitClientEvent(Simulator.StbSimConnect.SYSTEM_EVENTS systemEvent, uint value); 
-		protected abstract void TransmitClientEvent(Simulator.StbSimConnect.SYSTEM_EVENTS systemEvent, GROUP group, uint value); 
-		protected abstract void SetFsAiAtcData(uint fsObjectId, string flightNumber, string callsign);
-		protected abstract void LoadFsAiFlightPlan(uint fsObjectId, string flightPlanFile);
-		protected abstract void CreateFsParkedAi(STB_CREATED_AI requestId, string title, string registration, string airportCode);
-		protected abstract void CreateAirbourneAI(
-			STB_CREATED_AI requestId, 
-			string title, 
-			string registration, 
-			int flightNumber,
-			string flightPlanPath,
-			double flightPlanPosition);
-
-		private UserAircraft _userAircraft;		// Records simulator user aircraft.
-		private CacheManager _cacheManager;
-		private Dictionary<uint, StbOperatedFlight> _stbAiBroker;
-		private StbAiRequestIdFactory _stbAiRequestIdFactory;
-
-		private uint _trackedObjectID;
-		protected StbSettings _liveSettings;
-		private RETURN_TO_BASE _rtbMode;
-		private bool _followActive;
-		private bool _fsIsRemote;
 
 		/// <summary>
 		/// Handles client creation events initiaed by STB-DS.
@@ -644,7 +593,7 @@ namespace PELRENIX.STB.Client {
 					else {
 
 						// Activate the cockpit camera for the chase.
-						TransmitClientEvent(Simulator.StbSimConnect.SYSTEM_EVENTS.ACTIVATE_COCKPIT_CAMERA, (uint)0);
+						TransmitClientEvent(StbSimConnect.SYSTEM_EVENTS.ACTIVATE_COCKPIT_CAMERA, (uint)0);
 
 						// Update first if return to base is required.
 						if (_rtbMode == RETURN_TO_BASE.NOT_ACTIVE) {

@@ -4,15 +4,10 @@ using System.Data;
 using System.Drawing.Printing;
 using System.ServiceModel;
 using System.Windows.Forms;
-using Ut2SqliteBuilder;
 using PELRENIX.STB.Messages;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Utilities.GlobalInstances;
-using GarroFen.Simulator.ExternalSharing;
-using GarroFen.Simulator.STB;
-using Wizard.Forms.SetupWizard;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
 using DateTime = System.DateTime;
 
 

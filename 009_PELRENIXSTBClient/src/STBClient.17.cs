@@ -1,7 +1,5 @@
 using PELRENIX.STB.Messages;
-using PELRENIX.STB.Simulator.Extensions;
 using PELRENIX.STB.Simulator.Names;
-using FSObjects;
 using Microsoft.Win32;
 using System;
 using System.Data;
@@ -294,13 +292,13 @@ namespace PELRENIX.STB.Client
     private void ConfigureRunwayObsMenu(bool status, string message)
     {
       _flightContextMenu.MenuItems[_aiObsRunwayIndex].Enabled = status;
-      _flightContextMenu.MenuItems[_aiObsRunwayIndex].Text = GetExtendedAiViewUiText(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_RUNWAY) + message;
+      _flightContextMenu.MenuItems[_aiObsRunwayIndex].Text = GetExtendedAiViewUiText(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONRUNWAY) + message;
     }
 
     private void ConfigureParkingObsMenu(bool status, string message)
     {
       _flightContextMenu.MenuItems[_aiObsParkingIndex].Enabled = status;
-      _flightContextMenu.MenuItems[_aiObsParkingIndex].Text = GetExtendedAiViewUiText(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_PARKING) + message;
+      _flightContextMenu.MenuItems[_aiObsParkingIndex].Text = GetExtendedAiViewUiText(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONPARKING) + message;
     }
     private void ConfigureFlybyObsMenu(bool status, string message)
     {

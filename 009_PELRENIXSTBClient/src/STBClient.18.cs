@@ -9,14 +9,13 @@ using System.Data;
 
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.Utilities.FsTime;
+using static PELRENIX.STB.Utilities.FsTime;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
-using STB_UAC_Configurator; 
+using static PELRENIX.Simulator.Objects.Flights;
 
 
-using PELRENIX.Simulator.Objects.Aircraft;
-using StbSimConnect;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.STB.Client.StbSimConnect;
 using System.Text;
 
 

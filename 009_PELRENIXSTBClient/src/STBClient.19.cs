@@ -7,22 +7,14 @@ using System.Windows.Forms;
 
 using PELRENIX.Simulator;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.FlightSchedule;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.FlightSchedule;
 
-using PELRENIX.STB.Client.Confirmation;
-using PELRENIX.STB.Client.Controls;
-using PELRENIX.STB.Client.Delayed;
-using PELRENIX.STB.Client.Fault;
-using PELRENIX.STB.Client.View;
-using PELRENIX.STB.Client.Wizard;
 
-using PELRENIX.STB.External;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Simulator;
 using PELRENIX.STB.Simulator.Names;
-using PELRENIX.STB.Simulator.Navigation;
 
 using PELRENIX.STB.Utilities;
 

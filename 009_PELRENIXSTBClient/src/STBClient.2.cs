@@ -4,7 +4,7 @@ using System.Data;
 using System.ServiceModel;
 using System.Threading;
 using System.Windows.Forms;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.Simulator.Objects;
 using Ut2Interface;
 using Ut2SqliteInterface;

@@ -7,16 +7,10 @@ using System.Data;
 using System.Threading;
 using System.Windows.Forms;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.STB.BlackBox;
-using PELRENIX.STB.DatabaseInterface;
-using PELRENIX.STB.DeployableObjects;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Simulator;
 using PELRENIX.STB.Simulator.Names;
-using PELRENIX.STB.STB_UAC_Configurator;
-using PELRENIX.STB.Uac;
 using PELRENIX.STB.Utilities;
-using STB.Common;
 
 namespace PELRENIX.STB.Client
 {

@@ -4,32 +4,16 @@ using System.Data;
 using System.Drawing.Imaging;
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using SimConnectSTB;
-using STB_STBCLIENT;
 using PELRENIX.STB.Utilities;
-using PELRENIX.Ut2SqLiteData.Interface;
 using PELRENIX.STB.Messages;
-using PELRENIX.STBClient.Properties;
-using PELRENIX.STBClient.TabPages;
-using PELRENIX.Wizard;
 using PELRENIX.STB.Simulator;
-using PELRENIX.Packages;
-using FSObjects;
 using static PELRENIX.STB.Utilities.FsTime;
 using PELRENIX.STB.Client;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 using Microsoft.Win32;
-using PELRENIX.Utilities;
-using PELRENIX.STB.Utilities.Packages;
 using PELRENIX.STB.Client.Properties;
-using PELRENIX.STB.ExternalSharing;
-using PELRENIX.STBClient.TabPages.LeftPanel;
-using PELRENIX.STBClient.TabPages.RightPanel;
-using PELRENIX.STB.ClientObjects;
-using PELRENIX.STB.DeployableObjects;
 using static PELRENIX.STB.Messages.TraceLogEx;
-using static StbAudible.External;
 
 namespace PELRENIX.STB.Client
 {

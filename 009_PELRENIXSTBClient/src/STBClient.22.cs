@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.Simulator.Objects;
 using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Messages;

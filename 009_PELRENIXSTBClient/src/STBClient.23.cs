@@ -7,7 +7,7 @@ using PELRENIX.STB.Simulator.Names;
 using PELRENIX.STB.Utilities;
 
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 
 namespace PELRENIX.STB.Client
 {

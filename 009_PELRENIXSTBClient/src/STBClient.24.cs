@@ -9,34 +9,15 @@ using System.Text;
 using System.Windows.Forms;
 
 using PELRENIX.STB.Client.Properties;
-using PELRENIX.FSConnectivity;
-using PELRENIX.FSConnectivity.Common;
 using PELRENIX.FSRadio;
-using PELRENIX.STB.DataStore;
-using PELRENIX.STB.Configuration;
-using PELRENIX.STB.Exchange;
-using PELRENIX.STB.ExchangeTypes;
-using PELRENIX.STB.FsObjects;
 using PELRENIX.STB.Messages;
-using PELRENIX.STB.Sim;
 using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Wizard;
-using PELRENIX.STBService;
-using PELRENIX.Simulator.Objects.Airport;
-using PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Airport;
+using static PELRENIX.Simulator.Objects.Aircraft;
 using PELRENIX.STB;
-using PELRENIX.Simulator.Objects.World;
-using PELRENIX.Simulator.Objects.Environment;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Generic;
-using PELRENIX.Simulator.Objects.ATC;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.STB.Configuration.DataAccess;
-using PELRENIX.STB.Configuration.DataAccess.ConfigurationModel;
-using PELRENIX.STB.Configuration.DataAccess.Xml;
-using PELRENIX.STB.Utilities.ArrivalDelayDetection;
-using PELRENIX.STB.Utilities.TrasportInterface;
-using PELRENIX.STB.Ut2.Uut2Interface;
 using Ut2Interface;
 
 namespace PELRENIX.STB.Client
@@ -456,7 +437,7 @@ namespace PELRENIX.STB.Client
             }
 
             StbSimConnect.DATA_REQUESTS extendedCameraId = GetExtendedAiViewId(_liveSettings.followAndShadowCameraEx);
-            if (extendedCameraId == StbSimConnect.DATA_REQUESTS.NO_VALUE)
+            if (extendedCameraId == StbSimConnect.DATA_REQUESTS.REQUEST_NONE)
             {
                 string msg = "Unable to select an extended view camera for Shadow AI.  Please check the 'Use View in Follow/Shadow AI' in the settings notebook.  The default AI View will be usted instead.";
                 Language.Dialogue(msg, Language.MsgSeverity.ERROR_MSG, this);

@@ -12,11 +12,11 @@ using PELRENIX.STB.Simulator;
 using PELRENIX.STB.Simulator.Names;
 using PELRENIX.STB.Utilities;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 
 
 namespace PELRENIX.STB.Client {
-  using FS_CONNECTION_STATE = StbSimConnect.FS_CONNECTION_STATE;
+  using FS_CONNECTION_STATE = PELRENIX.STB.Client.StbSimConnect.FS_CONNECTION_STATE;
 
   /// <summary>
   /// The STBClient class is the base class for the main form.
@@ -155,17 +155,18 @@ namespace PELRENIX.STB.Client {
     private void compileAirportsToolStripMenuItem_Click(object sender, EventArgs e) {
 
       // Compiling while connected to the simulator first sets auto reconnect and then toggles the
-      // connection through the connect button before compiling. Only the not-started state
+      // connection through the connect button before compiling. Only the disconnected state
       // compiles straight away.
       switch (_fsConnectionState) {
-        case FS_CONNECTION_STATE.NOT_STARTED:
+        case FS_CONNECTION_STATE.DISCONNECTED:
           CompileAirportsDatabase();
           break;
-        case FS_CONNECTION_STATE.STARTED:
-        case FS_CONNECTION_STATE.INITIALIZED:
-        case FS_CONNECTION_STATE.FLIGHTPLAN:
-        case FS_CONNECTION_STATE.LOADED:
-        case FS_CONNECTION_STATE.RUNNING:
+        case FS_CONNECTION_STATE.CONNECTING_TO_SIM:
+        case FS_CONNECTION_STATE.CONNECTING_TO_STBDS:
+        case FS_CONNECTION_STATE.LOADING_FLIGHTS:
+        case FS_CONNECTION_STATE.SIMULATOR_STOPPED:
+        case FS_CONNECTION_STATE.SIMULATOR_FLYING_FIRST_TIME:
+        case FS_CONNECTION_STATE.SIMULATOR_FLYING:
           if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("CompileAirportsToolStrip(): Creating auto reconnect to the simulator request.", new object[] { });
           _autoReconnect = true;
           UserCompileWarning uc = new UserCompileWarning();
@@ -182,7 +183,6 @@ namespace PELRENIX.STB.Client {
           break;
 
         // Any unknown state reports an internal error and compiles nothing.
-        case FS_CONNECTION_STATE.UNDEFINED:
         default:
           string[] parms = { FlightSimulator.GetSimulatorName() };
           Language.Dialogue(Language.STRING_KEYS.FS_CTRL_IF_INTERNAL_ERROR, parms, Language.MsgSeverity.ERROR, this);

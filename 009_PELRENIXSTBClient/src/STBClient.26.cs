@@ -7,9 +7,8 @@ using System.Data;
 using System.Windows.Forms;
 
 using PELRENIX.STB.Messages;
-using PELRENIX.STB.ExternalSharing;
 using PELRENIX.STB.Simulator;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.STB.Wizard;
 using System.Xml.Serialization;
 
@@ -17,38 +16,6 @@ namespace PELRENIX.STB.Client
 {
   abstract public partial class STBClient : Form
   {
-    protected string _simLocalTimeHHMM;
-    private DataTable _aiDataTable;
-
-    private RadioButton DeparturesControl;
-    private RadioButton ArrivalsControl;
-    private DataGridView upperGrid;
-    private SplitContainer splitContainer1;
-    private ComboBox AirportSelectionControl;
-    private DataGridView lowerGrid;
-    private MenuStrip menuStrip1;
-    private ToolStripMenuItem ActivateCustomFilterControl;
-    private RadioButton SplitAD;
-    private RadioButton SplitDA;
-
-    abstract protected void RequestObserverPositionSwitch();
-    abstract protected void RequestObserverZoomOut();
-    abstract protected void RequestObserverZoomIn();
-
-    CustomFilterProperties _customFilterProperties;
-
-    string _selectedAirportCode;
-
-    FlightView _upperView;
-    FlightView _lowerView;
-
-    SORT _arrivalsSort;
-    SORT _departuresSort;
-    SORT _allSort;
-    bool _ignoreHiddenSort = false;
-
-    protected StbSettings _liveSettings;
-    private bool _isEverythingListed;
     private void InvokeStbCommand(UiCommandNames.HotKeyableCommands command)
     {
       switch (command)

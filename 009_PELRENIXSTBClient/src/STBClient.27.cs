@@ -1,15 +1,11 @@
 namespace PELRENIX.STB.Client
 {
-    using PELRENIX.STB.BeaconDispatcher;
     using PELRENIX.STB.Client;
     using PELRENIX.STB.Deployer;
     using PELRENIX.STB.Messages;
-    using PELRENIX.STB.Objects;
     using PELRENIX.STB.Simulator;
-    using PELRENIX.STB.Simulator.Guis;
-    using PELRENIX.STB.Simulator.Objects;
     using PELRENIX.STB.Utilities;
-    using StbSimConnect;
+    using static PELRENIX.STB.Client.StbSimConnect;
     using System;
     using System.Drawing;
     using System.IO;

@@ -2,39 +2,21 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using PELRENIX.Licensing;
 using PELRENIX.Simulator;
-using PELRENIX.Simulator.Fs2;
-using PELRENIX.Simulator.Gates;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Display;
-using PELRENIX.STB.Forms;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.Utilities.FsTime;
-using PELRENIX.STB.Utilities.Settings;
-using IniFileLib;
+using static PELRENIX.STB.Utilities.FsTime;
 using System.Runtime.InteropServices;
-using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Remoting.Channels;
 using System.Net.Configuration;
 using System.ServiceModel.Configuration;
 using System.Runtime.Remoting;
 using Ut2Interface;
 using ExternalSharing;
-using PELRENIX.DeployableObjects;
 using System.ServiceModel;
-using PELRENIX.STB.Utilities.Enums;
-using static PELRENIX.Simulator.Wx;
-using static FSObjects.VariableLocation;
-using Utilities;
-using PELRENIX.STB.ModelCollator;
-using PELRENIX.STB.FacadeProjection;
-using PELRENIX.STB.InitialisationFileEventArgs;
-using PELRENIX.STB.SupportedAircraft;
-using PELRENIX.STB.Settings;
 
 namespace PELRENIX.STB.Client
 {

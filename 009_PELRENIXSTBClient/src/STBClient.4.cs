@@ -4,8 +4,8 @@ using PELRENIX.STB.Messages;
 using PELRENIX.STB.Simulator.Names;
 using PELRENIX.STB.Utilities;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
 
 using Microsoft.Win32;
 

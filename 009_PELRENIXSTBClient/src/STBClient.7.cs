@@ -18,8 +18,6 @@ using System.Windows.Forms;
 using PELRENIX.STB.Messages;
 using PELRENIX.Simulator;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.STB.StbConfiguration;
-using PELRENIX.Ut2SqliteInterface;
 
 using Utilities = PELRENIX.STB.Utilities;
 

@@ -175,8 +175,8 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 				ConfigureCompileMenu(true);
 				ConnectToFs();
 				break;
-			case StbSimConnect.FS_CONNECTION_STATE.FLYING:
-			case StbSimConnect.FS_CONNECTION_STATE.WAITING_FOR_FOCUS:
+			case StbSimConnect.FS_CONNECTION_STATE.SIMULATOR_FLYING:
+			case StbSimConnect.FS_CONNECTION_STATE.SIMULATOR_STOPPED:
 
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 					TraceLogEx.Write( "ConnectButton_Click: Disconnecting from flying/stopped state.");

@@ -2,26 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
-using System.Data.SQLite;
 using System.Drawing;
 using System.ServiceModel;
-using STBSimConnectInterface;
-using PELRENIX.Simulator.Interfaces;
-using PELRENIX.Simulator.Objects.Airport;
-using PELRENIX.STB.Client.Configuration;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.STB.TrafficSimulator.TrafficWizard;
-using PELRENIX.Simulator.Objects.Aircraft.Configuration;
-using PELRENIX.Simulator.Objects.Airline;
-using PELRENIX.Simulator.ClassExtensions;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.ServiceContract;
-using PELRENIX.STB.Sharing.ExternalSharing;
-using PELRENIX.STB.TrafficSimulator.Services;
-using PELRENIX.STB.Client.Menus;
-using PELRENIX.STB.Client.Contracts;
-using PELRENIX.STB.Utilities.ProviderModel;
-using PELRENIX.STB.Sharing;
+using static PELRENIX.Simulator.Objects.Airport;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Airline;
+using static PELRENIX.Simulator.Objects.Flights;
 
 namespace PELRENIX.STB.Client
 {

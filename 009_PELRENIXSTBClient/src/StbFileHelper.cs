@@ -8,9 +8,9 @@ using System.Windows.Forms;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Airline;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Airline;
+using static PELRENIX.Simulator.Objects.Flights;
 
 namespace PELRENIX.STB.Client
 {

@@ -1,8 +1,6 @@
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using ExternalSharing;
-using FSObjects;
-using PELRENIX.STB.StbExeConfiguration;
 
 [System.Diagnostics.DebuggerStepThroughAttribute()]
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]

@@ -6,14 +6,8 @@ using ExternalSharing;
 using Ut2SqliteInterface;
 
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Schedule;
+using static PELRENIX.Simulator.Objects.Flights;
 
-using PELRENIX.STB.Simulator.Server;
-using PELRENIX.STB.Simulator.Objects.AirspaceObjects;
-using PELRENIX.STB.Simulator.Objects.AirspaceObjects.Common;
-using PELRENIX.STB.Simulator.Objects.BaseObjects;
-using PELRENIX.STB.Simulator.FlightStatus;
 using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Messages;
 

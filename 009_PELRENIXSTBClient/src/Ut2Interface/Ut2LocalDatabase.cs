@@ -5,10 +5,8 @@ using Ut2SqliteInterface;
 using ExternalSharing;
 
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Schedule;
+using static PELRENIX.Simulator.Objects.Flights;
 
-using PELRENIX.STB.StbExeConfiguration;
 using PELRENIX.STB.Messages;
 
 namespace Ut2Interface

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ExternalSharing;
 
-using PELRENIX.STB.StbExeConfiguration;
 using PELRENIX.STB.Messages;
 
 namespace Ut2Interface

@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 
-using PELRENIX.STB.StbExeConfiguration;
 using PELRENIX.STB.Messages;
 
 namespace Ut2Interface

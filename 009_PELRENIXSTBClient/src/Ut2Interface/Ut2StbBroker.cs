@@ -3,7 +3,6 @@ using System;
 using ExternalSharing;
 
 using PELRENIX.STB.Messages;
-using PELRENIX.STB.StbExeConfiguration;
 using PELRENIX.STB.Client;
 
 namespace Ut2Interface

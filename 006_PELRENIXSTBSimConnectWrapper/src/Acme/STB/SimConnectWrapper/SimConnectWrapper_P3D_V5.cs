@@ -1,5 +1,6 @@
-using Acme.STB.Client;
-using Acme.STB.Messages;
+using PELRENIX.STB.Client;
+using static PELRENIX.STB.Utilities.FlightIdRange;
+using PELRENIX.STB.Messages;
 using LockheedMartin.Prepar3D.SimConnect;
 using System;
 using System.Collections.Generic;
@@ -7,7 +8,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-namespace Acme.STB.SimConnectWrapper
+namespace PELRENIX.STB.SimConnectWrapper
 {
     #region Class SimConnectWrapper_P3D_V5
 
@@ -68,7 +69,7 @@ namespace Acme.STB.SimConnectWrapper
                 {
                     // An access violation is swallowed whether connected or not; only the trace
                     // text and the message box differ.
-                    if (_fsConnectionState == StbSimConnect.FS_CONNECTION_STATE.STATE_DISCONNECTED)
+                    if (_fsConnectionState == StbSimConnect.FS_CONNECTION_STATE.DISCONNECTED)
                     {
                         // Toss this exception away. It can happen if FS hasn't fully closed and SimConnect.dll in the main thread gets accessed.
                         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnectWrapper.DefWndProc: Caught SystemAccessViolation Exception while disconnected. Details:" + e);
@@ -83,7 +84,7 @@ namespace Acme.STB.SimConnectWrapper
                 {
                     // While disconnected, a COM failure is only reported. While connected, it is
                     // rethrown.
-                    if (_fsConnectionState == StbSimConnect.FS_CONNECTION_STATE.STATE_DISCONNECTED)
+                    if (_fsConnectionState == StbSimConnect.FS_CONNECTION_STATE.DISCONNECTED)
                     {
                         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnectWrapper.DefWndProc: Caught ComException while disconnected. Details:" + e);
                         DisplayBoxMessage("SimConnect exception '" + e.Message + "' occurred while disconnected from simulator.");
@@ -143,7 +144,7 @@ namespace Acme.STB.SimConnectWrapper
         protected override void RequestFsTimeSimStart()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("_simconnect.RequestDataOnSimObject(" +
-                "DATA_REQUESTS.PERIODIC_SIGNAL_SIMSTART, " +
+                "DATA_REQUESTS.FLIGHT_SIM_FOR_SAVE, " +
                 "StbSimConnect.DATA_DEFINITIONS.NOW_TIME, " +
                 "SimConnect.SIMCONNECT_OBJECT_ID_USER, " +
                 "SIMCONNECT_PERIOD.ONCE, " +
@@ -153,7 +154,7 @@ namespace Acme.STB.SimConnectWrapper
             // A one-time read of the current time, under a request id that signals the sim has
             // started.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.PERIODIC_SIGNAL_SIMSTART,
+                StbSimConnect.DATA_REQUESTS.FLIGHT_SIM_FOR_SAVE,
                 StbSimConnect.DATA_DEFINITIONS.NOW_TIME,
                 SimConnect.SIMCONNECT_OBJECT_ID_USER,
                 SIMCONNECT_PERIOD.ONCE,
@@ -163,7 +164,7 @@ namespace Acme.STB.SimConnectWrapper
 
         protected override StbSimConnect.SIMCONNECT_CONNECT_RESULT MakeFsConnection()
         {
-            StbSimConnect.SIMCONNECT_CONNECT_RESULT connectResult = StbSimConnect.SIMCONNECT_CONNECT_RESULT.FAILING_CONNECT_RESULT;
+            StbSimConnect.SIMCONNECT_CONNECT_RESULT connectResult = StbSimConnect.SIMCONNECT_CONNECT_RESULT.CONNECTED_SUCCESSFULLY;
             // A second Connect while a link already exists reports success and keeps the existing
             // instance.
             if (_simconnect == null) // the code below can be called multiple times (when user presses Connect), so protect against multiple instance creation
@@ -179,14 +180,14 @@ namespace Acme.STB.SimConnectWrapper
                 catch (COMException e)
                 {
                     // A COMException here means the simulator could not be reached.
-                    connectResult = StbSimConnect.SIMCONNECT_CONNECT_RESULT.FS_NOT_AVAILABLE_RESULT;
+                    connectResult = StbSimConnect.SIMCONNECT_CONNECT_RESULT.EXCEPTION;
 
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FS Open Connection Exception {0}", e.Message);
                 }
             }
             else
             {
-                connectResult = StbSimConnect.SIMCONNECT_CONNECT_RESULT.SUCCESSFUL_CONNECT_RESULT;
+                connectResult = StbSimConnect.SIMCONNECT_CONNECT_RESULT.ALREADY_CONNECTED;
             }
 
             return connectResult;
@@ -249,9 +250,9 @@ namespace Acme.STB.SimConnectWrapper
 
         protected override void RequestFsAiChaseVector(UInt32 fsObjectId)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.CHASE_AI_AIRCRAFT_VECTOR, StbSimConnect.DATA_DEFINITIONS.SIMPLE_AIRCRAFT_VECTOR, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.PERIODIC_CHASE_SECONDARY_DATA, StbSimConnect.DATA_DEFINITIONS.SIMPLE_AIRCRAFT_VECTOR, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.CHASE_AI_AIRCRAFT_VECTOR,
+                StbSimConnect.DATA_REQUESTS.PERIODIC_CHASE_SECONDARY_DATA,
                 StbSimConnect.DATA_DEFINITIONS.SIMPLE_AIRCRAFT_VECTOR,
                 fsObjectId,
                 SIMCONNECT_PERIOD.ONCE,
@@ -265,9 +266,9 @@ namespace Acme.STB.SimConnectWrapper
         /// </summary>
         protected override void RequestFollowAiVector(UInt32 fsObjectId, UInt32 repeatPeriod)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FOLLOW_AI_AI_POSITION, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, repeatPeriod:{1}, 0)", fsObjectId, repeatPeriod);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.PERIODIC_FOLLOW_SECONDARY_DATA, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, repeatPeriod:{1}, 0)", fsObjectId, repeatPeriod);
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.FOLLOW_AI_AI_POSITION,
+                StbSimConnect.DATA_REQUESTS.PERIODIC_FOLLOW_SECONDARY_DATA,
                 StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING,
                 fsObjectId,
                 SIMCONNECT_PERIOD.SECOND,
@@ -277,11 +278,11 @@ namespace Acme.STB.SimConnectWrapper
 
         protected override void RequestFsAiStateDataForExternal(UInt32 fsObjectId)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.NON_BGL_FLIGHT_PLAN, StbSimConnect.DATA_DEFINITIONS.AI_FIXED_DATA_GROUP, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.ALL_AI_AIRCRAFT_PLAN_FOR_SAVE, StbSimConnect.DATA_DEFINITIONS.AI_FIXED_DATA_GROUP, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
             // Same data definition as RequestDataForNewAircraft; only the request id differs, so
             // the reply handler decides what happens with the data.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.NON_BGL_FLIGHT_PLAN,
+                StbSimConnect.DATA_REQUESTS.ALL_AI_AIRCRAFT_PLAN_FOR_SAVE,
                 StbSimConnect.DATA_DEFINITIONS.AI_FIXED_DATA_GROUP,
                 fsObjectId,
                 SIMCONNECT_PERIOD.ONCE,                 
@@ -291,10 +292,10 @@ namespace Acme.STB.SimConnectWrapper
 
         protected override void RequestFsCrashDetectionState()
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.CRASH_DETECTION, StbSimConnect.DATA_DEFINITIONS.CRASH_DETECTION, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0");
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.CRASH_DETECTION_ENABLED, StbSimConnect.DATA_DEFINITIONS.CRASH_DETECTION, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0");
             // A one-time read for the user aircraft only.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.CRASH_DETECTION,
+                StbSimConnect.DATA_REQUESTS.CRASH_DETECTION_ENABLED,
                 StbSimConnect.DATA_DEFINITIONS.CRASH_DETECTION,
                 SimConnect.SIMCONNECT_OBJECT_ID_USER,
                 SIMCONNECT_PERIOD.ONCE,
@@ -307,7 +308,7 @@ namespace Acme.STB.SimConnectWrapper
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("RequestDataOnSimObject(SLEW_STATE_FOR_CHASE_AI, SLEW_ACTIVE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)");
             // Reads the user's slew state once before chasing an AI aircraft.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.SLEW_STATE_FOR_CHASE_AI,
+                StbSimConnect.DATA_REQUESTS.SLEW_ON_OFF_CHASE,
                 StbSimConnect.DATA_DEFINITIONS.SLEW_ACTIVE,
                 SimConnect.SIMCONNECT_OBJECT_ID_USER,
                 SIMCONNECT_PERIOD.ONCE,
@@ -319,7 +320,7 @@ namespace Acme.STB.SimConnectWrapper
         {
             // The two request ids carry the same PARKING data. They let the reply handler tell a
             // final gate query from an ordinary one.
-            StbSimConnect.DATA_REQUESTS dataRequestType = (isFinal ? StbSimConnect.DATA_REQUESTS.ARRIVAL_GATE_FINAL : StbSimConnect.DATA_REQUESTS.ARRIVAL_GATE);
+            StbSimConnect.DATA_REQUESTS dataRequestType = (isFinal ? StbSimConnect.DATA_REQUESTS.FS_ARRIVAL_FINAL_PARKING : StbSimConnect.DATA_REQUESTS.ARRIVAL_GATE);
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject({0}, " +
                 "StbSimConnect.DATA_DEFINITIONS.PARKING, " +
@@ -374,9 +375,9 @@ namespace Acme.STB.SimConnectWrapper
 
         protected override void RequestFsAiFlightNumber(UInt32 fsObjectId)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FLIGHT_NUMBER, StbSimConnect.DATA_DEFINITIONS.FLIGHT_NUMBER, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.BGL_FLIGHT_STRING, StbSimConnect.DATA_DEFINITIONS.FLIGHT_NUMBER, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.FLIGHT_NUMBER,
+                StbSimConnect.DATA_REQUESTS.BGL_FLIGHT_STRING,
                 StbSimConnect.DATA_DEFINITIONS.FLIGHT_NUMBER,
                 fsObjectId,
                 SIMCONNECT_PERIOD.ONCE,
@@ -386,9 +387,9 @@ namespace Acme.STB.SimConnectWrapper
 
         protected override void RequestDataForNewAircraft(UInt32 fsObjectId)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnectWrapper.RequestDataForNewAircraft: SimConnect.RequestDataOnSimObject(DATA_REQUESTS.NEW_AI_AIRCRAFT, DATA_DEFINITIONS.AI_FIXED_DATA_GROUP, fsObjectId:#{0}#)", fsObjectId);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnectWrapper.RequestDataForNewAircraft: SimConnect.RequestDataOnSimObject(DATA_REQUESTS.NEW_FLIGHT_CREATED, DATA_DEFINITIONS.AI_FIXED_DATA_GROUP, fsObjectId:#{0}#)", fsObjectId);
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.NEW_AI_AIRCRAFT, 
+                StbSimConnect.DATA_REQUESTS.NEW_FLIGHT_CREATED, 
                 StbSimConnect.DATA_DEFINITIONS.AI_FIXED_DATA_GROUP,
                 fsObjectId,
                 SIMCONNECT_PERIOD.ONCE,                
@@ -398,11 +399,11 @@ namespace Acme.STB.SimConnectWrapper
 
         protected override void RequestFsAiNextSchedule(UInt32 fsObjectId)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.NEXT_LEG, StbSimConnect.DATA_DEFINITIONS.AI_FIXED_DATA_GROUP, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FS_DATE_TIME_FLAGS, StbSimConnect.DATA_DEFINITIONS.AI_FIXED_DATA_GROUP, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
             // Uses AI_FIXED_DATA_GROUP too; NEXT_LEG routes the reply to the handling for the
             // following schedule leg.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.NEXT_LEG,
+                StbSimConnect.DATA_REQUESTS.FS_DATE_TIME_FLAGS,
                 StbSimConnect.DATA_DEFINITIONS.AI_FIXED_DATA_GROUP,
                 fsObjectId,
                 SIMCONNECT_PERIOD.ONCE, 
@@ -417,7 +418,7 @@ namespace Acme.STB.SimConnectWrapper
             // Same PARKING data as the gate requests above, under its own request id so the reply
             // is handled separately.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.STB_FLIGHT_ARRIVAL_GATE,
+                StbSimConnect.DATA_REQUESTS.ALL_AI_GATE_DATA,
                 StbSimConnect.DATA_DEFINITIONS.PARKING,
                 fsObjectId,
                 SIMCONNECT_PERIOD.ONCE,                
@@ -432,7 +433,7 @@ namespace Acme.STB.SimConnectWrapper
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(DATA_REQUESTS.MTB_FLIGHT_ARRIVAL_GATE, DATA_DEFINITIONS.PARKING, fsObjectId:#{0}#, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0)", fsObjectId);
 
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.COORDINATES_FOR_AI_DELETION,
+                StbSimConnect.DATA_REQUESTS.FS_REMOVE_AI_OBJECT,
                 StbSimConnect.DATA_DEFINITIONS.COORDINATES_ALTITUDE_HEADING,
                 fsObjectId,
                 SIMCONNECT_PERIOD.ONCE,  
@@ -446,7 +447,7 @@ namespace Acme.STB.SimConnectWrapper
             // Reads the user aircraft's COM1 active frequency once to begin listening to AI
             // traffic.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.BEGIN_LISTEN_AI,
+                StbSimConnect.DATA_REQUESTS.LISTEN_AI_NOW,
                 StbSimConnect.DATA_DEFINITIONS.COM1_ACTIVE_FREQUENCY_STATIC,
                 SimConnect.SIMCONNECT_OBJECT_ID_USER,
                 SIMCONNECT_PERIOD.ONCE,                
@@ -460,7 +461,7 @@ namespace Acme.STB.SimConnectWrapper
             // Uses the complex vector for the user aircraft, while RequestFsAiChaseVector uses the
             // simple vector for the AI aircraft.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.CHASE_USER_AIRCRAFT_VECTOR,
+                StbSimConnect.DATA_REQUESTS.PERIODIC_CHASE_USER_DATA,
                 StbSimConnect.DATA_DEFINITIONS.COMPLEX_AIRCRAFT_VECTOR,
                 SimConnect.SIMCONNECT_OBJECT_ID_USER,
                 SIMCONNECT_PERIOD.ONCE,                
@@ -474,7 +475,7 @@ namespace Acme.STB.SimConnectWrapper
             // The request id named in the trace text differs from the one sent; the call uses
             // FOLLOW_USER_POSITION.
             _simconnect.RequestDataOnSimObject(
-                StbSimConnect.DATA_REQUESTS.FOLLOW_USER_POSITION,
+                StbSimConnect.DATA_REQUESTS.PERIODIC_FOLLOW_USER_DATA,
                 StbSimConnect.DATA_DEFINITIONS.COORDINATES_ALTITUDE,
                 SimConnect.SIMCONNECT_OBJECT_ID_USER,
                 SIMCONNECT_PERIOD.ONCE,                
