@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 
 using PELRENIX.STB.Client;
+using static PELRENIX.STB.Client.StbSimConnect;
 using PELRENIX.STB.Messages;
 using System.Windows.Forms;
 using PELRENIX.STB.Utilities;

@@ -15,7 +15,7 @@ namespace PELRENIX.STB.Client
         private int _preSelectedFlightIndex = NO_SELECTION;
         private int _preTopOfGrid = 0;
 
-        public DeleteScrollManager( FlightView view ) : base(view)
+        public DeleteScrollManager( STBClient.FlightView view ) : base(view)
         {
             if (Messages.TraceLogEx.traceSwitch.TraceVerbose)
                 Messages.TraceLogEx.Write( "><DeleteScrollManager.ctor");

@@ -1,3 +1,4 @@
+using PELRENIX.STB.ClientInterface;
 using PELRENIX.STB.Deployer;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Simulator.Names;

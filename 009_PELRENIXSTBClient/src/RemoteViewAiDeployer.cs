@@ -1,3 +1,4 @@
+using PELRENIX.STB.ClientInterface;
 using System;
 using PELRENIX.STB.Deployer;
 using PELRENIX.STB.Messages;

@@ -93,7 +93,7 @@ namespace PELRENIX.STB.Client
          *
          *****************************************************************/
         protected void FSNewFlightCreated(uint simObjectId,
-                                                 ref Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData)
+                                                 ref PELRENIX.Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData)
         {
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write( "> FSNewFlightCreated: Received Data for new AI aircraft id:#{0}#, details:{1}", simObjectId, aiData );
@@ -155,8 +155,8 @@ namespace PELRENIX.STB.Client
             }
 
             // Aircraft title can be truncated by ATC data - restore original
-            aiData.aircraftTitle = Simulator.Objects.Aircraft.NormaliseString( aiData.aircraftTitle );
-            aiData.atcAirlineName = Simulator.Objects.Aircraft.NormaliseString( aiData.atcAirlineName );
+            aiData.aircraftTitle = PELRENIX.Simulator.Objects.Aircraft.NormaliseString( aiData.aircraftTitle );
+            aiData.atcAirlineName = PELRENIX.Simulator.Objects.Aircraft.NormaliseString( aiData.atcAirlineName );
 
             // The counter and the update subscription are set up only after every early return
             // above, so ignored and excluded aircraft are never counted.
@@ -358,7 +358,7 @@ namespace PELRENIX.STB.Client
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write( "RemissionStbOpFlight: Changed flight number to {0}", intData.fsFlightNumber );
 
-                var flightType = (Simulator.Objects.Aircraft.FLIGHT_TYPE)flight[35];
+                var flightType = (PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE)flight[35];
                 flight[5] = FormatFlightCode( flightType, fsAirline, intData.fsFlightNumber );
 
                 if (fsObjectId != 0)
@@ -440,7 +440,7 @@ namespace PELRENIX.STB.Client
         /// the aircraft as a new or duplicate flight.
         /// </summary>
         private bool HandleBglFlightAsPrediction( uint fsObjectId, 
-                                                     ref Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData,
+                                                     ref PELRENIX.Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData,
                                                      FlightSchedule aiFlightSched )
         {
             // The materialisedFlight is a prediction made by the BGL.  We will allocate the FS SimulatorID to
@@ -464,7 +464,7 @@ namespace PELRENIX.STB.Client
         /// though the result is false, and FSNewFlightCreated uses that schedule for its
         /// association check.
         /// </summary>
-        private bool FindScheduleAtSelectedAirport( ref Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData,
+        private bool FindScheduleAtSelectedAirport( ref PELRENIX.Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData,
                                                                 out FlightSchedule aiFlightSched )
         {
             // Checks whether we have a potential schedule for this flight at the selected airport
@@ -550,7 +550,7 @@ namespace PELRENIX.STB.Client
         /// tracing on can change behaviour.
         /// </summary>
         private void UpdatePredictedBglFlight( DataRow predictedFlight,
-                                                ref Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData,
+                                                ref PELRENIX.Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData,
                                                 uint fsObjectId
                                                 )
         {
@@ -592,7 +592,7 @@ namespace PELRENIX.STB.Client
         /// Each mismatch throws when validation exceptions are configured, and is only traced
         /// otherwise.
         /// </summary>
-        private void VerifyBglPrediction( DataRow predictedFlight, ref Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData,
+        private void VerifyBglPrediction( DataRow predictedFlight, ref PELRENIX.Simulator.Objects.Aircraft.AI_FIXED_DATA_GROUP aiData,
                                           uint fsObjectId )
         {
             FlightSchedule aiFlightSched = null;
@@ -734,7 +734,7 @@ namespace PELRENIX.STB.Client
         }
 
 
-        private StringBuilder BuildVectorSimpleMsg( Simulator.Objects.Aircraft.SIMPLE_VECTOR vector )
+        private StringBuilder BuildVectorSimpleMsg( PELRENIX.Simulator.Objects.Aircraft.SIMPLE_VECTOR vector )
         {
             var sb = new StringBuilder( 100 );
             sb.Append( "Simple Aircraft vector:\nAirspeed: " );
@@ -750,7 +750,7 @@ namespace PELRENIX.STB.Client
             return sb;
         }
 
-        private StringBuilder BuildComplexVectorMsg( Simulator.Objects.Aircraft.COMPLEX_VECTOR vector )
+        private StringBuilder BuildComplexVectorMsg( PELRENIX.Simulator.Objects.Aircraft.COMPLEX_VECTOR vector )
         {
             var sb = new StringBuilder( 100 );
             sb.Append( "Simple Aircraft vector:\nAirspeed: " );
@@ -781,7 +781,7 @@ namespace PELRENIX.STB.Client
          *           vector - complex vector details of user aircraft 
          *
          *****************************************************************/
-        protected void FSChase_UserVector( ref Simulator.Objects.Aircraft.COMPLEX_VECTOR vector )
+        protected void FSChase_UserVector( ref PELRENIX.Simulator.Objects.Aircraft.COMPLEX_VECTOR vector )
         {
             _rtbVector = vector;
             if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -808,7 +808,7 @@ namespace PELRENIX.STB.Client
          *           vector - Simple Vector of where we want the aircraft to be.
          *
          *****************************************************************/
-        protected void FSChase_AIVector( ref Simulator.Objects.Aircraft.SIMPLE_VECTOR vector )
+        protected void FSChase_AIVector( ref PELRENIX.Simulator.Objects.Aircraft.SIMPLE_VECTOR vector )
         {
             // Perform the calculations that are need on the output information. 
             double headingWithOffset = vector.trueHeading + _liveSettings.chaseInitialBearing;
@@ -820,8 +820,8 @@ namespace PELRENIX.STB.Client
 
             // The offset point is computed from the aircraft's original latitude and longitude,
             // before the vector is overwritten below.
-            Simulator.Objects.Aircraft.WORLD_COORDINATES coords =
-                Simulator.Objects.Coordinates.CalculateCoordinates( vector.latitude,
+            PELRENIX.Simulator.Objects.Aircraft.WORLD_COORDINATES coords =
+                PELRENIX.Simulator.Objects.Coordinates.CalculateCoordinates( vector.latitude,
                                                   vector.longitude,
                                                   headingWithOffset,
                                                   _liveSettings.chaseInitialDistance );

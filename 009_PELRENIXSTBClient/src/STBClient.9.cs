@@ -7,6 +7,7 @@ using System.ServiceModel;
 using static PELRENIX.Simulator.Objects.Airport;
 using static PELRENIX.Simulator.Objects.Aircraft;
 using static PELRENIX.Simulator.Objects.Airline;
+using CONFIGURATION_DATA = PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA;
 using static PELRENIX.Simulator.Objects.Flights;
 
 namespace PELRENIX.STB.Client

@@ -1,3 +1,4 @@
+using PELRENIX.STB.ClientInterface;
 using System;
 using System.Collections;
 using System.Collections.Generic;

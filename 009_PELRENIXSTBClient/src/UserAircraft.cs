@@ -24,7 +24,7 @@ namespace PELRENIX.STB.Client
         private byte _pushback1Sequence = 0;
         private USER_STATES _currentState = new USER_STATES();
         private UserAircraft.FS_STATE _state;
-        private Simulator.Objects.Aircraft.SIMPLE_VECTOR _vector;
+        private PELRENIX.Simulator.Objects.Aircraft.SIMPLE_VECTOR _vector;
         public bool gearsWork;
         public bool flapsWork;
 
@@ -513,7 +513,7 @@ namespace PELRENIX.STB.Client
             set { _state = value; }
         }
 
-        public Simulator.Objects.Aircraft.SIMPLE_VECTOR vector
+        public PELRENIX.Simulator.Objects.Aircraft.SIMPLE_VECTOR vector
         {
             get { return _vector; }
             set { _vector = value; }
@@ -543,27 +543,27 @@ namespace PELRENIX.STB.Client
             _distanceToArrivalAirport = Math.Round(_arrivalAirport.GetDistance(vector.latitude, vector.longitude), 3, MidpointRounding.AwayFromZero);
         }
 
-        Simulator.Objects.Airport _arrivalAirport = null;
-        public Simulator.Objects.Airport ArrivalAirport
+        PELRENIX.Simulator.Objects.Airport _arrivalAirport = null;
+        public PELRENIX.Simulator.Objects.Airport ArrivalAirport
         {
             get { return _arrivalAirport; }
         }
 
         public void SetArrivalAirport(string airportName)
         {
-            Simulator.Objects.CacheManager cache = Simulator.Objects.CacheManager.Instance;
+            PELRENIX.Simulator.Objects.CacheManager cache = PELRENIX.Simulator.Objects.CacheManager.Instance;
             _arrivalAirport = cache.airports.Get(airportName, true);
         }
 
-        Simulator.Objects.Airport _departureAirport = null;
-        public Simulator.Objects.Airport DepartureAirport
+        PELRENIX.Simulator.Objects.Airport _departureAirport = null;
+        public PELRENIX.Simulator.Objects.Airport DepartureAirport
         {
             get { return _departureAirport; }
         }
 
         public void SetDepartureAirport(string airportName)
         {
-            Simulator.Objects.CacheManager cache = Simulator.Objects.CacheManager.Instance;
+            PELRENIX.Simulator.Objects.CacheManager cache = PELRENIX.Simulator.Objects.CacheManager.Instance;
             _departureAirport = cache.airports.Get(airportName, true);
         }
 
@@ -596,7 +596,7 @@ namespace PELRENIX.STB.Client
             if (_vector.latitude == 0 || _vector.longitude == 0)
                 return -1;
 
-            double distanceInKm = Simulator.Objects.Coordinates.CalculateDistance(_vector.latitude, _vector.longitude, latitude, longitude);
+            double distanceInKm = PELRENIX.Simulator.Objects.Coordinates.CalculateDistance(_vector.latitude, _vector.longitude, latitude, longitude);
             // 5280 feet in a mile, 1609 m in a mile
             double altitueInKm = Math.Abs(_vector.altitude - altitude) * 0.00018939;
             return distanceInKm + altitueInKm;
