@@ -22,8 +22,8 @@ namespace PELRENIX.Simulator.Objects
             // Only P3D4 and P3D5 are supported; both share the same add-ons.cfg format.
             switch (FlightSimulator.GetSimulator())
             {
-                case FlightSimulator.SIMULATOR_TYPE.P3D4:
-                case FlightSimulator.SIMULATOR_TYPE.P3D5:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV4:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV5:
                     instance = new P3dAddonsConfigFiles();
                     break;
             }

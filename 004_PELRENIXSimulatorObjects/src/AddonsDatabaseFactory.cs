@@ -12,8 +12,9 @@ namespace PELRENIX.Simulator.Objects
         { 
             switch(FlightSimulator.GetSimulator())
             { 
-                case FlightSimulator.SIMULATOR_TYPE.P3D3 :
-                case FlightSimulator.SIMULATOR_TYPE.P3D4 :
+                case FlightSimulator.SIMULATOR_TYPE.P3DV3 :
+                case FlightSimulator.SIMULATOR_TYPE.P3DV4 :
+                case FlightSimulator.SIMULATOR_TYPE.P3DV5 :
 
                     return new P3DAddonsDatabase();
                 

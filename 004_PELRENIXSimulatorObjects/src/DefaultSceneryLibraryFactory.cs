@@ -15,7 +15,7 @@ namespace PELRENIX.Simulator.Objects
             // Adding a simulator means adding a case here; any unlisted type leaves library null.
             switch ( STB.Simulator.Names.FlightSimulator.GetSimulator() )
             {
-                case STB.Simulator.Names.FlightSimulator.SIMULATOR_TYPE.PREPAR3D:
+                case STB.Simulator.Names.FlightSimulator.SIMULATOR_TYPE.P3D:
                     {
                         library = new P3dDefaultSceneryLibrary();
                         break;

@@ -21,8 +21,8 @@ namespace PELRENIX.Simulator.Objects
             switch (FlightSimulator.GetSimulator())
             {
                 // Both P3D versions share the simobjects.cfg reader.
-                case FlightSimulator.SIMULATOR_TYPE.P3D4:
-                case FlightSimulator.SIMULATOR_TYPE.P3D5:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV4:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV5:
                     instance = new P3dDefaultSimObjectsConfigFile();
                     break;
             }

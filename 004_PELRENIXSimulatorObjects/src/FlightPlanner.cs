@@ -5,7 +5,6 @@ using System.Xml;
 using System.Windows.Forms;
 using System.IO;
 
-using PELRENIX.Simulator.Utilities;
 
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;

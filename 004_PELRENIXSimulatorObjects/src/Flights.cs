@@ -2,12 +2,10 @@ using System;
 using System.Text;
 using System.Xml.Serialization;
 
-using PELRENIX.Parse.Utilities;
 using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Simulator.Names;
 using PELRENIX.STB.Messages;
 
-using PELRENIX.Simulator.EventArguments;
 
 // Solve a namespace ambiguity problem by letting the compiler know which Aircraft object we refer to
 using Aircraft = PELRENIX.Simulator.Objects.Aircraft;

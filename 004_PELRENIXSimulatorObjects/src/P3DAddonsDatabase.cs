@@ -4,7 +4,7 @@ using System.IO;
 using System.Xml;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Simulator;
-using PELRENIX.STB.SimObjects;
+using PELRENIX.Simulator.Objects;
 
 
 namespace PELRENIX.Simulator.Objects

@@ -5,13 +5,22 @@ namespace PELRENIX.Simulator.Objects
 {
     public class P3dDefaultSceneryLibrary : SimContentConfigFile, IDefaultSceneryLibrary
     {
-        public override bool IsStartOfGroup( string line )
+        public override GroupDelimiterType IsStartOfGroup( string line )
         {
             // Only lines starting with "[AREA." open a group; the match is case-sensitive and
             // needs the bracket first.
-            if ( line.StartsWith( "[AREA." ) ) return true;
+            if ( line.StartsWith( "[AREA." ) ) return GroupDelimiterType.StartOfUsableGroup;
 
-            return false;
+            return GroupDelimiterType.NotAGroupDelimiter;
+        }
+
+        /// <summary>
+        /// Reads the library's areas; content errors go to the trace, as this reader has no
+        /// compilation window to report them to.
+        /// </summary>
+        public void Read( System.Collections.Generic.List<SimContentConfigItem> configItems, bool includeDisabledItems )
+        {
+            Read( configItems, includeDisabledItems, msg => TraceLogEx.Write( "P3dDefaultSceneryLibrary.Read: {0}", msg ) );
         }
 
         /// <summary>

@@ -21,8 +21,8 @@ namespace PELRENIX.Simulator.Objects
             // simulator throws before anything is logged.
             switch (FlightSimulator.GetSimulator())
             {   // For both P3Dv4 & 5 its the same, but call them both out anyway to show that Content Manager supports either.
-                case SIMULATOR_TYPE.PREPAR3D_V4:
-                case SIMULATOR_TYPE.PREPAR3D_V5:
+                case SIMULATOR_TYPE.P3DV4:
+                case SIMULATOR_TYPE.P3DV5:
                     thing = new P3dSceneryLibConfigFile(reportContentError);
                     break;
                 default:

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.SimObjects;
+using PELRENIX.Simulator.Objects;
 using System.Text;
 
 namespace PELRENIX.Simulator.Objects

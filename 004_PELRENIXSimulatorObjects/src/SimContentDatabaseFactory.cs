@@ -18,8 +18,8 @@ namespace PELRENIX.Simulator.Objects
             // Prepar3D v4 and v5 share one database type; any other simulator throws.
             switch (FlightSimulator.GetSimulator())
             {   // For both P3Dv4 & 5 its the same, but call them both out anyway to show that Content Manager supports either.
-                case SIMULATOR_TYPE.PREPAR3D_V4:
-                case SIMULATOR_TYPE.PREPAR3D_V5:
+                case SIMULATOR_TYPE.P3DV4:
+                case SIMULATOR_TYPE.P3DV5:
                     return new P3DSimContentDatabase(reportContentError);
                 default:
                     throw new InvalidOperationException(String.Format("PELRENIX.Simulator.Objects.SimContentDatabaseFactory.Vend: Simulator type {0} is not supported.", FlightSimulator.GetSimulator()));
