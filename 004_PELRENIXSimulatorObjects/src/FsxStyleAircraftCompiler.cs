@@ -344,7 +344,7 @@ namespace PELRENIX.Simulator.Objects
 			foreach (String folder in folders)
 			{
 				SearchAircraftFolder(folder);
-				Base_ReportProgress();
+				Base_ReportProgress(-1);
 			}
 
 			if (TraceLogEx.traceSwitch.TraceVerbose)
