@@ -10,7 +10,7 @@ using PELRENIX.STB.Utilities;
 namespace PELRENIX.STB.Deployer
 {
     // AddOnXml deployers are those that derive and implement the IDeployableObjects contract and refer to an 'AddOn.Xml' format object configuration.
-    public abstract class AddOnXmlDeployer : DeployableObjects.DeployableObjects, DeployableObjects.IDeployableObjects
+    public abstract class AddOnXmlDeployer : DeployableObjects, IDeployableObjects
     {
 
         /// <summary>
@@ -102,12 +102,12 @@ namespace PELRENIX.STB.Deployer
 
         //
         // Save the sample document, updated for this deployer, to the deployment folder.
-        public bool Deploy(out string errorMsg)
+        public bool Deploy(ref string errorMsg)
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> AddOnXmlDeployer.Deploy()");
 
             // Check for deployment preconditions.
-            if (!IsDeployable(out errorMsg))
+            if (!IsDeployable(ref errorMsg))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< AddOnXmlDeployer.Deploy() Failed: {0}", errorMsg);
                 return false;
@@ -206,7 +206,7 @@ namespace PELRENIX.STB.Deployer
         }
 
 
-        public bool IsDeployable(out string errorMsg)
+        public bool IsDeployable(ref string errorMsg)
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> AddOnXmlDeployer.IsDeployable()");
 
@@ -320,7 +320,7 @@ namespace PELRENIX.STB.Deployer
             return false;
         }
 
-        public bool isRemovable(out string errorMsg)
+        public bool isRemovable(ref string errorMsg)
         {
             errorMsg = null;
             return true;

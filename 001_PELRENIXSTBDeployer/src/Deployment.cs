@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using DeployableObjects;
+using static PELRENIX.STB.Deployer.DeployableObjects;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
 

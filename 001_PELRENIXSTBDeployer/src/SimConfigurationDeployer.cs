@@ -2,7 +2,7 @@ using System;
 using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Messages;
 using PELRENIX.Simulator.Objects;
-using DeployableObjects;
+using static PELRENIX.STB.Deployer.DeployableObjects;
 
 
 namespace PELRENIX.STB.Deployer
@@ -11,12 +11,12 @@ namespace PELRENIX.STB.Deployer
     /// Only IsDeployable, which always refuses, and the simple flags are implemented; every other
     /// member throws.
     /// </summary>
-    public class SimConfigurationDeployer : DeployableObjects.DeployableObjects, IDeployableObjects
+    public class SimConfigurationDeployer : DeployableObjects, IDeployableObjects
     {
 
         #region IDeployableObjects
 
-        public bool Deploy(out string errorMsg)
+        public bool Deploy(ref string errorMsg)
         {
             throw new NotImplementedException();
         }
@@ -26,7 +26,7 @@ namespace PELRENIX.STB.Deployer
             return Tristate.Unknown;
         }
 
-        public bool IsDeployable(out string errorMsg)
+        public bool IsDeployable(ref string errorMsg)
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> SimConfigurationDeployer.IsDeployable()");
             // Deploy is never reached through a deployable check, because this method always
@@ -57,7 +57,7 @@ namespace PELRENIX.STB.Deployer
             return true;
         }
 
-        public bool isRemovable(out string errorMsg)
+        public bool isRemovable(ref string errorMsg)
         {
             errorMsg=null;
             // This reports removable, but Remove throws NotImplementedException.

@@ -5,8 +5,8 @@ using System.IO;
 using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Messages;
 using PELRENIX.Simulator.Objects;
-using DeployableObjects;
-using PELRENIX.STB.Configurator;
+using static PELRENIX.STB.Deployer.DeployableObjects;
+using PELRENIX.Simulator.Objects;
 
 
 namespace PELRENIX.STB.Deployer
@@ -59,7 +59,7 @@ namespace PELRENIX.STB.Deployer
             // Typical setup tests for IsDeployable.
             errorMsg = null;
             mySimConnectServerDeployer = new SimConnectServerDeployer("rubbish", "and some more");
-            if (mySimConnectServerDeployer.IsDeployable(out errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting as deployable.";
+            if (mySimConnectServerDeployer.IsDeployable(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting as deployable.";
             // The message is only checked with StartsWith because the folder name is formatted
             // into the middle of the text.
             if (!errorMsg.StartsWith("Unable to determine or locate the folder required to contain the simconnect server configuration file"))
@@ -71,7 +71,7 @@ namespace PELRENIX.STB.Deployer
             mySimConnectServerDeployer = new SimConnectServerDeployer(configFolder, "rubbish");
             // A missing file inside an existing folder counts as deployable, because Deploy then
             // creates the file from defaults.
-            if (!mySimConnectServerDeployer.IsDeployable(out errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant file reporting as not deployable.";
+            if (!mySimConnectServerDeployer.IsDeployable(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant file reporting as not deployable.";
             if (errorMsg!=null) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant file reporting unexpected isDeployable error msg " + errorMsg;
 
             
@@ -81,7 +81,7 @@ namespace PELRENIX.STB.Deployer
             mySimConnectServerDeployer = new SimConnectServerDeployer(configFolder, "SimConnect.Deployed.xml");
             // IsDeployable itself only checks the folder, so this case and the next one expect a
             // refusal and a message that IsDeployable does not return.
-            if (mySimConnectServerDeployer.IsDeployable(out errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on XML file with global configuration reporting as deployable.";
+            if (mySimConnectServerDeployer.IsDeployable(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on XML file with global configuration reporting as deployable.";
             if (errorMsg != "The Simconnect server configuration file simconnect.xml is already deployed and contains a global configuration entry.")
                 return "SimConnectServerDeployer.UnitTest(): Failed on XML file with global configuration reporting unexpected isDeployable error msg " + errorMsg;
 
@@ -89,7 +89,7 @@ namespace PELRENIX.STB.Deployer
             // Testcase;
             errorMsg = null;
             mySimConnectServerDeployer = new SimConnectServerDeployer(configFolder, "SimConnect.NoGlobal.xml");
-            if (!mySimConnectServerDeployer.IsDeployable(out errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on XML file without a global configuration reporting as not deployable.";
+            if (!mySimConnectServerDeployer.IsDeployable(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on XML file without a global configuration reporting as not deployable.";
             if (errorMsg != null)
                 return "SimConnectServerDeployer.UnitTest(): Failed on XML file without a global configuration reporting unexpected isDeployable error msg " + errorMsg;
 
@@ -99,14 +99,14 @@ namespace PELRENIX.STB.Deployer
             // Testcase;
             errorMsg = null;
             mySimConnectServerDeployer = new SimConnectServerDeployer(configFolder, "SimConnect.Deployed.xml");
-            if (mySimConnectServerDeployer.Deploy(out errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on existing XML file with global configuration reporting successful deployment.";
+            if (mySimConnectServerDeployer.Deploy(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on existing XML file with global configuration reporting successful deployment.";
             if (errorMsg != "The Simconnect server configuration file simconnect.xml is already deployed and contains a global configuration entry.")
                 return "SimConnectServerDeployer.UnitTest(): Failed on existing XML file with global configuration reporting unexpected Deploy error msg " + errorMsg;
 
             // Testcase;
             errorMsg = null;
             mySimConnectServerDeployer = new SimConnectServerDeployer("rubbish", "and some more");
-            if (mySimConnectServerDeployer.Deploy(out errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting as successful deployment.";
+            if (mySimConnectServerDeployer.Deploy(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting as successful deployment.";
             if (!errorMsg.StartsWith("Unable to determine or locate the folder required to contain the simconnect server configuration file"))
                 return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting unexpected Deploy error msg " + errorMsg;
 
@@ -118,7 +118,7 @@ namespace PELRENIX.STB.Deployer
             if (File.Exists(curFile))
                 File.Delete(curFile);
             mySimConnectServerDeployer = new SimConnectServerDeployer(configFolder, "New.SimConnect.Deployed.xml");
-            if (!mySimConnectServerDeployer.Deploy(out errorMsg))
+            if (!mySimConnectServerDeployer.Deploy(ref errorMsg))
                 return "SimConnectServerDeployer.UnitTest(): Failed on non-existing XML file reporting deployment failure.";
             if (errorMsg != null)
                 return "SimConnectServerDeployer.UnitTest(): Failed on non-existing XML file reporting unexpected Deploy error msg " + errorMsg;
@@ -128,7 +128,7 @@ namespace PELRENIX.STB.Deployer
             // Testcase;
             errorMsg = null;
             mySimConnectServerDeployer = new SimConnectServerDeployer(configFolder, "SimConnect.Corrupt.xml");
-            if (mySimConnectServerDeployer.Deploy(out errorMsg))
+            if (mySimConnectServerDeployer.Deploy(ref errorMsg))
                 return "SimConnectServerDeployer.UnitTest(): Failed on corrupt XML reporting as successful deployment.";
             // This expected text is the XmlException message that the framework produces for this
             // test file, so it changes if the file or the framework wording changes.
@@ -140,7 +140,7 @@ namespace PELRENIX.STB.Deployer
             // Test no damage to existing file, already has global configuration.
             errorMsg = null;  // Reset
             mySimConnectServerDeployer = new SimConnectServerDeployer(configFolder, "SimConnect.Deployed.xml");
-            if (mySimConnectServerDeployer.Deploy(out errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on XML file with global configuration reporting as successfully deployed.";
+            if (mySimConnectServerDeployer.Deploy(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on XML file with global configuration reporting as successfully deployed.";
             if (errorMsg != "The Simconnect server configuration file simconnect.xml is already deployed and contains a global configuration entry.")
                 return "SimConnectServerDeployer.UnitTest(): Failed on XML file with global configuration reporting unexpected deploy error msg " + errorMsg;
 
@@ -154,7 +154,7 @@ namespace PELRENIX.STB.Deployer
             File.Copy(existingFile, workingCopy, true);
             mySimConnectServerDeployer = new SimConnectServerDeployer(configFolder, "New.SimConnect.NoGlobal.xml");
 
-            if (!mySimConnectServerDeployer.Deploy(out errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on XML file without global reporting deployment failure.";
+            if (!mySimConnectServerDeployer.Deploy(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on XML file without global reporting deployment failure.";
             if (errorMsg != null)
                 return "SimConnectServerDeployer.UnitTest(): Failed on XML file without global reporting unexpected Deploy error msg " + errorMsg;
             if (!mySimConnectServerDeployer.IsDeployed())
@@ -191,7 +191,7 @@ namespace PELRENIX.STB.Deployer
             // Any load failure, including corrupt XML, is reported as not deployed and the error
             // text is discarded.
             string errorMsg;
-            if (Load(out errorMsg))
+            if (Load(ref errorMsg))
                 return ContainsGlobal();
             else
                 return false;
@@ -200,7 +200,7 @@ namespace PELRENIX.STB.Deployer
         //
         // Returns false if deployment is not possible and returns a message indicating the reason, otherwise returns true. 
         //
-        public bool IsDeployable(out string errorMsg)
+        public bool IsDeployable(ref string errorMsg)
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> SimConnectServerDeployer.IsDeployable()");
 
@@ -221,7 +221,7 @@ namespace PELRENIX.STB.Deployer
         //
         // Returns false if deployment was not possible, with the reason in errorMsg.
         //
-        public bool Deploy(out string errorMsg)
+        public bool Deploy(ref string errorMsg)
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> SimConnectServerDeployer.Deploy()");
 
@@ -234,7 +234,7 @@ namespace PELRENIX.STB.Deployer
             }
 
             // Confirm suitable state for deployment.
-            if ( !IsDeployable(out errorMsg) )
+            if ( !IsDeployable(ref errorMsg) )
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< SimConnectServerDeployer.Deploy() UnDeployable.");
                 return false;
@@ -254,7 +254,7 @@ namespace PELRENIX.STB.Deployer
                 }
 
                 // Load the contents into the private XML Doc which will be used for further manipulations down to saving.
-                if ( !Load(out errorMsg) )
+                if ( !Load(ref errorMsg) )
                 {
                     // Load() sets errorMsg itself on failure.
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< SimConnectServerDeployer.Deploy() Unable to load.");
@@ -312,7 +312,7 @@ namespace PELRENIX.STB.Deployer
             return true;
         }
 
-        public bool isRemovable(out string errorMsg)
+        public bool isRemovable(ref string errorMsg)
         {
             errorMsg = "Other add-ons may depend on the SimConnect server configuration, and removing it may disrupt those applications.";
             return false;

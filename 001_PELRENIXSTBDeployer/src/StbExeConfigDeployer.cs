@@ -7,7 +7,7 @@ using PELRENIX.STB.Messages;
 namespace PELRENIX.STB.Deployer
 {
     // Implements IDeployableObjects for deployment of the ports and sim computer name to the STB App.config file
-    public class StbExeConfigDeployer : StbExeConfigFile, DeployableObjects.IDeployableObjects
+    public class StbExeConfigDeployer : StbExeConfigFile, IDeployableObjects
     {
 
         private string _requiredSimComputerName;
@@ -70,7 +70,7 @@ namespace PELRENIX.STB.Deployer
         }
 
         // Returns true if the configuration file exists, otherwise false with a message indicating the file is not found.
-        public bool IsDeployable(out string msg)
+        public bool IsDeployable(ref string msg)
         {
             msg = null;
 
@@ -85,7 +85,7 @@ namespace PELRENIX.STB.Deployer
 
         // oneoff configuration file - overwrite
         // Returns false if an error occurs and describes the error, otherwise whether the settings now report as deployed.
-        public bool Deploy(out string msg)
+        public bool Deploy(ref string msg)
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> StbExeConfigDeployer.Deploy");
 
@@ -141,7 +141,7 @@ namespace PELRENIX.STB.Deployer
             return false;
         }
 
-        public bool isRemovable(out string errorMsg)
+        public bool isRemovable(ref string errorMsg)
         {
             errorMsg = "A removal facility has not been implemented for this feature.";
             return false;
