@@ -101,7 +101,7 @@ namespace PELRENIX.STB.Wizard
 
             // Shows the in-progress state and disables the buttons before the long run, so the
             // user cannot start another step meanwhile.
-            _deployment.SetState(_airportDatabaseStateIcon, _airportDatabaseStateLabel, Deployment.State.IN_PROGRESS);
+            _deployment.SetState(_airportDatabaseStateIcon, _airportDatabaseStateLabel, Deployment.State.InProgress);
             Refresh();
             SetButtonState(false);
 
@@ -154,7 +154,7 @@ namespace PELRENIX.STB.Wizard
                 _deployment.SetState(
                     _airportDatabaseStateIcon,
                     _airportDatabaseStateLabel,
-                    Deployment.State.FAILED);
+                    Deployment.State.Failed);
 
                 string[] elements = {
                     Language.GetNLSText(Language.STRING_KEYS.Error),
@@ -203,7 +203,7 @@ namespace PELRENIX.STB.Wizard
                 _deployment.SetState(
                     _airportDatabaseStateIcon,
                     _airportDatabaseStateLabel,
-                    Deployment.State.FAILED);
+                    Deployment.State.Failed);
 
                 SetButtonState(true);
 
@@ -227,10 +227,10 @@ namespace PELRENIX.STB.Wizard
             // Success sets the succeeded icon only; _isDeployedSuccessfully is never set to true
             // in this class.
             if (msg == "OK")
-                _deployment.SetState(_airportDatabaseStateIcon, _airportDatabaseStateLabel, Deployment.State.SUCCEEDED);
+                _deployment.SetState(_airportDatabaseStateIcon, _airportDatabaseStateLabel, Deployment.State.Complete);
             else
             {
-                _deployment.SetState(_airportDatabaseStateIcon, _airportDatabaseStateLabel, Deployment.State.FAILED);
+                _deployment.SetState(_airportDatabaseStateIcon, _airportDatabaseStateLabel, Deployment.State.Failed);
                 _isDeployedSuccessfully = false;
 
                 string[] elements = {
@@ -333,7 +333,7 @@ namespace PELRENIX.STB.Wizard
                     {
                         // Declining keeps the existing setup, so the icon shows succeeded even
                         // though the method returns false.
-                        _deployment.SetState(_ut2StateIcon, _ut2StateLabel, Deployment.State.SUCCEEDED);
+                        _deployment.SetState(_ut2StateIcon, _ut2StateLabel, Deployment.State.Complete);
 
                         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write(
                             "< WizardStatus.DeployUt2: UT2 already deployed, user declined overwrite.");
@@ -358,7 +358,7 @@ namespace PELRENIX.STB.Wizard
 
             if (_ut2Deployer.IsDeployable(ref whyNot) == false)
             {
-                _deployment.SetState(_ut2StateIcon, _ut2StateLabel, Deployment.State.FAILED);
+                _deployment.SetState(_ut2StateIcon, _ut2StateLabel, Deployment.State.Failed);
 
                 Language.Dialogue(
                     $"Ultimate Traffic 2 support cannot be deployed for the "
@@ -376,7 +376,7 @@ namespace PELRENIX.STB.Wizard
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write(
                 "WizardStatus.DeployUt2: Deploying UT2");
 
-            _deployment.SetState(_ut2StateIcon, _ut2StateLabel, Deployment.State.IN_PROGRESS);
+            _deployment.SetState(_ut2StateIcon, _ut2StateLabel, Deployment.State.InProgress);
             Refresh();
 
             // Default to localhost if necessary
@@ -386,7 +386,7 @@ namespace PELRENIX.STB.Wizard
 
             if (_ut2Deployer.Deploy(ref whyNot) == false)
             {
-                _deployment.SetState(_ut2StateIcon, _ut2StateLabel, Deployment.State.FAILED);
+                _deployment.SetState(_ut2StateIcon, _ut2StateLabel, Deployment.State.Failed);
 
                 Language.Dialogue(
                     $"Ultimate Traffic 2 support failed to deploy for the following reason:\n {whyNot}",
@@ -437,7 +437,7 @@ namespace PELRENIX.STB.Wizard
                     this
                     );
 
-                _deployment.SetState(_commonSimContentStateIcon, _commonSimContentStateLabel, Deployment.State.FAILED);
+                _deployment.SetState(_commonSimContentStateIcon, _commonSimContentStateLabel, Deployment.State.Failed);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write(
                     "< WizardStatus.DeployCommonSimContent: Cannot be deployed.");
@@ -446,7 +446,7 @@ namespace PELRENIX.STB.Wizard
             }
 
             // It's deployable, but is it already deployed and if so we may have to overwrite it.
-            _deployment.SetState(_commonSimContentStateIcon, _commonSimContentStateLabel, Deployment.State.IN_PROGRESS);
+            _deployment.SetState(_commonSimContentStateIcon, _commonSimContentStateLabel, Deployment.State.InProgress);
             Refresh();
 
             if (deployer.IsDeployed())
@@ -471,7 +471,7 @@ namespace PELRENIX.STB.Wizard
                     this
                     );
 
-                _deployment.SetState(_commonSimContentStateIcon, _commonSimContentStateLabel, Deployment.State.FAILED);
+                _deployment.SetState(_commonSimContentStateIcon, _commonSimContentStateLabel, Deployment.State.Failed);
 
                 return false;
             }
@@ -498,7 +498,7 @@ namespace PELRENIX.STB.Wizard
             _deployment.SetState(
                 _viewAiStateIcon,
                 _viewAiStateLabel,
-                Deployment.State.IN_PROGRESS);
+                Deployment.State.InProgress);
             Refresh();
 
             FsCameraDeployer deployer = new FsCameraDeployer(this);
@@ -510,7 +510,7 @@ namespace PELRENIX.STB.Wizard
                 _deployment.SetState(
                     _viewAiStateIcon,
                     _viewAiStateLabel,
-                    Deployment.State.SUCCEEDED);
+                    Deployment.State.Complete);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write(
                     "< WizardStatusBase.DeployViewAiCamera() Already deployed.");
@@ -525,7 +525,7 @@ namespace PELRENIX.STB.Wizard
                 _deployment.SetState(
                     _viewAiStateIcon,
                     _viewAiStateLabel,
-                    Deployment.State.FAILED);
+                    Deployment.State.Failed);
 
                 // The reason is inserted into the message text for the
                 // FlightSimulatorUserCfg_Incorrect key.
@@ -551,7 +551,7 @@ namespace PELRENIX.STB.Wizard
                 _deployment.SetState(
                     _viewAiStateIcon,
                     _viewAiStateLabel,
-                    Deployment.State.FAILED);
+                    Deployment.State.Failed);
 
                 Language.Dialogue(
                     $"The View AI Camera Configuration failed to deploy for the following described below. If you are unable to resolve the problem, please contact us at \n\n" + HelpHelper.GetSupportForumUrl() + $"\n\nfor further assistance.\n\n{whyNot}",
@@ -568,7 +568,7 @@ namespace PELRENIX.STB.Wizard
             _deployment.SetState(
                 _viewAiStateIcon,
                 _viewAiStateLabel,
-                Deployment.State.SUCCEEDED);
+                Deployment.State.Complete);
 
             // A restart is requested only after a new camera is deployed.
             NotifyUserToRestartSim();
