@@ -368,7 +368,7 @@ namespace PELRENIX.STB.SimConnectWrapper
         /// </summary>
         protected override void RequestPeriodicSignal()
         {
-            RequestDataOnUserObject_Once(StbSimConnect.DATA_REQUESTS.PERIODIC_SIGNAL_4Hz, StbSimConnect.DATA_DEFINITIONS.PERIODIC_SIGNAL);
+            RequestDataOnUserObject_Once(StbSimConnect.DATA_REQUESTS.PERIODIC_SIGNAL_4Hz, StbSimConnect.DATA_DEFINITIONS.SIM_VARS);
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using PELRENIX.STB.SimConnectWrapper.Properties;
 using LockheedMartin.Prepar3D.SimConnect;
 using System;
 using System.Text;
-using static PELRENIX.Simulator.Objects.Aircraft.AbstractObserver;
+using static PELRENIX.STB.SimConnectWrapper.AbstractObserver;
 
 namespace PELRENIX.STB.SimConnectWrapper
 {

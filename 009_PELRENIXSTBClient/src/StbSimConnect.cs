@@ -97,8 +97,6 @@ namespace PELRENIX.STB.Client
         {
             SIM_VARS = 1,
             TIME_ZONE_CHANGES,
-            PERIODIC_SIGNAL,
-            NOW_TIME,
             AI_EVENT_DATA_GROUP,
             AI_FIXED_DATA_GROUP,
             AI_LIST,

@@ -145,7 +145,7 @@ namespace PELRENIX.STB.SimConnectWrapper
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("_simconnect.RequestDataOnSimObject(" +
                 "DATA_REQUESTS.FLIGHT_SIM_FOR_SAVE, " +
-                "StbSimConnect.DATA_DEFINITIONS.NOW_TIME, " +
+                "StbSimConnect.DATA_DEFINITIONS.SIM_VARS, " +
                 "SimConnect.SIMCONNECT_OBJECT_ID_USER, " +
                 "SIMCONNECT_PERIOD.ONCE, " +
                 "SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, " +
@@ -155,7 +155,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             // started.
             _simconnect.RequestDataOnSimObject(
                 StbSimConnect.DATA_REQUESTS.FLIGHT_SIM_FOR_SAVE,
-                StbSimConnect.DATA_DEFINITIONS.NOW_TIME,
+                StbSimConnect.DATA_DEFINITIONS.SIM_VARS,
                 SimConnect.SIMCONNECT_OBJECT_ID_USER,
                 SIMCONNECT_PERIOD.ONCE,
                 SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT,
