@@ -10,10 +10,6 @@ using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
 
-using PELRENIX.Common;
-using FSData = PELRENIX.Common.Data;
-using Firestarter = PELRENIX.Common.Firestarter;
-using ParkingNavigation = PELRENIX.Common.ParkingNavigation;
 
 #endregion
 

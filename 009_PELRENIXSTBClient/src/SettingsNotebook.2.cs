@@ -5,9 +5,9 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Airline;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Airline;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.STB.Deployer;
 using PELRENIX.STB.ExeConfigurator;
 using PELRENIX.STB.Messages;
@@ -17,7 +17,7 @@ namespace PELRENIX.STB.Client
 {
 	public sealed partial class SettingsNotebook : Form
 	{
-		public SettingsNotebook(StbSettings settings, ConfigurationDatabase liveAircraftDatabase, Dictionary<string, CONFIGURATION_DATA> liveAirlineDatabase,
+		public SettingsNotebook(StbSettings settings, ConfigurationDatabase liveAircraftDatabase, Dictionary<string, Airline.CONFIGURATION_DATA> liveAirlineDatabase,
 			Hashtable liveHeadingsDatabase, string[,,] liveStateTranslationsDatabase, Dictionary<string, string> liveCallsignOverridesDatabase,
 			TEXT_TABLES selectedTable, string textObjectKey, List<string> followAiViews, bool showViewAiExConfig)
 		{
@@ -344,7 +344,6 @@ namespace PELRENIX.STB.Client
 
 		private bool _changesCommitted = false;
 		private bool _displayModeChanged = false;
-		private bool _supressEvents = false;
 		private bool _unsavedValuesOnEntry = false;
 		private readonly ToolTip _settingsTips = new ToolTip();
 
@@ -355,7 +354,7 @@ namespace PELRENIX.STB.Client
 
 		private ConfigurationDatabase _liveAircraftDatabase = null;
 		private DataTable _aircraftDataTable = null;
-		private Dictionary<string, CONFIGURATION_DATA> _liveAirlinesDatabase = null;
+		private Dictionary<string, Airline.CONFIGURATION_DATA> _liveAirlinesDatabase = null;
 		private DataTable _airlinesDataTable = null;
 		private Hashtable _liveHeadingsDatabase = null;
 		private DataTable _headingsDataTable = null;
@@ -380,7 +379,6 @@ namespace PELRENIX.STB.Client
 		/// </summary>
 		private bool _isFsRemote = FileHelper.FindSimConnect() != null;
 		private ContextMenu _contextMenu = new ContextMenu();
-		private System.ComponentModel.IContainer components = null;
 
 		public bool AircraftDataHasChanged
 		{

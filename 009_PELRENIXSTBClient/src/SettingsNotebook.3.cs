@@ -6,15 +6,10 @@ namespace PELRENIX.STB.Client
     using System.IO;
     using System.Text;
     using System.Windows.Forms;
-    using PELRENIX.Simulator.Interface;
     using PELRENIX.Simulator.Objects;
-    using PELRENIX.Simulator.Objects.Flights;
-    using PELRENIX.Simulator.Objects.StartInfo;
+    using static PELRENIX.Simulator.Objects.Flights;
     using PELRENIX.STB.Messages;
-    using PELRENIX.STB.UAC;
     using PELRENIX.STB.Utilities;
-    using STBClient.Configuration;
-    using Configuration = STBClient.Configuration.Configuration;
 
     #region views
 

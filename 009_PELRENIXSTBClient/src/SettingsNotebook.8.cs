@@ -1,10 +1,7 @@
 namespace PELRENIX.STB.Client
 {
-    using PELRENIX.Simulator.Objects.Aircraft;
-    using PELRENIX.Simulator.Objects.Flights;
-    using PELRENIX.STB.Client.UAC_Configuration;
-    using PELRENIX.STB.Communications.Organiser.StbSettings;
-    using PELRENIX.STB.Duplication_Detection;
+    using static PELRENIX.Simulator.Objects.Aircraft;
+    using static PELRENIX.Simulator.Objects.Flights;
     using PELRENIX.STB.Messages;
     using PELRENIX.STB.Simulator;
     using PELRENIX.STB.Simulator.Names;

@@ -1,13 +1,11 @@
 using System;
 using System.Windows.Forms;
-using PELRENIX.STB.FSObjects;
 using PELRENIX.STB.Messages;
 
 namespace PELRENIX.STB.Client
 {
     public sealed partial class SettingsNotebook : Form
     {
-        StbSettings _settings;
         /// <summary>
         /// While true, every handler below returns without changing _settings, marking values
         /// unsaved or flagging a reconnect.

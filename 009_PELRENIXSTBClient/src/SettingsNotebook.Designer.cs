@@ -23,9 +23,5 @@ namespace PELRENIX.STB.Client
         #region Designer generated code
         #endregion
 
-        private System.Windows.Forms.ComboBox F12HotKeyCommandCtrl;
-        private System.Windows.Forms.ComboBox F11HotKeyCommandCtrl;
-        private System.Windows.Forms.RadioButton aigLogosCtrl;
-        private System.Windows.Forms.CheckBox enableDepartureFlapsCtrl;
     }
 }

@@ -1,7 +1,6 @@
 namespace PELRENIX.STB.Client
 {
     using System.Windows.Forms;
-    using PELRENIX.STB.Common;
 
     public sealed partial class SettingsNotebook : Form
     {
