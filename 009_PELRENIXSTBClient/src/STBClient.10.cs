@@ -160,9 +160,9 @@ namespace PELRENIX.STB.Client
             StbDateTimeAdapter departureLocalDT = new StbDateTimeAdapter((ulong)depZuluAbs, _simTime.timeZoneOffset);
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsUserScheduleUpdate(): departureLocalDT {0}.", departureLocalDT);
-            userFlight[(int)FlightList.DEPARTURE_TIME_ABSOLUTE] = depZuluAbs;
-            userFlight[(int)FlightList.DEPARTURE_TIME] = departureLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NORMAL);
-            userFlight[(int)FlightList.DEPARTURE_WEEKDAY_L] = departureLocalDT.GetDayOfWeek();
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = depZuluAbs;
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NORMAL);
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek();
 
             // Arrival is derived from the departure just calculated, plus the configured arrival
             // schedule offset, so departure must be evaluated first.
@@ -175,9 +175,9 @@ namespace PELRENIX.STB.Client
             StbDateTimeAdapter arrivalLocalDT = new StbDateTimeAdapter((ulong)arrZuluAbs, _simTime.timeZoneOffset);
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsUserScheduleUpdate(): arrivalLocalDT {0}.", arrivalLocalDT);
-            userFlight[(int)FlightList.ARRIVAL_TIME_ABSOLUTE] = arrZuluAbs;
-            userFlight[(int)FlightList.ARRIVAL_TIME] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NORMAL);
-            userFlight[(int)FlightList.ARRIVAL_WEEKDAY_L] = arrivalLocalDT.GetDayOfWeek();
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = arrZuluAbs;
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NORMAL);
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek();
 
             // The pre-board start depends on the new departure time, so it is recalculated after
             // depZuluAbs is known.
@@ -341,12 +341,12 @@ namespace PELRENIX.STB.Client
                 // Remark cells can hold DBNull, so they are checked before casting to string for
                 // the trace.
                 string depRemark = "null";
-                object depRemarkO = userFlightData[(int)FlightList.DEPARTURE_REMARKS];
+                object depRemarkO = userFlightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
                 if (depRemarkO != DBNull.Value)
                     depRemark = (string)depRemarkO;
 
                 string arrRemark = "null";
-                object arrRemarkO = userFlightData[(int)FlightList.ARRIVAL_REMARKS];
+                object arrRemarkO = userFlightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
                 if (arrRemarkO != DBNull.Value)
                     arrRemark = (string)arrRemarkO;
 
@@ -388,12 +388,12 @@ namespace PELRENIX.STB.Client
 
                     // The old runway belongs to the previous airport, so it is cleared here and
                     // assigned again on the next takeoff state.
-                    userFlight[(int)FlightList.DEPARTURE_RUNWAY] = System.DBNull.Value;
-                    userFlight[(int)FlightList.DEPARTURE_AIRPORT_ICAO] = _userAircraft.DepartureAirport.icaoCode;
+                    userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY] = System.DBNull.Value;
+                    userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = _userAircraft.DepartureAirport.icaoCode;
                     if (_liveSettings.foldToUpperCase)
-                        userFlight[(int)FlightList.DEPARTURE_AIRPORT] = _userAircraft.DepartureAirport.description.ToUpper();
+                        userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = _userAircraft.DepartureAirport.description.ToUpper();
                     else
-                        userFlight[(int)FlightList.DEPARTURE_AIRPORT] = _userAircraft.DepartureAirport.description;
+                        userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = _userAircraft.DepartureAirport.description;
                 }
             }
 
@@ -431,12 +431,12 @@ namespace PELRENIX.STB.Client
 
                     // The runway for the old airport is no longer valid and is set again on the
                     // next landing state.
-                    userFlight[(int)FlightList.ARRIVAL_RUNWAY] = System.DBNull.Value;
-                    userFlight[(int)FlightList.ARRIVAL_AIRPORT_ICAO] = _userAircraft.ArrivalAirport.icaoCode;
+                    userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
+                    userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = _userAircraft.ArrivalAirport.icaoCode;
                     if (_liveSettings.foldToUpperCase)
-                        userFlight[(int)FlightList.ARRIVAL_AIRPORT] = _userAircraft.ArrivalAirport.description.ToUpper();
+                        userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = _userAircraft.ArrivalAirport.description.ToUpper();
                     else
-                        userFlight[(int)FlightList.ARRIVAL_AIRPORT] = _userAircraft.ArrivalAirport.description;
+                        userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = _userAircraft.ArrivalAirport.description;
                 }
             }
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FsUserArrivalAirportChanged()");
@@ -560,11 +560,11 @@ namespace PELRENIX.STB.Client
                 Language.Dialogue("CreateFlightRecord: _aiDataTable is null", Language.MsgSeverity.ERROR, this);
             DataRow flightData = _aiDataTable.NewRow();
 
-            //FlightList.INTERNAL_DATA
+            //(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS
             InternalData intData = new InternalData();
-            flightData[(int)FlightList.INTERNAL_DATA] = intData;
+            flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = intData;
 
-            flightData[(int)FlightList.OBJECT_ID] = fsObjectId;
+            flightData[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = fsObjectId;
             if (aiFlightSched != null)
             {
                 intData.scheduleId = aiFlightSched.id;
@@ -590,23 +590,23 @@ namespace PELRENIX.STB.Client
                 intData.scheduleType = SCHEDULE_TYPE.BGL;
             }
 
-            flightData[(int)FlightList.ARRIVAL_AIRPORT_ICAO] = fsData.arrivalIcao;
-            flightData[(int)FlightList.DEPARTURE_AIRPORT_ICAO] = fsData.departureIcao;
-            flightData[(int)FlightList.ATC_ID] = fsData.atcID;
+            flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = fsData.arrivalIcao;
+            flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = fsData.departureIcao;
+            flightData[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] = fsData.atcID;
 
-            flightData[(int)FlightList.AIRLINE_PUBLIC] = callsign;
+            flightData[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = callsign;
             intData.slewActive = Convert.ToBoolean(fsData.isSlewActive);
             intData.fsAircraftName = acType;
             intData.scheduleTimeZone = fsData.timeZone;
 
             InterpretIntitialAircraftState(flightData, ref fsData, intData);
 
-            flightData[(int)FlightList.FLIGHT_TYPE] = airlineData.flightType;
+            flightData[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = airlineData.flightType;
             intData.flightType = airlineData.flightType;
             // Remarks always start from SCHEDULED with the SCHEDULED flight type, whatever the
             // airline's flight type; later state changes replace them.
-            flightData[(int)FlightList.ARRIVAL_REMARKS] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.SCHEDULED, FLIGHT_TYPE.SCHEDULED);
-            flightData[(int)FlightList.DEPARTURE_REMARKS] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.SCHEDULED, FLIGHT_TYPE.SCHEDULED);
+            flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.SCHEDULED, FLIGHT_TYPE.SCHEDULED);
+            flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.SCHEDULED, FLIGHT_TYPE.SCHEDULED);
 
             string fightNumber;
             // Flights with a schedule take the flight number from its flight plan; others use the
@@ -623,27 +623,27 @@ namespace PELRENIX.STB.Client
 
             if (_liveSettings.foldToUpperCase)
             {
-                flightData[(int)FlightList.ARRIVAL_AIRPORT] = arrivalAirport.description.ToUpper();
-                flightData[(int)FlightList.DEPARTURE_AIRPORT] = departureAirport.description.ToUpper();
-                flightData[(int)FlightList.AIRCRAFT_TYPE] = aircraftType.ToUpper();
-                flightData[(int)FlightList.AIRCRAFT_TITLE] = fsData.aircraftTitle.ToUpper();
-                flightData[(int)FlightList.AIRLINE_NAME] = airlineData.publicAirlineName.ToUpper();
-                flightData[(int)FlightList.FLIGHT_TYPE_S] = Aircraft.getNlsFlightType(airlineData.flightType).ToUpper();
-                flightData[(int)FlightList.SQUAWK] = "no data".ToUpper();
+                flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = arrivalAirport.description.ToUpper();
+                flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = departureAirport.description.ToUpper();
+                flightData[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = aircraftType.ToUpper();
+                flightData[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = fsData.aircraftTitle.ToUpper();
+                flightData[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = airlineData.publicAirlineName.ToUpper();
+                flightData[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Aircraft.getNlsFlightType(airlineData.flightType).ToUpper();
+                flightData[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = "no data".ToUpper();
                 if (timeCode != null)
-                    flightData[(int)FlightList.FLIGHT_NUMBER] = timeCode.ToUpper();
+                    flightData[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = timeCode.ToUpper();
             }
             else
             {
-                flightData[(int)FlightList.ARRIVAL_AIRPORT] = arrivalAirport.description;
-                flightData[(int)FlightList.DEPARTURE_AIRPORT] = departureAirport.description;
-                flightData[(int)FlightList.AIRCRAFT_TYPE] = aircraftType;
-                flightData[(int)FlightList.AIRCRAFT_TITLE] = fsData.aircraftTitle;
-                flightData[(int)FlightList.AIRLINE_NAME] = airlineData.publicAirlineName;
-                flightData[(int)FlightList.FLIGHT_TYPE_S] = Aircraft.getNlsFlightType(airlineData.flightType);
-                flightData[(int)FlightList.SQUAWK] = "no data";
+                flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = arrivalAirport.description;
+                flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = departureAirport.description;
+                flightData[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = aircraftType;
+                flightData[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = fsData.aircraftTitle;
+                flightData[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = airlineData.publicAirlineName;
+                flightData[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Aircraft.getNlsFlightType(airlineData.flightType);
+                flightData[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = "no data";
                 if (timeCode != null)
-                    flightData[(int)FlightList.FLIGHT_NUMBER] = timeCode;
+                    flightData[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = timeCode;
             }
 
             if (TraceLogEx.traceSwitch.TraceVerbose) WriteNewFlightMessage("< CreateFlightRecord: ", flightData);
@@ -652,12 +652,12 @@ namespace PELRENIX.STB.Client
 
         private void ConfigureNonBglRecord(DataRow flight, InternalData intData, ref AI_FIXED_DATA_GROUP aiData)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ConfigureNonBglRecord() ObjectId:" + flight[(int)FlightList.OBJECT_ID].ToString());
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ConfigureNonBglRecord() ObjectId:" + flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID].ToString());
             // long.MaxValue stands for "no time", so flights without a time sort after all timed
             // ones; both are overwritten below only when the defaults are switched on and the
             // aircraft is not asleep.
-            flight[(int)FlightList.DEPARTURE_TIME_ABSOLUTE] = long.MaxValue;
-            flight[(int)FlightList.ARRIVAL_TIME_ABSOLUTE] = long.MaxValue;
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = long.MaxValue;
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = long.MaxValue;
             if (aiData.fsState != "sleep")
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ConfigureNonBglRecord TimeDefaults: defaultNonBglArrTime {0}, defaultNonBglDepTime {1}",
@@ -665,19 +665,19 @@ namespace PELRENIX.STB.Client
                 if (_liveSettings.defaultNonBglDepTime)
                 {
                     if (aiData.fsState == "enroute")
-                        flight[(int)FlightList.DEPARTURE_TIME_ABSOLUTE] = aiData.absoluteTime - (10 * 60 * 60); //Aircraft journey, to maximise chance of scrolling to it, give it a start time of 10 hours.
+                        flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = aiData.absoluteTime - (10 * 60 * 60); //Aircraft journey, to maximise chance of scrolling to it, give it a start time of 10 hours.
                     else
-                        flight[(int)FlightList.DEPARTURE_TIME_ABSOLUTE] = aiData.absoluteTime;
+                        flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = aiData.absoluteTime;
                 }
 
                 if (_liveSettings.defaultNonBglArrTime)
-                    flight[(int)FlightList.ARRIVAL_TIME_ABSOLUTE] = aiData.absoluteTime;
+                    flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = aiData.absoluteTime;
             }
-            flight[(int)FlightList.ARRIVAL_TIME] = "??:??";
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = "??:??";
             // UInt16.MaxValue stands for an unknown weekday, alongside the "??:??" time text.
-            flight[(int)FlightList.ARRIVAL_WEEKDAY_L] = (UInt16)UInt16.MaxValue;
-            flight[(int)FlightList.DEPARTURE_TIME] = "??:??";
-            flight[(int)FlightList.DEPARTURE_WEEKDAY_L] = (UInt16)UInt16.MaxValue;
+            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = (UInt16)UInt16.MaxValue;
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = "??:??";
+            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = (UInt16)UInt16.MaxValue;
             // A non-BGL flight has no pre-board time, so it never reaches BOARDING through
             // IsBoarding.
             intData.preBoardStartTimeA = long.MaxValue;
@@ -694,30 +694,30 @@ namespace PELRENIX.STB.Client
             // after absoluteTime; the offset is not added to the departure.
             int aiEstTravelTime = (int)fsData.estArrival + _liveSettings.arrivalScheduleOffset;
             long arrZuluAbs = fsData.absoluteTime + aiEstTravelTime;
-            flight[(int)FlightList.ARRIVAL_TIME_ABSOLUTE] = arrZuluAbs;
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = arrZuluAbs;
 
             long depZuluAbs = fsData.absoluteTime + fsData.estDeparture;
-            flight[(int)FlightList.DEPARTURE_TIME_ABSOLUTE] = depZuluAbs;
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = depZuluAbs;
 
             //deal with departures
             StbDateTimeAdapter depDate = new StbDateTimeAdapter((ulong)depZuluAbs, fsData.timeZone);
-            flight[(int)FlightList.DEPARTURE_WEEKDAY_L] = depDate.GetDayOfWeek();
+            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = depDate.GetDayOfWeek();
             string depTime = depDate.FormatForFlightList((ulong)fsData.absoluteTime, fsData.timeZone, RoundingMethod.NORMAL);
 
             //deal with arrivals
             StbDateTimeAdapter arrDate = new StbDateTimeAdapter((ulong)arrZuluAbs, fsData.timeZone); 
-            flight[(int)FlightList.ARRIVAL_WEEKDAY_L] = arrDate.GetDayOfWeek();
+            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrDate.GetDayOfWeek();
             string arrTime = arrDate.FormatForFlightList((ulong)fsData.absoluteTime, fsData.timeZone, RoundingMethod.NORMAL);
 
             if (_liveSettings.foldToUpperCase)
             {
-                flight[(int)FlightList.ARRIVAL_TIME] = arrTime.ToUpper();
-                flight[(int)FlightList.DEPARTURE_TIME] = depTime.ToUpper();   
+                flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrTime.ToUpper();
+                flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = depTime.ToUpper();   
             }
             else
             {
-                flight[(int)FlightList.ARRIVAL_TIME] = arrTime;
-                flight[(int)FlightList.DEPARTURE_TIME] = depTime;
+                flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrTime;
+                flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = depTime;
             }
 
             return depZuluAbs;

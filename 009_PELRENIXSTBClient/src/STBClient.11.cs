@@ -87,7 +87,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+                InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 if (internalData.scheduleId == 0)
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -147,7 +147,7 @@ namespace PELRENIX.STB.Client
             {
                 // A visibility of -1 only silences the trace for UT2 flights without a schedule;
                 // it does not change what is removed.
-                int visibility = (int)flight[(int)AI_DATA_TABLE_COLUMNS.CAMERA_VISIBILITY];
+                int visibility = (int)flight[(int)AI_DATA_TABLE_COLUMNS.UT2_DB_ID];
                 
                 schedId = intData.scheduleId;
                 if (visibility != -1 && schedId == 0 && TraceLogEx.traceSwitch.TraceVerbose)
@@ -219,7 +219,7 @@ namespace PELRENIX.STB.Client
             }
 
             flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = newFsObjectId;
-            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             if (intData.scheduleId == 0)
             {
@@ -364,19 +364,19 @@ namespace PELRENIX.STB.Client
                 return "Unknown";
 
             StringBuilder builder = new StringBuilder();
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.CALLSIGN]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME]);
             builder.Append(" ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER]);
             builder.Append(" (");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE]);
             builder.Append(") ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO]);
             builder.Append(" ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_NAME]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION]);
             builder.Append(" to ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO]);
             builder.Append(" ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_NAME]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION]);
             builder.Append(" (Simulator Object ID #");
             builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID]);
             builder.Append("#)");
@@ -484,7 +484,7 @@ namespace PELRENIX.STB.Client
 
             foreach(DataRow flight in flights) 
             {
-                InternalData fiData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+                InternalData fiData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
                 // Only aircraft on rollout at the same airport and runway, and nearer by arrival
                 // distance, are compared. The gap is measured from the arriving aircraft's
@@ -524,7 +524,7 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write("> WarpToParking: Object #{0}# is warped to the gate due to {1}", fsObjectId, reason);
 
-            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             // Only BGL flights are guarded against a second warp. For other schedule types a
             // repeat call runs through again.
@@ -541,21 +541,21 @@ namespace PELRENIX.STB.Client
             intData.deletedByFlightControl = true;
             
             String callsign = null;
-            if (flight[(int)AI_DATA_TABLE_COLUMNS.CALLSIGN] != DBNull.Value)
-                callsign = (String)flight[(int)AI_DATA_TABLE_COLUMNS.CALLSIGN];
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] != DBNull.Value)
+                callsign = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
             String aircraftType = null;
-            if (flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT] != DBNull.Value)
-                aircraftType = (String)flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT];
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] != DBNull.Value)
+                aircraftType = (String)flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE];
             String flightNumber = null;
-            if (flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER] != DBNull.Value)
-                flightNumber = (String)flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER];
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] != DBNull.Value)
+                flightNumber = (String)flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER];
             
             String arrivalAirport = null, arrivalAirportName = null;
             if (flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] != DBNull.Value)
             {
                 arrivalAirport = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
                 // The name is read only when the ICAO code is present; otherwise both stay null.
-                arrivalAirportName = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_NAME];
+                arrivalAirportName = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION];
             }
 
             // The order of these insertions must match the placeholders of every WARP_TO_PARKING
@@ -654,7 +654,7 @@ namespace PELRENIX.STB.Client
         {
             // Find flight 
             DataRow flight = _aiDataTable.Rows.Find(fsObjectId);
-            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             // Assumed scheduled flights. 
             // Only update if TB has not already retrieved the flight number
@@ -664,8 +664,8 @@ namespace PELRENIX.STB.Client
             {
                 // The displayed number is rebuilt around the airline's IATA code, so the AIRLINE
                 // column must hold a string.
-                String newFlightNumber = MakeFlightCode((string)flight[(int)AI_DATA_TABLE_COLUMNS.AIRLINE], intData.flightType, flightNumber);
-                flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER] = (Object)newFlightNumber;
+                String newFlightNumber = MakeFlightCode((string)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME], intData.flightType, flightNumber);
+                flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = (Object)newFlightNumber;
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write("FSFlightNumber: SPOT flight number TB:{0}, Sim:{1}, Object:#{2}#", intData.fsFlightNumber, flightNumber, fsObjectId);
                 intData.fsFlightNumber = flightNumber;

@@ -80,7 +80,7 @@ namespace PELRENIX.STB.Client
 					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.TAXIING;
 					if (updateAll)
 					{
-						flight[FL_BOARDING_GATE] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = System.DBNull.Value;
 						// Departure flaps are set once per taxi out, and only for AI aircraft. The
 						// flag records that they must be retracted after departure.
 						if (_liveSettings.isDepartureFlapsEnabled && fsObjectId != UserAircraft.simObjectId.GetValueOrDefault())
@@ -133,7 +133,7 @@ namespace PELRENIX.STB.Client
 					if (updateAll)
 					{
 						internalData.delayedArrival = true;
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 						internalData.arrivalRunway = null;
 						// Reset so that separation can be enforced again when the aircraft comes
 						// in for another landing.
@@ -147,7 +147,7 @@ namespace PELRENIX.STB.Client
 					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
 					if (updateAll)
 					{
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 						internalData.arrivalRunway = null;
 						if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the gate for all flights except user aircraft.
 							RequestFsAiArrivalGate(fsObjectId, false);
@@ -157,7 +157,7 @@ namespace PELRENIX.STB.Client
 					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
 					if (updateAll)
 					{
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 						if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the gate for all flights except user aircraft.
 							RequestFsAiArrivalGate(fsObjectId, false);
 					}
@@ -166,7 +166,7 @@ namespace PELRENIX.STB.Client
 					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
 					if (updateAll)
 					{
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 						internalData.arrivalRunway = null;
 						internalData.postFlightTimeA = _simTime.absoluteTime;
 					}
@@ -186,9 +186,9 @@ namespace PELRENIX.STB.Client
 					else
 					{
 						newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.EN_ROUTE;
-						// FL_TIMEAB must hold an Int64, because a DBNull or other type throws on
+						// (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME must hold an Int64, because a DBNull or other type throws on
 						// this cast.
-						Int64 departureTime = (Int64)flight[FL_TIMEAB];
+						Int64 departureTime = (Int64)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
 						newNormalisedDepartureState = InterpretSleepingDeparture(fsObjectId, internalData, departureTime);
 						if (newNormalisedDepartureState == NORMALISED_DEPARTURE_STATE.DELAYED)
 							internalData.delayedTimeA = _simTime.absoluteTime;
@@ -197,7 +197,7 @@ namespace PELRENIX.STB.Client
 				case "arrival sleep":
 					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE;
 					if (updateAll)
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 					break;
 				case "departure sleep":
 					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.EN_ROUTE;
@@ -229,7 +229,7 @@ namespace PELRENIX.STB.Client
 					SetDepartureRemark(flight, internalData, newNormalisedDepartureState);
 
 				internalData.fsState = fsState;
-				flight[FL_SIMSTATUS] = TranslateFSState(fsState); // Real aircraft status reported from simulator
+				flight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState(fsState); // Real aircraft status reported from simulator
 			}
 			else
 			{
@@ -272,7 +272,7 @@ namespace PELRENIX.STB.Client
 			else
 			{
 				String newRemarks = TranslateArrivalState(normalisedState, internalData.flightType);
-				flight[FL_REMARKS] = newRemarks;
+				flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = newRemarks;
 				internalData.normalisedArrivalState = normalisedState;
 			}
 		}
@@ -290,7 +290,7 @@ namespace PELRENIX.STB.Client
 				newRemarks = MakeLandedAtRemark((ulong)_simTime.absoluteTime, internalData);
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 				{
-					UInt32 aiObjectId = (UInt32)(UInt32)flight[FL_AI_OBJECT_ID];
+					UInt32 aiObjectId = (UInt32)(UInt32)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 					TraceLogEx.Write("SetLandedRemark: Created synthetic remark {0} for AI #{1}#", newRemarks, aiObjectId);
 				}
 			}
@@ -298,14 +298,14 @@ namespace PELRENIX.STB.Client
 			{ // We saw this flight in any arrival state, we'll call it the arrival time and put the remark in.
 				internalData.landedAtTimeA = (ulong)_simTime.absoluteTime;
 				newRemarks = MakeLandedAtRemark((ulong)_simTime.absoluteTime, internalData);
-				flight[FL_REMARKS] = newRemarks;
+				flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = newRemarks;
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 				{
-					UInt32 aiObjectId = (UInt32)(UInt32)flight[FL_AI_OBJECT_ID];
+					UInt32 aiObjectId = (UInt32)(UInt32)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 					TraceLogEx.Write("SetLandedRemark: Created event witnessed remark {0} for AI #{1}#.", newRemarks, aiObjectId);
 				}
 			}
-			flight[FL_REMARKS] = newRemarks;
+			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = newRemarks;
 			internalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
 		}
 
@@ -320,7 +320,7 @@ namespace PELRENIX.STB.Client
 			else
 			{
 				String newRemarks = TranslateDepartureState(normalisedState, internalData.flightType);
-				flight[FL_REMARKS_D] = newRemarks;
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = newRemarks;
 				internalData.normalisedDepartureState = normalisedState;
 			}
 		}
@@ -336,8 +336,8 @@ namespace PELRENIX.STB.Client
 			// is derived from the schedule.
 			if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.UNKNOWN))
 			{
-				Int64 departureTime = (Int64)flight[FL_TIMEAB];
-				// Int64.MaxValue in FL_TIMEAB marks a flight with no expected departure time; such
+				Int64 departureTime = (Int64)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
+				// Int64.MaxValue in (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME marks a flight with no expected departure time; such
 				// a flight keeps the plain departed remark with no time.
 				if (!departureTime.Equals(Int64.MaxValue))  // Don't do anything if expected departure is void (e.g. a UT2 flight plan)
 				{
@@ -371,7 +371,7 @@ namespace PELRENIX.STB.Client
 				newRemarks = MakeDepartedAtRemark((ulong)_simTime.absoluteTime, internalData);
 			}
 
-			flight[FL_REMARKS_D] = newRemarks;
+			flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = newRemarks;
 			internalData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.DEPARTED;
 		}
 
@@ -417,8 +417,8 @@ namespace PELRENIX.STB.Client
 
 			if (internalData.scheduleType == SCHEDULE_TYPE.UT2)
 			{
-				string origin = (string)flight[FL_ORIGINATOR];
-				string uikType = (string)flight[FL_AIRCRAFT];
+				string origin = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
+				string uikType = (string)flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
 				ExternalSharing.PlaneInfo pi = new ExternalSharing.PlaneInfo();
 
 				if (internalData.ut2ScheduleType == PELRENIX.Simulator.Objects.Flights.UT2_SCHEDULE_TYPE.WEEKLY)
@@ -448,29 +448,29 @@ namespace PELRENIX.STB.Client
 				DataRow newFlight = _aiDataTable.NewRow();
 				InternalData newInternalData = new InternalData();
 				
-				newFlight[FL_AI_OBJECT_ID] = fsObjectId;
-				newFlight[FL_INSTANCE_DATA] = newInternalData;
-				newFlight[FL_AIRCRAFT] = flight[FL_AIRCRAFT];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = fsObjectId;
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = newInternalData;
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
 				newFlight[14] = flight[14];
 				newFlight[4] = flight[4];
-				newFlight[FL_ALTITUDE] = flight[FL_ALTITUDE];
-				newFlight[FL_ORIGINATOR] = flight[FL_ORIGINATOR];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE] = flight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
 				newFlight[15] = flight[15];
 				// The departure boards at the gate where the arrival parked.
-				newFlight[FL_BOARDING_GATE] = flight[FL_ARRIVAL_GATE];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
 				newFlight[35] = flight[35];
-				newFlight[FL_HEADING] = flight[FL_HEADING];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.HEADING] = flight[(int)AI_DATA_TABLE_COLUMNS.HEADING];
 				newFlight[24] = flight[24];
 				newFlight[3] = flight[3];
 				// The old destination airport becomes the departure airport of the new row. The
 				// airport must be in the cache, or description throws.
-				String departureAirport = (String)flight[FL_DEST_AIRPORT];
-				newFlight[FL_DEPARTURE_AIRPORT] = departureAirport;
+				String departureAirport = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = departureAirport;
 				Airport depAirport = _cacheManager.airports.Get(departureAirport, false);
 				if (_liveSettings.foldToUpperCase)
-					newFlight[FL_DEPARTURE_AIRPORT_NAME] = depAirport.description.ToUpper();
+					newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = depAirport.description.ToUpper();
 				else
-					newFlight[FL_DEPARTURE_AIRPORT_NAME] = depAirport.description;
+					newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = depAirport.description;
 
 				newInternalData.coordinates = internalData.coordinates;
 				newInternalData.flightType = internalData.flightType;
@@ -527,7 +527,7 @@ namespace PELRENIX.STB.Client
 				return;
 			}
 
-			InternalData internalData = (InternalData)flight[FL_INSTANCE_DATA];
+			InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
 			// Forcing "slew" makes a slewed aircraft leave its normalised states unchanged.
 			if (internalData.slewActive) // is this aircraft being slewed?
@@ -562,10 +562,10 @@ namespace PELRENIX.STB.Client
 			}
 
 			// Update latest aircraft status
-			flight[FL_GROUND_SPEED] = data.speed;
-			flight[FL_HEADING] = data.heading;
-			flight[FL_ALTITUDE] = data.altitude;
-			flight[FL_COM1FREQUENCY] = data.com1Frequency;
+			flight[(int)AI_DATA_TABLE_COLUMNS.SPEED] = data.speed;
+			flight[(int)AI_DATA_TABLE_COLUMNS.HEADING] = data.heading;
+			flight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE] = data.altitude;
+			flight[(int)AI_DATA_TABLE_COLUMNS.COM1_FREQUENCY] = data.com1Frequency;
 
 			double distanceFromUserAircraft;
 			// Distance from the user aircraft is shown only when the aircraft is more than 100 ft
@@ -575,12 +575,12 @@ namespace PELRENIX.STB.Client
 			{
 				distanceFromUserAircraft = _userAircraft.CalculateDistance(data.latitude, data.longitude, data.altitude);
 				if (distanceFromUserAircraft == -1) // Indicates we couldn't find one of the two aircraft.
-					flight[FL_DISTANCE_FROM_OP] = System.DBNull.Value;
+					flight[(int)AI_DATA_TABLE_COLUMNS.USER_AI_DISTANCE] = System.DBNull.Value;
 				else
-					flight[FL_DISTANCE_FROM_OP] = Math.Round(distanceFromUserAircraft, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
+					flight[(int)AI_DATA_TABLE_COLUMNS.USER_AI_DISTANCE] = Math.Round(distanceFromUserAircraft, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
 			}
 			else
-				flight[FL_DISTANCE_FROM_OP] = System.DBNull.Value;
+				flight[(int)AI_DATA_TABLE_COLUMNS.USER_AI_DISTANCE] = System.DBNull.Value;
 
 
 			internalData.coordinates.latitude = data.latitude;
@@ -590,11 +590,11 @@ namespace PELRENIX.STB.Client
 				return; // plane checkers are virtual aircraft and dont need distance or intersection updates
 
 			//Update arrival data
-			String airportThreeLetterCode = (string)flight[FL_DEST_AIRPORT];
+			String airportThreeLetterCode = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 			Airport departureAirport = _cacheManager.airports.Get(airportThreeLetterCode, true);
 			double arrivalDistance = departureAirport.CalculateArrivalDistance(internalData, data.latitude, data.longitude);
 
-			flight[FL_ARRIVAL_DISTANCE] = Math.Round(arrivalDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
+			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE] = Math.Round(arrivalDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
 			// Separation is enforced once per approach inside the warp decision distance. A
 			// go-around clears the flag again.
 			if (_liveSettings.enforceApproachSeparation && arrivalDistance < _liveSettings.warpDecisionPoint && ! internalData.mimimumSeparationChecked)  // Make sure we only do this once.
@@ -604,13 +604,13 @@ namespace PELRENIX.STB.Client
 			}
 	 
 			//Update departure data
-			String destinationAirport = (String)flight[FL_DEPARTURE_AIRPORT];
+			String destinationAirport = (String)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 			Airport airportObj = _cacheManager.airports.Get(destinationAirport, true);
 			double departureDistance = airportObj.CalculateDepartureDistance(internalData, data.latitude, data.longitude);
 			// A departure distance of exactly zero leaves the previous value in place instead of
 			// overwriting it.
 			if (departureDistance != 0.0)	
-				flight[FL_DEPARTURE_DISTANCE] = Math.Round(departureDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE] = Math.Round(departureDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
 		}
 
 		//true returned indicates that the passed DataRow has been deleted; false indicates the row stays in the table.
@@ -663,8 +663,8 @@ namespace PELRENIX.STB.Client
 				TraceLogEx.Write("FSArrivalParking: Flight #{0}# has arrival gate value {1}", aiObjectID, parkingSpot);
 			
 			String newParkingSpot =	NormalizeParkingData(parkingSpot);
-			flight[FL_ARRIVAL_GATE] = newParkingSpot;
-			InternalData internalData = (InternalData)flight[FL_INSTANCE_DATA];
+			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = newParkingSpot;
+			InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 			// The gate is requested only after the runway, so once the gate is known the runway is
 			// no longer needed.
 			internalData.arrivalRunway = null; // Clear the arrival runway if we have the parking gate as the request is made after receivage of the runway.
@@ -714,12 +714,12 @@ namespace PELRENIX.STB.Client
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("FSDepartureParking: Flight #{0}# has departure gate value {1}", aiObjectID, parkingSpot);
 			String newParkingSpot = NormalizeParkingData(parkingSpot);
-			flight[FL_BOARDING_GATE] = newParkingSpot;
+			flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = newParkingSpot;
 		}
 
 		private Parking GetDepartureParkingObject(DataRow theFlight, string parkingName)
 		{
-			String departureAirport = (String)theFlight[FL_DEPARTURE_AIRPORT];
+			String departureAirport = (String)theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 			Airport airport = _cacheManager.airports.Get(departureAirport, false);
 			Parking p = airport.GetParking(parkingName);
 			return p;
@@ -727,7 +727,7 @@ namespace PELRENIX.STB.Client
 
 		private Parking GetArrivalParkingObject(DataRow theFlight, string parkingName)
 		{
-			String destinationAirport = (String)theFlight[FL_DEST_AIRPORT];
+			String destinationAirport = (String)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 			Airport airport = _cacheManager.airports.Get(destinationAirport, false);
 			Parking p = airport.GetParking(parkingName);
 			return p;
@@ -745,8 +745,8 @@ namespace PELRENIX.STB.Client
 
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("FSArrivalRunway: Flight {0} has arrival runway value {1}", aiObjectID, runway);
-			flight[FL_INSTRUCTIONS] = runway;
-			InternalData internalData = (InternalData)flight[FL_INSTANCE_DATA];
+			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = runway;
+			InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 			internalData.arrivalRunway = GetArrivalRunwayObject(flight, runway);
 		}
 		#endregion

@@ -36,7 +36,7 @@ namespace PELRENIX.STB.Client
 			{
 				// Retrieve the current activeSimRunway value from the DB
 				string currentActiveSimRunway = null;
-				object currentActiveSimRunwayRaw = aiRecord[(int)AI_DATA_TABLE_COLUMNS.ACTIVE_SIM_RUNWAY];
+				object currentActiveSimRunwayRaw = aiRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY];
 				// A DBNull cell is treated as null. Any non-null runway therefore counts as a
 				// change on the first report for a flight.
 				if (currentActiveSimRunwayRaw != System.DBNull.Value) 
@@ -59,11 +59,11 @@ namespace PELRENIX.STB.Client
 						}
 						
 						// Update the cache   
-						aiRecord[(int)AI_DATA_TABLE_COLUMNS.ACTIVE_SIM_RUNWAY] = runway;
+						aiRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY] = runway;
 
 						// This is a direct cast, so the INTERNAL_DATA column must hold a
 						// Flights.InternalData for every listed flight.
-						PELRENIX.Simulator.Objects.Flights.InternalData internalData = (PELRENIX.Simulator.Objects.Flights.InternalData)aiRecord[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+						PELRENIX.Simulator.Objects.Flights.InternalData internalData = (PELRENIX.Simulator.Objects.Flights.InternalData)aiRecord[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 						// Update the model of the object...
 						internalData.departureRunway = GetDepartureRunwayObject(aiRecord, runway);
 					}
@@ -75,7 +75,7 @@ namespace PELRENIX.STB.Client
 		private Runway GetDepartureRunwayObject(DataRow theFlight, string runway)
 		{
 			// The departure runway is resolved against the flight's ORIGIN airport.
-			string origin = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ORIGIN];
+			string origin = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 			Airport aiObjectAirport = _cacheManager.airports.Get(origin, false);
 			Runway rw = aiObjectAirport.GetRunway(runway);
 
@@ -87,7 +87,7 @@ namespace PELRENIX.STB.Client
 		{
 			// The arrival runway is resolved against the flight's DESTINATION airport, despite the
 			// local variable's name.
-			string origin = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DESTINATION];
+			string origin = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 			Airport aiObjectAirport = _cacheManager.airports.Get(origin, false);
 			Runway rw = aiObjectAirport.GetRunway(runway);
 
@@ -142,7 +142,7 @@ namespace PELRENIX.STB.Client
 			string stateDescription = TranslateDepartureState(newValue, internalData.flightType);                        
 			movement[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = stateDescription;
 			
-			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Update Object #{0}#: Column {1} Value {2}", movement[(int)AI_DATA_TABLE_COLUMNS.OBJECT_ID], AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION, stateDescription);
+			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Update Object #{0}#: Column {1} Value {2}", movement[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID], AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION, stateDescription);
         
 		} 
 
@@ -159,7 +159,7 @@ namespace PELRENIX.STB.Client
 			// Display the textual description
 			string stateDescription = TranslateArrivalState(newValue, internalData.flightType);                        
 			movement[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = stateDescription;	
-			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Update Object #{0}#: Column {1} Value {2}", movement[(int)AI_DATA_TABLE_COLUMNS.OBJECT_ID], AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION, stateDescription);
+			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Update Object #{0}#: Column {1} Value {2}", movement[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID], AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION, stateDescription);
 		} 
 		#endregion
 	
@@ -611,13 +611,13 @@ namespace PELRENIX.STB.Client
 			}
 			else
 			{
-				object userLatitudeValue = aiRecord[(int)AI_DATA_TABLE_COLUMNS.USER_AIRCRAFT_LATITUDE];
+				object userLatitudeValue = aiRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE];
 				double userLatitude;
-				// A missing user latitude or longitude is treated as 0.
+				// A missing arrival or departure distance is treated as 0; the nearer airport is observed.
 				if (userLatitudeValue == DBNull.Value) userLatitude = 0;
 				else userLatitude = (double)userLatitudeValue;
 
-				object userLongitudeValue = aiRecord[(int)AI_DATA_TABLE_COLUMNS.USER_AIRCRAFT_LONGITUDE];
+				object userLongitudeValue = aiRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE];
 				double userLongitude;
 				if (userLongitudeValue == DBNull.Value) userLongitude = 0;
 				else userLongitude = (double)userLongitudeValue;
@@ -625,11 +625,11 @@ namespace PELRENIX.STB.Client
 				string airportCode;
 				if(userLatitude <= userLongitude)
 				{
-					airportCode = (string)aiRecord[(int)AI_DATA_TABLE_COLUMNS.DESTINATION];
+					airportCode = (string)aiRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 				}
 				else
 				{                
-					airportCode = (string)aiRecord[(int)AI_DATA_TABLE_COLUMNS.ORIGIN];
+					airportCode = (string)aiRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 				}
 
 				// The observer is placed at the chosen airport's position, raised 400 above its
@@ -661,20 +661,20 @@ namespace PELRENIX.STB.Client
 		private AirportBean GetCurrentAirportAndRunway(DataRow theFlight)
 		{
 			// Does not work well in go arounds
-		    object currentArrRunwayRaw = theFlight[(int) AI_DATA_TABLE_COLUMNS.ALLOCATED_ARRIVAL_RUNWAY];
+		    object currentArrRunwayRaw = theFlight[(int) AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY];
             // The runway held in ACTIVE_SIM_RUNWAY is used as the departure runway.
-            object currentDepRunwayRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.ACTIVE_SIM_RUNWAY];
+            object currentDepRunwayRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY];
 
 		    // The arrival runway is checked first, so it wins when both runways are set. Null is
 		    // returned only when neither is set.
 		    if (currentArrRunwayRaw != DBNull.Value) //assume arrival runway
             {
-                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DESTINATION],
+                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO],
                                             (string) currentArrRunwayRaw );
             }
             else if (currentDepRunwayRaw != DBNull.Value) //assume departure runway
             {
-                return new AirportBean((string) theFlight[(int) AI_DATA_TABLE_COLUMNS.ORIGIN],
+                return new AirportBean((string) theFlight[(int) AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO],
                                             (string) currentDepRunwayRaw);
             }
             else return null;
@@ -690,19 +690,19 @@ namespace PELRENIX.STB.Client
         /// <returns>An AirportBean containing Airport ICAO string and parking.</returns>
         private AirportBean GetCurrentAirportAndParking(DataRow theFlight)
         {
-            object currentArrParkingRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.ALLOCATED_ARRIVAL_PARKING];
-            object currentDepParkingRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.ALLOCATED_DEPARTURE_PARKING];
+            object currentArrParkingRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            object currentDepParkingRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
 
             // The arrival parking is checked first, so it wins when both are set. Null is returned
             // only when neither is set.
             if (currentArrParkingRaw != DBNull.Value) //assume arrival parking
             {
-                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DESTINATION],
+                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO],
                                             (string)currentArrParkingRaw);
             }
             else if (currentDepParkingRaw != DBNull.Value) //assume departure parking
             {
-                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ORIGIN],
+                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO],
                                             (string)currentDepParkingRaw);
             }
             else return null;

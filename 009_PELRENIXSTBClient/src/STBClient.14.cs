@@ -406,7 +406,7 @@ namespace PELRENIX.STB.Client
                     break;
                 }
 
-                InternalData rowOfInternalData = (InternalData)rowOfDeparting[(int)AI_DATA_TABLE_COLUMNS.ird];
+                InternalData rowOfInternalData = (InternalData)rowOfDeparting[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 replacementObjectId = rowOfInternalData.replacedBy;
 
                 if (replacementObjectId == 0)
@@ -464,22 +464,22 @@ namespace PELRENIX.STB.Client
             //Build a list of flight candidates in their various states, but only those which fitted the time settings
             foreach (DataRow rw in _aiDataTable.Rows)
             {
-                InternalData ird = (InternalData)rw[(int)AI_DATA_TABLE_COLUMNS.ird];
-                uint flightObjectId = (uint)rw[(int)AI_DATA_TABLE_COLUMNS.flightObjectId];
+                InternalData ird = (InternalData)rw[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
+                uint flightObjectId = (uint)rw[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 // The user's own aircraft is never a candidate. When simObjectId has no value,
                 // GetValueOrDefault gives 0, which then only excludes a row whose id is 0.
                 if (flightObjectId == UserAircraft.simObjectId.GetValueOrDefault())
                     continue;
 
-                String departureAirport = (string)rw[(int)AI_DATA_TABLE_COLUMNS.departureAirport];
-                String arrivalAirport = (string)rw[(int)AI_DATA_TABLE_COLUMNS.arrivalAirport];
+                String departureAirport = (string)rw[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+                String arrivalAirport = (string)rw[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 
                 // Parked local flights are only those whose state lies strictly between UNSET and
                 // BOUGHT. They must also be scheduled later than now plus the limit. The limit is
                 // in minutes and is scaled to seconds. Example: a limit of 30 means a schedule
                 // beyond absoluteTime + 1800.
-                if (aDialogue.DeleteLocalParkedAI.Checked && departureAirport == selAirportCode && ird.normalisedDepartureState > NORMALISED_DEPARTURE_STATE.UNSET && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.BOUGHT && (long)rw[(int)AI_DATA_TABLE_COLUMNS.scheduledTime] > (_simTime.absoluteTime + (localDepartureLimit * 60)))
+                if (aDialogue.DeleteLocalParkedAI.Checked && departureAirport == selAirportCode && ird.normalisedDepartureState > NORMALISED_DEPARTURE_STATE.UNSET && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.BOUGHT && (long)rw[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] > (_simTime.absoluteTime + (localDepartureLimit * 60)))
                 {
                     deleteObjectIds.Add(flightObjectId);
                     localDeleteCountDesired++;
@@ -498,7 +498,7 @@ namespace PELRENIX.STB.Client
                     // Unlike the local parked rule, this has no lower UNSET bound. A remote flight
                     // in any state below BOUGHT qualifies once its schedule is past the remote
                     // limit.
-                    if (aDialogue.DeleteRemoteParkedAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.BOUGHT  && (long)rw[(int)AI_DATA_TABLE_COLUMNS.scheduledTime] > (_simTime.absoluteTime + (remoteDepartureLimit * 60)))
+                    if (aDialogue.DeleteRemoteParkedAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.BOUGHT  && (long)rw[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] > (_simTime.absoluteTime + (remoteDepartureLimit * 60)))
                     {
                         deleteObjectIds.Add(flightObjectId);
                         remoteDeleteCountDesired++;
@@ -551,9 +551,9 @@ namespace PELRENIX.STB.Client
         {
             DataRow destination = _aiDataTable.NewRow();
             destination.ItemArray = (object[]) source.ItemArray.Clone();
-            InternalData sourceInternalData = (InternalData)source[(int)AI_DATA_TABLE_COLUMNS.ird];
+            InternalData sourceInternalData = (InternalData)source[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             InternalData destinationInternalData = sourceInternalData.Clone();
-            destination[(int)AI_DATA_TABLE_COLUMNS.ird] = destinationInternalData;
+            destination[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = destinationInternalData;
             return destination;
         }
 

@@ -63,12 +63,12 @@ namespace PELRENIX.STB.Client
 
             if (_viewObjectID == fsObjectId)
             {
-                DisplayBoxMessage(Language.GetNLSText(Language.STRING_KEYS.STB_MESSAGE_AI_FLIGHT_DELETED, _simLocalTimeHHMM, (string)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEP_CAL_REG], (string)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.FLIGHT], FlightSimulator.GetSimulatorName()));
+                DisplayBoxMessage(Language.GetNLSText(Language.STRING_KEYS.STB_MESSAGE_AI_FLIGHT_DELETED, _simLocalTimeHHMM, (string)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ATC_ID], (string)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER], FlightSimulator.GetSimulatorName()));
             }
 
             // The InternalData column is cast without a null check, so every board row must carry
             // an InternalData instance.
-            intData = (InternalData)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            intData = (InternalData)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ProcessAIMovementDeletion(): {0}", BuildDeleteMsg(aiFlight));
 
@@ -303,8 +303,8 @@ namespace PELRENIX.STB.Client
                     return false;
             }
 
-            string departureAirport = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTING_APT_ICAO];
-            string arrivalAirport = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVING_APT_ICAO];
+            string departureAirport = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+            string arrivalAirport = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 
             // With the "_ALL" selection this always fails unless an airport code is literally
             // "_ALL", so no reset happens in that case.
@@ -334,7 +334,7 @@ namespace PELRENIX.STB.Client
             // selected airport must have both times in the future.
             if (departureAirport == _selectedAirportCode)
             {
-                long departureTime = (long)aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEP_ABSOLUTE_SCHEDULED_TIME];
+                long departureTime = (long)aiFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
                 if (departureTime < _simTime.absoluteTime)
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ResetableToPrediction: Cannot reset deleted departure flight #{0}# to a prediction as it occurs in the past.", fsObjectId);
@@ -344,7 +344,7 @@ namespace PELRENIX.STB.Client
 
             if (arrivalAirport == _selectedAirportCode)
             {
-                long arrivalTime = (long)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARR_ABSOLUTE_SCHEDULED_TIME];
+                long arrivalTime = (long)aiFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
                 if (arrivalTime < _simTime.absoluteTime)
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ResetableToPrediction: Cannot reset deleted arrival flight #{0}# to a prediction as it occurs in the past.", fsObjectId);
@@ -385,20 +385,14 @@ namespace PELRENIX.STB.Client
             aiFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = internalData.scheduleId;
 
             internalData.fsState = "Scheduled";
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.AI_STATUS] = TranslateFSState("Scheduled");
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARR_OPERATIONAL_STATE] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.SCHEDULED, internalData.flightType);
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEP_OPERATIONAL_STATE] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.SCHEDULED, internalData.flightType);
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DESTINATION_DIST] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ORIGIN_DIST] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARR_PARKINGGATE] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.OBSERVED_DEP] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEP_RUNWAY] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARR_RUNWAY] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.OBSERVED_ARR] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.PUSHBACK_SLEW_COUNTER] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.POST_FLIGHT_SLEW_COUNTER] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.REMARKS] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.TIME_STATE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("Scheduled");
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.SCHEDULED, internalData.flightType);
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.SCHEDULED, internalData.flightType);
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 
             internalData.arrivalParking = null;
             internalData.arrivalRunway = null;
@@ -441,27 +435,27 @@ namespace PELRENIX.STB.Client
         {
             StringBuilder stb = new StringBuilder(256);
             stb.Append("Aircraft:");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.FSTYPE_DESC]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE]);
             stb.Append(", ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEP_CAL_REG]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ATC_ID]);
             stb.Append(", Flight:");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.AIRLINE]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME]);
             stb.Append(", ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.FLIGHT]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER]);
             stb.Append(", Route: ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEP_ICAO]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO]);
             stb.Append(" ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEPARTING_APT_ICAO]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO]);
             stb.Append(" -> ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARR_ICAO]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO]);
             stb.Append(" ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVING_APT_ICAO]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO]);
             stb.Append(", Distance (origin):");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ORIGIN_DIST]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE]);
             stb.Append(", Distance (destination):");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DESTINATION_DIST]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE]);
             stb.Append(", Distance (user):");
-            InternalData data = (InternalData)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData data = (InternalData)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             stb.Append(PELRENIX.Simulator.Objects.Coordinates.CalculateDistance(_userAircraft.vector.latitude, _userAircraft.vector.longitude, data.coordinates.latitude, data.coordinates.longitude));
             stb.Append(", Internal Data:");
             stb.Append(data);

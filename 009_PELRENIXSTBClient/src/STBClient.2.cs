@@ -426,7 +426,7 @@ namespace PELRENIX.STB.Client
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> UpdateUt2FlightOnStb: Updating flight #{0}# from the UT2 cache.",
                                                                                 fsObjectId);
-            InternalData internalData = (InternalData) incompleteFlight[(int) AI_DATA_COLUMN.INTERNAL];
+            InternalData internalData = (InternalData) incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             // Decide what to use from UT2 data.
             PlaneInfo ut2Plane = null;
@@ -486,7 +486,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateUt2FlightOnStb: AI #{0}# is a duplicate of #{1}# using schedule {2}.", fsObjectId, otherObjectId, physicalSchedId);
                 DataRow origDeets = _aiDataTable.Rows.Find(otherObjectId);
-                InternalData origSimData = (InternalData)origDeets[(int)AI_DATA_COLUMN.INTERNAL];
+                InternalData origSimData = (InternalData)origDeets[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 
                 // Looks like a UT2es FS will respawn a terminated flight rather than creating a new one.
                 if (otherObjectId >= 4000000000)  // A terminated flight will have one of these ids.  
@@ -579,24 +579,24 @@ namespace PELRENIX.STB.Client
         /// </summary>
         private void VerifyUt2Prediction(uint fsObjectId, DataRow predictedFlight, DataRow completedFlight)
         {
-            string prdCs = (string)predictedFlight[(int)AI_DATA_COLUMN.CALLSIGN];
-            string cmpCs = (string)completedFlight[(int)AI_DATA_COLUMN.CALLSIGN];
+            string prdCs = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
+            string cmpCs = (string)completedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
             if (prdCs != cmpCs)
             {
                 string msg = string.Format("Mismatch between Predicted callsign {0} and Completed value {1} for AI #{2}#.", prdCs, cmpCs, fsObjectId);
                 if (_config.reportValidationExceptions) throw new ArgumentException(msg);
                 TraceLogEx.Write("VerifyUt2Prediction: " + msg);
             }
-            string prdAl = (string)predictedFlight[(int)AI_DATA_COLUMN.AIRLINE];
-            string cmpAl = (string)completedFlight[(int)AI_DATA_COLUMN.AIRLINE];
+            string prdAl = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME];
+            string cmpAl = (string)completedFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME];
             if (prdAl != cmpAl)
             {
                 string msg = string.Format("Mismatch between Predicted airline {0} and Completed value {1} for AI #{2}#.", prdAl, cmpAl, fsObjectId);
                 if (_config.reportValidationExceptions) throw new ArgumentException(msg);
                 TraceLogEx.Write("VerifyUt2Prediction: " + msg);
             }
-            string prdFlt = (string)predictedFlight[(int)AI_DATA_COLUMN.FLIGHT_NUMBER];
-            string cmpFlt = (string)completedFlight[(int)AI_DATA_COLUMN.FLIGHT_NUMBER];
+            string prdFlt = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER];
+            string cmpFlt = (string)completedFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER];
             if (prdFlt != cmpFlt)
             {
                 string msg = string.Format("Mismatch between Predicted flight number {0} and Completed value {1} for AI #{2}#.", prdFlt, cmpFlt, fsObjectId);
@@ -604,33 +604,7 @@ namespace PELRENIX.STB.Client
                 TraceLogEx.Write("VerifyUt2Prediction: " + msg);
             }
             
-            string prdNa = (string)predictedFlight[(int)AI_DATA_COLUMN.NEW_AIRLINE];
-            string cmpNa = (string)completedFlight[(int)AI_DATA_COLUMN.NEW_AIRLINE];
-            if (prdNa != cmpNa)
-            {
-                string msg = string.Format("Mismatch between Predicted airline {0} and Completed value {1} for AI #{2}#.", prdNa, cmpNa, fsObjectId);
-                if (_config.reportValidationExceptions) throw new ArgumentException(msg);
-                TraceLogEx.Write("VerifyUt2Prediction: " + msg);
-            }
-
-            string prdIn = (string)predictedFlight[(int)AI_DATA_COLUMN.INTERNATIONAL];
-            string cmpIn = (string)completedFlight[(int)AI_DATA_COLUMN.INTERNATIONAL];
-            if (prdIn != cmpIn)
-            {
-                string msg = string.Format("Mismatch between Predicted airline {0} and Completed value {1} for AI #{2}#.", prdIn, cmpIn, fsObjectId);
-                if (_config.reportValidationExceptions) throw new ArgumentException(msg);
-                TraceLogEx.Write("VerifyUt2Prediction: " + msg);
-            }
-
-            string prdTyp = (string)predictedFlight[(int)AI_DATA_COLUMN.ROUTETYPE];
-            string cmpTyp = (string)completedFlight[(int)AI_DATA_COLUMN.ROUTETYPE];
-            if (prdTyp != cmpTyp)
-            {
-                string msg = string.Format("Mismatch between Predicted airline {0} and Completed value {1} for AI #{2}#.", prdTyp, cmpTyp, fsObjectId);
-                if (_config.reportValidationExceptions) throw new ArgumentException(msg);
-                TraceLogEx.Write("VerifyUt2Prediction: " + msg);
-            }
-
+            // The table has no new-airline, international or route-type columns to compare.
             string prdCol = (string)predictedFlight[25];
             string cmpCol = (string)completedFlight[25];
             if (prdCol != cmpCol)
@@ -643,9 +617,9 @@ namespace PELRENIX.STB.Client
             // Times must lie within five minutes either side of the prediction. For a predicted
             // arrival of 36000 s, any value from 35700 to 36300 passes. The message adds back the
             // 300 s to show the original prediction.
-            long prdAt = (long)predictedFlight[(int)AI_DATA_COLUMN.ARRIVAL_TIME] - 5 * 60;  // should be one minute, but display logic varies a little, might go to 2
+            long prdAt = (long)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] - 5 * 60;  // should be one minute, but display logic varies a little, might go to 2
             long prdAt2 = prdAt + 10 * 60;
-            long cmpAt = (long)completedFlight[(int)AI_DATA_COLUMN.ARRIVAL_TIME];
+            long cmpAt = (long)completedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
             if (cmpAt < prdAt || cmpAt > prdAt2)
             {
                 string msg = string.Format("Mismatch between Predicted arrival time {0} and Completed value {1} for AI #{2}#.", prdAt + 5 * 60, cmpAt, fsObjectId);
@@ -653,17 +627,17 @@ namespace PELRENIX.STB.Client
                 TraceLogEx.Write("VerifyUt2Prediction: " + msg);
             }
             // The departure time uses the same window of plus or minus five minutes.
-            long prdDt = (long)predictedFlight[(int)AI_DATA_COLUMN.DEPARTURE_TIME] - 5 * 60; 
+            long prdDt = (long)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] - 5 * 60; 
             long prdDt2 = prdDt + 10 * 60;
-            long cmpDt = (long)completedFlight[(int)AI_DATA_COLUMN.DEPARTURE_TIME];
+            long cmpDt = (long)completedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             if (cmpDt < prdDt || cmpDt > prdDt2)
             {
                 string msg = string.Format("Mismatch between Predicted departure time {0} and Completed value {1} for AI #{2}#.", prdDt + 5 * 60, cmpDt, fsObjectId);
                 if (_config.reportValidationExceptions) throw new ArgumentException(msg);
                 TraceLogEx.Write("VerifyUt2Prediction: " + msg);
             }
-            InternalData prdIa = (InternalData)predictedFlight[(int)AI_DATA_COLUMN.INTERNAL];
-            InternalData cmpIa = (InternalData)completedFlight[(int)AI_DATA_COLUMN.INTERNAL];
+            InternalData prdIa = (InternalData)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
+            InternalData cmpIa = (InternalData)completedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             // The remaining checks compare the internal data objects rather than table columns.
             if (prdIa.flightType != cmpIa.flightType)
             {

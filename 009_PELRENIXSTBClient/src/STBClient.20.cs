@@ -32,32 +32,32 @@ namespace PELRENIX.STB.Client
         TraceLogEx.Write("VerifyListedFlight: SPOT AI aircraft #{0}# should match board data {1}, but the AI could not be found", fsObjectId, data);
         return;
       }
-      TraceLogEx.Write("VListedFlight: AI aircraft #{0}# already materialised for plan id {1}.  Predicted flight is not added.", matchingAi[MRI_FIELD_AI_OBJECT_ID], data.flightPlan.id);
+      TraceLogEx.Write("VListedFlight: AI aircraft #{0}# already materialised for plan id {1}.  Predicted flight is not added.", matchingAi[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID], data.flightPlan.id);
 
       //+4.3.2.RC6
-      Flights.InternalData aiData = matchingAi[MRI_FIELD_INTERNAL_DATA] as Flights.InternalData;
+      Flights.InternalData aiData = matchingAi[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
 
       // Aircraft, callsign and flight number mismatches are only logged; the existing row is never
       // changed by this method.
       if (data.flightPlan.aircraftType != aiData.fsAircraftName)
       {
-        TraceLogEx.Write("VerifyListedFlight: SPOT Aircraft Mismatch between predicted flight schedule {0} and AI Flight #{1}#.  pfAircraftName {2}, aiAircraftName {3}", data, matchingAi[MRI_FIELD_AI_OBJECT_ID], data.flightPlan.aircraftType, aiData.fsAircraftName);
+        TraceLogEx.Write("VerifyListedFlight: SPOT Aircraft Mismatch between predicted flight schedule {0} and AI Flight #{1}#.  pfAircraftName {2}, aiAircraftName {3}", data, matchingAi[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID], data.flightPlan.aircraftType, aiData.fsAircraftName);
       }
       //-4.3.2.RC6
-      string spotCallSign = matchingAi[MRI_FIELD_CALLSIGN] as string;
+      string spotCallSign = matchingAi[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] as string;
       // The predicted callsign goes through the same normalisation as listed flights, so the
       // comparison is between like forms; the aircraft title is passed as null here.
       string callSign = NormaliseCallSign(data.flightPlan.callsign, data.flightPlan.aircraftType, null, data.tailReg);
       if (callSign != spotCallSign)
       {
-        TraceLogEx.Write("VerifyListedFlight: SPOT Callsign Mismatch between predicted flight schedule {0} and AI Flight #{1}#.  pfCallsign {2}, aiCallSign {3}", data, matchingAi[MRI_FIELD_AI_OBJECT_ID], data.flightPlan.callsign, spotCallSign);
+        TraceLogEx.Write("VerifyListedFlight: SPOT Callsign Mismatch between predicted flight schedule {0} and AI Flight #{1}#.  pfCallsign {2}, aiCallSign {3}", data, matchingAi[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID], data.flightPlan.callsign, spotCallSign);
       }
       //+4.3.2.RC5
       if (aiData.fsState != FsState.SLEEP)
       {
         if (data.flightPlan.flightNumber != aiData.fsFlightNumber)
         {
-          TraceLogEx.Write("VerifyListedFlight: SPOT FltNum Mismatch between predicted flight schedule {0} and AI Flight #{1}#.  pfFlightNum {2}, aiFlightNum {3}", data, matchingAi[MRI_FIELD_AI_OBJECT_ID], data.flightPlan.flightNumber, aiData.fsFlightNumber);
+          TraceLogEx.Write("VerifyListedFlight: SPOT FltNum Mismatch between predicted flight schedule {0} and AI Flight #{1}#.  pfFlightNum {2}, aiFlightNum {3}", data, matchingAi[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID], data.flightPlan.flightNumber, aiData.fsFlightNumber);
         }
       }
       //-4.3.2.RC5
@@ -95,7 +95,7 @@ namespace PELRENIX.STB.Client
         // Setup some defaults that will be overwritten if the board data is in fact a SPOT flight.
         //
         Flights.InternalData iData = new Flights.InternalData();
-        newFlight[MRI_FIELD_INTERNAL_DATA] = iData;
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = iData;
 
         // The callsign is set only for schedule ids in the spot range; for any other id it stays
         // null through the rest of the method.
@@ -175,15 +175,15 @@ namespace PELRENIX.STB.Client
         // than the PC clock.
         StbDateTimeAdapter arrivalTime = new StbDateTimeAdapter((ulong)data.arrivalAbsTime, _simTime.timeZoneOffset);
         string arrivalTimeStr = arrivalTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.MATCH_DATE_COMPARISON);
-        newFlight[FLD_ARRIVAL_DATE] = arrivalTime.GetDayOfWeek(RoundingMethod.MATCH_DATE_COMPARISON);
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalTime.GetDayOfWeek(RoundingMethod.MATCH_DATE_COMPARISON);
         // The raw absolute times are stored next to the formatted text so rows can still be
         // ordered and compared numerically.
-        newFlight[FLD_ARRIVAL_TIME_zLL] = data.arrivalAbsTime;
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = data.arrivalAbsTime;
 
         StbDateTimeAdapter departureTime = new StbDateTimeAdapter((ulong)data.departureAbsTime, _simTime.timeZoneOffset);
         string departureTimeStr = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.MATCH_DATE_COMPARISON);
-        newFlight[FLD_DEPARTURE_DATE] = departureTime.GetDayOfWeek(RoundingMethod.MATCH_DATE_COMPARISON);
-        newFlight[FLD_DEPARTURE_TIME_zLL] = data.departureAbsTime;
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.MATCH_DATE_COMPARISON);
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = data.departureAbsTime;
 
         string flightCode = FormatFlightCode(aiData.flightType, iataCode, flightNumber);
 
@@ -191,14 +191,14 @@ namespace PELRENIX.STB.Client
         // remote airport, and for the board airport on departures, are stored as given.
         if (_liveSettings.foldToUpperCase)
         {
-          newFlight[FLD_CALLSIGN] = flightCode.ToUpper();
-          newFlight[FLD_AIRLINE_CODE] = callSign.ToUpper();
-          newFlight[FLD_TAIL_NUMBER] = data.tailReg.ToUpper();
-          newFlight[MRI_FLD_AIRCRAFT_TITLE] = data.flightPlan.aircraftTitle.ToUpper();
-          newFlight[FLD_CMDC_FLIGHT_TYPE] = Aircraft.getNlsFlightType(aiData.flightType).ToUpper();
-          newFlight[FLD_SIM_STATUS] = state.ToUpper();
-          newFlight[FLD_ARRIVAL_STATUS] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.ACTIVE, aiData.flightType).ToUpper();
-          newFlight[FLD_DEPARTURE_STATUS] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.ACTIVE, aiData.flightType).ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = flightCode.ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = callSign.ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] = data.tailReg.ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = data.flightPlan.aircraftTitle.ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Aircraft.getNlsFlightType(aiData.flightType).ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = state.ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.ACTIVE, aiData.flightType).ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.ACTIVE, aiData.flightType).ToUpper();
           newFlight[0] = departureTimeStr.ToUpper();
           newFlight[1] = arrivalTimeStr.ToUpper();
 
@@ -206,57 +206,57 @@ namespace PELRENIX.STB.Client
           // the arrival columns; an arrival reverses them.
           if (data.isDeparture)
           {
-            newFlight[FLD_DEPARTURE_AP] = data.flightPlan.remoteAirport;
-            newFlight[FLD_ACTUAL_DEPARTURE_AP] = remoteAirportName.ToUpper();
-            newFlight[FLD_ARRIVAL_AP] = theAirport.icaoCode;
-            newFlight[MRI_FLD_ACTUAL_ARRIVAL_AP] = theAirport.description.ToUpper();
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = data.flightPlan.remoteAirport;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = remoteAirportName.ToUpper();
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = theAirport.icaoCode;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = theAirport.description.ToUpper();
           }
           else
           {
-            newFlight[FLD_DEPARTURE_AP] = theAirport.icaoCode.ToUpper();
-            newFlight[FLD_ACTUAL_DEPARTURE_AP] = theAirport.description.ToUpper();
-            newFlight[FLD_ARRIVAL_AP] = data.flightPlan.remoteAirport;
-            newFlight[MRI_FLD_ACTUAL_ARRIVAL_AP] = remoteAirportName.ToUpper();
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = theAirport.icaoCode.ToUpper();
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = theAirport.description.ToUpper();
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = data.flightPlan.remoteAirport;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = remoteAirportName.ToUpper();
           }
         }
         else
         {
-          newFlight[FLD_CALLSIGN] = flightCode;
-          newFlight[FLD_AIRLINE_CODE] = callSign;
-          newFlight[FLD_TAIL_NUMBER] = data.tailReg;
-          newFlight[MRI_FLD_AIRCRAFT_TITLE] = data.flightPlan.aircraftTitle;
-          newFlight[FLD_CMDC_FLIGHT_TYPE] = Aircraft.getNlsFlightType(aiData.flightType);
-          newFlight[FLD_SIM_STATUS] = state;
-          newFlight[FLD_ARRIVAL_STATUS] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.ACTIVE, aiData.flightType);
-          newFlight[FLD_DEPARTURE_STATUS] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.ACTIVE, aiData.flightType);
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = flightCode;
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = callSign;
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] = data.tailReg;
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = data.flightPlan.aircraftTitle;
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Aircraft.getNlsFlightType(aiData.flightType);
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = state;
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.ACTIVE, aiData.flightType);
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.ACTIVE, aiData.flightType);
           newFlight[0] = departureTimeStr;
           newFlight[1] = arrivalTimeStr;
 
           if (data.isDeparture)
           {
-            newFlight[FLD_DEPARTURE_AP] = data.flightPlan.remoteAirport;
-            newFlight[FLD_ACTUAL_DEPARTURE_AP] = remoteAirportName;
-            newFlight[FLD_ARRIVAL_AP] = theAirport.icaoCode;
-            newFlight[MRI_FLD_ACTUAL_ARRIVAL_AP] = theAirport.description;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = data.flightPlan.remoteAirport;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = remoteAirportName;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = theAirport.icaoCode;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = theAirport.description;
           }
           else
           {
-            newFlight[FLD_DEPARTURE_AP] = theAirport.icaoCode;
-            newFlight[FLD_ACTUAL_DEPARTURE_AP] = theAirport.description;
-            newFlight[FLD_ARRIVAL_AP] = data.flightPlan.remoteAirport;
-            newFlight[MRI_FLD_ACTUAL_ARRIVAL_AP] = remoteAirportName;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = theAirport.icaoCode;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = theAirport.description;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = data.flightPlan.remoteAirport;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = remoteAirportName;
           }
         }
 
         // The flight number kept here is the one after any comma split, so later comparisons with
         // the simulator flight number use that part only.
         iData.fsFlightNumber = flightNumber;
-        newFlight[MRI_FIELD_AI_OBJECT_ID] = data.scheduleId;
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = data.scheduleId;
 
         UpdateAirlineLogoCache(callSign);
         iData.scheduleId = data.scheduleId;
         iData.flightPlanId = data.flightPlan.id;
-        newFlight[MRI_FLD_INTERNAL_FLIGHT_TYPE] = aiData.flightType;
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = aiData.flightType;
         iData.flightType = aiData.flightType;
 
         // A predicted flight always starts active in both directions with simulator state
@@ -500,7 +500,7 @@ namespace PELRENIX.STB.Client
           double arrivalAirportDistance = _userAircraft.ArrivalAirport.CalculateArrivalDistance(_userAircraft.internalData, userVector.latitude, userVector.longitude);
           // A zero distance is not written, so the column keeps its previous value.
           if (arrivalAirportDistance != 0)
-            userAiDataRow[FLD_ARRIVAL_AIRPORT_DISTANCE] = Math.Round(arrivalAirportDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
+            userAiDataRow[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE] = Math.Round(arrivalAirportDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
         }
         //-4.3.3.RC1
       }
@@ -516,19 +516,19 @@ namespace PELRENIX.STB.Client
           // As with arrivals, a zero departure distance leaves the previous value in place.
           double departureAirportDistance = _userAircraft.DepartureAirport.CalculateDepartureDistance(_userAircraft.internalData, userVector.latitude, userVector.longitude);
           if (departureAirportDistance != 0)
-            userAiDataRow[FLD_DEPARTURE_AIRPORT_DISTANCE] = Math.Round(departureAirportDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
+            userAiDataRow[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE] = Math.Round(departureAirportDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
         }
         //-4.3.3.RC1
       }
       //+4.3.3.RC1
       if (userAiDataRow != null)
       {
-        userAiDataRow[FLD_HEADING_TRUE] = userVector.trueHeading;
+        userAiDataRow[(int)AI_DATA_TABLE_COLUMNS.HEADING] = userVector.trueHeading;
         // An air speed of Int32.MaxValue is treated as having no value and leaves the column
         // unchanged.
         if (userVector.airSpeed != Int32.MaxValue)
-          userAiDataRow[FLD_AIR_SPEED] = userVector.airSpeed;
-        userAiDataRow[FLD_ALTITUDE] = userVector.altitude;
+          userAiDataRow[(int)AI_DATA_TABLE_COLUMNS.SPEED] = userVector.airSpeed;
+        userAiDataRow[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE] = userVector.altitude;
       }
       //-4.3.3.RC1
     }
@@ -693,7 +693,7 @@ namespace PELRENIX.STB.Client
         }
       }
 
-      Flights.InternalData internalData = (Flights.InternalData)flight[MRI_FIELD_INTERNAL_DATA];
+      Flights.InternalData internalData = (Flights.InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
       if (setSlewOn)
       {
@@ -701,7 +701,7 @@ namespace PELRENIX.STB.Client
         internalData.slewActive = true;
         // Slew on also sets the state to SLEW, which is the state the board shows while slewing.
         internalData.fsState = FsState.SLEW;
-        flight[MRI_FIELD_STB_STATUS_MSG] = Language.GetNLSText(Language.STRING_KEYS.SLEW_FLAG_HAS_BEEN_SET);
+        flight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = Language.GetNLSText(Language.STRING_KEYS.SLEW_FLAG_HAS_BEEN_SET);
         if (TraceLogEx.traceSwitch.TraceVerbose)
           TraceLogEx.Write("SetAISlewState: Switching slew on for object #{0}#.", fsObjectId);
       }
@@ -761,7 +761,7 @@ namespace PELRENIX.STB.Client
       //
       // Bug 4.0.10 - prevent near miss if user and AI heading the same way.
       //
-      int aiHeadingTrue = (int)aiFlight[FLD_HEADING_TRUE];
+      int aiHeadingTrue = (int)aiFlight[(int)AI_DATA_TABLE_COLUMNS.HEADING];
       // The AI heading must be within 20 degrees of the user heading, meaning both fly the same
       // way.
       if (!Coordinates.CompareHeadings(_userAircraft.vector.trueHeading, aiHeadingTrue, 20))
@@ -918,7 +918,7 @@ namespace PELRENIX.STB.Client
 
       // The order of these values must match the placeholders in the slew message texts that use
       // them.
-      string[] parms = { _simLocalTimeHHMM, (string)aiFlight[3], aircraftModel, (string)aiFlight[FLD_TAIL_NUMBER], (string)aiFlight[6], (string)aiFlight[7] };
+      string[] parms = { _simLocalTimeHHMM, (string)aiFlight[3], aircraftModel, (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID], (string)aiFlight[6], (string)aiFlight[7] };
       return parms;
     }
   }

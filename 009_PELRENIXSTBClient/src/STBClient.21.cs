@@ -43,7 +43,7 @@ namespace PELRENIX.STB.Client
             // Flights already scheduled in the new zone are skipped. Each of the others has its
             // displayed times rebuilt and its scheduleTimeZone updated.
             foreach (var flight in flightArray) {
-                var internalData = (InternalData)flight[(int)AI_IDX.INTERNAL_DATA];
+                var internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 if (internalData.scheduleTimeZone == timeZoneMinutes)
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsTimeZoneChange(): No timezone change for flight {0}, scheduleTimeZone {1}", FormatFlightDescription(flight),internalData.scheduleTimeZone);
@@ -60,7 +60,7 @@ namespace PELRENIX.STB.Client
 
             // A DBNull or ushort.MaxValue day integer marks a flight with no departure side, and
             // its departure text is left as it is.
-            if ((flight[(int)AI_IDX.AI_ORIGIN_DAY_INTEGER] == DBNull.Value) || ((ushort)flight[(int)AI_IDX.AI_ORIGIN_DAY_INTEGER] == ushort.MaxValue))
+            if ((flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] == DBNull.Value) || ((ushort)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] == ushort.MaxValue))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateFlightScheduleTime() Departure time not updated as flight '{0}' does not have a valid value.", FormatFlightDescription(flight));
             }
@@ -69,7 +69,7 @@ namespace PELRENIX.STB.Client
                 UpdateDepartureInTimeZone(currentTimeAbs, flight, internalData, newTimeZoneMinutes);
             }
 
-            if ((flight[(int)AI_IDX.AI_DESTINATION_DAY_INTEGER] == DBNull.Value) || ((ushort)flight[(int)AI_IDX.AI_DESTINATION_DAY_INTEGER] == ushort.MaxValue))
+            if ((flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] == DBNull.Value) || ((ushort)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] == ushort.MaxValue))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateFlightScheduleTime() Arrival time not updated as flight '{0}' does not have a valid value.", FormatFlightDescription(flight));
             }
@@ -91,18 +91,18 @@ namespace PELRENIX.STB.Client
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> UpdateArrivalInTimeZone() Updating flight {0}, current scheduleTimeZone {1}, timeDifference {2}", FormatFlightDescription(flight), internalData.scheduleTimeZone, newTimeZoneMinutes);
 
-            long timeAbs = (long)flight[(int)AI_IDX.AI_ARRIVAL_BASE_TIME_ABS];
+            long timeAbs = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
             StbDateTimeAdapter arrivalLocalDT = new StbDateTimeAdapter((ulong) timeAbs, newTimeZoneMinutes);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateArrivalInTimeZone: arrivalLocalDT: {0}", arrivalLocalDT);
             // The stored absolute base time is reformatted in the new zone with upward rounding,
             // the same rounding used for the day integer.
-            flight[(int) AI_IDX.ARRIVAL_TIME] = arrivalLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.ROUND_UP);
-            flight[(int)AI_IDX.AI_DESTINATION_DAY_INTEGER] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.ROUND_UP);
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.ROUND_UP);
+            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.ROUND_UP);
 
             switch (internalData.normalisedArrivalState)
             {
                 case NORMALISED_ARRIVAL_STATE.LANDED: // We need to reset the landed on yy day formatting because the first time it was displayed it will have used the wrong timezone.
-                    flight[(int) AI_IDX.ARRIVAL_REMARKS] = MakeLandedAtRemark(currentTimeAbs, internalData);
+                    flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = MakeLandedAtRemark(currentTimeAbs, internalData);
                     break;
             }
 
@@ -113,16 +113,16 @@ namespace PELRENIX.STB.Client
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> UpdateDepartureInTimeZone() Updating flight {0}, current scheduleTimeZone {1}, newTimeZone {2}", FormatFlightDescription(flight), internalData.scheduleTimeZone, newTimeZoneMinutes);
 
-            long timeAbs = (long)flight[(int)AI_IDX.AI_DEPARTURE_BASE_TIME_ABS];
+            long timeAbs = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             StbDateTimeAdapter departureLocalDT = new StbDateTimeAdapter((ulong) timeAbs, newTimeZoneMinutes);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateDepartureInTimeZone: departureLocalDT: {0}", departureLocalDT);
-            flight[(int) AI_IDX.DEPARTURE_TIME] = departureLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.ROUND_UP);
-            flight[(int)AI_IDX.AI_ORIGIN_DAY_INTEGER] = departureLocalDT.GetDayOfWeek(RoundingMethod.ROUND_UP);
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.ROUND_UP);
+            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.ROUND_UP);
 
             switch (internalData.normalisedDepartureState)
             {
                 case NORMALISED_DEPARTURE_STATE.DEPARTED: // We need to reset the departed on yy day formatting because the first time it was displayed it will have used the wrong timezone.
-                    flight[(int)AI_IDX.DEPARTURE_REMARKS] = MakeDepartedAtRemark(currentTimeAbs, internalData);
+                    flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = MakeDepartedAtRemark(currentTimeAbs, internalData);
                     break;
             }
 
@@ -157,24 +157,24 @@ namespace PELRENIX.STB.Client
                 return;
             }
 
-            long arrivalTimeAbs = (long)userDataRow[(int) AI_IDX.AI_ARRIVAL_BASE_TIME_ABS];
+            long arrivalTimeAbs = (long)userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
             // long.MaxValue marks an arrival time that is not set. The user flight uses no
             // rounding, unlike AI flights.
             if (arrivalTimeAbs != long.MaxValue)
             {
                 StbDateTimeAdapter arrivalLocalDT = new StbDateTimeAdapter((ulong)arrivalTimeAbs, newTimeZoneMinutes);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateUserScheduleTime() arrivalLocalDT: {0}", arrivalLocalDT);
-                userDataRow[(int)AI_IDX.ARRIVAL_TIME] = arrivalLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.NONE);
-                userDataRow[(int)AI_IDX.AI_DESTINATION_DAY_INTEGER] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.NONE);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.NONE);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.NONE);
             }
 
-            long departureTimeAbs = (long)userDataRow[(int)AI_IDX.AI_DEPARTURE_BASE_TIME_ABS];
+            long departureTimeAbs = (long)userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             if (departureTimeAbs != long.MaxValue)
             {
                 StbDateTimeAdapter departureLocalDT = new StbDateTimeAdapter((ulong) departureTimeAbs, newTimeZoneMinutes);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateUserdepartureTime() departureLocalDT: {0}", departureLocalDT);
-                userDataRow[(int)AI_IDX.DEPARTURE_TIME] = departureLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.NONE);
-                userDataRow[(int)AI_IDX.AI_ORIGIN_DAY_INTEGER] = departureLocalDT.GetDayOfWeek(RoundingMethod.NONE);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.NONE);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.NONE);
             }
 
             userInternalData.scheduleTimeZone = newTimeZoneMinutes;
@@ -262,9 +262,9 @@ namespace PELRENIX.STB.Client
 
         private void UpdateAirportAiCount(DataRow flight, Dictionary<string, AirportCount> airports)
         {
-            if (flight[(int) AI_IDX.AI_ORIGIN_AIRPORT] != DBNull.Value)
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] != DBNull.Value)
             {
-                string departureAP = (string) flight[(int) AI_IDX.AI_ORIGIN_AIRPORT];
+                string departureAP = (string) flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
                 // Empty airport codes are not counted. A missing dictionary entry starts at 1.
                 if (departureAP != "")
                 {
@@ -282,9 +282,9 @@ namespace PELRENIX.STB.Client
                 }
             }
 
-            if (flight[(int) AI_IDX.AI_DESTINATION_AIRPORT] != DBNull.Value)
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] != DBNull.Value)
             {
-                string arrivalAP = (string) flight[(int) AI_IDX.AI_DESTINATION_AIRPORT];
+                string arrivalAP = (string) flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
                 if (arrivalAP != "")
                 {
                     AirportCount ac;
@@ -364,8 +364,8 @@ namespace PELRENIX.STB.Client
 
             foreach (var flight in flightArray)
             {
-                var internalData = (InternalData)flight[(int)AI_IDX.INTERNAL_DATA];
-                uint fsObjectId = (uint) flight[(int) AI_IDX.SIM_OBJECT_ID]; 
+                var internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
+                uint fsObjectId = (uint) flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID]; 
 
                 // Predicted flights
                 if (fsObjectId >= 3000000000u && fsObjectId <= 3999999999u)
@@ -375,7 +375,7 @@ namespace PELRENIX.STB.Client
                     // terminated period that leads to deletion.
                     if (internalData.delayedTimeA == 0)
                     {
-                        string originAirport = (string) flight[(int) AI_IDX.AI_ORIGIN_AIRPORT];
+                        string originAirport = (string) flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
                         // A predicted flight leaving from the selected airport is judged on its
                         // departure time. Any other predicted flight is judged on its arrival time
                         // and cancelled on the arrivals side.
@@ -384,7 +384,7 @@ namespace PELRENIX.STB.Client
                             // The flight is cancelled only once the sim time passes the base time
                             // plus the delayed period. For example, a base time of 36000 plus a
                             // period of 1800 cancels it only after 37800.
-                            long cancelTime = (long) flight[(int) AI_IDX.AI_DEPARTURE_BASE_TIME_ABS] + _config.delayedFlightPeriod;
+                            long cancelTime = (long) flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] + _config.delayedFlightPeriod;
                             if (_simTime.absoluteTime > cancelTime)
                             {
                                 internalData.delayedTimeA = _simTime.absoluteTime;
@@ -394,7 +394,7 @@ namespace PELRENIX.STB.Client
                         }
                         else
                         {
-                            long cancelTime = (long) flight[(int) AI_IDX.AI_ARRIVAL_BASE_TIME_ABS] + _config.delayedFlightPeriod;
+                            long cancelTime = (long) flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] + _config.delayedFlightPeriod;
                             if (_simTime.absoluteTime > cancelTime)
                             {
                                 internalData.delayedTimeA = _simTime.absoluteTime;
@@ -444,7 +444,7 @@ namespace PELRENIX.STB.Client
                         break;
 
                     case NORMALISED_DEPARTURE_STATE.BOARDING:
-                        long departureTime = (long) flight[(int) AI_IDX.AI_DEPARTURE_BASE_TIME_ABS];
+                        long departureTime = (long) flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
                         if (isFinalCall(departureTime, internalData))
                         {
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("HousekeepFlights() Flight #{0}# going FINAL CALL from BOARDING.", fsObjectId);
@@ -455,7 +455,7 @@ namespace PELRENIX.STB.Client
 
                     case NORMALISED_DEPARTURE_STATE.FINAL_CALL:
 
-                        departureTime = (long) flight[(int) AI_IDX.AI_DEPARTURE_BASE_TIME_ABS];
+                        departureTime = (long) flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
                         // The first branch applies to a GENERIC STB operated flight that has no
                         // flight plan loaded and is past its departure time. It is ordered to
                         // depart, not marked delayed, and the branches that follow are skipped for
@@ -546,7 +546,7 @@ namespace PELRENIX.STB.Client
                     case NORMALISED_DEPARTURE_STATE.DEPARTED:
                         // The off-reality marker is set only once. After that, a departed flight
                         // is skipped on later signals.
-                        if (!((bool)flight[(int) AI_IDX.OFF_REALITY_MARKER]) && (fsObjectId != UserAircraft.simObjectId))
+                        if (!((bool)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTED_FROM_VIEW]) && (fsObjectId != UserAircraft.simObjectId))
                         {
                             // This uses unsigned subtraction. It assumes departedAtTimeA is not
                             // later than the current sim time.
@@ -554,7 +554,7 @@ namespace PELRENIX.STB.Client
 
                             if (currentAge > _liveSettings.remainsInViewPeriod)
                             {
-                                flight[(int) AI_IDX.OFF_REALITY_MARKER] = true;
+                                flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTED_FROM_VIEW] = true;
                                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("HousekeepFlights: Flight #{0}# departed from view.", fsObjectId);
                             }
                         }

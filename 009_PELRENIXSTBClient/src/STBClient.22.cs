@@ -27,7 +27,7 @@ namespace PELRENIX.STB.Client
             // check, so this method relies on the AI object already having a row.
             DataRow aiEntry = _aiDataTable.Rows.Find(fsObjectId);
 
-            String arrIcao = (String)aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_ICAO];
+            String arrIcao = (String)aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
             // Only a row whose arrival ICAO is still the empty string gets filled in, so a second
             // call for the same object leaves the row and the airport's arrival count unchanged.
             if (arrIcao == "")
@@ -38,13 +38,13 @@ namespace PELRENIX.STB.Client
                 Airport arrAirport = _cacheManager.airports.Get(nonBGL_AIData.arrivalIcao, true);
                 arrAirport.IncreaseArrivalsCount();
 
-                aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_ICAO]        = nonBGL_AIData.arrivalIcao;
+                aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO]        = nonBGL_AIData.arrivalIcao;
                 // The airport description is folded to upper case here only when the live settings
                 // ask for it, so the board text matches the case used elsewhere.
                 if (_liveSettings.foldToUpperCase)
-                    aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT] = arrAirport.description.ToUpper();
+                    aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = arrAirport.description.ToUpper();
                 else
-                    aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT] = arrAirport.description;
+                    aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = arrAirport.description;
 
                 // The default times only apply when the flight plan has no times of its own, and
                 // each setting controls its side independently.
@@ -61,23 +61,23 @@ namespace PELRENIX.STB.Client
                         // The raw absolute time is stored in the departure dataset column, while
                         // the day-of-week and display time are derived from it with nearest
                         // rounding.
-                        aiEntry[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DATASET]  = nonBGL_AIData.absoluteTime;
+                        aiEntry[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME]  = nonBGL_AIData.absoluteTime;
                         StbDateTimeAdapter adapter = new StbDateTimeAdapter((ulong)nonBGL_AIData.absoluteTime, nonBGL_AIData.timeZone);
-                        aiEntry[(int)AI_DATA_TABLE_COLUMNS.DAY_OF_WEEK]        = adapter.GetDayOfWeek(RoundingMethod.NEAREST);
+                        aiEntry[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK]        = adapter.GetDayOfWeek(RoundingMethod.NEAREST);
                         // The display text is formatted relative to the current sim time and time
                         // zone, so the same departure can show different text as the sim clock
                         // moves on.
                         String departure_time                            = adapter.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NEAREST);
                         if (_liveSettings.foldToUpperCase)
-                            aiEntry[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_TIME]     = departure_time.ToUpper();
+                            aiEntry[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME]     = departure_time.ToUpper();
                         else
-                            aiEntry[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_TIME]     = departure_time;
+                            aiEntry[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME]     = departure_time;
                     }
 
                     // The arrival side only stores the raw absolute time; no day-of-week or
                     // display text is written here.
                     if (_liveSettings.defaultNonBglArrTime)
-                        aiEntry[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DATASET]    = nonBGL_AIData.absoluteTime;
+                        aiEntry[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME]    = nonBGL_AIData.absoluteTime;
 
                     // Restore only after every cell edit, otherwise later writes could shift the
                     // view again.
@@ -201,7 +201,7 @@ namespace PELRENIX.STB.Client
                 }
                 // The auxiliary column holds an InternalData object, and the cast assumes every
                 // row has one.
-                InternalData id = (InternalData)associatedFlight[(int)AI_DATA_TABLE_COLUMNS.AUXILIARY_DATA];
+                InternalData id = (InternalData)associatedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 // Flights operated by the board itself are not expected to match a schedule and
                 // are skipped.
                 if (id.stbOperatedFlight == STB_OPERATED_TYPE.STB_APPROACH_NOW)
@@ -249,7 +249,7 @@ namespace PELRENIX.STB.Client
                     // not relevant for predicted flights
                     continue;
                 }
-                InternalData id = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.AUXILIARY_DATA];
+                InternalData id = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 if (id.stbOperatedFlight == STB_OPERATED_TYPE.STB_APPROACH_NOW)
                 {
                     // not relevant for stb approach now flights
@@ -317,10 +317,10 @@ namespace PELRENIX.STB.Client
                 String arrivalIcao = null;
                 String departureIcao = null;
                 // ICAO columns may hold DBNull; those and empty strings are not counted.
-                if (aFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_ICAO] != System.DBNull.Value)
-                    arrivalIcao = (String)aFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_ICAO];
-                if (aFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_ICAO] != System.DBNull.Value)
-                    departureIcao = (String)aFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_ICAO];
+                if (aFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] != System.DBNull.Value)
+                    arrivalIcao = (String)aFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
+                if (aFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] != System.DBNull.Value)
+                    departureIcao = (String)aFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 
                 AirportCount ac;
                 if (!String.IsNullOrEmpty(departureIcao))
@@ -412,7 +412,7 @@ namespace PELRENIX.STB.Client
             {
                 /* Assumption.. we can't bank on what is there...  we really need to look at fsAircraftName and fsATCIdentifier */
 
-                InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.AUXILIARY_DATA];
+                InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 if (updateAircraft)
                     flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] 
                         = _aircraftDB.OverrideName(intData.fsAircraftName);
@@ -422,31 +422,31 @@ namespace PELRENIX.STB.Client
                     String airlineCode = null;
                     // A call-sign override takes precedence over the stored airline code and also
                     // refreshes the logo cache for the airline.
-                    if (flight[(int)AI_DATA_TABLE_COLUMNS.CALL_SIGN] != Convert.DBNull && _callSignOverridesDatabase.TryGetValue((String)flight[(int)AI_DATA_TABLE_COLUMNS.CALL_SIGN], out airlineCode))
+                    if (flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] != Convert.DBNull && _callSignOverridesDatabase.TryGetValue((String)flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE], out airlineCode))
                     {
                         UpdateAirlineLogoCache(airlineCode);
-                        flight[(int)AI_DATA_TABLE_COLUMNS.AIRLINE_CODE] = airlineCode;
+                        flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = airlineCode;
                     }
                     else
-                        airlineCode = (String)flight[(int)AI_DATA_TABLE_COLUMNS.AIRLINE_CODE];
+                        airlineCode = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
 
                     Airline.CONFIGURATION_DATA airlineData;
                     // Unknown airlines fall back to the raw code as the name, and the flight type
                     // and prefix are derived from the aircraft.
                     if (_airlineDatabase.TryGetValue(airlineCode, out airlineData))
                     {
-                        flight[(int)AI_DATA_TABLE_COLUMNS.AIRLINE_NAME] = airlineData.publicAirlineName;
+                        flight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = airlineData.publicAirlineName;
                         intData.flightType = airlineData.flightType;
-                        flight[(int)AI_DATA_TABLE_COLUMNS.CALL_SIGN] = FormatFlightCode(airlineData.flightType, airlineData.iataCode, intData.fsFlightNumber);
+                        flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = FormatFlightCode(airlineData.flightType, airlineData.iataCode, intData.fsFlightNumber);
                     }
                     else
                     {
-                        flight[(int)AI_DATA_TABLE_COLUMNS.AIRLINE_NAME] = airlineCode;
+                        flight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = airlineCode;
                         String model;
                         String manufacturer;
                         Aircraft.FLIGHT_TYPE flightType;
                         EvaluateFlightData(airlineCode, intData.fsAircraftName, null, out model, out manufacturer, out flightType);
-                        flight[(int)AI_DATA_TABLE_COLUMNS.CALL_SIGN] = FormatFlightCode(flightType, _config.defaultFlightPrefix, intData.fsFlightNumber);
+                        flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = FormatFlightCode(flightType, _config.defaultFlightPrefix, intData.fsFlightNumber);
                         intData.flightType = flightType;
 
                     }
@@ -459,40 +459,40 @@ namespace PELRENIX.STB.Client
                     Aircraft.FLIGHT_TYPE flightType = intData.flightType;
                     if (intData.normalisedArrivalState == PELRENIX.Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE.HOLDING_ARRIVAL)
                     {
-                        String msgString = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ESTIMATED_ARRIVAL_TIME];
+                        String msgString = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
                         // When the text holds a colon, the last 5 characters are kept as a
                         // countdown, for example "Holding 12:34" keeps "12:34"; this assumes an
                         // mm:ss style ending.
                         if (msgString.Contains(":"))
                         {
                             String countdown = msgString.Substring(msgString.Length - 5);
-                            flight[(int)AI_DATA_TABLE_COLUMNS.ESTIMATED_ARRIVAL_TIME] =
+                            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] =
                                 String.Format("{0} {1}", TranslateArrivalState(intData.normalisedArrivalState, flightType),
                                 countdown);
                         }
                         else
-                            flight[(int)AI_DATA_TABLE_COLUMNS.ESTIMATED_ARRIVAL_TIME] = TranslateArrivalState(intData.normalisedArrivalState, flightType);
+                            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(intData.normalisedArrivalState, flightType);
                     }
                     else
-                        flight[(int)AI_DATA_TABLE_COLUMNS.ESTIMATED_ARRIVAL_TIME] = TranslateArrivalState(intData.normalisedArrivalState, flightType);
+                        flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(intData.normalisedArrivalState, flightType);
 
                     // Only these three departure states carry a countdown.
                     if (intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.READY_FOR_TAXI ||
                         intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.TAXI ||
                         intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.DELAYED)
                     {
-                        String msgString = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ESTIMATED_DEPARTURE_TIME];
+                        String msgString = (String)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
                         if (msgString.Contains(":"))
                         {
                             String countdown = msgString.Substring(msgString.Length - 5);
-                            flight[(int)AI_DATA_TABLE_COLUMNS.ESTIMATED_DEPARTURE_TIME] =
+                            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] =
                                 String.Format("{0} {1}", TranslateDepartureState(intData.normalisedDepartureState, flightType),
                                 countdown);
                         }
-                        else flight[(int)AI_DATA_TABLE_COLUMNS.ESTIMATED_DEPARTURE_TIME] = TranslateDepartureState(intData.normalisedDepartureState, flightType);
+                        else flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(intData.normalisedDepartureState, flightType);
                     }
                     else
-                        flight[(int)AI_DATA_TABLE_COLUMNS.ESTIMATED_DEPARTURE_TIME] = TranslateDepartureState(intData.normalisedDepartureState, flightType);
+                        flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(intData.normalisedDepartureState, flightType);
                 }
             }
         }

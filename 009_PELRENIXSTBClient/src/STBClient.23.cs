@@ -31,7 +31,7 @@ namespace PELRENIX.STB.Client
 
             // Assumes the operator column is not DBNull for a found row; the cast throws
             // otherwise.
-            string airlineIcao = (string) flightDr[STBDB.CFG_AICRAFT_DT_OPERATOR];
+            string airlineIcao = (string) flightDr[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
 
             // Hand back to main window to display the Airlines tab of the settings dialogue with the
             // appropriate record highlighted.
@@ -53,7 +53,7 @@ namespace PELRENIX.STB.Client
 
             // The title column is cast directly, so a DBNull title throws here, although
             // PopulateAircraftDetails treats it as possibly missing.
-            string callSign = (string) flightDr[STBDB.CFG_AICRAFT_DT_TITLE];
+            string callSign = (string) flightDr[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
 
             // Hand back to main window to display the Call Signs tab of the settings dialogue
             // with the appropriate record highlighted.
@@ -73,7 +73,7 @@ namespace PELRENIX.STB.Client
             }
             // The Aircraft tab is keyed by the simulator aircraft name held in InternalData rather
             // than by a table column.
-            InternalData iData = (InternalData) flightDr[STBDB.CFG_AICRAFT_DT_INTERNAL_DATA];
+            InternalData iData = (InternalData) flightDr[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             // Hand back to main window to display the Aircraft tab of the settings dialogue
 			// with the appropriate record highlighted.
@@ -95,7 +95,7 @@ namespace PELRENIX.STB.Client
                 return;
             }
 
-            InternalData flight = (InternalData) aiDataRow[ STBDB.CFG_AICRAFT_DT_INTERNAL_DATA ];
+            InternalData flight = (InternalData) aiDataRow[ (int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS ];
             uint flightPlanId = FlightPlan.ToFlightPlanId(flight.scheduleId);
 
             FlightDetailsForm flightDetails = new FlightDetailsForm();
@@ -127,17 +127,17 @@ namespace PELRENIX.STB.Client
 
         private NextDepartureFlightBean GetNextDepartureFlight( DataRow currFlight, uint currFlightPlanId )
         {
-            InternalData flight = (InternalData)currFlight[ STBDB.CFG_AICRAFT_DT_INTERNAL_DATA ];
-            string currAircraftIcao = (string) currFlight[ STBDB.CFG_AICRAFT_DT_REGISTRATION ];
+            InternalData flight = (InternalData)currFlight[ (int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS ];
+            string currAircraftIcao = (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.ATC_ID ];
 
-            if ( currFlight[ STBDB.CFG_AICRAFT_DT_ORIGIN ] == DBNull.Value )
+            if ( currFlight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ] == DBNull.Value )
             {
                 string errorMsg = String.Format( "No departure airport for AI #{0}#.", _selectedObjectID );
                 if (TraceLogEx.traceSwitch.TraceError) TraceLogEx.Write("< GetNextDepartureFlight() {0}", new object[] { errorMsg });
                 return new NextDepartureFlightBean( errorMsg );
             }
 
-            string currDepartureIcao = (string) currFlight[ STBDB.CFG_AICRAFT_DT_ORIGIN ];
+            string currDepartureIcao = (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ];
             
             // Airport lookups are not null-checked here or in the callers, so the cache must hold
             // every origin and destination of a listed aircraft.
@@ -154,7 +154,7 @@ namespace PELRENIX.STB.Client
                 return new NextDepartureFlightBean( errorMsg );
             }
 
-            string remoteAirportIcao = (string) currFlight[ STBDB.CFG_AICRAFT_DT_DESTINATION ];
+            string remoteAirportIcao = (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO ];
             Airport remoteAirport = _cacheManager.airports.Get( remoteAirportIcao, false );
             // The next leg is searched at the current destination by the current plan's nextId, so
             // the chain of legs must stay linked through nextId and prevId.
@@ -170,7 +170,7 @@ namespace PELRENIX.STB.Client
                 return new NextDepartureFlightBean( errorMsg );
             }
 
-            long arrivalSimAbsL = (long) currFlight[ STBDB.CFG_AICRAFT_DT_TIME_OF_ARRIVAL ];
+            long arrivalSimAbsL = (long) currFlight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME ];
             // The stored arrival time has the arrival schedule offset already applied, so it is
             // removed here before matching against the plan's raw arrival minutes; the offset is
             // added back when the next arrival is computed.
@@ -239,10 +239,10 @@ namespace PELRENIX.STB.Client
             }
 
 
-            string currAircraftIcao = (string) currFlight[ STBDB.CFG_AICRAFT_DT_REGISTRATION ];
-            InternalData flightData = (InternalData)currFlight[ STBDB.CFG_AICRAFT_DT_INTERNAL_DATA ];
+            string currAircraftIcao = (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.ATC_ID ];
+            InternalData flightData = (InternalData)currFlight[ (int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS ];
             
-            Airline.CONFIGURATION_DATA airlineData = GetAirlineData( (string) currFlight[ STBDB.CFG_AICRAFT_DT_OPERATOR ],
+            Airline.CONFIGURATION_DATA airlineData = GetAirlineData( (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME ],
                                                                      flightData.fsAircraftName,
                                                                      currAircraftIcao );
         
@@ -256,7 +256,7 @@ namespace PELRENIX.STB.Client
             // DEPARTURE INFORMATION
 
             // Get the departure airport name from the config db.
-            string airportIcao = (string) currFlight[ STBDB.CFG_AICRAFT_DT_DESTINATION ];
+            string airportIcao = (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO ];
             Airport depAirport = _cacheManager.airports.Get( airportIcao, false );
 
             // Display details in the panel.
@@ -312,18 +312,18 @@ namespace PELRENIX.STB.Client
 
         private void PopulatePreviousFlightDetails( FlightDetailsForm fdPanel, DataRow currFlight, uint currflightPlanId )
         {
-            InternalData flight = (InternalData)currFlight[ STBDB.CFG_AICRAFT_DT_INTERNAL_DATA ];
-            string currAircraftIcao = (string) currFlight[ STBDB.CFG_AICRAFT_DT_REGISTRATION ];
+            InternalData flight = (InternalData)currFlight[ (int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS ];
+            string currAircraftIcao = (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.ATC_ID ];
 
             // Unlike the next-flight path, missing data here is only traced and the
             // previous-flight group is left disabled instead of reporting a content error.
-            if ( currFlight[ STBDB.CFG_AICRAFT_DT_ORIGIN ] == DBNull.Value )
+            if ( currFlight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ] == DBNull.Value )
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("PopulatePreviousFlightDetails: No departure airport for AI #{0}#.", new object[] { _selectedObjectID } );
                 return;
             }
 
-            string currDepartureIcao = (string) currFlight[ STBDB.CFG_AICRAFT_DT_ORIGIN ];
+            string currDepartureIcao = (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ];
 
             Airport depAirport = _cacheManager.airports.Get( currDepartureIcao, false );
             FlightPlan depFlightPlan = depAirport.GetDeparturePlan( currAircraftIcao, currflightPlanId );
@@ -342,7 +342,7 @@ namespace PELRENIX.STB.Client
                 return;
             }
 
-            long currDepartureAbsL = (long) currFlight[ STBDB.CFG_AICRAFT_DT_TIME_OF_DEPARTURE ];
+            long currDepartureAbsL = (long) currFlight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME ];
 
             StbDateTimeAdapter currDepartureRepeatPeriodStart = CalcPeriodStart( currDepartureAbsL, depFlightPlan.time.departureTime );
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write( "PopulatPreviousFlightDetails() Start of Current Flight Plan Current Period: {0}", new object[] { currDepartureRepeatPeriodStart } );
@@ -386,7 +386,7 @@ namespace PELRENIX.STB.Client
 
             
             // Planned flight record
-            string airlineIcao = (string) currFlight[ STBDB.CFG_AICRAFT_DT_OPERATOR ];
+            string airlineIcao = (string) currFlight[ (int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME ];
             Airline.CONFIGURATION_DATA airlineData = GetAirlineData( airlineIcao,
                                                                      flight.fsAircraftName,
                                                                      currAircraftIcao );
@@ -426,33 +426,33 @@ namespace PELRENIX.STB.Client
         // ------------------------------------------------
         private void PopulateAircraftDetails( FlightDetailsForm fdPanel, DataRow flight, uint flightPlanId )
         {
-            string icao = (string) flight[ STBDB.CFG_AICRAFT_DT_OPERATOR ];
-            string registration = (string) flight[ STBDB.CFG_AICRAFT_DT_REGISTRATION ];
+            string icao = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME ];
+            string registration = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.ATC_ID ];
 
             // An empty registration shows the type alone; otherwise the registration is added in
             // brackets.
             if ( registration == "" )
-                fdPanel.AircraftData.Text = (string) flight[ STBDB.CFG_AICRAFT_DT_ACTUAL_TYPE ];
+                fdPanel.AircraftData.Text = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE ];
             else
-                fdPanel.AircraftData.Text = String.Format("{0} ({1})", flight[ STBDB.CFG_AICRAFT_DT_ACTUAL_TYPE ], flight[ STBDB.CFG_AICRAFT_DT_REGISTRATION ] );
+                fdPanel.AircraftData.Text = String.Format("{0} ({1})", flight[ (int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE ], flight[ (int)AI_DATA_TABLE_COLUMNS.ATC_ID ] );
 
-            if ( flight[ STBDB.CFG_AICRAFT_DT_TITLE ] == DBNull.Value )
+            if ( flight[ (int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE ] == DBNull.Value )
                 fdPanel.AircraftTitleData.Text = "N/A";
             else
-                fdPanel.AircraftTitleData.Text = (string) flight[ STBDB.CFG_AICRAFT_DT_TITLE ];
+                fdPanel.AircraftTitleData.Text = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE ];
 
             if ( flight[ 3 ] == DBNull.Value )
                 fdPanel.AirlineData.Text = "N/A";
             else
-                fdPanel.AirlineData.Text = String.Format("{0} ({1})", flight[ 3 ], (string) flight[ STBDB.CFG_AICRAFT_DT_OPERATOR ] );
+                fdPanel.AirlineData.Text = String.Format("{0} ({1})", flight[ 3 ], (string) flight[ (int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME ] );
 
-            if (flight[ STBDB.CFG_AICRAFT_DT_FLIGHT ] != DBNull.Value)
+            if (flight[ (int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER ] != DBNull.Value)
             {
-                fdPanel.FlightData.Text = (string) flight[ STBDB.CFG_AICRAFT_DT_FLIGHT ];
+                fdPanel.FlightData.Text = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER ];
                 if (fdPanel.FlightData.Text == "") fdPanel.FlightData.Text = "N/A";
             }        
 
-            InternalData iData = (InternalData) flight[ STBDB.CFG_AICRAFT_DT_INTERNAL_DATA ];
+            InternalData iData = (InternalData) flight[ (int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS ];
             if ( iData.stbOperatedFlight != STB_OPERATED_TYPE.FALSE ) fdPanel.StbOpFlight.Visible = true;
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -460,20 +460,20 @@ namespace PELRENIX.STB.Client
                 if ( iData.scheduleType == SCHEDULE_TYPE.BGL )
                     fdPanel.FlightData.Text = String.Format("{0} (FlightPlan:{1}, Schedule:{2})", fdPanel.FlightData.Text, flightPlanId, iData.scheduleId );
                 else if ( iData.scheduleType == SCHEDULE_TYPE.UT2 )
-                    fdPanel.FlightData.Text = String.Format("{0} (sID:{1}, ut2ID:{2})", fdPanel.FlightData.Text, flightPlanId, flight[ STBDB.CFG_AICRAFT_DT_UT2_ID ] );
+                    fdPanel.FlightData.Text = String.Format("{0} (sID:{1}, ut2ID:{2})", fdPanel.FlightData.Text, flightPlanId, flight[ (int)AI_DATA_TABLE_COLUMNS.UT2_DB_ID ] );
             }
 
             // Get the departure airport name and time from the config db, if available.
             string depAirportIcao = null;
             // depAirportIcao stays null when there is no origin, and it is still used for the
             // flight plan lookup below.
-            if (flight[ STBDB.CFG_AICRAFT_DT_ORIGIN ] != DBNull.Value)
-                depAirportIcao = (string) flight[ STBDB.CFG_AICRAFT_DT_ORIGIN ];
+            if (flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ] != DBNull.Value)
+                depAirportIcao = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ];
             
             StbDateTimeAdapter depSimTimeL = null;
             StbDateTimeAdapter depSimTimeZ = null;
 
-            long eventTime = (long) flight[ STBDB.CFG_AICRAFT_DT_TIME_OF_DEPARTURE ];
+            long eventTime = (long) flight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME ];
             // long.MaxValue marks an event time that is not known; the times are then passed on as
             // null.
             if ( eventTime != long.MaxValue )
@@ -482,7 +482,7 @@ namespace PELRENIX.STB.Client
                 depSimTimeL = depSimTimeZ.AddMinutes( -iData.scheduleTimeZone );
             }
 
-            if ( flight[ STBDB.CFG_AICRAFT_DT_ORIGINDESC ] == DBNull.Value || depAirportIcao == null )
+            if ( flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION ] == DBNull.Value || depAirportIcao == null )
             {
                 fdPanel.ConfigureCurrentDeparture( depSimTimeZ,
                                                    depSimTimeL,
@@ -490,8 +490,8 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                string depAirportName = (string) flight[ STBDB.CFG_AICRAFT_DT_ORIGINDESC ];
-                string depAirport = string.Format("{0} ({1}) {2}", depAirportName.Trim(), depAirportIcao, flight[ STBDB.CFG_AICRAFT_DT_DEPGATE ] );
+                string depAirportName = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION ];
+                string depAirport = string.Format("{0} ({1}) {2}", depAirportName.Trim(), depAirportIcao, flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING ] );
                 fdPanel.ConfigureCurrentDeparture( depSimTimeZ,
                                                    depSimTimeL,
                                                    depAirport );
@@ -502,14 +502,14 @@ namespace PELRENIX.STB.Client
             StbDateTimeAdapter arrSimTimeL = null;
             StbDateTimeAdapter arrSimTimeZ = null;
 
-            eventTime = (long) flight[ STBDB.CFG_AICRAFT_DT_TIME_OF_ARRIVAL ];
+            eventTime = (long) flight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME ];
             if ( eventTime != long.MaxValue )
             {
                 arrSimTimeZ = new StbDateTimeAdapter( (ulong) eventTime, InitialiserUnits.SECONDS );
                 arrSimTimeL = arrSimTimeZ.AddMinutes( -iData.scheduleTimeZone );
             }
 
-            if ( flight[ STBDB.CFG_AICRAFT_DT_DESTDESC ] == DBNull.Value || flight[ STBDB.CFG_AICRAFT_DT_DESTINATION ] == DBNull.Value )
+            if ( flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION ] == DBNull.Value || flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO ] == DBNull.Value )
             {
                 fdPanel.ConfigureCurrentArrival( arrSimTimeZ,
                                                  arrSimTimeL,
@@ -517,9 +517,9 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                string arrAirportName = (string) flight[ STBDB.CFG_AICRAFT_DT_DESTDESC ];
-                string arrAirportIcao = (string) flight[ STBDB.CFG_AICRAFT_DT_DESTINATION ];
-                string arrAirport = string.Format("{0} ({1}) {2}", arrAirportName.Trim(), arrAirportIcao, flight[ STBDB.CFG_AICRAFT_DT_ARRGATE ] );
+                string arrAirportName = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION ];
+                string arrAirportIcao = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO ];
+                string arrAirport = string.Format("{0} ({1}) {2}", arrAirportName.Trim(), arrAirportIcao, flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING ] );
                 fdPanel.ConfigureCurrentArrival( arrSimTimeZ,
                                                  arrSimTimeL,
                                                  arrAirport );
@@ -532,7 +532,7 @@ namespace PELRENIX.STB.Client
             // FLIGHT PLAN DATA
 
             Airport departureAirport = _cacheManager.airports.Get( depAirportIcao, false );
-            string aircraftType = (string) flight[ STBDB.CFG_AICRAFT_DT_REGISTRATION ];
+            string aircraftType = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.ATC_ID ];
             FlightPlan flightPlan = departureAirport.GetDeparturePlan(aircraftType, flightPlanId);
             if (flightPlan != null)
             {
@@ -567,17 +567,17 @@ namespace PELRENIX.STB.Client
             if (flight != null)
             {
                 fdPanel.SetNextFlightGroupEnabledState(true);
-                fdPanel.NextFlightData.Text = (string) flight[ STBDB.CFG_AICRAFT_DT_FLIGHT ];
-                InternalData iData = (InternalData) flight[ STBDB.CFG_AICRAFT_DT_INTERNAL_DATA ];
+                fdPanel.NextFlightData.Text = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER ];
+                InternalData iData = (InternalData) flight[ (int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS ];
                 
                 // Departure Information
-                long eventTime = (long) flight[ STBDB.CFG_AICRAFT_DT_TIME_OF_DEPARTURE ];
+                long eventTime = (long) flight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME ];
                 // Unlike PopulateAircraftDetails, long.MaxValue is not treated as an unknown time
                 // here.
                 StbDateTimeAdapter currentltimeZ = new StbDateTimeAdapter( (ulong) eventTime, InitialiserUnits.SECONDS );
                 StbDateTimeAdapter currentltimeL = currentltimeZ.AddMinutes( -iData.scheduleTimeZone );
 
-                if ( flight[ STBDB.CFG_AICRAFT_DT_ORIGINDESC ] == DBNull.Value || flight[ STBDB.CFG_AICRAFT_DT_ORIGIN ] == DBNull.Value )
+                if ( flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION ] == DBNull.Value || flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ] == DBNull.Value )
                 {
                     fdPanel.ConfigureCurrentDeparture( currentltimeZ,
                                                        currentltimeL,
@@ -585,9 +585,9 @@ namespace PELRENIX.STB.Client
                 }
                 else
                 {
-                    string depAirportName = (string) flight[ STBDB.CFG_AICRAFT_DT_ORIGINDESC ];
-                    string depAirportIcao = (string) flight[ STBDB.CFG_AICRAFT_DT_ORIGIN ];
-                    string depAirport = string.Format("{0} ({1}) {2}", depAirportName.Trim(), depAirportIcao, flight[ STBDB.CFG_AICRAFT_DT_DEPGATE ] );
+                    string depAirportName = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION ];
+                    string depAirportIcao = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ];
+                    string depAirport = string.Format("{0} ({1}) {2}", depAirportName.Trim(), depAirportIcao, flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING ] );
                     fdPanel.ConfigureCurrentDeparture( currentltimeZ,
                                                        currentltimeL,
                                                        depAirport );
@@ -595,11 +595,11 @@ namespace PELRENIX.STB.Client
 
 
                 // Arrival info - Will need to wait for schedule refresh to get next route.
-                long newAiEventTime = (long) flight[ STBDB.CFG_AICRAFT_DT_TIME_OF_ARRIVAL ];
+                long newAiEventTime = (long) flight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME ];
                 StbDateTimeAdapter nextltimeZ = new StbDateTimeAdapter( (ulong) newAiEventTime, InitialiserUnits.SECONDS );
                 StbDateTimeAdapter nextltimeL = nextltimeZ.AddMinutes( -iData.scheduleTimeZone );
 
-                if ( flight[ STBDB.CFG_AICRAFT_DT_DESTDESC ] == DBNull.Value || flight[ STBDB.CFG_AICRAFT_DT_DESTINATION ] == DBNull.Value )
+                if ( flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION ] == DBNull.Value || flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO ] == DBNull.Value )
                 {
                     fdPanel.ConfigureCurrentArrival( nextltimeZ,
                                                      nextltimeL,
@@ -607,9 +607,9 @@ namespace PELRENIX.STB.Client
                 }
                 else
                 {
-                    string arrAirportName = (string) flight[ STBDB.CFG_AICRAFT_DT_DESTDESC ];
-                    string arrAirportIcao = (string) flight[ STBDB.CFG_AICRAFT_DT_DESTINATION ];
-                    string arrAirport = string.Format("{0} ({1}) {2}", arrAirportName.Trim(), arrAirportIcao, flight[ STBDB.CFG_AICRAFT_DT_ARRGATE ] );
+                    string arrAirportName = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION ];
+                    string arrAirportIcao = (string) flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO ];
+                    string arrAirport = string.Format("{0} ({1}) {2}", arrAirportName.Trim(), arrAirportIcao, flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING ] );
                     fdPanel.ConfigureCurrentArrival( nextltimeZ,
                                                      nextltimeL,
                                                      arrAirport );
@@ -634,7 +634,7 @@ namespace PELRENIX.STB.Client
                 return;
             }
 
-            InternalData flightData = (InternalData)flightDr[ STBDB.CFG_AICRAFT_DT_INTERNAL_DATA ];
+            InternalData flightData = (InternalData)flightDr[ (int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS ];
             // Every refusal reason is reported with its own message and returns before any warp;
             // only a status not listed falls through to WarpToParking.
             ArriveNowCmdStatus commandStatus = IsArriveNowCmdValid( _selectedObjectID, flightDr, flightData );
@@ -689,7 +689,7 @@ namespace PELRENIX.STB.Client
                 Language.Dialogue(Language.STRING_KEYS.CFG016E, new String[] { _selectedObjectID.ToString() }, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this);
                 return;
             }
-            InternalData iData = (InternalData) flightDr[STBDB.CFG_AICRAFT_DT_INTERNAL_DATA];
+            InternalData iData = (InternalData) flightDr[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             // Slew state is flipped from the value stored in the row's InternalData, so that flag
             // must follow the simulator's actual slew state.

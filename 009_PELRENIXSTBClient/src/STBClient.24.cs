@@ -476,7 +476,7 @@ namespace PELRENIX.STB.Client
             }
 
             // block the ai traffic update sequence in Sim/Stb-Ai iff its a past or future flight
-            InternalData aiInternalData = (InternalData)aiFlightDetails[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DETAILS];
+            InternalData aiInternalData = (InternalData)aiFlightDetails[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             // Past and future schedule entries can be shadowed only when the non-BGL option is on.
             // Current flights are always allowed.
             if (aiInternalData.scheduleType != SCHEDULE_TYPE.CURRENT && !_liveSettings.isShadowFollowChaseEnabledForNonBGL)
@@ -585,7 +585,7 @@ namespace PELRENIX.STB.Client
 
             userDataRow = _aiDataTable.Rows.Find(UserAircraft.simObjectId.Value);
             if (userDataRow != null)
-                userDataRow[(int)AI_DATA_TABLE_COLUMNS.USER_COM1_FREQUENCY] = bcdFrequency;
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.COM1_FREQUENCY] = bcdFrequency;
 
             // if the feed for liste AI is currently coming from this aircraft, then reset the listen AI scenario
             if ((_listenObjectID > 0) && (_aiCom1.GetActiveFrequencyBCD() != bcdFrequency))
@@ -659,11 +659,11 @@ namespace PELRENIX.STB.Client
             userInternalData.arrivalRunway = null;
             userInternalData.arrivalParking = null;
             userInternalData.departureRunway = null;
-            user[(int)AI_DATA_TABLE_COLUMNS.RUNWAY] = DBNull.Value;
-            user[(int)AI_DATA_TABLE_COLUMNS.PARKING] = DBNull.Value;
-            user[(int)AI_DATA_TABLE_COLUMNS.BEHAVIOUR] = DBNull.Value;
+            user[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = DBNull.Value;
+            user[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = DBNull.Value;
+            user[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = DBNull.Value;
             // PARKING is cleared twice, and the row's departure runway column is left as it is.
-            user[(int)AI_DATA_TABLE_COLUMNS.PARKING] = DBNull.Value;
+            user[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = DBNull.Value;
 
             // Reset user aircraft state data
             _userAircraft.ResetState();

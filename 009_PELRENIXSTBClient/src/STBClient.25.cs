@@ -61,7 +61,7 @@ namespace PELRENIX.STB.Client {
             // fixed list rather than from a table that may change while aircraft are deleted.
             for (int i = 0; i < _aiDataTable.Rows.Count; i++) {
               DataRow row = _aiDataTable.Rows[i];
-              uint objID = (uint)row[(int)(AI_DATA_TABLE_COLUMNS.SIM_UNIQUE_CODE)];
+              uint objID = (uint)row[(int)(AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID)];
 
               // Rows whose simulator id is at or above this value are never added to the pool, so
               // the delete loop can never pick them.
@@ -76,10 +76,10 @@ namespace PELRENIX.STB.Client {
               // find a random victim
               int victimIndex = RandomNumbers.generator.Next(victims.Count - 1);
               DataRow victim = (DataRow)victims[victimIndex];
-              uint simObjectId = (uint)victim[(int)(AI_DATA_TABLE_COLUMNS.SIM_UNIQUE_CODE)];
+              uint simObjectId = (uint)victim[(int)(AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID)];
               if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("OptimizeAiVolume: Deleting aircraft #{0}#.", new object[] { simObjectId });
 
-              InternalData idata = (InternalData)victim[(int)(AI_DATA_TABLE_COLUMNS.INTERNAL_DATA)];
+              InternalData idata = (InternalData)victim[(int)(AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS)];
               // The row is flagged as deleted by the user before the delete request goes out, so
               // later handling of that row can tell a user removal from other removals.
               idata.deletedByUser = true;
@@ -235,12 +235,12 @@ namespace PELRENIX.STB.Client {
         dlg.SetArrivalNearest();
 
       if (userFlight != null) {
-        dlg.SetFsState((string)userFlight[(int)AI_DATA_TABLE_COLUMNS.STATE]);
+        dlg.SetFsState((string)userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE]);
 
-        object val = userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_REMARK];
+        object val = userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
         if (val != DBNull.Value) dlg.SetDepartureRemark((string)val);
 
-        val = userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_REMARK];
+        val = userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
         if (val != DBNull.Value) dlg.SetArrivalRemark((string)val);
       }
 
@@ -417,7 +417,7 @@ namespace PELRENIX.STB.Client {
       if (_userAircraft.IsClosestToDeparture() && _userAircraft.DepartureAirport != null) {
         gateName = _userAircraft.DepartureAirport.FindNearestGate(_userAircraft.vector);
         if (gateName != null) {
-          userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE] = gateName;
+          userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = gateName;
           if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("UserRunway(): User flight has gate {0} at departure airport {1}", new object[] { gateName, _userAircraft.DepartureAirport });
         }
 
@@ -425,7 +425,7 @@ namespace PELRENIX.STB.Client {
 
         if (gateName == null) gateName = _userAircraft.ArrivalAirport.FindNearestGate(_userAircraft.vector);
         if (gateName != null) {
-          userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_GATE] = gateName;
+          userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = gateName;
           // Assigning an arrival gate clears the arrival runway and replaces the arrival parking
           // object with the one for the chosen gate.
           _userAircraft.internalData.arrivalRunway = null;

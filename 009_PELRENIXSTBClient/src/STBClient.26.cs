@@ -103,13 +103,13 @@ namespace PELRENIX.STB.Client
               e.CellStyle.ForeColor = _liveSettings.alternateColumnColour;
             break;
           case StbSettings.ALTERNATE_COLOUR_COLUMN.FLIGHT_NUMBER:
-            if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER)
+            if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER)
               e.CellStyle.ForeColor = _liveSettings.alternateColumnColour;
             break;
           case StbSettings.ALTERNATE_COLOUR_COLUMN.STATES:
-            if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE)
+            if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION)
               e.CellStyle.ForeColor = _liveSettings.alternateColumnColour;
-            else if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE)
+            else if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION)
               e.CellStyle.ForeColor = _liveSettings.alternateColumnColour;
             break;
           case StbSettings.ALTERNATE_COLOUR_COLUMN.TIMES:
@@ -123,13 +123,13 @@ namespace PELRENIX.STB.Client
       if (!_liveSettings.enableContextColours)
         return;
 
-      if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE)
+      if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION)
       {
         DataGridViewRow row = dataGridView.Rows[e.RowIndex];
         DataGridViewCellCollection cellCollection = row.Cells;
         // The INTERNAL_DATA column must hold an InternalData object on every data row, or this
         // cast fails while the grid is painting.
-        InternalData internalData = (InternalData)cellCollection[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA].Value;
+        InternalData internalData = (InternalData)cellCollection[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS].Value;
 
         switch(internalData.normalisedDepartureState)
         {
@@ -168,11 +168,11 @@ namespace PELRENIX.STB.Client
            break;
         }
       }
-      else if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE)
+      else if (e.ColumnIndex == (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION)
       {
         DataGridViewRow row = dataGridView.Rows[e.RowIndex];
         DataGridViewCellCollection cellCollection = row.Cells;
-        InternalData internalData = (InternalData)cellCollection[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA].Value;
+        InternalData internalData = (InternalData)cellCollection[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS].Value;
 
         switch(internalData.normalisedArrivalState)
         {
@@ -314,7 +314,7 @@ namespace PELRENIX.STB.Client
           {
             uint fsObjectID = (uint)filteredRows[nextFlightIndex][(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
-            InternalData internalData = (InternalData)filteredRows[nextFlightIndex][(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData internalData = (InternalData)filteredRows[nextFlightIndex][(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             // The row's InternalData is marked DELETED before DeleteAI runs. Any code that later
             // reads this row sees it as deleted even if the removal from the simulator happens
             // afterwards.

@@ -314,6 +314,18 @@ namespace PELRENIX.STB.Client
         /// <summary>
         /// Which flights a list shows; NO_VALUE means the view has not been assigned yet.
         /// </summary>
+        /// <summary>
+        /// Grid layout saved in the GridConfig setting: one bit per view.
+        /// </summary>
+        private enum Views
+        {
+            ARRIVALS = 1,
+            DEPARTURES = 2,
+            SPLIT_AD = 4,
+            SPLIT_DA = 8,
+            ALL = 16
+        }
+
         public enum VIEW_CONTEXT
         {
             ARRIVALS,

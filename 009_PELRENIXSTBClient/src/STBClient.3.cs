@@ -45,7 +45,7 @@ namespace PELRENIX.STB.Client
             {
                 // This object is held by reference in the row, so SetDepartedAtData and CopyFlight
                 // below change the same instance that RemoveFlight receives.
-                InternalData  incIntData     = (InternalData)incompleteFlight[util_t.DATA_INT_OBJ_ID];
+                InternalData  incIntData     = (InternalData)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                                                         
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                 {
@@ -68,7 +68,7 @@ namespace PELRENIX.STB.Client
                     // Without its own InternalData, UpdateIncompleteFlight would overwrite the
                     // schedule type, flight number and times of the live incomplete flight.
                     InternalData   intDataCopy = incIntData.Clone();
-                    copiedRow[util_t.DATA_INT_OBJ_ID] = intDataCopy;
+                    copiedRow[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = intDataCopy;
 
                     // UpdateIncompleteFlight can call SetNotInService, which increments
                     // _notInService, so this check-only pass can still change that counter.
@@ -96,22 +96,22 @@ namespace PELRENIX.STB.Client
             //
             // 3. update the new predicted flight with the AI object id
             //
-            uint    curFSObjId      = (uint)    predictedFlight[util_t.DATA_AI_OBJECT_ID];
+            uint    curFSObjId      = (uint)    predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
             // The predicted row takes the live simulator object id here, after the incomplete row
             // with that id has been removed.
             ChangeObjectId(predictedFlight, curFSObjId, fsObjectId, false);
 
-            string  depAirport      = (string)  predictedFlight[util_t.DATA_FSDEP_AIR_ICAO];
+            string  depAirport      = (string)  predictedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
             // The false argument to Get differs from the true used in UpdateIncompleteFlight; what
             // it controls depends on the cache manager.
             Airport depAirportObj   = _cacheManager.airports.Get(depAirport, false);
 
-            string  arrAirport      = (string)  predictedFlight[util_t.DATA_FSARR_AIR_ICAO];
+            string  arrAirport      = (string)  predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
             Airport arrAirportObj    = _cacheManager.airports.Get(arrAirport, false);
-            long    depTime         = (long)    predictedFlight[util_t.DATA_DEP_TIME_OUT_A];
+            long    depTime         = (long)    predictedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             // The pre-board time is computed again because CopyFlight does not copy
             // preBoardStartTimeA to the predicted flight.
-            InternalData  intData     = (InternalData)predictedFlight[util_t.DATA_INT_OBJ_ID];
+            InternalData  intData     = (InternalData)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             intData.preBoardStartTimeA  = CalcPreboardAbsTime(  fsObjectId,
                                                                 SCHEDULE_TYPE.PREDICTED,
@@ -179,7 +179,7 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write("> SelectUt2AirbourneData: FsObjectId #{0}#, ut2FlightGroup: {1}.", fsObjectId, ut2FlightGroup);
 
-            string  depAirport = (string)incompleteFlight[util_t.DATA_FSDEP_AIR_ICAO];
+            string  depAirport = (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 
             // A sleeping aircraft may have failed to leave, in which case the primary plan departs
             // from its airport, or it may have landed early, in which case the next plan does.
@@ -257,7 +257,7 @@ namespace PELRENIX.STB.Client
                 return ut2FlightGroup.primaryFlightData;
             }
 
-            string  depAirport = (string)incompleteFlight[util_t.DATA_FSDEP_AIR_ICAO];
+            string  depAirport = (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 
             PlaneInfo   selectedPlaneInfo  = MatchUt2FlightPlans(fsObjectId, depAirport, ut2FlightGroup);
             if (selectedPlaneInfo == null)
@@ -376,7 +376,7 @@ namespace PELRENIX.STB.Client
             //
             // update the arrival airport 
             //
-            string  arrAirportICAO  = (string)incompleteFlight[util_t.DATA_FSARR_AIR_ICAO];
+            string  arrAirportICAO  = (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
             Airport arrAirport;
             // An empty arrival ICAO means the simulator had no destination, so UT2's arrival, the
             // second field of "DEP,ARR", is used.
@@ -387,13 +387,13 @@ namespace PELRENIX.STB.Client
                 // the index is out of range.
                 arrAirportICAO      = parts[1];
 
-                incompleteFlight[util_t.DATA_FSARR_AIR_ICAO] = arrAirportICAO;  
+                incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = arrAirportICAO;  
                 arrAirport          = _cacheManager.airports.Get(arrAirportICAO, true);
 
                 if (_liveSettings.foldToUpperCase)
-                    incompleteFlight[util_t.DATA_FSARR_AIR_DESC]    = arrAirport.description.ToUpper();
+                    incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION]    = arrAirport.description.ToUpper();
                 else
-                    incompleteFlight[util_t.DATA_FSARR_AIR_DESC]    = arrAirport.description;
+                    incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION]    = arrAirport.description;
 
                 // The arrival count is raised only when the arrival was filled in here, so an
                 // arrival the simulator already knew is not counted a second time.
@@ -419,11 +419,11 @@ namespace PELRENIX.STB.Client
                 // Only the number part is kept in internal data; the displayed flight code is
                 // built from both parts.
                 intData.fsFlightNumber  = components[1];
-                incompleteFlight[util_t.DATA_FSCODE]  = FormatFlightCode(intData.flightType, components[0], components[1]);
+                incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER]  = FormatFlightCode(intData.flightType, components[0], components[1]);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write("UpdateIncompleteFlight: Updated flight number {0} for flight #{1}#.",
-                                    incompleteFlight[util_t.DATA_FSCODE], fsObjectId);
+                                    incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER], fsObjectId);
             }
 
             //
@@ -437,7 +437,7 @@ namespace PELRENIX.STB.Client
             //
             // set the UT2 flight id as there is a schedule assigned in UT2
             //
-            incompleteFlight[util_t.DATA_SCHED_UID] = ut2FlightData.DBFlightID; 
+            incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.UT2_DB_ID] = ut2FlightData.DBFlightID; 
 
             //
             // check for departed at values for departure on ground aircraft
@@ -447,10 +447,10 @@ namespace PELRENIX.STB.Client
             //
             // calculate the preboard absolute time (when to start moving loads and pax near deptime)
             //
-            string  depAirport      = (string)      incompleteFlight[util_t.DATA_FSDEP_AIR_ICAO];
+            string  depAirport      = (string)      incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
             Airport depAirportObj   = _cacheManager.airports.Get(depAirport, true);
 
-            long    depTime         = (long)    incompleteFlight[util_t.DATA_DEP_TIME_OUT_A];
+            long    depTime         = (long)    incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             // The pre-board time needs the departure time just set above, so it must come after
             // SetUt2WeeklyTimes or SetUt2DailyTimes.
             intData.preBoardStartTimeA = CalcPreboardAbsTime(fsObjectId,
@@ -493,7 +493,7 @@ namespace PELRENIX.STB.Client
                 return;
             }
 
-            InternalData     intData    =   (InternalData)existingFlight[util_t.DATA_INT_OBJ_ID];
+            InternalData     intData    =   (InternalData)existingFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             string[]    parts       = ut2FlightData.PublicFlightNumber.Split(new char[] {','});
             // A malformed number is only traced, and parts[1] below throws if the split gave a
@@ -532,7 +532,7 @@ namespace PELRENIX.STB.Client
             }
 
             string[]    airports    = ut2FlightData.AirportICAO.Split(new char[] {','});
-            string  existingArrAirport = (string)existingFlight[util_t.DATA_FSARR_AIR_ICAO];
+            string  existingArrAirport = (string)existingFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
             // Empty simulator airports are skipped, since UpdateIncompleteFlight fills them from
             // UT2.
             if (existingArrAirport != "" && existingArrAirport != airports[1])
@@ -546,7 +546,7 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("VerifyIncompleteFlight: " + message);
             }
 
-            string  existingDepAirport = (string)existingFlight[util_t.DATA_FSDEP_AIR_ICAO];
+            string  existingDepAirport = (string)existingFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
             if (existingDepAirport != "" && existingDepAirport != airports[0])
             {
                 string  message = string.Format("Mismatch between incomplete departure airport {0} and ut2 runtime value {1} for AI #{2}#",
@@ -558,7 +558,7 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("VerifyIncompleteFlight: " + message);
             }
 
-            string  existingReg = (string)existingFlight[util_t.DATA_REG];
+            string  existingReg = (string)existingFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
             // Registrations are compared exactly, with no case folding, unlike the title check
             // below.
             if (existingReg != ut2FlightData.TailNumber)
@@ -572,7 +572,7 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("VerifyIncompleteFlight: " + message);
             }
 
-            string  existingTitle = (string)existingFlight[util_t.DATA_FSTITLE];
+            string  existingTitle = (string)existingFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
             // Titles are compared without regard to case.
             if (existingTitle.ToUpper() != ut2FlightData.AircraftTypeName.ToUpper())
             {
@@ -601,14 +601,14 @@ namespace PELRENIX.STB.Client
                 existingFlight[8]                           = "NOT IN SERVICE";
                 existingFlight[9]                           = "NOT IN SERVICE";
                 existingFlight[7]                           = "NOT IN SERVICE";
-                existingFlight[util_t.DATA_FSFLTNO]         = "NOT IN SERVICE";
+                existingFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION]         = "NOT IN SERVICE";
             }
             else
             {
                 existingFlight[8]                           = "Not in Service";
                 existingFlight[9]                           = "Not in Service";
                 existingFlight[7]                           = "Not in Service";
-                existingFlight[util_t.DATA_FSFLTNO]         = "Not in Service";
+                existingFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION]         = "Not in Service";
             }
 
             existingFlight[1]                           = "N/A";
@@ -616,7 +616,7 @@ namespace PELRENIX.STB.Client
             existingFlight[5]                           = "N/A";    
 
             // DATA_NLS_NN is set to true for every aircraft marked not in service.
-            existingFlight[util_t.DATA_NLS_NN]          = true;
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.UT2_ORPHAN]          = true;
 
             intData.normalisedArrivalState              = NORMALISED_ARRIVAL_STATE.ARRIVED;
             intData.normalisedDepartureState            = NORMALISED_DEPARTURE_STATE.NOT_ZFO;
@@ -626,18 +626,18 @@ namespace PELRENIX.STB.Client
 
             // UInt16.MaxValue in the lane columns and Int64.MaxValue in the time columns act as
             // "none" values, so sorting on time puts these rows after every scheduled flight.
-            existingFlight[util_t.DATA_ARR_LANE]        = UInt16.MaxValue;
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK]        = UInt16.MaxValue;
                     
-            existingFlight[util_t.DATA_UNM]             = false;
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.IS_A_DUPLICATE]             = false;
         
-            existingFlight[util_t.DATA_DEP_LANE]        = UInt16.MaxValue;
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK]        = UInt16.MaxValue;
                     
-            existingFlight[util_t.DATA_ARR_TIME_OUT_A]  = Int64.MaxValue;
-            existingFlight[util_t.DATA_DEP_TIME_OUT_A]  = Int64.MaxValue;
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME]  = Int64.MaxValue;
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME]  = Int64.MaxValue;
 
             // -1 matches the UT2 "no schedule" id tested in UpdateIncompleteFlight and
             // VerifyIncompleteFlight.
-            existingFlight[util_t.DATA_SCHED_UID]       = -1;
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.UT2_DB_ID]       = -1;
             intData.nextUT2DbId                         = -1;
             intData.preBoardStartTimeA                  = Int64.MaxValue;
             intData.prevUT2DbId                         = -1;
@@ -658,23 +658,21 @@ namespace PELRENIX.STB.Client
         /// <param name="predictedFlight"></param>
         void CopyFlight(DataRow incompleteFlight, DataRow predictedFlight)
         {
-            // These fields are copied unconditionally because they hold the user's per-aircraft
-            // adjustments, which the prediction cannot know.
-            predictedFlight[util_t.DATA_NLG_X_DA]   = incompleteFlight[util_t.DATA_NLG_X_DA];   // custom nose gear perpendicular distance adjustment
-            predictedFlight[util_t.DATA_NLG_Y_DA]   = incompleteFlight[util_t.DATA_NLG_Y_DA];   // custom nose gear parallel distance adjustment
+            // These fields are copied unconditionally because the prediction cannot know them.
+            // (The board's table has no nose gear adjustment or sequence columns to copy.)
             predictedFlight[11]                     = incompleteFlight[11];
             predictedFlight[13]                     = incompleteFlight[13];
             predictedFlight[9]                      = incompleteFlight[9];
 
             // Identity fields are compared, not copied: a mismatch throws when validation
             // exceptions are on, and otherwise the predicted value is kept and at most traced.
-            if ((string)predictedFlight[util_t.DATA_FSTITLE] != (string)incompleteFlight[util_t.DATA_FSTITLE])
+            if ((string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] != (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE])
             {
-                uint        predObjId = (uint)predictedFlight[util_t.DATA_AI_OBJECT_ID];
-                uint        incObjId  = (uint)incompleteFlight[util_t.DATA_AI_OBJECT_ID];
+                uint        predObjId = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
+                uint        incObjId  = (uint)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 string      msg       = string.Format("AIRCRAFT_TITLE mismatch between incomplete flight {0},{1} and predicted flight {2},{3}.",
-                                                         incObjId, incompleteFlight[util_t.DATA_FSTITLE], predObjId, predictedFlight[util_t.DATA_FSTITLE]);
+                                                         incObjId, incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE], predObjId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE]);
 
                 // Throwing here leaves predictedFlight partly updated, since the columns above
                 // have already been copied.
@@ -687,21 +685,21 @@ namespace PELRENIX.STB.Client
 
             // A predicted aircraft type can be DBNull, and casting DBNull to string would throw,
             // so it is checked before the type comparison.
-            if (predictedFlight[util_t.DATA_ACFT_TYPE] == DBNull.Value)
+            if (predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] == DBNull.Value)
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                 {
-                    uint  objId = (uint)predictedFlight[util_t.DATA_AI_OBJECT_ID];
+                    uint  objId = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
                     TraceLogEx.Write("CopyFlight: Predicted Aircraft type is NULL for prediction {0}", objId);
                 }
             }
-            else if ((string)predictedFlight[util_t.DATA_ACFT_TYPE] != (string)incompleteFlight[util_t.DATA_ACFT_TYPE])
+            else if ((string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] != (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE])
             {
-                uint        predObjId = (uint)predictedFlight[util_t.DATA_AI_OBJECT_ID];
-                uint        incObjId  = (uint)incompleteFlight[util_t.DATA_AI_OBJECT_ID];
+                uint        predObjId = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
+                uint        incObjId  = (uint)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 string      msg       = string.Format("AIRCRAFT_TYPE mismatch between incomplete flight {0},{1} and predicted flight {2},{3}.",
-                                                         incObjId, incompleteFlight[util_t.DATA_ACFT_TYPE], predObjId, predictedFlight[util_t.DATA_ACFT_TYPE]);
+                                                         incObjId, incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE], predObjId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE]);
 
                 if (_config.reportValidationExceptions)
                     throw new ArgumentException(msg);
@@ -710,13 +708,13 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("CopyFlight: " + msg);
             }
 
-            if ((string)predictedFlight[util_t.DATA_AIRLINE] != (string)incompleteFlight[util_t.DATA_AIRLINE])
+            if ((string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] != (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME])
             {
-                uint        predObjId = (uint)predictedFlight[util_t.DATA_AI_OBJECT_ID];
-                uint        incObjId  = (uint)incompleteFlight[util_t.DATA_AI_OBJECT_ID];
+                uint        predObjId = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
+                uint        incObjId  = (uint)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 string      msg       = string.Format("ATC_AIRLINE mismatch between incomplete flight {0},{1} and predicted flight {2},{3}.",
-                                                         incObjId, incompleteFlight[util_t.DATA_AIRLINE], predObjId, predictedFlight[util_t.DATA_AIRLINE]);
+                                                         incObjId, incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME], predObjId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME]);
 
                 if (_config.reportValidationExceptions)
                     throw new ArgumentException(msg);
@@ -725,13 +723,13 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("CopyFlight: " + msg);
             }
 
-            if ((string)predictedFlight[util_t.DATA_REG] != (string)incompleteFlight[util_t.DATA_REG])
+            if ((string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] != (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID])
             {
-                uint        predObjId   = (uint)predictedFlight[util_t.DATA_AI_OBJECT_ID];
-                uint        incObjId    = (uint)incompleteFlight[util_t.DATA_AI_OBJECT_ID];
+                uint        predObjId   = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
+                uint        incObjId    = (uint)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 string      msg         = string.Format("ATC_ID mismatch between incomplete flight {0},{1} and predicted flight {2},{3}.",
-                                                         incObjId, incompleteFlight[util_t.DATA_REG], predObjId, predictedFlight[util_t.DATA_REG]);
+                                                         incObjId, incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID], predObjId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID]);
                 if (_config.reportValidationExceptions)
                     throw new ArgumentException(msg);
 
@@ -739,10 +737,8 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("CopyFlight: " + msg);
             }
 
-            predictedFlight[util_t.DATA_ARR_SEQN]   = incompleteFlight[util_t.DATA_ARR_SEQN];
             predictedFlight[31]                     = incompleteFlight[31];
 
-            predictedFlight[util_t.DATA_DEP_SEQN]   = incompleteFlight[util_t.DATA_DEP_SEQN];
             predictedFlight[10]                     = incompleteFlight[10];
             predictedFlight[12]                     = incompleteFlight[12];
             predictedFlight[8]                      = incompleteFlight[8];
@@ -751,8 +747,8 @@ namespace PELRENIX.STB.Client
             // and not DBNull.
             if ((FLIGHT_TYPE)predictedFlight[35] != (FLIGHT_TYPE)incompleteFlight[35])
             {
-                uint        predObjId   = (uint)predictedFlight[util_t.DATA_AI_OBJECT_ID];
-                uint        incObjId    = (uint)incompleteFlight[util_t.DATA_AI_OBJECT_ID];
+                uint        predObjId   = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
+                uint        incObjId    = (uint)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 string      msg         = string.Format("FLIGHT_TYPE mismatch between incomplete flight {0},{1} and predicted flight {2},{3}.",
                                                          incObjId, incompleteFlight[35], predObjId, predictedFlight[35]);
@@ -766,13 +762,13 @@ namespace PELRENIX.STB.Client
 
             predictedFlight[30]                     = incompleteFlight[30];
 
-            if ((string)predictedFlight[util_t.DATA_FLAGS1] != (string)incompleteFlight[util_t.DATA_FLAGS1])
+            if ((string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] != (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE])
             {
-                uint        predObjId   = (uint)predictedFlight[util_t.DATA_AI_OBJECT_ID];
-                uint        incObjId    = (uint)incompleteFlight[util_t.DATA_AI_OBJECT_ID];
+                uint        predObjId   = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
+                uint        incObjId    = (uint)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 string      msg         = string.Format("NLS_FLIGHT_TYPE mismatch between incomplete flight {0},{1} and predicted flight {2},{3}.",
-                                                         incObjId, incompleteFlight[util_t.DATA_FLAGS1], predObjId, predictedFlight[util_t.DATA_FLAGS1]);
+                                                         incObjId, incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE], predObjId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE]);
                 
                 if (_config.reportValidationExceptions)
                     throw new ArgumentException(msg);
@@ -783,13 +779,13 @@ namespace PELRENIX.STB.Client
 
             predictedFlight[23]                     = incompleteFlight[23];
 
-            if ((string)predictedFlight[util_t.DATA_FSMISC1] != (string)incompleteFlight[util_t.DATA_FSMISC1])
+            if ((string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] != (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME])
             {
-                uint        predObjId = (uint)predictedFlight[util_t.DATA_AI_OBJECT_ID];
-                uint        incObjId  = (uint)incompleteFlight[util_t.DATA_AI_OBJECT_ID];
+                uint        predObjId = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
+                uint        incObjId  = (uint)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 string      msg       = string.Format("PUBLIC_AIRLINE_NAME mismatch between incomplete flight {0},{1} and predicted flight {2},{3}.",
-                                                         incObjId, incompleteFlight[util_t.DATA_FSMISC1], predObjId, predictedFlight[util_t.DATA_FSMISC1]);
+                                                         incObjId, incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME], predObjId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME]);
 
                 if (_config.reportValidationExceptions)
                     throw new ArgumentException(msg);
@@ -802,8 +798,8 @@ namespace PELRENIX.STB.Client
 
             // Only the state fields are copied across; schedule-related members such as
             // scheduleType, the UT2 ids and preBoardStartTimeA stay with the predicted flight.
-            InternalData    predIntData = (InternalData)predictedFlight[util_t.DATA_INT_OBJ_ID];
-            InternalData    incIntData  = (InternalData)incompleteFlight[util_t.DATA_INT_OBJ_ID];
+            InternalData    predIntData = (InternalData)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
+            InternalData    incIntData  = (InternalData)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             //
             // copy the members of the internal data block

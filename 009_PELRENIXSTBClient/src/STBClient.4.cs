@@ -258,7 +258,7 @@ namespace PELRENIX.STB.Client {
 
             foreach (DataRow flightData in deletees) {
                 uint objectId = (uint)flightData[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
-                InternalData internalData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA_OBJECT];
+                InternalData internalData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
                 // Keep the user aircraft.
                 if (objectId == UserAircraft.simObjectId.GetValueOrDefault()) {
@@ -803,9 +803,9 @@ namespace PELRENIX.STB.Client {
             // direction.
             DataRow[] changedFlights = _aiDataTable.Select();
             foreach (DataRow flightData in changedFlights) {
-                InternalData internalData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA_OBJECT];
+                InternalData internalData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
-                if (flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_SCHEDULE_IMPERIAL] != DBNull.Value) {
+                if (flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] != DBNull.Value) {
                     DepartureCrossedMidnight(currentTimeAbs, flightData, internalData);
                 }
                 else {
@@ -816,7 +816,7 @@ namespace PELRENIX.STB.Client {
                     }
                 }
 
-                if (flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_SCHEDULE_IMPERIAL] != DBNull.Value) {
+                if (flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] != DBNull.Value) {
                     ArrivalCrossedMidnight(currentTimeAbs, flightData, internalData);
                 }
                 else {
@@ -836,7 +836,7 @@ namespace PELRENIX.STB.Client {
                     FormatFlightDescription(flight));
             }
 
-            long arrivalAbsTime = (long)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_ABS];
+            long arrivalAbsTime = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
 
             // Int64.MaxValue marks a missing absolute arrival time, so the schedule text is left
             // alone. The landed remark below is still rebuilt.
@@ -850,13 +850,13 @@ namespace PELRENIX.STB.Client {
             else {
                 StbDateTimeAdapter localArrTime = new StbDateTimeAdapter((ulong)arrivalAbsTime, _simTime.timeZoneOffset);
 
-                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_SCHEDULE] =
+                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] =
                     localArrTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset,
                         RoundingMethod.Nearest);
 
                 // The imperial column is set to the day of week, rounded the same way as the
                 // schedule text above.
-                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_SCHEDULE_IMPERIAL] = localArrTime.GetDayOfWeek(RoundingMethod.Nearest);
+                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = localArrTime.GetDayOfWeek(RoundingMethod.Nearest);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) {
                     TraceLogEx.Write("StbClient.ArrivalCrossedMidnight: Revised Arrival Local DateTime: {0}", localArrTime);
@@ -870,14 +870,14 @@ namespace PELRENIX.STB.Client {
                 string correctedRemark = MakeLandedAtRemark(currentTimeAbs, internalData);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) {
-                    string prevRemark = (string)flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_REMARK];
+                    string prevRemark = (string)flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
                     uint objectId = (uint)flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                     TraceLogEx.Write("MidnightCrossed: Updaring arrival remark for flight #{0}# from {1} to {2}.",
                         objectId, prevRemark, correctedRemark);
                 }
 
-                flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_REMARK] = correctedRemark;
+                flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = correctedRemark;
             }
 
             if (TraceLogEx.traceSwitch.TraceVerbose) {

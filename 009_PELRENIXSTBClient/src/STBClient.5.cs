@@ -31,7 +31,7 @@ namespace PELRENIX.STB.Client
 			if (traceSwitch.TraceVerbose)
 				TraceLogEx.Write("> StbClient.DepartureCrossedMidnight: Flight {0}", FormatFlightDescription(flight));
 
-			long departureTimeAbs = (long)flight[(int)DatabaseFields.DEPARTURE_TIME_ABS];
+			long departureTimeAbs = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
 			// long.MaxValue marks an unknown absolute departure time. The displayed time is then
 			// left unchanged, but the departed remark below is still renewed.
 			if (departureTimeAbs == long.MaxValue)
@@ -44,8 +44,8 @@ namespace PELRENIX.STB.Client
 				StbDateTimeAdapter departureTime = new StbDateTimeAdapter((ulong)departureTimeAbs, _simTime.timeZoneOffset);
 				// The time is formatted against the current simulator time, so that a departure
 				// now falling on another day shows its day name.
-				flight[(int)DatabaseFields.TIME] = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.TRUNCATE);
-				flight[(int)DatabaseFields.DAY_OF_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.TRUNCATE);
+				flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.TRUNCATE);
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.TRUNCATE);
 
 				if (traceSwitch.TraceVerbose)
 					TraceLogEx.Write("StbClient.DepartureCrossedMidnight: Revised departure local DateTime {0}", departureTime);
@@ -59,11 +59,11 @@ namespace PELRENIX.STB.Client
 				string remark = MakeDepartedAtRemark(currentTimeAbs, internalData);
 				if (traceSwitch.TraceVerbose)
 				{
-					string oldRemark = (string)flight[(int)DatabaseFields.REMARKS];
-					uint stbAiId = (uint)flight[(int)DatabaseFields.STBAI_ID];
+					string oldRemark = (string)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
+					uint stbAiId = (uint)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 					TraceLogEx.Write("MidnightCrossed: Updating departure remark for flight #{0}# from {1} to {2}.", stbAiId, oldRemark, remark);
 				}
-				flight[(int)DatabaseFields.REMARKS] = remark;
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = remark;
 			}
 
 			if (traceSwitch.TraceVerbose)
@@ -723,7 +723,7 @@ namespace PELRENIX.STB.Client
 				{
 					DataRow prediction = CreateFlightRecord(fsObjectId, ref aiData, nextScheduledFlight);
 					DataRow opAi = _aiDataTable.Rows.Find(predictionStbAiId);
-					InternalData opFlightData = (InternalData)opAi[(int)DatabaseFields.INTERNAL_DATA];
+					InternalData opFlightData = (InternalData)opAi[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 					if (opFlightData.stbOperatedFlight == STB_OPERATED_TYPE.WARP)
 					{
 						//--- Specific to STB operated Warp flights, these are literally repositioned ie moved to the other airport,
@@ -758,7 +758,7 @@ namespace PELRENIX.STB.Client
 				if (flight != null)
 				{
 					UpdatePredictedBglFlight(flight, ref aiData, (uint)fsObjectId);
-					flight[(int)DatabaseFields.PARKING] = (object)NormalizeParkingData(aiData.parking);
+					flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = (object)NormalizeParkingData(aiData.parking);
 					if (traceSwitch.TraceVerbose) TraceLogEx.Write("< FsNextBglFlightSchdule: Next Departure is predicted.");
 					return;
 				}

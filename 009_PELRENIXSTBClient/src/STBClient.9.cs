@@ -294,7 +294,7 @@ namespace PELRENIX.STB.Client
                     // not run the hidden-sort logic again.
                     _ignoreHiddenSort = true;
                     displayDirection = ToListSortDirection(flights.hiddenSortOrder);
-                    flights.grid.Sort(flights.grid.Columns[(int)SORTED_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME], displayDirection);
+                    flights.grid.Sort(flights.grid.Columns[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME], displayDirection);
                     SetSortGlyph(flights, AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME);
                     break;
                 case AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME:
@@ -315,7 +315,7 @@ namespace PELRENIX.STB.Client
                     }
                     _ignoreHiddenSort = true;
                     displayDirection = ToListSortDirection(flights.hiddenSortOrder);
-                    flights.grid.Sort(flights.grid.Columns[(int)SORTED_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME], displayDirection);
+                    flights.grid.Sort(flights.grid.Columns[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME], displayDirection);
                     SetSortGlyph(flights, AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME);
                     break;
                 case AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO:
@@ -335,7 +335,7 @@ namespace PELRENIX.STB.Client
                     }
                     _ignoreHiddenSort = true;
                     displayDirection = ToListSortDirection(flights.hiddenSortOrder);
-                    flights.grid.Sort(flights.grid.Columns[(int)SORTED_COLUMNS.AIRLINE_LOGO], displayDirection);
+                    flights.grid.Sort(flights.grid.Columns[(int)AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO], displayDirection);
                     SetSortGlyph(flights, AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO);
                     break;
             }
@@ -561,39 +561,39 @@ namespace PELRENIX.STB.Client
             // value as fullName.
             CONFIGURATION_DATA resultsRow = GetAirlineData(aircraftData.atcAirlineName, modelOverride, aircraftData.atcId);
             DataRow newFlight = _aiDataTable.NewRow();
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT] = aircraftData.arrivalAirport;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT] = aircraftData.departureAirport;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = aircraftData.arrivalAirport;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = aircraftData.departureAirport;
             newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] = aircraftData.atcId;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE_CODE] = flightType;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.OBJECT_ID] = UserAircraft.simObjectId.GetValueOrDefault();
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = flightType;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = UserAircraft.simObjectId.GetValueOrDefault();
             // Upper-case folding is applied to each text column as it is written, so both branches
             // must list the same columns.
             if (_liveSettings.foldToUpperCase)
             {
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = aircraftData.aircraftTitle.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.NORMALISED_ICAO_CODE] = _aircraftDB.OverrideName(fullName).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = _aircraftDB.OverrideName(fullName).ToUpper();
                 // Airport names come from the cache with its second argument set to true; the row
                 // takes the returned description directly, so a null return would throw here.
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_NAME] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_NAME] = cacheMan.airports.Get(aircraftData.departureAirport, true).description.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.GIVEN_AIRLINE_NAME] = aircraftData.atcAirlineName.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType).ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FS_STATUS] = TranslateFSState("unknown").ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATUS] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.UNKNOWN, flightType).ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATUS] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.UNKNOWN, flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description.ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.departureAirport, true).description.ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = aircraftData.atcAirlineName.ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("unknown").ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.UNKNOWN, flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.UNKNOWN, flightType).ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = resultsRow.publicAirlineName.ToUpper();
             }
             else
             {
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = aircraftData.aircraftTitle;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.NORMALISED_ICAO_CODE] = _aircraftDB.OverrideName(fullName);
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_NAME] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_NAME] = cacheMan.airports.Get(aircraftData.departureAirport, true).description;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.GIVEN_AIRLINE_NAME] = aircraftData.atcAirlineName;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType);
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FS_STATUS] = TranslateFSState("unknown");
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATUS] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.UNKNOWN, flightType);
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATUS] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.UNKNOWN, flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = _aircraftDB.OverrideName(fullName);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description;
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.departureAirport, true).description;
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = aircraftData.atcAirlineName;
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("unknown");
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.UNKNOWN, flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.UNKNOWN, flightType);
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = resultsRow.publicAirlineName;
             }
             // "??:??" is only the visible text; sorting on time uses the absolute column set
@@ -605,13 +605,13 @@ namespace PELRENIX.STB.Client
             newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = long.MaxValue;
             newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = long.MaxValue;
             // 65535 is the largest ushort, so an unknown step count sorts after every real count.
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_STEP_COUNT] = (ushort)65535;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_GATE_STEP_COUNT] = (ushort)65535;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = (ushort)65535;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = (ushort)65535;
             // The flight code uses the user's configured IATA code from application settings, not
             // a code taken from the aircraft data.
             string flightCode = MakeFlightCode(aircraftData.atcAirlineName, flightType, aircraftData.flightNumber, Properties.Settings.Default.User_IataCode);
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_CODE] = flightCode;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA] = intData;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = flightCode;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = intData;
             // The internal data block is written after it is stored in the row; the row holds the
             // object reference, so these values are still seen through the row.
             intData.fsFlightNumber = aircraftData.flightNumber;
@@ -628,21 +628,21 @@ namespace PELRENIX.STB.Client
         /// </summary>
         private void CopyUserFlight(DataRow oldFlight, DataRow newFlight, InternalData intData)
         {
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_TERMINAL] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_TERMINAL];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_GATE] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_GATE];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ACTUAL_ARRIVAL_GATE] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ACTUAL_ARRIVAL_GATE];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_GATE_THERMO] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_GATE_THERMO];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_GATE] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_GATE];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ACTUAL_DEPARTURE_GATE] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ACTUAL_DEPARTURE_GATE];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_THERMO] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_THERMO];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
             // This replaces the reference set in CreateNewUserFlightRecord with the old row's
             // block, which is normally the same object passed in as intData.
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA]; // Copy the old internal data
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DELAYED] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DELAYED];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DELAYED] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DELAYED];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS]; // Copy the old internal data
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
             newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_STEP_COUNT] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_STEP_COUNT];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK];
         }
 
         /// <summary>
@@ -652,11 +652,11 @@ namespace PELRENIX.STB.Client
         private void ConfigureUserFlightType(DataRow userFlight, InternalData intData)
         {
             intData.flightType = EvaluateUserFlightType();
-            userFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE_CODE] = intData.flightType;
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = intData.flightType;
             if (_liveSettings.foldToUpperCase)
-                userFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType).ToUpper();
+                userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType).ToUpper();
             else
-                userFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType);
+                userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType);
         }
     }
 }
