@@ -439,7 +439,7 @@ namespace PELRENIX.Simulator.Objects {
             // An empty file only raises an error dialog. The target is left uncleared and keeps
             // its previous contents.
             if (info.Length == 0L) {
-                Dialogue(STRING_KEYS.NOTIFY_ERROR_LOADING_AIRCRAFT_FILE, new string[] { path }, MsgSeverity.ERROR, null);
+                Dialogue(STRING_KEYS.NOTIFY_ERROR_LOADING_AIRCRAFT_FILE, new string[] { path }, MsgSeverity.Error, null);
             }
             else {
                 if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -476,13 +476,13 @@ namespace PELRENIX.Simulator.Objects {
                             // unparsable field of a line is reported, and the whole line is then
                             // skipped.
                             if ((strArray[2] != "") && !ushort.TryParse(strArray[2], out num3)) {
-                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_DEPARTURE_FLAPS, new string[] { path, str, strArray[2] }, MsgSeverity.ERROR, null);
+                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_DEPARTURE_FLAPS, new string[] { path, str, strArray[2] }, MsgSeverity.Error, null);
                             }
                             else if ((strArray[3] != "") && !ushort.TryParse(strArray[3], out num4)) {
-                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_CRUISE_ALTITUDE, new string[] { path, str, strArray[3] }, MsgSeverity.ERROR, null);
+                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_CRUISE_ALTITUDE, new string[] { path, str, strArray[3] }, MsgSeverity.Error, null);
                             }
                             else if ((strArray[4] != "") && !ushort.TryParse(strArray[4], out num5)) {
-                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_CRUISE_SPEED, new string[] { path, str, strArray[4] }, MsgSeverity.ERROR, null);
+                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_CRUISE_SPEED, new string[] { path, str, strArray[4] }, MsgSeverity.Error, null);
                             }
                             else {
                                 // The table receives the raw text of every field. A
@@ -512,7 +512,7 @@ namespace PELRENIX.Simulator.Objects {
                             }
                         }
                         else {
-                            Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_FIELD_COUNT, new string[] { str, path }, MsgSeverity.ERROR, null);
+                            Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_FIELD_COUNT, new string[] { str, path }, MsgSeverity.Error, null);
                         }
                     }
                 }
@@ -521,7 +521,7 @@ namespace PELRENIX.Simulator.Objects {
                     // Reports the number of stored lines against the number of non-comment lines
                     // read. Both counters are ushort and wrap after 65535.
                     string[] ps = new string[] { num2.ToString(), num.ToString() };
-                    Dialogue(STRING_KEYS.NOTIFY_AIRCRAFT_FILE_UPDATED, ps, MsgSeverity.INFO, null);
+                    Dialogue(STRING_KEYS.NOTIFY_AIRCRAFT_FILE_UPDATED, ps, MsgSeverity.Info, null);
                 }
             }
         }

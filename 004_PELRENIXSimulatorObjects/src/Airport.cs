@@ -674,26 +674,26 @@ namespace PELRENIX.Simulator.Objects {
                 int daySecondsZMins = fsAiData.daySecondsZ / 60;
 
                 switch (aPlan.time.repeatPeriod) {
-                    case FsScaledTime.REPEAT_PERIOD.DAILY:
-                    case FsScaledTime.REPEAT_PERIOD.WEEKDAYS:
-                    case FsScaledTime.REPEAT_PERIOD.THREE_TIMES_WEEK:
-                    case FsScaledTime.REPEAT_PERIOD.FORTNIGHTLY:
-                    case FsScaledTime.REPEAT_PERIOD.MONTHLY:
-                    case FsScaledTime.REPEAT_PERIOD.QUARTERLY: 
+                    case FsScaledTime.REPEAT_PERIOD.ONE_HOUR:
+                    case FsScaledTime.REPEAT_PERIOD.TWO_HOURS:
+                    case FsScaledTime.REPEAT_PERIOD.THREE_HOURS:
+                    case FsScaledTime.REPEAT_PERIOD.FOUR_HOURS:
+                    case FsScaledTime.REPEAT_PERIOD.SIX_HOURS:
+                    case FsScaledTime.REPEAT_PERIOD.TWELVE_HOURS: 
                         // For these periods the AI minute is taken modulo the period length from
                         // MINUTES_IN_PERIOD. The plan times are expected to be expressed in the
                         // same period-relative minutes.
                         deltaMinutesForPlan = aiEstEvent % FsScaledTime.MINUTES_IN_PERIOD[(int)aPlan.time.repeatPeriod];
                         break;
 
-                    case FsScaledTime.REPEAT_PERIOD.DAY:
+                    case FsScaledTime.REPEAT_PERIOD.ONE_DAY:
                         // The wrap applies only above 1440. Exactly 1440 stays 1440 rather than
                         // becoming 0. Example: 1500 becomes 60.
                         deltaMinutesForPlan = aiEstEvent;
                         if (deltaMinutesForPlan > 1440) deltaMinutesForPlan %= 1440;
 
                         break;
-                    case FsScaledTime.REPEAT_PERIOD.WEEK:
+                    case FsScaledTime.REPEAT_PERIOD.ONE_WEEK:
                         int aiPlanWeekDay = FsTime.ConvertSimDayToPlanDay(fsAiData.weekDayZ);
                         // Translate the Zulu days into our own month centric days
                         deltaMinutesForPlan = aiPlanWeekDay * 1440 + aiEstEvent;
@@ -701,9 +701,9 @@ namespace PELRENIX.Simulator.Objects {
 
                         break;
 
-                    case FsScaledTime.REPEAT_PERIOD.FORTNIGHT_DAILY:
-                    case FsScaledTime.REPEAT_PERIOD.FORTNIGHT_FORTNIGHTLY:
-                    case FsScaledTime.REPEAT_PERIOD.FORTNIGHT_FOUR_WEEKLY:
+                    case FsScaledTime.REPEAT_PERIOD.TWO_WEEKS:
+                    case FsScaledTime.REPEAT_PERIOD.FIVE_WEEKS:
+                    case FsScaledTime.REPEAT_PERIOD.EIGHT_WEEKS:
                         // We find where we are in the period by dividing the absolute day in the current period.
                         // Timespan to convert absolute zulu to day timespan absolute Zulu time.  This is days since Jan 00. looking forward from the ticks.
                         ulong aiAbsZuluToTicks = (ulong)(aiEstEventAbsZulu * 10000000L);

@@ -263,12 +263,12 @@ namespace PELRENIX.Simulator.Objects
                     catch (OutOfMemoryException exception)
                     {
                         string message = string.Format("FSObjects.AirportCompiler.SaveAirports: Airport {0} has too many flights to be saved in the airport database.  Exception details:\n\n{1}", airport, ExceptionHandler.FormatException(exception));
-                        Language.Dialogue(message, Language.MsgSeverity.Exclamation, null);
+                        Language.Dialogue(message, Language.MsgSeverity.Warning, null);
                     }
                     catch (Exception exception)
                     {
                         string message = string.Format("FSObjects.AirportCompiler.SaveAirports: The following exception occurred while processing airport {0}:\n\n{1}", airport, ExceptionHandler.FormatException(exception));
-                        Language.Dialogue(message, Language.MsgSeverity.Exclamation, null);
+                        Language.Dialogue(message, Language.MsgSeverity.Warning, null);
                         exceptionOccurred = true;
                         throw;
                     }
@@ -966,10 +966,10 @@ namespace PELRENIX.Simulator.Objects
             int airportSchedules = 0;
 
 
-            string airportSchedulesPath = _fileHelper.GetStbFamilyAppDataFilePath("AirportFlightPlans.txt", FileHelper.StbFamilyAppDataFolders.STB, false);
+            string airportSchedulesPath = _fileHelper.GetStbFamilyAppDataFilePath("AirportFlightPlans.txt", FileHelper.StbFamilyAppDataFolders.NoSubfolders, false);
             TextWriter airportScheduleWriter = new StreamWriter(airportSchedulesPath, false, System.Text.Encoding.UTF8);
 
-            string scheduleCollisionsPath = _fileHelper.GetStbFamilyAppDataFilePath("AirportScheduleCollisions.txt", FileHelper.StbFamilyAppDataFolders.STB, false);
+            string scheduleCollisionsPath = _fileHelper.GetStbFamilyAppDataFilePath("AirportScheduleCollisions.txt", FileHelper.StbFamilyAppDataFolders.NoSubfolders, false);
             TextWriter scheduleCollisionWriter = new StreamWriter(scheduleCollisionsPath, false, System.Text.Encoding.UTF8);
            
             foreach (var airport in _compiledAirports.Values)

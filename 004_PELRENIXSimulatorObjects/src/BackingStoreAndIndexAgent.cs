@@ -51,11 +51,11 @@ namespace PELRENIX.Simulator.Objects
             // The pairing of database and index, both primary or both default.
             if (primaryDb != primaryIndex)
             {
-                string localAppDataPath = FileHelper.Instance.GetStbFamilyAppDataFilePath("*.bin", FileHelper.StbFamilyAppDataFolders.AppDatabase, false);
+                string localAppDataPath = FileHelper.Instance.GetStbFamilyAppDataFilePath("*.bin", FileHelper.StbFamilyAppDataFolders.CommonCompanyApplicationData_CompileReleaseData, false);
 
                 string msg;
                 
-                if (StbFamilyAppType.GetAppTypeFromRunTime() == ApplicationType.SuperTrafficBoardDataServices)
+                if (StbFamilyAppType.GetAppTypeFromRunTime() == ApplicationType.StbDataServer)
                     msg = string.Format(DatabaseMismatchMsg, primaryDb, primaryIndex, localAppDataPath, Application.ProductName, CompileInstructionSTBDS);
                 else
                     msg = string.Format(DatabaseMismatchMsg, primaryDb, primaryIndex, localAppDataPath, Application.ProductName, CompileInstructionSTB);

@@ -94,7 +94,7 @@ namespace PELRENIX.Simulator.Objects
             // check.
             if (MakeRunways.IsExecuting()) 
             {
-                Language.Dialogue(Language.STRING_KEYS.CANNOT_COMPILE_MR_EXECUTING, Language.MsgSeverity.ERROR, this);
+                Language.Dialogue(Language.STRING_KEYS.CANNOT_COMPILE_MR_EXECUTING, Language.MsgSeverity.Error, this);
                 Hide();
                 if(TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< CompilationManager.Compile()");
                 return false;
@@ -102,7 +102,7 @@ namespace PELRENIX.Simulator.Objects
             else
             if (this.IsCompiling())
             {
-                Language.Dialogue(Language.STRING_KEYS.CANNOT_REBUILD_ALREADY_REBUILDING, Language.MsgSeverity.ERROR, this);
+                Language.Dialogue(Language.STRING_KEYS.CANNOT_REBUILD_ALREADY_REBUILDING, Language.MsgSeverity.Error, this);
                 Hide();
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< CompilationManager.Compile()");
                 return false;
@@ -159,7 +159,7 @@ namespace PELRENIX.Simulator.Objects
                 this.Invoke(new StringEventHandler(DisplayMsg), new object[] { message });
             else
             {
-                Language.Dialogue(message, Language.MsgSeverity.INFO, this);
+                Language.Dialogue(message, Language.MsgSeverity.Info, this);
             }
         }
 
@@ -210,7 +210,7 @@ namespace PELRENIX.Simulator.Objects
             if (this.InvokeRequired == true)
                 this.Invoke(new StringEventHandler(ReportException), new object[] { msg });
             else
-                Language.Dialogue(msg,Language.MsgSeverity.ERROR, this);
+                Language.Dialogue(msg,Language.MsgSeverity.Error, this);
         }
 
         // reset the progress bar

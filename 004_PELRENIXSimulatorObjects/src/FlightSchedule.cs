@@ -102,7 +102,7 @@ namespace PELRENIX.Simulator.Objects
 				_arrivalAbsTime = arrAbsTime;
 				_tailReg = tailReg;
 				_isDeparture = isDeparture;
-				_ut2ScheduleRepeat = FsScaledTime.REPEAT_PERIOD.NUM_REPEAT_PERIODS;
+				_ut2ScheduleRepeat = FsScaledTime.REPEAT_PERIOD.REPEAT_PERIOD_SIZE;
 				_ut2Database = null;
 				remoteAirportName = null;
 			}

@@ -15,7 +15,7 @@ namespace PELRENIX.Simulator.Objects
 
             FileHelper helper = FileHelper.Instance;
             // The location comes from FileHelper; this class only picks the AppData entry.
-            string file = helper.GetSimAppDataFilePath(FileHelper.SIM_APP_DATA_FILES.P3D_ADD_ONS_CFG);
+            string file = helper.GetSimAppDataFilePath(FileHelper.SIM_APP_DATA_FILES.AddonsConfig);
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.WriteWithThreadId("< PELRENIX.Simulator.Objects.P3dAppDataAddonsConfigFile.GetConfigFilePath {0}", file);

@@ -15,7 +15,7 @@ namespace PELRENIX.Simulator.Objects
 
             FileHelper helper = FileHelper.Instance;
             // Same as the AppData reader except for the ProgramData location.
-            string file = helper.GetSimProgDataFilePath(FileHelper.SIM_PROG_DATA_FILES.P3D_ADD_ONS_CFG);
+            string file = helper.GetSimProgDataFilePath(FileHelper.SIM_PROG_DATA_FILES.AddonsConfig);
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.WriteWithThreadId("< PELRENIX.Simulator.Objects.P3dAppDataAddonsConfigFile.GetConfigFilePath {0}", file);

@@ -161,7 +161,7 @@ namespace PELRENIX.Simulator.Objects
             string isValid = Validate();
             if (null != isValid)
             {
-                Language.Dialogue(isValid, Language.MsgSeverity.ERROR, null);
+                Language.Dialogue(isValid, Language.MsgSeverity.Error, null);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FSObjects.SimConnectClientCfg.Save() IsValid returned: "+isValid);
                 return false;
             }
@@ -238,7 +238,7 @@ namespace PELRENIX.Simulator.Objects
             // defaulted.
             if (!_hasLoaded) return "A configuration file has not been loaded, or a default configuration file has not been created in the object cache.";
 
-            if (String.IsNullOrEmpty(_simComputerName)) return String.Format("The Name or IP Address of the {0} computer cannot be blank.", Names.FlightSimulator.GetSimulatorName());
+            if (String.IsNullOrEmpty(_simComputerName)) return String.Format("The Name or IP Address of the {0} computer cannot be blank.", STB.Simulator.Names.FlightSimulator.GetSimulatorName());
             if (String.IsNullOrEmpty(_port)) return "The SimConnect port value cannot be blank.  It must be a value in the range 1-65000";
 
             string portInvalid = CheckPort(_port);

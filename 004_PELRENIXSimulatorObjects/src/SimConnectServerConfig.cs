@@ -355,7 +355,7 @@ namespace PELRENIX.Simulator.Objects
 				if (!Load(ref errorMsg))
 				{
 					string message = "SimConnectServerConfig.GetPort(): Unable to determine the port as the SimConnect Server configuration file failed to load tue to the following error: " + errorMsg;
-					Language.Dialogue(message, Language.MsgSeverity.Error);
+					Language.Dialogue(message, Language.MsgSeverity.Error, null);
 
 					if (TraceLogEx.traceSwitch.TraceVerbose)
 						TraceLogEx.Write("< FSObjects.SimconnectServerConfig.GetPort() Load failed.");
