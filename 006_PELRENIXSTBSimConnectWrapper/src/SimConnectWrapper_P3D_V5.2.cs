@@ -104,7 +104,7 @@ namespace PELRENIX.STB.SimConnectWrapper
          {
             Language.Dialogue (
                "A connection to Prepar3D failed due to a 'Version Mismatch'.  This usually occurs when trying to connect to a version of Prepar3D older than V4.2.  The STB client only supports Prepare3D V4.2 and later.",
-               Language.MsgSeverity.DlgError,
+               Language.MsgSeverity.Error,
                this);
          }
          if (TraceLogEx.traceSwitch.TraceVerbose)

@@ -524,7 +524,7 @@ namespace PELRENIX.STB.Client
 		{
 			if (!bool.TryParse(value, out variable))
 			{
-				Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Warn, null);
+				Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Warning, null);
 			}
 		}
 
@@ -536,7 +536,7 @@ namespace PELRENIX.STB.Client
 		{
 			if (!ushort.TryParse(value, out variable))
 			{
-				Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Warn, null);
+				Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Warning, null);
 			}
 		}
 
@@ -548,7 +548,7 @@ namespace PELRENIX.STB.Client
 		{
 			if (!float.TryParse(value, out variable))
 			{
-				Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Warn, null);
+				Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Warning, null);
 			}
 		}
 
@@ -560,7 +560,7 @@ namespace PELRENIX.STB.Client
 		{
 			if (!byte.TryParse(value, out variable))
 			{
-				Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Warn, null);
+				Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Warning, null);
 			}
 		}
 

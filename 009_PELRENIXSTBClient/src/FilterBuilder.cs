@@ -132,7 +132,7 @@ namespace PELRENIX.STB.Client
 	  bool firstOne = true;
 	  if (flightTypes.isPaxEnabled)
 	  {
-		AddFlightTypeToFilter(Aircraft.FLIGHT_TYPE.PAX, firstOne);
+		AddFlightTypeToFilter(Aircraft.FLIGHT_TYPE.PASSENGER, firstOne);
 		firstOne = false;
 	  }
 
@@ -144,13 +144,13 @@ namespace PELRENIX.STB.Client
 
 	  if (flightTypes.isMilitaryEnabled)
 	  {
-		AddFlightTypeToFilter(Aircraft.FLIGHT_TYPE.MOD, firstOne);
+		AddFlightTypeToFilter(Aircraft.FLIGHT_TYPE.MILITARY, firstOne);
 		firstOne = false;
 	  }
 
 	  if (flightTypes.isGaEnabled)
 	  {
-		AddFlightTypeToFilter(Aircraft.FLIGHT_TYPE.GA, firstOne);
+		AddFlightTypeToFilter(Aircraft.FLIGHT_TYPE.GENERAL, firstOne);
 		firstOne = false;
 	  }
 

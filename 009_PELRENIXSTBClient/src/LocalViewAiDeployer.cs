@@ -74,7 +74,7 @@ namespace PELRENIX.STB.Client
 				Language.STRING_KEYS.CompleteConfigurationAfterRestart_1p, parameters);
 			Language.Dialogue(
 				prompt,
-				Language.MsgSeverity.Information,
+				Language.MsgSeverity.Info,
 				null);
 
 			if (TraceLogEx.traceSwitch.TraceVerbose)

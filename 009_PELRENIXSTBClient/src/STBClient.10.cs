@@ -102,7 +102,7 @@ namespace PELRENIX.STB.Client
             }
 
             // Reached only when loading the settings threw a NullReferenceException.
-            return FLIGHT_TYPE.SCHEDULED;
+            return FLIGHT_TYPE.PASSENGER;
         }
 
         protected void FSUserSlewUpdate(bool slewActive)
@@ -161,7 +161,7 @@ namespace PELRENIX.STB.Client
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsUserScheduleUpdate(): departureLocalDT {0}.", departureLocalDT);
             userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = depZuluAbs;
-            userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NORMAL);
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
             userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek();
 
             // Arrival is derived from the departure just calculated, plus the configured arrival
@@ -176,12 +176,12 @@ namespace PELRENIX.STB.Client
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsUserScheduleUpdate(): arrivalLocalDT {0}.", arrivalLocalDT);
             userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = arrZuluAbs;
-            userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NORMAL);
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
             userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek();
 
             // The pre-board start depends on the new departure time, so it is recalculated after
             // depZuluAbs is known.
-            _userAircraft.internalData.preBoardStartTimeA = CalcPreboardAbsTime((uint)UserAircraft.simObjectId, SCHEDULE_TYPE.NON_BGL, depZuluAbs, _userAircraft.DepartureAirport, _userAircraft.ArrivalAirport);
+            _userAircraft.internalData.preBoardStartTimeA = CalcPreboardAbsTime((uint)UserAircraft.simObjectId, SCHEDULE_TYPE.OTHER, depZuluAbs, _userAircraft.DepartureAirport, _userAircraft.ArrivalAirport);
             _userAircraft.internalData.scheduleTimeZone = now.timeZone;
             _userAircraft.internalData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.SCHEDULED;
 
@@ -329,7 +329,7 @@ namespace PELRENIX.STB.Client
 
             // Boarding is only entered from READY_TO_BOARD, and only once the pre-board start time
             // has been reached.
-            if (_userAircraft.internalData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.READY_TO_BOARD &&
+            if (_userAircraft.internalData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.PRE_BOARDING &&
                 IsBoarding(_userAircraft.internalData.preBoardStartTimeA))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("EvaluateUserAircraftState: User going to state BOARDING.");
@@ -456,7 +456,7 @@ namespace PELRENIX.STB.Client
             // NormaliseCallSign's fallback to the type matches here.
             if (callSign == aircraftType || callSign == tailReg)
             {
-                flightType = FLIGHT_TYPE.PRIVATE;
+                flightType = FLIGHT_TYPE.GENERAL;
                 iataCode = null;
                 if (aircraftType != null)
                     airlineName = aircraftType;
@@ -465,7 +465,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                flightType = FLIGHT_TYPE.SCHEDULED;
+                flightType = FLIGHT_TYPE.PASSENGER;
                 airlineName = callSign;
                 iataCode = _config.defaultFlightPrefix;
             }
@@ -538,7 +538,7 @@ namespace PELRENIX.STB.Client
 
             //because we perform the string find on titles, titles with ' cause problems. Fix that here.
             if (fsData.aircraftTitle == null)
-                Language.Dialogue("CreateFlightRecord: fsData.AircraftTitle is null", Language.MsgSeverity.ERROR, this);
+                Language.Dialogue("CreateFlightRecord: fsData.AircraftTitle is null", Language.MsgSeverity.Error, this);
             // Single quotes break the string searches done on titles, so they are replaced with
             // spaces; the title is also trimmed, but only when it holds a quote.
             if (fsData.aircraftTitle.Contains("'"))
@@ -547,7 +547,7 @@ namespace PELRENIX.STB.Client
             //because FSUIPC adds extra white space
             string acType = Aircraft.FormatType(fsData.aircraftMake, fsData.aircraftModel);
             if (_aircraftDB == null)
-                Language.Dialogue("CreateFlightRecord: _aircraftDB is null", Language.MsgSeverity.ERROR, this);
+                Language.Dialogue("CreateFlightRecord: _aircraftDB is null", Language.MsgSeverity.Error, this);
             // The raw type acType is kept for callsign and airline matching; only the displayed
             // type goes through the name override.
             string aircraftType = _aircraftDB.OverrideName(acType);
@@ -557,7 +557,7 @@ namespace PELRENIX.STB.Client
             UpdateAirlineLogoCache(callsign);
 
             if (_aiDataTable == null)
-                Language.Dialogue("CreateFlightRecord: _aiDataTable is null", Language.MsgSeverity.ERROR, this);
+                Language.Dialogue("CreateFlightRecord: _aiDataTable is null", Language.MsgSeverity.Error, this);
             DataRow flightData = _aiDataTable.NewRow();
 
             //(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS
@@ -572,7 +572,7 @@ namespace PELRENIX.STB.Client
             }
 
             if (_cacheManager == null)
-                Language.Dialogue("CreateFlightRecord: _cacheManager is null", Language.MsgSeverity.ERROR, this);
+                Language.Dialogue("CreateFlightRecord: _cacheManager is null", Language.MsgSeverity.Error, this);
 
             //needs to be done outwith below
             Airport departureAirport = _cacheManager.airports.Get(fsData.departureIcao, isAccuracyRequired: false);
@@ -605,8 +605,8 @@ namespace PELRENIX.STB.Client
             intData.flightType = airlineData.flightType;
             // Remarks always start from SCHEDULED with the SCHEDULED flight type, whatever the
             // airline's flight type; later state changes replace them.
-            flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.SCHEDULED, FLIGHT_TYPE.SCHEDULED);
-            flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.SCHEDULED, FLIGHT_TYPE.SCHEDULED);
+            flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.SCHEDULED, FLIGHT_TYPE.PASSENGER);
+            flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.SCHEDULED, FLIGHT_TYPE.PASSENGER);
 
             string fightNumber;
             // Flights with a schedule take the flight number from its flight plan; others use the
@@ -681,7 +681,7 @@ namespace PELRENIX.STB.Client
             // A non-BGL flight has no pre-board time, so it never reaches BOARDING through
             // IsBoarding.
             intData.preBoardStartTimeA = long.MaxValue;
-            intData.scheduleType = SCHEDULE_TYPE.NON_BGL;
+            intData.scheduleType = SCHEDULE_TYPE.OTHER;
         }
 
         /// <summary>
@@ -702,12 +702,12 @@ namespace PELRENIX.STB.Client
             //deal with departures
             StbDateTimeAdapter depDate = new StbDateTimeAdapter((ulong)depZuluAbs, fsData.timeZone);
             flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = depDate.GetDayOfWeek();
-            string depTime = depDate.FormatForFlightList((ulong)fsData.absoluteTime, fsData.timeZone, RoundingMethod.NORMAL);
+            string depTime = depDate.FormatForFlightList((ulong)fsData.absoluteTime, fsData.timeZone, RoundingMethod.None);
 
             //deal with arrivals
             StbDateTimeAdapter arrDate = new StbDateTimeAdapter((ulong)arrZuluAbs, fsData.timeZone); 
             flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrDate.GetDayOfWeek();
-            string arrTime = arrDate.FormatForFlightList((ulong)fsData.absoluteTime, fsData.timeZone, RoundingMethod.NORMAL);
+            string arrTime = arrDate.FormatForFlightList((ulong)fsData.absoluteTime, fsData.timeZone, RoundingMethod.None);
 
             if (_liveSettings.foldToUpperCase)
             {

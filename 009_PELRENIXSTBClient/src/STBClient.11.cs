@@ -172,7 +172,7 @@ namespace PELRENIX.STB.Client
 
             // _notInService is decremented once for each UNMATCHED_GROUND_MOVEMENT row removed
             // here.
-            if (intData.scheduleType == SCHEDULE_TYPE.UNMATCHED_GROUND_MOVEMENT)
+            if (intData.scheduleType == SCHEDULE_TYPE.OTHER)
                 _notInService--;
 
             switch (schedId)
@@ -489,7 +489,7 @@ namespace PELRENIX.STB.Client
                 // Only aircraft on rollout at the same airport and runway, and nearer by arrival
                 // distance, are compared. The gap is measured from the arriving aircraft's
                 // reported position to the last stored coordinates of the other aircraft.
-                if (fiData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.ROLLOUT) && 
+                if (fiData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.LANDED) && 
                     flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO].Equals(arrivalAirportICAO) &&
                     flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY].Equals(arrivalRunway) &&
                     (uint)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] != arrivingObjectID &&
@@ -530,7 +530,7 @@ namespace PELRENIX.STB.Client
             // repeat call runs through again.
             if (intData.scheduleType == SCHEDULE_TYPE.BGL && intData.deletedByFlightControl)
             {
-                Language.Dialogue(String.Format("Error: Aircraft {0} has already been moved to arrival stand.", fsObjectId), Language.MsgSeverity.CRITICAL, this);
+                Language.Dialogue(String.Format("Error: Aircraft {0} has already been moved to arrival stand.", fsObjectId), Language.MsgSeverity.Error, this);
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write("< WarpToParking already requested.");
                 return;

@@ -32,9 +32,9 @@ namespace PELRENIX.STB.Client
 			// EN_ROUTE.
 			NORMALISED_ARRIVAL_STATE newNormalisedArrivalState;
 			if (internalData.delayedArrival)
-				newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.APPROACHING_PATTERN;
+				newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
 			else
-				newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.EN_ROUTE;
+				newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
 
 			// The departure default is DEPARTED, so any arrival-phase state leaves the departure
 			// side in DEPARTED.
@@ -52,32 +52,32 @@ namespace PELRENIX.STB.Client
 						newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.FINAL_CALL;
 					break;
 				case "clearance":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					break;
 				case "push back 1":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					break;
 				case "push back 2":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					// The user aircraft is excluded because its runway is not shown from the
 					// simulator's AI data.
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
 					break;
 				case "startup":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
 					break;
 				case "pre taxi out":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
 					break;
 				case "taxi out":
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.TAXIING;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.TAXI;
 					if (updateAll)
 					{
 						flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = System.DBNull.Value;
@@ -94,7 +94,7 @@ namespace PELRENIX.STB.Client
 				case "takeoff 1":
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.DEPARTING;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.ON_RUNWAY;
 					break;
 				case "takeoff 2":
 					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.DEPARTED;
@@ -129,7 +129,7 @@ namespace PELRENIX.STB.Client
 					{
 						WarpToParking(flight, fsObjectId, WARP_TO_PARKING_REASON.TOO_MANY_GO_AROUNDS);
 					}
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.APPROACHING_PATTERN;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
 					if (updateAll)
 					{
 						internalData.delayedArrival = true;
@@ -141,10 +141,10 @@ namespace PELRENIX.STB.Client
 					}
 					break;
 				case "rollout": // rollout actually happens before landing, nevertheless remarks will only ever display landed.
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 					break;
 				case "taxi in":
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 					if (updateAll)
 					{
 						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
@@ -154,7 +154,7 @@ namespace PELRENIX.STB.Client
 					}
 					break;
 				case "shutdown":
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 					if (updateAll)
 					{
 						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
@@ -163,7 +163,7 @@ namespace PELRENIX.STB.Client
 					}
 					break;
 				case "postflight support":
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 					if (updateAll)
 					{
 						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
@@ -175,7 +175,7 @@ namespace PELRENIX.STB.Client
 					// A sleeping aircraft that had already completed its arrival has finished its
 					// post-flight delay, so this is where the arrival turns around. Any other
 					// sleep is worked out from the departure schedule.
-					if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE)) // AI only returned to sleep after post-flight processing delay.
+					if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.LANDED)) // AI only returned to sleep after post-flight processing delay.
 					{
 
 						TurnAroundArrival(fsObjectId, flight, ref internalData);
@@ -185,7 +185,7 @@ namespace PELRENIX.STB.Client
 					}
 					else
 					{
-						newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.EN_ROUTE;
+						newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
 						// (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME must hold an Int64, because a DBNull or other type throws on
 						// this cast.
 						Int64 departureTime = (Int64)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
@@ -200,8 +200,8 @@ namespace PELRENIX.STB.Client
 						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 					break;
 				case "departure sleep":
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.EN_ROUTE;
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.NOT_YET_CLEARED;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.SCHEDULED;
 					break;
 				// Slew copies the current states, so the comparison below sees no change and the
 				// remarks are left untouched.
@@ -258,7 +258,7 @@ namespace PELRENIX.STB.Client
 				else if (IsPreboarding(intData.preBoardStartTimeA)) // Pre-boarding when the simulator starts is unlikely.
 					return NORMALISED_DEPARTURE_STATE.PRE_BOARDING;
 				else
-					return NORMALISED_DEPARTURE_STATE.NOT_YET_CLEARED;
+					return NORMALISED_DEPARTURE_STATE.SCHEDULED;
 		}
 
 		/// <summary>
@@ -267,7 +267,7 @@ namespace PELRENIX.STB.Client
 		/// </summary>
 		private void SetArrivalRemark(DataRow flight, InternalData internalData, NORMALISED_ARRIVAL_STATE normalisedState)
 		{
-			if (normalisedState.Equals(NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE))
+			if (normalisedState.Equals(NORMALISED_ARRIVAL_STATE.LANDED))
 				SetLandedRemark(flight, internalData);
 			else
 			{
@@ -279,10 +279,10 @@ namespace PELRENIX.STB.Client
 
 		private void SetLandedRemark(DataRow flight, InternalData internalData)
 		{
-			String newRemarks = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE, internalData.flightType);
+			String newRemarks = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.LANDED, internalData.flightType);
 			// UNKNOWN means this client never watched the aircraft arrive, so it invents a landing
 			// time before now rather than stamping the current time.
-			if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.UNKNOWN))
+			if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.NO_VALUE))
 			{ // We missed the landing, create plausible flight.
 				// Next(600) gives 0..599, so the landing is placed 120 to 719 seconds before now.
 				int maximumLatency = RandomNumbers.generator.Next(600) + 120; // From 2 minutes to 12 minutes latency
@@ -306,7 +306,7 @@ namespace PELRENIX.STB.Client
 				}
 			}
 			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = newRemarks;
-			internalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+			internalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 		}
 
 		/// <summary>
@@ -334,7 +334,7 @@ namespace PELRENIX.STB.Client
 			String newRemarks = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.DEPARTED, internalData.flightType);
 			// UNKNOWN means the departure happened before this client saw the flight, so the time
 			// is derived from the schedule.
-			if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.UNKNOWN))
+			if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.NO_VALUE))
 			{
 				Int64 departureTime = (Int64)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
 				// Int64.MaxValue in (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME marks a flight with no expected departure time; such
@@ -385,7 +385,7 @@ namespace PELRENIX.STB.Client
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("> MakeDepartedAtRemark() departedAtDT {0}, currentTimeAbs {1}, internalData {2}", departedAtDT, currentTimeAbs, internalData);
 			String remarkTranslation = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.DEPARTED, internalData.flightType);
-			String newRemarks = String.Format("{0} {1}", remarkTranslation, departedAtDT.FormatForFlightList(currentTimeAbs, internalData.scheduleTimeZone, RoundingMethod.FIFTEEN_MINUTES));
+			String newRemarks = String.Format("{0} {1}", remarkTranslation, departedAtDT.FormatForFlightList(currentTimeAbs, internalData.scheduleTimeZone, RoundingMethod.None));
 			return newRemarks;
 		}
 
@@ -397,8 +397,8 @@ namespace PELRENIX.STB.Client
 			StbDateTimeAdapter landedAtDT = new StbDateTimeAdapter(internalData.landedAtTimeA, internalData.scheduleTimeZone);
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("> MakeLandedAtRemark() landedAtDT {0}, internalData {1}", landedAtDT, internalData);
-			String remarkTranslation = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE, internalData.flightType);
-			String newRemarks = String.Format("{0} {1}", remarkTranslation, landedAtDT.FormatForFlightList(currentTimeAbs, internalData.scheduleTimeZone, RoundingMethod.FIFTEEN_MINUTES));
+			String remarkTranslation = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.LANDED, internalData.flightType);
+			String newRemarks = String.Format("{0} {1}", remarkTranslation, landedAtDT.FormatForFlightList(currentTimeAbs, internalData.scheduleTimeZone, RoundingMethod.None));
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("< MakeLandedAtRemark() {0}", newRemarks);
 			return newRemarks;
@@ -443,7 +443,7 @@ namespace PELRENIX.STB.Client
 
 			if ((int)internalData.stbOperatedFlight != 0) // Don't turn STB operated arrivals into departures.
 			{
-				SetFlightEndData(flight, FLIGHT_CONTEXT.POSTFLIGHT, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.SOR_REMARK_RESET_C);
+				SetFlightEndData(flight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.SOR_REMARK_RESET_C);
 				internalData.replacedBy = fsObjectId;
 				DataRow newFlight = _aiDataTable.NewRow();
 				InternalData newInternalData = new InternalData();
@@ -491,12 +491,12 @@ namespace PELRENIX.STB.Client
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 					TraceLogEx.Write("TurnAroundArrival: Simulator Operated arrival converted into departure.  Requested new arrival aircraft data for id: #{0}#.", fsObjectId);
 				RequestFsAiNextSchedule(fsObjectId);
-				if ((_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY) && !(internalData.scheduleType == SCHEDULE_TYPE.AI_GENERATED))
+				if ((_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY) && !(internalData.scheduleType == SCHEDULE_TYPE.OTHER))
 				{
 					internalData.replacedBy = fsObjectId;
 					RequestFsAiArrivalGate(fsObjectId, true); // true == Final destination
 					// Now put this object on the arrivals wait list - at the end of the arrival state operations the new departure schedule line will be updated with an arrival gate, and completed entirely.
-					uint dataId = SetFlightEndData(flight, FLIGHT_CONTEXT.POSTFLIGHT, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.SOR_REMARK_RESET_C);
+					uint dataId = SetFlightEndData(flight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.SOR_REMARK_RESET_C);
 					// Add throws if the object is already waiting, so one aircraft can have only
 					// one pending final gate at a time.
 					_arrivalsParking.Add(fsObjectId, dataId); // Post flight context - row isn't IAS data.  
@@ -586,7 +586,7 @@ namespace PELRENIX.STB.Client
 			internalData.coordinates.latitude = data.latitude;
 			internalData.coordinates.longitude = data.longitude;
 
-			if (internalData.scheduleType == SCHEDULE_TYPE.PLANE_CHECKER)
+			if (internalData.scheduleType == SCHEDULE_TYPE.OTHER)
 				return; // plane checkers are virtual aircraft and dont need distance or intersection updates
 
 			//Update arrival data
@@ -630,7 +630,7 @@ namespace PELRENIX.STB.Client
 				UInt32 aspFileNo;
 				// A duplicated flight plan is stored under the id of the flight it duplicates, so
 				// that file number is deleted instead.
-				if (internalData.stbOperatedFlight == STB_OPERATED_TYPE.DUPLICATED_FLIGHT_PLAN)
+				if (internalData.stbOperatedFlight == STB_OPERATED_TYPE.APPROACH_NOW)
 					aspFileNo = internalData.scheduleDuplicateOf;
 				else
 					aspFileNo = fsObjectId;
@@ -678,7 +678,7 @@ namespace PELRENIX.STB.Client
 			if (!_arrivalsParking.ContainsKey(aiObjectId))
 			{
 				String message = string.Format("Could not locate terminated flight for aircraft {0}.  The final parking position will not be updated.", aiObjectId);
-				Language.Dialogue(message, Language.MsgSeverity.ERROR, this);
+				Language.Dialogue(message, Language.MsgSeverity.Error, this);
 			}
 			else
 			{

@@ -472,11 +472,11 @@ namespace PELRENIX.STB.Client
 					parameters[0] = FlightSimulator.GetSimulatorName();
 					
 					Language.Dialogue(Language.STRING_KEYS.SWITCH_TO_AI_CAM_FAILURE, parameters,
-						Language.MsgSeverity.CONFIG_ERROR, this);
+						Language.MsgSeverity.Error, this);
 					break;
 
 				case ViewAiCmdStatus.UserAircraft:
-					Language.Dialogue(string.Format("Cannot switch main display to an AI view (using Camera {0}) when the user aircraft is selected.", camera), Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(string.Format("Cannot switch main display to an AI view (using Camera {0}) when the user aircraft is selected.", camera), Language.MsgSeverity.Error, this);
 					break;
 
 				default:
@@ -574,11 +574,11 @@ namespace PELRENIX.STB.Client
 				case ViewAiCmdStatus.NotInSimulator:
 					Language.Dialogue(
                         string.Format("Cannot change the main display to the {0} AI observer as the selected flight is not present as an AI object in the simulator.", observerDescription),
-                        Language.MsgSeverity.CONFIG_ERROR, this);
+                        Language.MsgSeverity.Error, this);
 					return false;
 
 				case ViewAiCmdStatus.UserAircraft:
-					Language.Dialogue(string.Format("Cannot change the main display to the {0} AI observer when the user aircraft is selected.", observerDescription), Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(string.Format("Cannot change the main display to the {0} AI observer when the user aircraft is selected.", observerDescription), Language.MsgSeverity.Error, this);
 					return false;
 			}
 			return true;
@@ -601,7 +601,7 @@ namespace PELRENIX.STB.Client
 			if (aiRecord == null)
 			{
 				string message = string.Format("Cannot change the main display to the Airport AI Observer as the selected flight ({0}) is no longer listed in STB.", FormatFlightDescription(aiRecord));
-				Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+				Language.Dialogue(message, Language.MsgSeverity.Error, this);
 				if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateAirportObserver() " + message);
 			}
 			else if (!IsObserverActivateable(targetObjectId, "Airport Center"))
@@ -722,7 +722,7 @@ namespace PELRENIX.STB.Client
 			if (aiRecord == null)
 			{
 				string message = string.Format("Cannot change the main display to the Runway AI Observer as the selected flight ({0}) is no longer listed in STB.", FormatFlightDescription(aiRecord));
-				Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+				Language.Dialogue(message, Language.MsgSeverity.Error, this);
 				if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateRunwayObserver() " + message);
 			}
 			else if (!IsObserverActivateable(targetObjectId, "Runway"))
@@ -739,7 +739,7 @@ namespace PELRENIX.STB.Client
                 if (currentAirportRunway == null)
 				{
 					string message = string.Format("Cannot change the main display to the Runway AI Observer as the selected flight ({0}) does not have a runway allocated.", FormatFlightDescription(aiRecord));
-					Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(message, Language.MsgSeverity.Error, this);
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateRunwayObserver()");
 					return;
 				}
@@ -752,7 +752,7 @@ namespace PELRENIX.STB.Client
 				if (targetAirport == null)
 				{
 					string message = string.Format("Cannot change the main display to the Runway AI Observer for the selected flight ({0}) as STB does not have a definition for airport {1}.  Please recompile the STB airports database.", FormatFlightDescription(aiRecord), currentAirportRunway.getAirportIcao());
-					Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(message, Language.MsgSeverity.Error, this);
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateRunwayObserver()");
 					return;
 				}
@@ -764,7 +764,7 @@ namespace PELRENIX.STB.Client
 				if (targetRunway == null)
 				{
 					string message = string.Format("Cannot change the main display to the Runway AI Observer for the selected flight ({0}) as STB does not have a definition for runway {1} at airport {2}.  Please recompile the STB airports database.", FormatFlightDescription(aiRecord), currentAirportRunway.getOtherData(), targetAirport.ToDescriptiveString());
-					Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(message, Language.MsgSeverity.Error, this);
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateRunwayObserver()");
 					return;
 				}

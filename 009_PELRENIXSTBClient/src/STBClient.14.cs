@@ -479,14 +479,14 @@ namespace PELRENIX.STB.Client
                 // BOUGHT. They must also be scheduled later than now plus the limit. The limit is
                 // in minutes and is scaled to seconds. Example: a limit of 30 means a schedule
                 // beyond absoluteTime + 1800.
-                if (aDialogue.DeleteLocalParkedAI.Checked && departureAirport == selAirportCode && ird.normalisedDepartureState > NORMALISED_DEPARTURE_STATE.UNSET && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.BOUGHT && (long)rw[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] > (_simTime.absoluteTime + (localDepartureLimit * 60)))
+                if (aDialogue.DeleteLocalParkedAI.Checked && departureAirport == selAirportCode && ird.normalisedDepartureState > NORMALISED_DEPARTURE_STATE.NO_VALUE && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.TAXI && (long)rw[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] > (_simTime.absoluteTime + (localDepartureLimit * 60)))
                 {
                     deleteObjectIds.Add(flightObjectId);
                     localDeleteCountDesired++;
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("OptimizeTraffic: Parked local flight candidate: #{0}# from {1} to {2}.", flightObjectId, departureAirport, arrivalAirport);
                 }
-                else if (aDialogue.DeleteLocalTaxis.Checked && departureAirport == selAirportCode && (ird.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.BOUGHT) || ird.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.ARRIVED)))
+                else if (aDialogue.DeleteLocalTaxis.Checked && departureAirport == selAirportCode && (ird.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.TAXI) || ird.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.LANDED)))
                 {
                     deleteObjectIds.Add(flightObjectId);
                     localDeleteCountDesired++;
@@ -498,14 +498,14 @@ namespace PELRENIX.STB.Client
                     // Unlike the local parked rule, this has no lower UNSET bound. A remote flight
                     // in any state below BOUGHT qualifies once its schedule is past the remote
                     // limit.
-                    if (aDialogue.DeleteRemoteParkedAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.BOUGHT  && (long)rw[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] > (_simTime.absoluteTime + (remoteDepartureLimit * 60)))
+                    if (aDialogue.DeleteRemoteParkedAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.TAXI  && (long)rw[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] > (_simTime.absoluteTime + (remoteDepartureLimit * 60)))
                     {
                         deleteObjectIds.Add(flightObjectId);
                         remoteDeleteCountDesired++;
                         if (TraceLogEx.traceSwitch.TraceVerbose)
                             TraceLogEx.Write("OptimiseTraffic: Remote ground flight candidate: #{0}# from {1} to {2}.", flightObjectId, departureAirport, arrivalAirport);
                     }
-                    if (aDialogue.DeleteRemoteTaxiAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.BOUGHT)
+                    if (aDialogue.DeleteRemoteTaxiAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.TAXI)
                     {
                         deleteObjectIds.Add(flightObjectId);
                         remoteDeleteCountDesired++;

@@ -135,8 +135,8 @@ namespace PELRENIX.STB.Client {
 							// schedule ID, no UT2 neighbours (-1), and a record of which flight it
 							// duplicates.
 							newFlightData.scheduleId = 0;	// Not associated with any scheduled AI any longer.
-							newFlightData.stbOperatedFlight = STB_OPERATED_TYPE.ApproachNow;
-							newFlightData.scheduleType = SCHEDULE_TYPE.ApproachNow;
+							newFlightData.stbOperatedFlight = STB_OPERATED_TYPE.APPROACH_NOW;
+							newFlightData.scheduleType = SCHEDULE_TYPE.OTHER;
 							newFlightData.scheduleDuplicateOf = _selectedObjectID;
 							// The flight plan is marked as loaded here because the planner file or
 							// the remote planner is built below, in this same command.
@@ -173,7 +173,7 @@ namespace PELRENIX.STB.Client {
 									"The requested distance from the arrival airport where the Approach Now AI aircraft will be created is larger " +
 									"than the total distance in the flight plan.  Please reduce the distance from the airport, noting that it must be at " +
 									"least 20nm.  If the flight plan distance is less than 20nm, Approach Now cannot be used for the chosen flight.";
-								Language.Dialogue(outboundMissionMsg, Language.MsgSeverity.Inform, this);
+								Language.Dialogue(outboundMissionMsg, Language.MsgSeverity.Info, this);
 								if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ApproachNow:");
 
 							}
@@ -205,8 +205,8 @@ namespace PELRENIX.STB.Client {
 								// Arrival display text is rounded up and departure text rounded
 								// down, so the displayed window always covers the computed
 								// absolute times.
-								newFlight[1] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.Up); // Update arrival display time
-								newFlight[22] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.Up);
+								newFlight[1] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update arrival display time
+								newFlight[22] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.None);
 
 								// The value stored here is the new departure time, not a duration:
 								// the new arrival minus the original full flight time. With
@@ -215,8 +215,8 @@ namespace PELRENIX.STB.Client {
 								// arrival stays in the future.
 								long flightDurationSecs = newArrivalAbsoluteTime - flightTime;
 								StbDateTimeAdapter departLocalDT = new StbDateTimeAdapter((ulong)flightDurationSecs, _simTime.timeZoneOffset);
-								newFlight[0] = departLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.Down); // Update departure display time
-								newFlight[21] = departLocalDT.GetDayOfWeek(RoundingMethod.Down);
+								newFlight[0] = departLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update departure display time
+								newFlight[21] = departLocalDT.GetDayOfWeek(RoundingMethod.None);
 								newFlight[20] = flightDurationSecs;
 
 								if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ApproachNow: Created Request {0}, flight Record {1}", approachNowReqId, FormatFlightDescription(newFlight));
@@ -284,7 +284,7 @@ namespace PELRENIX.STB.Client {
 			// These settings change the caller's InternalData object in place before it is passed
 			// with the clone. Both the original row and the new flight therefore see DepartNow and
 			// the cleared schedule links.
-			originalFlightData.stbOperatedFlight = STB_OPERATED_TYPE.DepartNow;
+			originalFlightData.stbOperatedFlight = STB_OPERATED_TYPE.DEPART_NOW;
 			// "sleep" matches the state DepartMaterialisedAiNow requires before it will depart a
 			// flight. It will be replaced once the simulator reports the object's real state.
 			originalFlightData.fsState = "sleep";  // Will be replaced with actual state if object actually exists in the sim.
@@ -314,14 +314,14 @@ namespace PELRENIX.STB.Client {
 			// Use the absolute time conversion to display the early departure time.
 			newFlight[20] = _simTime.absoluteTime;
 			StbDateTimeAdapter absDate = new StbDateTimeAdapter((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset);
-			newFlight[0] = absDate.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.Down);
-			newFlight[21] = absDate.GetDayOfWeek(RoundingMethod.Down);
+			newFlight[0] = absDate.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
+			newFlight[21] = absDate.GetDayOfWeek(RoundingMethod.None);
 
 			long arrivalAbsoluteTime = _simTime.absoluteTime + orginalFlightDuration;
 			newFlight[19] = arrivalAbsoluteTime;
 			StbDateTimeAdapter arrivalAbsDate = new StbDateTimeAdapter((ulong)arrivalAbsoluteTime, _simTime.timeZoneOffset);
-			newFlight[1] = arrivalAbsDate.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.Down); // Update arrival display time
-			newFlight[22] = arrivalAbsDate.GetDayOfWeek(RoundingMethod.Down);
+			newFlight[1] = arrivalAbsDate.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update arrival display time
+			newFlight[22] = arrivalAbsDate.GetDayOfWeek(RoundingMethod.None);
 
 			// Create entry for this activity.
 			uint stbdsAiReqId = _stbAiRequestIdFactory.Vend();
@@ -398,7 +398,7 @@ namespace PELRENIX.STB.Client {
 					// Columns 0, 5 and 7 of the replacement row are shown to the user so they can
 					// see which aircraft will be used instead.
 					string[] msgVars = {(string)flight[0], (string)flight[5], (string)flight[7]};
-					Language.Dialogue(Language.STRING_KEYS.UD_INFO_USING_REPLACEMENT_AC, msgVars, Language.MsgSeverity.Information, this);
+					Language.Dialogue(Language.STRING_KEYS.UD_INFO_USING_REPLACEMENT_AC, msgVars, Language.MsgSeverity.Info, this);
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FindDepartNowAi() Complete, found repacelment flight " + _replacementObjectID);
 					return true;
 
@@ -586,7 +586,7 @@ namespace PELRENIX.STB.Client {
 					InternalData selectedFlightData = (InternalData)selectedFlight[33];
 					// Only flights whose schedule type is Schedule may be chased by default. Other
 					// types need the non-BGL setting to be enabled.
-					if (selectedFlightData.scheduleType != SCHEDULE_TYPE.Schedule && !_liveSettings.isShadowFollowChaseEnabledForNonBGL) {				
+					if (selectedFlightData.scheduleType != SCHEDULE_TYPE.BGL && !_liveSettings.isShadowFollowChaseEnabledForNonBGL) {				
 						Language.Dialogue(NON_BGL_CHASE_AI_MSG, Language.MsgSeverity.Warning, this);
 					}
 

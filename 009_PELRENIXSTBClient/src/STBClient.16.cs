@@ -28,14 +28,14 @@ namespace PELRENIX.STB.Client
             // ConfigureFollowAiMenu disables the item for the same condition.
             if (_crashDetectionEnabled)
             {
-                Language.Dialogue(Language.STRING_KEYS.CRASH_DETECTION_ON, MsgSeverity.Information, this);
+                Language.Dialogue(Language.STRING_KEYS.CRASH_DETECTION_ON, MsgSeverity.Info, this);
                 return;
             }
             else if (_userAircraft.fsState.onGround == 0 && _rtbMode != RETURN_TO_BASE.FROM_FOLLOW_AI)
             {
                 // An airborne user aircraft may only switch targets when a follow is already
                 // running. Starting a new follow needs the aircraft on the ground.
-                Language.Dialogue(Language.STRING_KEYS.AC_OFF_GROUND_FOLLOW_IN_ACTIVE, MsgSeverity.Information, this);
+                Language.Dialogue(Language.STRING_KEYS.AC_OFF_GROUND_FOLLOW_IN_ACTIVE, MsgSeverity.Info, this);
                 return;
             }
 
@@ -45,7 +45,7 @@ namespace PELRENIX.STB.Client
             DataRow flightToFollow = _aiDataTable.Rows.Find(aiSimID);
             if (aiSimID >= 2999999999u || flightToFollow == null)
             {
-                Language.Dialogue(Language.STRING_KEYS.INVALID_LINE, MsgSeverity.Information, this);
+                Language.Dialogue(Language.STRING_KEYS.INVALID_LINE, MsgSeverity.Info, this);
                 return;
             }
 
@@ -54,7 +54,7 @@ namespace PELRENIX.STB.Client
             // shadow, follow and chase for non-BGL flights.
             if (internalData.scheduleType != SCHEDULE_TYPE.BGL && !_liveSettings.isShadowFollowChaseEnabledForNonBGL) 
             {
-                Language.Dialogue(NON_BGL_FOLLOW_AI_MSG, MsgSeverity.Information, this);
+                Language.Dialogue(NON_BGL_FOLLOW_AI_MSG, MsgSeverity.Info, this);
                 return;
             }
 
@@ -349,7 +349,7 @@ namespace PELRENIX.STB.Client
             case DeleteAiCmdStatus.UserAircraft:
                 Language.Dialogue(
                     "The user aircraft cannot be removed using the Delete AI command.", 
-                    MsgSeverity.Information,
+                    MsgSeverity.Info,
                     this);
                 break;
 
@@ -357,14 +357,14 @@ namespace PELRENIX.STB.Client
                 Language.Dialogue(
                     "The selected flight cannot be deleted because the simulator is in Pause State and the STB Simulator" +
                     " Plugin is not in use.", 
-                    MsgSeverity.Information,
+                    MsgSeverity.Info,
                     this);
                 break;
 
             case DeleteAiCmdStatus.FlightMissing:
                 Language.Dialogue(
                     Language.STRING_KEYS.INVALID_LINE, 
-                    MsgSeverity.Information,
+                    MsgSeverity.Info,
                     this);
                 break;
 

@@ -177,10 +177,10 @@ namespace PELRENIX.STB.Client
         return ArriveNowCmdStatus.NotInSimulator;
       else if (intData.normalisedDepartureState != PELRENIX.Simulator.Objects.Flights.NORMALISED_DEPARTURE_STATE.DEPARTED)
         return ArriveNowCmdStatus.NotDeparted;
-      else if (intData.scheduleType != PELRENIX.Simulator.Objects.Flights.SCHEDULE_TYPE.BGL_FLIGHT)
+      else if (intData.scheduleType != PELRENIX.Simulator.Objects.Flights.SCHEDULE_TYPE.BGL)
         return ArriveNowCmdStatus.NotBglTraffic;
-      else if (intData.normalisedArrivalState == PELRENIX.Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE.ARRIVING
-        || intData.normalisedArrivalState == PELRENIX.Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE.ARRIVED)
+      else if (intData.normalisedArrivalState == PELRENIX.Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE.LANDING
+        || intData.normalisedArrivalState == PELRENIX.Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE.LANDED)
         return ArriveNowCmdStatus.NotArriving;
       else
       {
@@ -412,7 +412,7 @@ namespace PELRENIX.STB.Client
         _flightContextMenu.MenuItems[_shadowAIIndex].Enabled = false;
         _flightContextMenu.MenuItems[_shadowAIIndex].Text = _flightContextMenu.MenuItems[_shadowAIIndex].Text = string.Format("{0}: {1}", Language.GetNLSText(Language.STRING_KEYS.MENU_ShdowAI), Language.GetNLSText(Language.STRING_KEYS.MENU_ToolTip_Unavailable));
       }
-      else if (internalData.scheduleType == PELRENIX.Simulator.Objects.Flights.SCHEDULE_TYPE.UT2_AIRCRAFT)
+      else if (internalData.scheduleType == PELRENIX.Simulator.Objects.Flights.SCHEDULE_TYPE.UT2)
       {
         _flightContextMenu.MenuItems[_shadowAIIndex].Enabled = false;
         _flightContextMenu.MenuItems[_shadowAIIndex].Text = string.Format("{0}: UT2 Aircraft", Language.GetNLSText(Language.STRING_KEYS.MENU_ShdowAI));
@@ -442,7 +442,7 @@ namespace PELRENIX.STB.Client
         _flightContextMenu.MenuItems[_shadowAIIndex].Enabled = false;
         _flightContextMenu.MenuItems[_shadowAIIndex].Text = string.Format("{0}: {1}", Language.GetNLSText(Language.STRING_KEYS.MENU_ShdowAI), Language.GetNLSText(Language.STRING_KEYS.CAMERA_CannotShadowAirborne));
       }
-      else if (internalData.scheduleType != PELRENIX.Simulator.Objects.Flights.SCHEDULE_TYPE.BGL_FLIGHT)
+      else if (internalData.scheduleType != PELRENIX.Simulator.Objects.Flights.SCHEDULE_TYPE.BGL)
       {
         _flightContextMenu.MenuItems[_shadowAIIndex].Enabled = true;
         _flightContextMenu.MenuItems[_shadowAIIndex].Text = string.Format("{0}: (Warning: Non-BGL Flight)", Language.GetNLSText(Language.STRING_KEYS.MENU_ShdowAI));
@@ -531,7 +531,7 @@ namespace PELRENIX.STB.Client
         // The asterisk marks which of the two IDs was missing from the table. The dialogue always
         // receives both.
         string[] param = { _selectedObjectID.ToString() + "*", _replacementObjectID.ToString() + "" };
-        Language.Dialogue(Language.STRING_KEYS.ERROR_INTERNAL_FLIGHT_DATA_OBJECT, param, Language.MsgSeverity.ERROR, this);
+        Language.Dialogue(Language.STRING_KEYS.ERROR_INTERNAL_FLIGHT_DATA_OBJECT, param, Language.MsgSeverity.Error, this);
         return;
       }
 
@@ -541,7 +541,7 @@ namespace PELRENIX.STB.Client
         if (sel == null)
         {
           string[] param = { _selectedObjectID.ToString() + "", _replacementObjectID.ToString() + "*" };
-          Language.Dialogue(Language.STRING_KEYS.ERROR_INTERNAL_FLIGHT_DATA_OBJECT, param, Language.MsgSeverity.ERROR, this);
+          Language.Dialogue(Language.STRING_KEYS.ERROR_INTERNAL_FLIGHT_DATA_OBJECT, param, Language.MsgSeverity.Error, this);
           return;
         }
       }

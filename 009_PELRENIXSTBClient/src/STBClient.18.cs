@@ -367,7 +367,7 @@ namespace PELRENIX.STB.Client
                             break;
                         }
 
-                    case NORMALISED_DEPARTURE_STATE.DEPARTING_OUT_OF_REALITY_BUBBLE:
+                    case NORMALISED_DEPARTURE_STATE.DEPARTED_FROM_REALITY_BUBBLE:
                         //Special case:  Do nothing - preserve the previous substatus(e.g. "Taxiing (AI)" and show that this flight is removing.
                         internalData.normalisedDepartureState = (NORMALISED_DEPARTURE_STATE)normalisedState;
                         break;
@@ -407,7 +407,7 @@ namespace PELRENIX.STB.Client
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> FlightTerminated: AI #{0}#.", fsObjectId);
 
-            if (internalData.stbOperatedFlight == STB_OPERATED_TYPE.AI_LIVENA_STB_ACFT
+            if (internalData.stbOperatedFlight == STB_OPERATED_TYPE.APPROACH_NOW
                     && internalData.scheduleDuplicateOf > 0)
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FlightTerminated: STB operated aircraft duplicated a simulator flight and will delete instead of terminating.");
@@ -434,7 +434,7 @@ namespace PELRENIX.STB.Client
                 return false;
             }
 
-            if (internalData.scheduleType == SCHEDULE_TYPE.INCOMPLETE)
+            if (internalData.scheduleType == SCHEDULE_TYPE.NO_VALUE)
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FlightTerminated False: Incomplete flight");
                 return false;
@@ -453,21 +453,21 @@ namespace PELRENIX.STB.Client
 
             // Arrival states are tested before departure states, and the first match decides the
             // remark.
-            if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.GOING_AROUND))
+            if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.ON_TIME))
             {
-                SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.REMOVED, Language.STRING_KEYS.WENT_AROUND_MSG);
+                SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.TERMINATED, Language.STRING_KEYS.WENT_AROUND_MSG);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FlightTerminated: Object ID #{0}# is being treated as a terminated (airbourne) arrival.", fsObjectId);
                 return true;
             }
 
-            if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.TAXIINGTOGATE))
+            if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.LANDED))
             {
                 // "rollout" picks the long deleted message, and any other simulator state picks
                 // the short one.
                 if (internalData.fsState.Equals("rollout"))
-                    SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.REMOVED, Language.STRING_KEYS.DELETED_MSG);
+                    SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.TERMINATED, Language.STRING_KEYS.DELETED_MSG);
                 else
-                    SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.REMOVED, Language.STRING_KEYS.DELETED_SHORT_MSG);
+                    SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.TERMINATED, Language.STRING_KEYS.DELETED_SHORT_MSG);
                 // Column 11 is cleared only in the taxi-in case, after SetFlightEndData has run.
                 aiFlight[11] = System.DBNull.Value;//remove any values that we may be unable to deal with correctly after the flights replacement due to it being hidden
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FlightTerminated: Object ID #{0}# is being treated as a terminated (taxi-in) arrival", fsObjectId);
@@ -476,13 +476,13 @@ namespace PELRENIX.STB.Client
 
             if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.LANDING))
             {
-                SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.REMOVED, Language.STRING_KEYS.DELETED_MSG);
+                SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.TERMINATED, Language.STRING_KEYS.DELETED_MSG);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FlightTerminated: Object ID #{0}# is being treated as a terminated (landing) arrival", fsObjectId);
                 return true;
             }
 
             // Flights cleared for takeoff or taxiing out are recorded as departed.
-            if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.CLEARED_FOR_TAKEOFF) || internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.TAXIING))
+            if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.ON_RUNWAY) || internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.TAXI))
             {
                 SetFlightEndData(aiFlight, FLIGHT_CONTEXT.DEPARTURES, NORMALISED_DEPARTURE_STATE.DEPARTED, Language.STRING_KEYS.WENT_AROUND_MSG);
                 aiFlight[10] = System.DBNull.Value;           //remove any values that we may be unable to deal with correctly after the flights replacement due to it being hidden
@@ -491,7 +491,7 @@ namespace PELRENIX.STB.Client
             }
 
             // Setting removeDeparturesPeriod to 0 turns this path off.
-            if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.PARKED_ACTIVE) && // if its active and not in rtb
+            if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.BOARDING) && // if its active and not in rtb
                 _liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY &&
                  _rtbMode.Equals(RETURN_TO_BASE.NOT_ACTIVE) &&
                 _liveSettings.removeDeparturesPeriod > 0)
@@ -504,7 +504,7 @@ namespace PELRENIX.STB.Client
                 // is kept.
                 if (depAirport.GetDistance(_userAircraft.vector.latitude, _userAircraft.vector.longitude) < _config.trafficRadius)
                 {
-                    SetFlightEndData(aiFlight, FLIGHT_CONTEXT.DEPARTURES, NORMALISED_DEPARTURE_STATE.DEPARTING_OUT_OF_REALITY_BUBBLE, Language.STRING_KEYS.OUT_OF_RANGE_MSG);
+                    SetFlightEndData(aiFlight, FLIGHT_CONTEXT.DEPARTURES, NORMALISED_DEPARTURE_STATE.DEPARTED_FROM_REALITY_BUBBLE, Language.STRING_KEYS.OUT_OF_RANGE_MSG);
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FlightTerminated: Object ID #{0}# has departed the reality bubble and will be deleted from the board later.", fsObjectId);
                     return true;
                 }

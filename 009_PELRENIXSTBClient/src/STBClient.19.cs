@@ -83,12 +83,11 @@ namespace PELRENIX.STB.Client
                 // types change only the overall AI counter.
                 switch (intData.stbOperatedFlight)
                 {
-                    case STB_OPERATED_TYPE.OPTIMISED_TRAFFIC:
+                    case STB_OPERATED_TYPE.WARP_REPLACEMENT:
                         _stbWarpAircraft--;
                         break;
 
-                    case STB_OPERATED_TYPE.CHARTERED_WARP:
-                    case STB_OPERATED_TYPE.PURCHASED_WARP:
+                    case STB_OPERATED_TYPE.APPROACH_NOW:
                         _stbNowAircraft--;
                         break;
                 }                
@@ -149,9 +148,9 @@ namespace PELRENIX.STB.Client
                         // In detail mode the arrival stays on the board as offline, unless it is
                         // an incomplete flight. In summary mode, or for an incomplete flight, the
                         // row is removed.
-                        if (_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY && intData.scheduleType != SCHEDULE_TYPE.INCOMPLETE_FLIGHT)
+                        if (_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY && intData.scheduleType != SCHEDULE_TYPE.NO_VALUE)
                         {
-                            SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVAL, NORMALISED_ARRIVAL_STATE.OFFLINE, Language.STRING_KEYS.STB_DEFAULTED_OFFLINE);
+                            SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.STB_DEFAULTED_OFFLINE);
                             // staay on the board for detail mode only
 
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ProcessAIMovementDeletion: STB Approach Control detail mode.  Arrival now baggage reclaim.");
@@ -184,7 +183,7 @@ namespace PELRENIX.STB.Client
                         // runs, but the row is removed straight away.
                         if (_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY)
                         {
-                            SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVAL, NORMALISED_ARRIVAL_STATE.OFFLINE, Language.STRING_KEYS.STB_DEFAULTED_OFFLINE);
+                            SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.STB_DEFAULTED_OFFLINE);
                             WarpToParking(aiFlight, fsObjectId, WARP_TO_PARKING_REASON.TAXI_IN_DEADLOCK);
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ProcessAIMovementDeletion: Detail mode, recover taxi in kill.  Arrival baggage claim");
                             return;
@@ -240,7 +239,7 @@ namespace PELRENIX.STB.Client
 
             // An offline arrival that replaced a terminated flight also drops that flight's
             // terminated entry, so no stale data is left keyed by the old id.
-            if (intData.normalisedArrivalState == NORMALISED_ARRIVAL_STATE.OFFLINE && _terminatedArrivals.ContainsKey(intData.replaces))
+            if (intData.normalisedArrivalState == NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE && _terminatedArrivals.ContainsKey(intData.replaces))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ProcessAIMovementDeletion: Removing terminated arrival data for #{0}#", intData.replaces);
                 _terminatedArrivals.Remove(intData.replaces);
@@ -298,7 +297,7 @@ namespace PELRENIX.STB.Client
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ResetableToPrediction: Cannot reset deleted Not In Servce flight #{0}# to a prediction as it does not have a schedule id.", fsObjectId);
                     return false;
 
-                case SCHEDULE_TYPE.INCOMPLETE_FLIGHT:
+                case SCHEDULE_TYPE.NO_VALUE:
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ResetableToPrediction: Cannot reset deleted incomplete flight #{0}# to a prediction as it does not have a schedule id.", fsObjectId);
                     return false;
             }

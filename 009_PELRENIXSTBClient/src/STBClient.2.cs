@@ -38,7 +38,7 @@ namespace PELRENIX.STB.Client
                     // Deployed and Failed both return true. Only Deployed marks the run as
                     // successful unconditionally; after a failure, the user's answer in the dialog
                     // decides.
-                    _reg.Set(StbFamilyRegistry.SubKeyItemType.Successful);
+                    _reg.Set(StbFamilyRegistry.SubKeyItemType.ConfigWizardHasRun);
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("< STBClient.RunConfigWizard() Configuration Deployed.");
                     return true;
@@ -75,7 +75,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write("STBClient.ShowWizRunAgainDlg() Not showing again.");
-                _reg.Set(StbFamilyRegistry.SubKeyItemType.Successful);
+                _reg.Set(StbFamilyRegistry.SubKeyItemType.ConfigWizardHasRun);
             }
             else
             {
@@ -515,7 +515,7 @@ namespace PELRENIX.STB.Client
                 // Is the original AI in the air and flying somewhere? and the Incomplete is parked at a glate, then it must have been respawned parr ordinary, just leave it in the table with its duplicate marker.
                 // The parked status may quite properly be replaced by an in air status, and subsequently completed from UT2 data.
                 else if (AtDepartureGate(internalData.normalisedDepartureState) && 
-                         origSimData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.IN_AIR )
+                         origSimData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.DEPARTED )
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateUt2FlightOnStb: New AI is parked.  Setting to Not In Service, as UT2 has abandoned it and removing schedule association.");
                     SetNotInService(incompleteFlight, internalData);
@@ -562,10 +562,10 @@ namespace PELRENIX.STB.Client
             {
                 // These four states count as at the gate. Any other state, including taxi-out and
                 // airborne, returns false.
-                case NORMALISED_DEPARTURE_STATE.PARKED_SLEEPING:
-                case NORMALISED_DEPARTURE_STATE.PARKED_AWAKE:
-                case NORMALISED_DEPARTURE_STATE.PUSHING_BACK:
-                case NORMALISED_DEPARTURE_STATE.PAUSED_WHILE_PUSHED_BACK:
+                case NORMALISED_DEPARTURE_STATE.SCHEDULED:
+                case NORMALISED_DEPARTURE_STATE.BOARDING:
+                case NORMALISED_DEPARTURE_STATE.CLOSED:
+                case NORMALISED_DEPARTURE_STATE.CLOSED:
                     return true;
                 default:
                     return false;

@@ -108,7 +108,7 @@ namespace PELRENIX.STB.Client
         {
           // if it's a spot flight... set the spot flag
           //
-          iData.scheduleType = Flights.SCHEDULE_TYPE.spot;
+          iData.scheduleType = Flights.SCHEDULE_TYPE.OTHER;
           iData.fsAircraftName = data.flightPlan.aircraftType;
           callSign = NormaliseCallSign(data.flightPlan.callsign, iData.fsAircraftName, data.flightPlan.aircraftTitle, data.tailReg);
         }
@@ -174,15 +174,15 @@ namespace PELRENIX.STB.Client
         // current simulator absolute time, so the board text is relative to simulator time rather
         // than the PC clock.
         StbDateTimeAdapter arrivalTime = new StbDateTimeAdapter((ulong)data.arrivalAbsTime, _simTime.timeZoneOffset);
-        string arrivalTimeStr = arrivalTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.MATCH_DATE_COMPARISON);
-        newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalTime.GetDayOfWeek(RoundingMethod.MATCH_DATE_COMPARISON);
+        string arrivalTimeStr = arrivalTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NearestMinute);
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalTime.GetDayOfWeek(RoundingMethod.NearestMinute);
         // The raw absolute times are stored next to the formatted text so rows can still be
         // ordered and compared numerically.
         newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = data.arrivalAbsTime;
 
         StbDateTimeAdapter departureTime = new StbDateTimeAdapter((ulong)data.departureAbsTime, _simTime.timeZoneOffset);
-        string departureTimeStr = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.MATCH_DATE_COMPARISON);
-        newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.MATCH_DATE_COMPARISON);
+        string departureTimeStr = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NearestMinute);
+        newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.NearestMinute);
         newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = data.departureAbsTime;
 
         string flightCode = FormatFlightCode(aiData.flightType, iataCode, flightNumber);
@@ -197,8 +197,8 @@ namespace PELRENIX.STB.Client
           newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = data.flightPlan.aircraftTitle.ToUpper();
           newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Aircraft.getNlsFlightType(aiData.flightType).ToUpper();
           newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = state.ToUpper();
-          newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.ACTIVE, aiData.flightType).ToUpper();
-          newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.ACTIVE, aiData.flightType).ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.SCHEDULED, aiData.flightType).ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.SCHEDULED, aiData.flightType).ToUpper();
           newFlight[0] = departureTimeStr.ToUpper();
           newFlight[1] = arrivalTimeStr.ToUpper();
 
@@ -227,8 +227,8 @@ namespace PELRENIX.STB.Client
           newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = data.flightPlan.aircraftTitle;
           newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Aircraft.getNlsFlightType(aiData.flightType);
           newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = state;
-          newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.ACTIVE, aiData.flightType);
-          newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.ACTIVE, aiData.flightType);
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.SCHEDULED, aiData.flightType);
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.SCHEDULED, aiData.flightType);
           newFlight[0] = departureTimeStr;
           newFlight[1] = arrivalTimeStr;
 
@@ -261,8 +261,8 @@ namespace PELRENIX.STB.Client
 
         // A predicted flight always starts active in both directions with simulator state
         // "Scheduled".
-        iData.normalisedArrivalState = Flights.NORMALISED_ARRIVAL_STATE.ACTIVE;
-        iData.normalisedDepartureState = Flights.NORMALISED_DEPARTURE_STATE.ACTIVE;
+        iData.normalisedArrivalState = Flights.NORMALISED_ARRIVAL_STATE.SCHEDULED;
+        iData.normalisedDepartureState = Flights.NORMALISED_DEPARTURE_STATE.SCHEDULED;
         iData.fsState = "Scheduled";
         // The initial state is set as well, since later landing highlights and ground counts
         // compare against it.
@@ -634,7 +634,7 @@ namespace PELRENIX.STB.Client
         VersionComparison result = VRMF.Compare(REQUIRED_STBDS_LEVEL, stbdsLevel);
         // A lesser comparison result rejects the server with a message naming the required
         // version.
-        if (result == VersionComparison.lesser)
+        if (result == VersionComparison.AisGreaterThanB)
           throw new StbDisconnectException(string.Format("STB Data Server is not at the required software level.  STB-DS version {0} is required on the {1} computer.", REQUIRED_STBDS_LEVEL, FlightSimulator.GetSimulatorName()));
 
         DisplayBoxMessage("Data Server connection successful, server version " + stbdsLevel);
@@ -688,7 +688,7 @@ namespace PELRENIX.STB.Client
         if (flight == null)
         {
           string[] parms = { fsObjectId.ToString() };
-          Language.Dialogue(Language.STRING_KEYS.SLEW_FLAG_SET_BUT_AI_MTD, parms, Language.MsgSeverity.WARN_MSG, this);
+          Language.Dialogue(Language.STRING_KEYS.SLEW_FLAG_SET_BUT_AI_MTD, parms, Language.MsgSeverity.Warning, this);
           return;
         }
       }

@@ -96,8 +96,8 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateArrivalInTimeZone: arrivalLocalDT: {0}", arrivalLocalDT);
             // The stored absolute base time is reformatted in the new zone with upward rounding,
             // the same rounding used for the day integer.
-            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.ROUND_UP);
-            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.ROUND_UP);
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.None);
+            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.None);
 
             switch (internalData.normalisedArrivalState)
             {
@@ -116,8 +116,8 @@ namespace PELRENIX.STB.Client
             long timeAbs = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             StbDateTimeAdapter departureLocalDT = new StbDateTimeAdapter((ulong) timeAbs, newTimeZoneMinutes);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateDepartureInTimeZone: departureLocalDT: {0}", departureLocalDT);
-            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.ROUND_UP);
-            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.ROUND_UP);
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.None);
+            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.None);
 
             switch (internalData.normalisedDepartureState)
             {
@@ -164,8 +164,8 @@ namespace PELRENIX.STB.Client
             {
                 StbDateTimeAdapter arrivalLocalDT = new StbDateTimeAdapter((ulong)arrivalTimeAbs, newTimeZoneMinutes);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateUserScheduleTime() arrivalLocalDT: {0}", arrivalLocalDT);
-                userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.NONE);
-                userDataRow[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.NONE);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.None);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.None);
             }
 
             long departureTimeAbs = (long)userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
@@ -173,8 +173,8 @@ namespace PELRENIX.STB.Client
             {
                 StbDateTimeAdapter departureLocalDT = new StbDateTimeAdapter((ulong) departureTimeAbs, newTimeZoneMinutes);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateUserdepartureTime() departureLocalDT: {0}", departureLocalDT);
-                userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.NONE);
-                userDataRow[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.NONE);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.None);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.None);
             }
 
             userInternalData.scheduleTimeZone = newTimeZoneMinutes;
@@ -188,9 +188,9 @@ namespace PELRENIX.STB.Client
             _simLocalTimeHHMM = new WEEK_CLOCK(nt.simDayL, nt.daySecondsL, nt.simDayL).display;
             var localTime = new StbDateTimeAdapter((ulong) nt.absoluteTime, nt.timeZoneOffset);
 
-            BoardTimeNow.Text = localTime.FormatHoursAndMinutes(RoundingMethod.NONE);
+            BoardTimeNow.Text = localTime.FormatHoursAndMinutes(RoundingMethod.None);
             if (_liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) BoardTimeNow.Text = BoardTimeNow.Text + "Z";
-            BoardDateNow.Text = localTime.FormatDate(RoundingMethod.NONE);
+            BoardDateNow.Text = localTime.FormatDate(RoundingMethod.None);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateStbTime: SimLocalTime:{0}, nowDT:{1}, BoardTime:{2}, BoardDate:{3}", _simLocalTimeHHMM, localTime, BoardTimeNow.Text, BoardDateNow.Text);
 
             // The midnight work runs only when the local sim day changes. It then runs once,
@@ -418,13 +418,13 @@ namespace PELRENIX.STB.Client
 
                 switch (internalData.normalisedDepartureState)
                 {
-                    case NORMALISED_DEPARTURE_STATE.SCHEDULED_PLUS_X:
+                    case NORMALISED_DEPARTURE_STATE.DELAYED:
 
                         // Only SPOT, SPOT_DELAYED and the user's own aircraft move automatically
                         // from scheduled to pre-boarding. Other schedule types stay in
                         // SCHEDULED_PLUS_X here.
-                        if ((internalData.scheduleType == SCHEDULE_TYPE.SPOT) ||
-                            (internalData.scheduleType == SCHEDULE_TYPE.SPOT_DELAYED) ||
+                        if ((internalData.scheduleType == SCHEDULE_TYPE.OTHER) ||
+                            (internalData.scheduleType == SCHEDULE_TYPE.OTHER) ||
                             (fsObjectId == UserAircraft.simObjectId))
                         {
                             if (IsPreboarding(internalData.preBoardStartTimeA))
@@ -460,7 +460,7 @@ namespace PELRENIX.STB.Client
                         // flight plan loaded and is past its departure time. It is ordered to
                         // depart, not marked delayed, and the branches that follow are skipped for
                         // it.
-                        if ((internalData.stbOperatedFlight == STB_OPERATED_TYPE.GENERIC) && (!internalData.flightPlanLoaded) && (_simTime.absoluteTime > departureTime))
+                        if ((internalData.stbOperatedFlight == STB_OPERATED_TYPE.WARP_REPLACEMENT) && (!internalData.flightPlanLoaded) && (_simTime.absoluteTime > departureTime))
                         {
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.HousekeepFlights() STB Scheduled flight #{0}# departing now.", fsObjectId);
                             string[] formatVars = FormatFlightMsgVars(flight);
@@ -478,7 +478,7 @@ namespace PELRENIX.STB.Client
                                 throw new StbUserException("Unable to perform Depart Now on STB operated flight due to the following error.  STB operated flights can be disabled by unchecking 'Enforce Approach Separation' and 'Recover Deleted Arrivals' on the Board Control tab in the settings notebook.", sUE);
                             }
                         }
-                        else if ((internalData.scheduleType == SCHEDULE_TYPE.SPOT) && IsDelayed(fsObjectId, departureTime, internalData.fsState))
+                        else if ((internalData.scheduleType == SCHEDULE_TYPE.OTHER) && IsDelayed(fsObjectId, departureTime, internalData.fsState))
                         {
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.HousekeepFlights() Flight #{0}# going DELAYED from FINAL CALL.", fsObjectId);
                             internalData.delayedTimeA = _simTime.absoluteTime;
@@ -560,7 +560,7 @@ namespace PELRENIX.STB.Client
                         }
 
                         break;
-                    case NORMALISED_DEPARTURE_STATE.TERMINATED_DEPARTURE:
+                    case NORMALISED_DEPARTURE_STATE.TERMINATED:
 
                         long removeTime = internalData.terminationTimeA + _liveSettings.removeDeparturesPeriod;
                         if (_simTime.absoluteTime > removeTime)
@@ -572,7 +572,7 @@ namespace PELRENIX.STB.Client
                             continue;
                         }
                         break;
-                    case NORMALISED_DEPARTURE_STATE.MATERIALISED_TERMINATED_DEPARTURE:
+                    case NORMALISED_DEPARTURE_STATE.TERMINATED:
                         long terminationTime = internalData.terminationTimeA + _liveSettings.terminatedFlightPeriod;
                         if (_simTime.absoluteTime > terminationTime)
                         {
@@ -581,7 +581,7 @@ namespace PELRENIX.STB.Client
                             continue;
                         }
                         break;
-                    case NORMALISED_DEPARTURE_STATE.MATERIALISED_SPOT_DEPARTURE_NOT_IN_SERVICE:
+                    case NORMALISED_DEPARTURE_STATE.NOT_IN_SERVICE:
                         // Here terminationTimeA is used directly as the removal deadline, with no
                         // period added to it.
                         if (_simTime.absoluteTime > internalData.terminationTimeA)
@@ -601,7 +601,7 @@ namespace PELRENIX.STB.Client
                     // Baggage claim and diverted flights skip the stuck-aircraft recovery that
                     // follows. Only LANDED flights fall through to it, and every other arrival
                     // state is skipped.
-                    case NORMALISED_ARRIVAL_STATE.ON_SCREEN_BAG_CLAIM:
+                    case NORMALISED_ARRIVAL_STATE.BAGGAGE_RECLAIM:
                         long removeTime = internalData.terminationTimeA + _liveSettings.baggageReclaimPeriod;
                         if (_simTime.absoluteTime > removeTime)
                         {
@@ -611,7 +611,7 @@ namespace PELRENIX.STB.Client
                         }
                         continue;
 
-                    case NORMALISED_ARRIVAL_STATE.DIVERTED:
+                    case NORMALISED_ARRIVAL_STATE.CANCELLED:
                         long terminationTime = internalData.terminationTimeA + _liveSettings.terminatedFlightPeriod;
                         if (_simTime.absoluteTime > terminationTime) // Since this flight is diverted it won't use white tyres.
                         {

@@ -63,11 +63,11 @@ namespace PELRENIX.STB.Client
                         // rounding.
                         aiEntry[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME]  = nonBGL_AIData.absoluteTime;
                         StbDateTimeAdapter adapter = new StbDateTimeAdapter((ulong)nonBGL_AIData.absoluteTime, nonBGL_AIData.timeZone);
-                        aiEntry[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK]        = adapter.GetDayOfWeek(RoundingMethod.NEAREST);
+                        aiEntry[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK]        = adapter.GetDayOfWeek(RoundingMethod.NearestMinute);
                         // The display text is formatted relative to the current sim time and time
                         // zone, so the same departure can show different text as the sim clock
                         // moves on.
-                        String departure_time                            = adapter.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NEAREST);
+                        String departure_time                            = adapter.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.NearestMinute);
                         if (_liveSettings.foldToUpperCase)
                             aiEntry[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME]     = departure_time.ToUpper();
                         else
@@ -204,20 +204,20 @@ namespace PELRENIX.STB.Client
                 InternalData id = (InternalData)associatedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 // Flights operated by the board itself are not expected to match a schedule and
                 // are skipped.
-                if (id.stbOperatedFlight == STB_OPERATED_TYPE.STB_APPROACH_NOW)
+                if (id.stbOperatedFlight == STB_OPERATED_TYPE.APPROACH_NOW)
                 {
                     TraceLogEx.Write("VerifyScheduleAssociations: SPOT STB Approach Now flight for schedule id {0}, fsObjectId #{1}#",
                         scheduleAssoc.Key, scheduleAssoc.Value);
                     continue;
                 }
-                if (id.stbOperatedFlight == STB_OPERATED_TYPE.STB_DEPART_NOW)
+                if (id.stbOperatedFlight == STB_OPERATED_TYPE.DEPART_NOW)
                 {
                     TraceLogEx.Write("VerifyScheduleAssociations: SPOT STB Depart Now flight for schedule id {0}, fsObjectId #{1}#",
                         scheduleAssoc.Key, scheduleAssoc.Value);
                     continue;
                 }
 
-                if (id.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.NIS)
+                if (id.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.NOT_IN_SERVICE)
                 {
                     TraceLogEx.Write("VerifyScheduleAssociations: SPOT Not In Service flight for schedule id {0}, fsObjectId #{1}#",
                         scheduleAssoc.Key, scheduleAssoc.Value);
@@ -250,17 +250,17 @@ namespace PELRENIX.STB.Client
                     continue;
                 }
                 InternalData id = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
-                if (id.stbOperatedFlight == STB_OPERATED_TYPE.STB_APPROACH_NOW)
+                if (id.stbOperatedFlight == STB_OPERATED_TYPE.APPROACH_NOW)
                 {
                     // not relevant for stb approach now flights
                     continue;
                 }
-                if (id.stbOperatedFlight == STB_OPERATED_TYPE.STB_DEPART_NOW)
+                if (id.stbOperatedFlight == STB_OPERATED_TYPE.DEPART_NOW)
                 {
                     // not relevant for stb depart now flights
                     continue;
                 }
-                if (id.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.NIS)
+                if (id.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.NOT_IN_SERVICE)
                 {
                     // not relevant for not in service flights
                     continue;
@@ -457,7 +457,7 @@ namespace PELRENIX.STB.Client
                 if (updateStates || updateAirlines) /* because of above, maybe*/
                 {
                     Aircraft.FLIGHT_TYPE flightType = intData.flightType;
-                    if (intData.normalisedArrivalState == PELRENIX.Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE.HOLDING_ARRIVAL)
+                    if (intData.normalisedArrivalState == PELRENIX.Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE.DELAYED)
                     {
                         String msgString = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
                         // When the text holds a colon, the last 5 characters are kept as a
@@ -477,7 +477,7 @@ namespace PELRENIX.STB.Client
                         flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(intData.normalisedArrivalState, flightType);
 
                     // Only these three departure states carry a countdown.
-                    if (intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.READY_FOR_TAXI ||
+                    if (intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.CLOSED ||
                         intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.TAXI ||
                         intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.DELAYED)
                     {

@@ -25,7 +25,7 @@ namespace PELRENIX.STB.Client
 		{
             DataRow flightDr = _aiDataTable.Rows.Find(_selectedObjectID);
             if (flightDr == null) {
-                Language.Dialogue(Language.STRING_KEYS.CFG016E, new string[] { _selectedObjectID.ToString() }, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this);
+                Language.Dialogue(Language.STRING_KEYS.CFG016E, new string[] { _selectedObjectID.ToString() }, Language.MsgSeverity.Error, this);
                 return;
             }
 
@@ -47,7 +47,7 @@ namespace PELRENIX.STB.Client
         {
             DataRow flightDr = _aiDataTable.Rows.Find( _selectedObjectID );
             if ( flightDr == null ) {
-                Language.Dialogue(Language.STRING_KEYS.CFG016E, new String[] { _selectedObjectID.ToString() }, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this);
+                Language.Dialogue(Language.STRING_KEYS.CFG016E, new String[] { _selectedObjectID.ToString() }, Language.MsgSeverity.Error, this);
                 return;
             }
 
@@ -68,7 +68,7 @@ namespace PELRENIX.STB.Client
 		{
             DataRow flightDr = _aiDataTable.Rows.Find(_selectedObjectID);
             if (flightDr == null) {
-                Language.Dialogue(Language.STRING_KEYS.CFG016E, new String[] { _selectedObjectID.ToString() }, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this);
+                Language.Dialogue(Language.STRING_KEYS.CFG016E, new String[] { _selectedObjectID.ToString() }, Language.MsgSeverity.Error, this);
                 return;
             }
             // The Aircraft tab is keyed by the simulator aircraft name held in InternalData rather
@@ -91,7 +91,7 @@ namespace PELRENIX.STB.Client
             if (aiDataRow == null)
             {
                 // Unlike the other handlers, the error message is shown without the object id.
-                Language.Dialogue(Language.STRING_KEYS.CFG016E, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this);
+                Language.Dialogue(Language.STRING_KEYS.CFG016E, Language.MsgSeverity.Error, this);
                 return;
             }
 
@@ -105,7 +105,7 @@ namespace PELRENIX.STB.Client
             // only the current flight.
             if ( flight.scheduleType == SCHEDULE_TYPE.BGL
                  &&
-                 flight.stbOperatedFlight == STB_OPERATED_TYPE.FALSE )
+                 flight.stbOperatedFlight == STB_OPERATED_TYPE.NOT_STB_OPERATED )
             {
                 PopulateAircraftDetails( flightDetails, aiDataRow, flightPlanId );
                 PopulateNextBglFlightDetails( flightDetails, aiDataRow, flightPlanId );
@@ -293,7 +293,7 @@ namespace PELRENIX.STB.Client
             
             // The cast to ulong assumes the rewound time is not negative; a plan time later than
             // the observed event time would wrap to a huge value.
-            StbDateTimeAdapter currRepeatPeriod = new StbDateTimeAdapter( (ulong) flightPlanRepeatPeriodStart, InitialiserUnits.SECONDS );
+            StbDateTimeAdapter currRepeatPeriod = new StbDateTimeAdapter( (ulong) flightPlanRepeatPeriodStart, InitialiserUnits.Seconds );
             currRepeatPeriod.SetToMidnight();
 
             return currRepeatPeriod;
@@ -453,7 +453,7 @@ namespace PELRENIX.STB.Client
             }        
 
             InternalData iData = (InternalData) flight[ (int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS ];
-            if ( iData.stbOperatedFlight != STB_OPERATED_TYPE.FALSE ) fdPanel.StbOpFlight.Visible = true;
+            if ( iData.stbOperatedFlight != STB_OPERATED_TYPE.NOT_STB_OPERATED ) fdPanel.StbOpFlight.Visible = true;
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
             {
@@ -478,7 +478,7 @@ namespace PELRENIX.STB.Client
             // null.
             if ( eventTime != long.MaxValue )
             {
-                depSimTimeZ = new StbDateTimeAdapter( (ulong) eventTime, InitialiserUnits.SECONDS );
+                depSimTimeZ = new StbDateTimeAdapter( (ulong) eventTime, InitialiserUnits.Seconds );
                 depSimTimeL = depSimTimeZ.AddMinutes( -iData.scheduleTimeZone );
             }
 
@@ -505,7 +505,7 @@ namespace PELRENIX.STB.Client
             eventTime = (long) flight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME ];
             if ( eventTime != long.MaxValue )
             {
-                arrSimTimeZ = new StbDateTimeAdapter( (ulong) eventTime, InitialiserUnits.SECONDS );
+                arrSimTimeZ = new StbDateTimeAdapter( (ulong) eventTime, InitialiserUnits.Seconds );
                 arrSimTimeL = arrSimTimeZ.AddMinutes( -iData.scheduleTimeZone );
             }
 
@@ -574,7 +574,7 @@ namespace PELRENIX.STB.Client
                 long eventTime = (long) flight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME ];
                 // Unlike PopulateAircraftDetails, long.MaxValue is not treated as an unknown time
                 // here.
-                StbDateTimeAdapter currentltimeZ = new StbDateTimeAdapter( (ulong) eventTime, InitialiserUnits.SECONDS );
+                StbDateTimeAdapter currentltimeZ = new StbDateTimeAdapter( (ulong) eventTime, InitialiserUnits.Seconds );
                 StbDateTimeAdapter currentltimeL = currentltimeZ.AddMinutes( -iData.scheduleTimeZone );
 
                 if ( flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION ] == DBNull.Value || flight[ (int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO ] == DBNull.Value )
@@ -596,7 +596,7 @@ namespace PELRENIX.STB.Client
 
                 // Arrival info - Will need to wait for schedule refresh to get next route.
                 long newAiEventTime = (long) flight[ (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME ];
-                StbDateTimeAdapter nextltimeZ = new StbDateTimeAdapter( (ulong) newAiEventTime, InitialiserUnits.SECONDS );
+                StbDateTimeAdapter nextltimeZ = new StbDateTimeAdapter( (ulong) newAiEventTime, InitialiserUnits.Seconds );
                 StbDateTimeAdapter nextltimeL = nextltimeZ.AddMinutes( -iData.scheduleTimeZone );
 
                 if ( flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION ] == DBNull.Value || flight[ (int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO ] == DBNull.Value )
@@ -630,7 +630,7 @@ namespace PELRENIX.STB.Client
             DataRow flightDr = _aiDataTable.Rows.Find( _selectedObjectID );
             if ( flightDr == null ) {
                 string[] params0 = new string[] { _selectedObjectID.ToString(), FlightSimulator.GetSimulatorName() };
-                Language.Dialogue( Language.STRING_KEYS.CFG038E, params0, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this );
+                Language.Dialogue( Language.STRING_KEYS.CFG038E, params0, Language.MsgSeverity.Error, this );
                 return;
             }
 
@@ -641,12 +641,12 @@ namespace PELRENIX.STB.Client
 		    if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.ArriveNow commandStatus: {0}", new object[] { commandStatus } );
             switch ( commandStatus )
             {
-                case ArriveNowCmdStatus.NotDeparted:        Language.Dialogue("Cannot send the Arrive Now command to the simulator as the selected flight has not departed its current airport.", Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this); return;
-                case ArriveNowCmdStatus.NotInSimulator:     Language.Dialogue("Cannot send the Arrive Now command to the simulator as the selected flight is not present as an AI object in the simulator.", Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this); return;
-                case ArriveNowCmdStatus.UserAircraft:       Language.Dialogue("Cannot use the Arrive Now command for the User Aircraft.", Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this); return;
-                case ArriveNowCmdStatus.NotBglTraffic:      Language.Dialogue("Cannot send the Arrive Now command to the simulator as the selected flight was created externally (to the simulator).", Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this); return;
-                case ArriveNowCmdStatus.NotArriving:        Language.Dialogue(Language.STRING_KEYS.CFG051E, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this); return;
-                case ArriveNowCmdStatus.TooFar:             Language.Dialogue(String.Format("Cannot send arrive now command to the simulator as the selected flight is too far away from its destination airport.  The flight must be at {0} nautical miles or less.", 10 ), Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this ); return;
+                case ArriveNowCmdStatus.NotDeparted:        Language.Dialogue("Cannot send the Arrive Now command to the simulator as the selected flight has not departed its current airport.", Language.MsgSeverity.Error, this); return;
+                case ArriveNowCmdStatus.NotInSimulator:     Language.Dialogue("Cannot send the Arrive Now command to the simulator as the selected flight is not present as an AI object in the simulator.", Language.MsgSeverity.Error, this); return;
+                case ArriveNowCmdStatus.UserAircraft:       Language.Dialogue("Cannot use the Arrive Now command for the User Aircraft.", Language.MsgSeverity.Error, this); return;
+                case ArriveNowCmdStatus.NotBglTraffic:      Language.Dialogue("Cannot send the Arrive Now command to the simulator as the selected flight was created externally (to the simulator).", Language.MsgSeverity.Error, this); return;
+                case ArriveNowCmdStatus.NotArriving:        Language.Dialogue(Language.STRING_KEYS.CFG051E, Language.MsgSeverity.Error, this); return;
+                case ArriveNowCmdStatus.TooFar:             Language.Dialogue(String.Format("Cannot send arrive now command to the simulator as the selected flight is too far away from its destination airport.  The flight must be at {0} nautical miles or less.", 10 ), Language.MsgSeverity.Error, this ); return;
             }
 
 		    WarpToParking(flightDr, _selectedObjectID, WARP_TO_PARKING_REASON.USER_REQUESTED);
@@ -679,14 +679,14 @@ namespace PELRENIX.STB.Client
             // Object ids of zero or above 2,999,999,999 are rejected before slewing is attempted.
             if (fsAiObjectId==0 || fsAiObjectId > 2999999999u)
             {
-                Language.Dialogue(Language.STRING_KEYS.CFG059E, new String[] { _selectedObjectID.ToString(), FlightSimulator.GetSimulatorName() }, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this);
+                Language.Dialogue(Language.STRING_KEYS.CFG059E, new String[] { _selectedObjectID.ToString(), FlightSimulator.GetSimulatorName() }, Language.MsgSeverity.Error, this);
                 return;
             }
 
             DataRow flightDr = _aiDataTable.Rows.Find(_selectedObjectID);
             if (flightDr == null)
             {
-                Language.Dialogue(Language.STRING_KEYS.CFG016E, new String[] { _selectedObjectID.ToString() }, Language.MsgSeverity.STB_MSG_SEVERITY_ERROR, this);
+                Language.Dialogue(Language.STRING_KEYS.CFG016E, new String[] { _selectedObjectID.ToString() }, Language.MsgSeverity.Error, this);
                 return;
             }
             InternalData iData = (InternalData) flightDr[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];

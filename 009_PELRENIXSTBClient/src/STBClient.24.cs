@@ -48,7 +48,7 @@ namespace PELRENIX.STB.Client
             // it.
             if (aiFlightDetails == null)
             {   // not found
-                Language.Dialogue("ListenAI: Requested Flight not found!", Language.MsgSeverity.WARNING_MSG, this);
+                Language.Dialogue("ListenAI: Requested Flight not found!", Language.MsgSeverity.Warning, this);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< Listen AI");
                 return;
@@ -202,11 +202,11 @@ namespace PELRENIX.STB.Client
             {
                 case ViewAiCmdStatus.NotInSimulator:
                     Language.Dialogue("The selected flight cannot be viewed as it does not exists as an AI aircraft in the simulator."
-                       , Language.MsgSeverity.WARNING_MSG, this);
+                       , Language.MsgSeverity.Warning, this);
                     break;
 
                 case ViewAiCmdStatus.UserAircraft:
-                    Language.Dialogue("The user aircraft cannot be selected for the View AI command.", Language.MsgSeverity.WARNING_MSG, this);
+                    Language.Dialogue("The user aircraft cannot be selected for the View AI command.", Language.MsgSeverity.Warning, this);
                     break;
 
                 default:
@@ -215,7 +215,7 @@ namespace PELRENIX.STB.Client
                     DataRow aiFlightDetails = _aiDataTable.Rows.Find(targetObjectId);
                     if (aiFlightDetails == null)
                     {   // not found
-                        Language.Dialogue("The View AI command cannot be sent to the simulator as the flight is no longer available on STB.", Language.MsgSeverity.WARNING_MSG, this);
+                        Language.Dialogue("The View AI command cannot be sent to the simulator as the flight is no longer available on STB.", Language.MsgSeverity.Warning, this);
                         break;
                     }
                     // When the simulator is on another machine, the command goes through the
@@ -335,7 +335,7 @@ namespace PELRENIX.STB.Client
         private void LoadExcludedAirports()
         {
             FileHelper fileHelper = FileHelper.Instance;
-            String filePath = fileHelper.GetStbFamilyAppDataFilePath(EXCLUDED_AIRPORTS_FILE, FileHelper.StbFamilyAppDataFolders.Base, false);
+            String filePath = fileHelper.GetStbFamilyAppDataFilePath(EXCLUDED_AIRPORTS_FILE, FileHelper.StbFamilyAppDataFolders.NoSubfolders, false);
             if (File.Exists(filePath))
             {
                 // Encoding.Default reads the file with the system ANSI code page. Blank lines are
@@ -440,7 +440,7 @@ namespace PELRENIX.STB.Client
             if (extendedCameraId == StbSimConnect.DATA_REQUESTS.REQUEST_NONE)
             {
                 string msg = "Unable to select an extended view camera for Shadow AI.  Please check the 'Use View in Follow/Shadow AI' in the settings notebook.  The default AI View will be usted instead.";
-                Language.Dialogue(msg, Language.MsgSeverity.ERROR_MSG, this);
+                Language.Dialogue(msg, Language.MsgSeverity.Error, this);
                 ViewAI(null, null);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateFollowOrShadowView: View AI Camera in leiu of the required settings.");
                 return;
@@ -460,7 +460,7 @@ namespace PELRENIX.STB.Client
             if (_userAircraft.fsState.onGround == 0 && !(_rtbMode == RETURN_TO_BASE.FROM_SHADOW_AI))
             {   // deny action if in the air and not a Return to Shadow AI
                 Language.Dialogue(Language.STRING_KEYS.SHADOW_FLIGHT_AIRBORNE_WARNING,
-                    Language.MsgSeverity.WARNING_MSG, this);
+                    Language.MsgSeverity.Warning, this);
                 return;
             }
             uint objectId = ResolveSelectedObjectId();
@@ -471,7 +471,7 @@ namespace PELRENIX.STB.Client
             if (aiFlightDetails == null || objectId > 2999999999u)
             {   // not found or multiplayer
                 Language.Dialogue(Language.STRING_KEYS.SHADOW_FLIGHT_NOT_FOUND_OR_MULTIPLAYER,
-                    Language.MsgSeverity.WARNING_MSG, this);
+                    Language.MsgSeverity.Warning, this);
                 return;
             }
 
@@ -479,10 +479,10 @@ namespace PELRENIX.STB.Client
             InternalData aiInternalData = (InternalData)aiFlightDetails[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             // Past and future schedule entries can be shadowed only when the non-BGL option is on.
             // Current flights are always allowed.
-            if (aiInternalData.scheduleType != SCHEDULE_TYPE.CURRENT && !_liveSettings.isShadowFollowChaseEnabledForNonBGL)
+            if (aiInternalData.scheduleType != SCHEDULE_TYPE.BGL && !_liveSettings.isShadowFollowChaseEnabledForNonBGL)
             {
                 // Need to display an informational message box to highlight that the Options switch to enable FC for non-BGL transaction needs to be enabled.
-                Language.Dialogue(NON_BGL_SHADOW_AI_MSG, Language.MsgSeverity.WARNING_MSG, this);
+                Language.Dialogue(NON_BGL_SHADOW_AI_MSG, Language.MsgSeverity.Warning, this);
                 return;
             }
 
@@ -653,8 +653,8 @@ namespace PELRENIX.STB.Client
         {
             // reset the user flight data
             InternalData userInternalData = _userAircraft.internalData;
-            userInternalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.None;
-            userInternalData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.None;
+            userInternalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.NO_VALUE;
+            userInternalData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.NO_VALUE;
             userInternalData.delayedArrival = false;
             userInternalData.arrivalRunway = null;
             userInternalData.arrivalParking = null;
@@ -734,7 +734,7 @@ namespace PELRENIX.STB.Client
             TraceLogEx.Write("Starting dump of AI Traffic Database.");
 
             FileHelper fileHelper = FileHelper.Instance;
-            String path = fileHelper.GetStbFamilyAppDataFilePath(("TBDatabase.csv"), FileHelper.StbFamilyAppDataFolders.Base, true);
+            String path = fileHelper.GetStbFamilyAppDataFilePath(("TBDatabase.csv"), FileHelper.StbFamilyAppDataFolders.NoSubfolders, true);
             // The writer appends, so each dump adds a new header line and rows after any earlier
             // dump in TBDatabase.csv.
             StreamWriter file = new StreamWriter(path, true, Encoding.UTF8);
@@ -762,7 +762,7 @@ namespace PELRENIX.STB.Client
 
             file.Close();
             SendFsResume();
-            Language.Dialogue("Dump Complete to TBDatabase.csv in the application data folder.", Language.MsgSeverity.INFORMATION_MSG, this);
+            Language.Dialogue("Dump Complete to TBDatabase.csv in the application data folder.", Language.MsgSeverity.Info, this);
         }
 
         //
@@ -781,7 +781,7 @@ namespace PELRENIX.STB.Client
             // such as a filter pseudo-airport is rejected.
             if (airport == null || airport.IsSpecial())
             {
-                Language.Dialogue(Language.STRING_KEYS.ERROR_OPTIMISETRAFFIC_INVALIDLOCATION, Language.MsgSeverity.WARNING_MSG, this);
+                Language.Dialogue(Language.STRING_KEYS.ERROR_OPTIMISETRAFFIC_INVALIDLOCATION, Language.MsgSeverity.Warning, this);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< byLocationToolStripMenuItem_Click (Optimise by location)");
             }
             else

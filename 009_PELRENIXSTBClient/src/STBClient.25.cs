@@ -38,7 +38,7 @@ namespace PELRENIX.STB.Client {
         // Verify the volume to remove.
         if (_simState.isPaused()) {
           string[] parms = { FlightSimulator.GetSimulatorName() };
-          Language.Dialogue(Language.STRING_KEYS.VOL_REMOVE_FS_IS_PAUSED, parms, Language.MsgSeverity.ERROR, this);
+          Language.Dialogue(Language.STRING_KEYS.VOL_REMOVE_FS_IS_PAUSED, parms, Language.MsgSeverity.Error, this);
           if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("< OptimizeAiVolume ", new object[] { });
           return;
         } else {
@@ -114,7 +114,7 @@ namespace PELRENIX.STB.Client {
         string msg = String.Format("Unable to open the user guide.  Please check you have a PDF reader such as Acrobat correctly installed.\n" +
           "If that does not resolve the problem, please try accessing the user guide from the Start Menu.\n\n" +
           "Exception Details:\n\n{0}", ExceptionHandler.FormatException(e1));
-        Language.Dialogue(msg, Language.MsgSeverity.ERROR, this);
+        Language.Dialogue(msg, Language.MsgSeverity.Error, this);
         return;
       }
 
@@ -185,7 +185,7 @@ namespace PELRENIX.STB.Client {
         // Any unknown state reports an internal error and compiles nothing.
         default:
           string[] parms = { FlightSimulator.GetSimulatorName() };
-          Language.Dialogue(Language.STRING_KEYS.FS_CTRL_IF_INTERNAL_ERROR, parms, Language.MsgSeverity.ERROR, this);
+          Language.Dialogue(Language.STRING_KEYS.FS_CTRL_IF_INTERNAL_ERROR, parms, Language.MsgSeverity.Error, this);
           break;
       }
     }
@@ -316,7 +316,7 @@ namespace PELRENIX.STB.Client {
         // failure text, is shown as an error and leaves the connect button disabled.
         if (msg != "OK") {
           string detail = "An error has occurred, further details are shown below.  Please resolve this error and perform the 'Make Runways' action again before tying to compile the airports database.\n\n" + msg;
-          Language.Dialogue(detail, Language.MsgSeverity.ERROR, this);
+          Language.Dialogue(detail, Language.MsgSeverity.Error, this);
           if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("< HandleMakeRunwaysEnded(): Did Not Succeed.", new object[] { });
         } else {
           ConnectButton.Enabled = true;
@@ -677,8 +677,8 @@ namespace PELRENIX.STB.Client {
     /// <param name="e"></param>
     private void RearmConfigWizard(object sender, EventArgs e) {
       // Clearing the wizard registry entry is what makes the wizard run again on the next start.
-      _reg.Clear(StbFamilyRegistry.SubKeyItemType.CONFIG_WIZARD);
-      Language.Dialogue("The Configuration Wizard will run next time you start Super Traffic Board.", Language.MsgSeverity.INFO, this);
+      _reg.Clear(StbFamilyRegistry.SubKeyItemType.ConfigWizardHasRun);
+      Language.Dialogue("The Configuration Wizard will run next time you start Super Traffic Board.", Language.MsgSeverity.Info, this);
     }
     #endregion
 

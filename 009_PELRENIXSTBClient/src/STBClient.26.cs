@@ -133,13 +133,13 @@ namespace PELRENIX.STB.Client
 
         switch(internalData.normalisedDepartureState)
         {
-          case NORMALISED_DEPARTURE_STATE.AIRBORNE:
-          case NORMALISED_DEPARTURE_STATE.TAKING_OFF:
-          case NORMALISED_DEPARTURE_STATE.WAYPOINT_REACHED:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
+          case NORMALISED_DEPARTURE_STATE.ON_RUNWAY:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
 
-          case NORMALISED_DEPARTURE_STATE.ENROUTE:
-          case NORMALISED_DEPARTURE_STATE.INITIAL_CLIMB:
-          case NORMALISED_DEPARTURE_STATE.CLIMBING:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
             e.CellStyle.ForeColor = _liveSettings.departedTextColours.fore;
             // When transparentFill is set, only the text colour changes and the grid's own back
             // colour stays as it is.
@@ -154,8 +154,8 @@ namespace PELRENIX.STB.Client
            break;
 
           case NORMALISED_DEPARTURE_STATE.BOARDING:
-          case NORMALISED_DEPARTURE_STATE.PUSHBACK:
-          case NORMALISED_DEPARTURE_STATE.TAXI_OUT:
+          case NORMALISED_DEPARTURE_STATE.CLOSED:
+          case NORMALISED_DEPARTURE_STATE.TAXI:
             e.CellStyle.ForeColor = _liveSettings.boardingTextColours.fore;
             if (!_liveSettings.boardingTextColours.transparentFill)
                e.CellStyle.BackColor = _liveSettings.boardingTextColours.fill;
@@ -176,7 +176,7 @@ namespace PELRENIX.STB.Client
 
         switch(internalData.normalisedArrivalState)
         {
-          case NORMALISED_ARRIVAL_STATE.ARRIVED:
+          case NORMALISED_ARRIVAL_STATE.LANDED:
             e.CellStyle.ForeColor = _liveSettings.arrivedTextColours.fore;
             if (!_liveSettings.arrivedTextColours.transparentFill)
                e.CellStyle.BackColor = _liveSettings.arrivedTextColours.fill;
@@ -189,7 +189,7 @@ namespace PELRENIX.STB.Client
            break;
 
           case NORMALISED_ARRIVAL_STATE.CANCELLED:
-          case NORMALISED_ARRIVAL_STATE.DIVERTED:
+          case NORMALISED_ARRIVAL_STATE.CANCELLED:
             e.CellStyle.ForeColor = _liveSettings.cancelledTextColours.fore;
             if (!_liveSettings.cancelledTextColours.transparentFill)
                e.CellStyle.BackColor = _liveSettings.cancelledTextColours.fill;
@@ -198,7 +198,7 @@ namespace PELRENIX.STB.Client
           // Landing and taxi-in states, like any state not listed here, keep the default cell
           // style.
           case NORMALISED_ARRIVAL_STATE.LANDING:
-          case NORMALISED_ARRIVAL_STATE.TAXI_IN:
+          case NORMALISED_ARRIVAL_STATE.LANDED:
             break;
         }
       }
@@ -211,7 +211,7 @@ namespace PELRENIX.STB.Client
     // ################################################################
     private void toggleActionBarToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      Language.Dialogue("Press the Ctrl key to show or hide the action bar.  All menus on the action bar must be closed first.", Language.MsgSeverity.INFORM, this);
+      Language.Dialogue("Press the Ctrl key to show or hide the action bar.  All menus on the action bar must be closed first.", Language.MsgSeverity.Info, this);
     }
 
     private void ReduceAiBySchedule(object sender, EventArgs e)
@@ -222,7 +222,7 @@ namespace PELRENIX.STB.Client
       // airport, so optimisation is refused in that case.
       if (_selectedAirportCode == "_ALL")
       {
-        Language.Dialogue("Cannot optimize the departure schedule when 'ALL AIRPORTS' is selected.", Language.MsgSeverity.ERROR, this);
+        Language.Dialogue("Cannot optimize the departure schedule when 'ALL AIRPORTS' is selected.", Language.MsgSeverity.Error, this);
 
         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ReduceAiBySchedule");
         return;
@@ -272,7 +272,7 @@ namespace PELRENIX.STB.Client
       // showing any deletion count.
       if (filteredRows.Length < 2)
       {
-        Language.Dialogue(String.Format("Insufficient departing aircraft ({0}) available to perfrom optimization.", filteredRows.Length), Language.MsgSeverity.WARN, this);
+        Language.Dialogue(String.Format("Insufficient departing aircraft ({0}) available to perfrom optimization.", filteredRows.Length), Language.MsgSeverity.Warning, this);
 
         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ReduceAiBySchedule");
         return;
@@ -318,7 +318,7 @@ namespace PELRENIX.STB.Client
             // The row's InternalData is marked DELETED before DeleteAI runs. Any code that later
             // reads this row sees it as deleted even if the removal from the simulator happens
             // afterwards.
-            internalData.scheduleType = SCHEDULE_TYPE.DELETED;
+            internalData.scheduleType = SCHEDULE_TYPE.NOT_IN_SERVICE;
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
             {
@@ -349,7 +349,7 @@ namespace PELRENIX.STB.Client
       } 
 
       string infoText = string.Format("{0} Deleted {1} departures at {2} for Optimise by Schedule command.", _simLocalTimeHHMM, deletedTally, AirportSelectionControl.Text);
-      Language.Dialogue(infoText, Language.MsgSeverity.INFORM, this);
+      Language.Dialogue(infoText, Language.MsgSeverity.Info, this);
 
       if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ReduceAiBySchedule");
     }

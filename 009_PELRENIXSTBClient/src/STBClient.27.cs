@@ -128,7 +128,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue("Cannot set nearest parking position while aircraft is airbourne.", Language.MsgSeverity.WARNING, this);
+                Language.Dialogue("Cannot set nearest parking position while aircraft is airbourne.", Language.MsgSeverity.Warning, this);
             }
         }
 
@@ -141,7 +141,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue("Cannot calculate nearest parking position while aircraft is airbourne.", Language.MsgSeverity.WARNING, this);
+                Language.Dialogue("Cannot calculate nearest parking position while aircraft is airbourne.", Language.MsgSeverity.Warning, this);
             }
         }
 
@@ -393,7 +393,7 @@ namespace PELRENIX.STB.Client
             if (width < 0)
             {
                 string sMsg = Language.GetNLSText(Language.STRING_KEYS.BadScreenSize);
-                Language.Dialogue(sMsg, Language.MsgSeverity.ERROR, this);
+                Language.Dialogue(sMsg, Language.MsgSeverity.Error, this);
             }
             // Its height runs from the top of the bottom band to the bottom spacer.
             int height = (base.ClientSize.Height - this.WINDOW_SPACER.Height) - num19;

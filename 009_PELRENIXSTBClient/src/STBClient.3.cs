@@ -114,7 +114,7 @@ namespace PELRENIX.STB.Client
             InternalData  intData     = (InternalData)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             intData.preBoardStartTimeA  = CalcPreboardAbsTime(  fsObjectId,
-                                                                SCHEDULE_TYPE.PREDICTED,
+                                                                SCHEDULE_TYPE.UT2,
                                                                 depTime, 
                                                                 depAirportObj, arrAirportObj);
 
@@ -145,7 +145,7 @@ namespace PELRENIX.STB.Client
 
             // Only STEWING and PRE_BOARDING flights move to AIRBORNE; every other state, such as
             // already airborne or not in service, is left unchanged.
-            if (intData.normalisedDepartureState != NORMALISED_DEPARTURE_STATE.STEWING    &&
+            if (intData.normalisedDepartureState != NORMALISED_DEPARTURE_STATE.DELAYED    &&
                 intData.normalisedDepartureState != NORMALISED_DEPARTURE_STATE.PRE_BOARDING )
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -159,7 +159,7 @@ namespace PELRENIX.STB.Client
 
             // departedAtTimeA is not set here, so later calls rely on the state check above and
             // not on the time check.
-            intData.normalisedDepartureState =  NORMALISED_DEPARTURE_STATE.AIRBORNE;
+            intData.normalisedDepartureState =  NORMALISED_DEPARTURE_STATE.DEPARTED;
             SetDepartedRemark(flight, intData);
         }
 
@@ -217,13 +217,13 @@ namespace PELRENIX.STB.Client
 
                 // Control falls through to the general match after this warning, so a sleeping
                 // aircraft whose departure matches neither plan still tries the previous plan.
-                Language.Dialogue(string.Format("Unable to determine the flight schedule for AI #{0}#, it will be listed as '???'.  Details are:\nSelectUt2AirbourneData() 1\nFlight is asleep in the simulator and active in UT2, and the UT2 flight plan departure airport does not match the simulator.\nThe aircraft state is {1}.\nthe simulator departure airport is {2}\n UT2 Plan Collection is {3}.", fsObjectId, intData.fsState, depAirport, ut2FlightGroup), Language.MsgSeverity.warning, this);
+                Language.Dialogue(string.Format("Unable to determine the flight schedule for AI #{0}#, it will be listed as '???'.  Details are:\nSelectUt2AirbourneData() 1\nFlight is asleep in the simulator and active in UT2, and the UT2 flight plan departure airport does not match the simulator.\nThe aircraft state is {1}.\nthe simulator departure airport is {2}\n UT2 Plan Collection is {3}.", fsObjectId, intData.fsState, depAirport, ut2FlightGroup), Language.MsgSeverity.Warning, this);
             }
 
             // When no plan matches, the result is null and callers treat it as having no schedule.
             PlaneInfo   selectedPlaneInfo  = MatchUt2FlightPlans(fsObjectId, depAirport, ut2FlightGroup);
             if (selectedPlaneInfo == null)
-                Language.Dialogue(string.Format("Unable to determine the flight schedule for AI #{0}#, it will be listed as '???'.  Details are:\nSelectUt2AirbourneData() 2\nAircraft State {1}\nDeparture Airport {2}\nPlan collection {3}.", fsObjectId, intData.fsState, depAirport, ut2FlightGroup), Language.MsgSeverity.warning, this);
+                Language.Dialogue(string.Format("Unable to determine the flight schedule for AI #{0}#, it will be listed as '???'.  Details are:\nSelectUt2AirbourneData() 2\nAircraft State {1}\nDeparture Airport {2}\nPlan collection {3}.", fsObjectId, intData.fsState, depAirport, ut2FlightGroup), Language.MsgSeverity.Warning, this);
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write("< SelectUt2AirbourneData: Flight #{0}# is active in the simulator and UT2.  Using FlightPlan: {1}.", fsObjectId, Ut2Ai.PlaneInfoToString(selectedPlaneInfo));
@@ -261,7 +261,7 @@ namespace PELRENIX.STB.Client
 
             PlaneInfo   selectedPlaneInfo  = MatchUt2FlightPlans(fsObjectId, depAirport, ut2FlightGroup);
             if (selectedPlaneInfo == null)
-                Language.Dialogue(string.Format("Unable to determine the flight schedule for AI #{0}#, it will be listed as '???'.  Details are:\nSelectUt2OnGroundData()\nAircraft State {1}\nDeparture Airport {2}\nPlan collection {3}.", fsObjectId, intData.fsState, depAirport, ut2FlightGroup), Language.MsgSeverity.warning, this);
+                Language.Dialogue(string.Format("Unable to determine the flight schedule for AI #{0}#, it will be listed as '???'.  Details are:\nSelectUt2OnGroundData()\nAircraft State {1}\nDeparture Airport {2}\nPlan collection {3}.", fsObjectId, intData.fsState, depAirport, ut2FlightGroup), Language.MsgSeverity.Warning, this);
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write("< SelectUt2OnGroundData: Flight #{0}# is active in the simulator and on ground in UT2.  Using FlightPlan {1}.", fsObjectId, Ut2Ai.PlaneInfoToString(selectedPlaneInfo));
@@ -341,7 +341,7 @@ namespace PELRENIX.STB.Client
 
             // The schedule type is set before the no-schedule check, but SetNotInService then
             // overwrites it with NOT_IN_SERVICE.
-            intData.scheduleType = SCHEDULE_TYPE.NEW_AIRPLANES;
+            intData.scheduleType = SCHEDULE_TYPE.UT2;
 
             // A DBFlightID of -1 is the UT2 value for an aircraft with no schedule and is treated
             // the same as null data.
@@ -454,7 +454,7 @@ namespace PELRENIX.STB.Client
             // The pre-board time needs the departure time just set above, so it must come after
             // SetUt2WeeklyTimes or SetUt2DailyTimes.
             intData.preBoardStartTimeA = CalcPreboardAbsTime(fsObjectId,
-                                                             SCHEDULE_TYPE.NEW_AIRPLANES,
+                                                             SCHEDULE_TYPE.UT2,
                                                              depTime,
                                                              depAirportObj,
                                                              arrAirport);
@@ -618,8 +618,8 @@ namespace PELRENIX.STB.Client
             // DATA_NLS_NN is set to true for every aircraft marked not in service.
             existingFlight[(int)AI_DATA_TABLE_COLUMNS.UT2_ORPHAN]          = true;
 
-            intData.normalisedArrivalState              = NORMALISED_ARRIVAL_STATE.ARRIVED;
-            intData.normalisedDepartureState            = NORMALISED_DEPARTURE_STATE.NOT_ZFO;
+            intData.normalisedArrivalState              = NORMALISED_ARRIVAL_STATE.LANDED;
+            intData.normalisedDepartureState            = NORMALISED_DEPARTURE_STATE.NOT_IN_SERVICE;
             intData.fsState                             = "sleep";
             // The row stays until notInServicePeriod has passed on the simulator's absolute clock.
             intData.terminationTimeA                    = _simTime.absoluteTime + _liveSettings.notInServicePeriod;

@@ -113,7 +113,7 @@ namespace PELRENIX.STB.Client {
                 Invoke(new Ut2StbBroker.Ut2MessageHandler(ReportMessage), message);
             }
             else {
-                Language.Dialogue(message, Language.MsgSeverity.information, this);
+                Language.Dialogue(message, Language.MsgSeverity.Info, this);
             }
         }
 
@@ -212,7 +212,7 @@ namespace PELRENIX.STB.Client {
                 // A null message or "OK" means success; anything else is shown to the user as an
                 // error.
                 if (msg != null && msg != "OK") {
-                    Language.Dialogue(msg, Language.MsgSeverity.error, this);
+                    Language.Dialogue(msg, Language.MsgSeverity.Error, this);
                 }
 
                 // The board always returns to disconnected after a compile. A connect that was
@@ -852,11 +852,11 @@ namespace PELRENIX.STB.Client {
 
                 flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] =
                     localArrTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset,
-                        RoundingMethod.Nearest);
+                        RoundingMethod.NearestMinute);
 
                 // The imperial column is set to the day of week, rounded the same way as the
                 // schedule text above.
-                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = localArrTime.GetDayOfWeek(RoundingMethod.Nearest);
+                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = localArrTime.GetDayOfWeek(RoundingMethod.NearestMinute);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) {
                     TraceLogEx.Write("StbClient.ArrivalCrossedMidnight: Revised Arrival Local DateTime: {0}", localArrTime);
@@ -864,7 +864,7 @@ namespace PELRENIX.STB.Client {
             }
 
             // Midnight corrections for fixes to last Arrived Remark.
-            if (internalData.normalisedArrivalState == NORMALISED_ARRIVAL_STATE.ON_GROUND_ARRIVED) {
+            if (internalData.normalisedArrivalState == NORMALISED_ARRIVAL_STATE.LANDED) {
                 // An already-arrived flight's remark is rebuilt from the current time so that its
                 // day reference is correct after midnight.
                 string correctedRemark = MakeLandedAtRemark(currentTimeAbs, internalData);

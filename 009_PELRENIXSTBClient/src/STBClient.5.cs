@@ -44,8 +44,8 @@ namespace PELRENIX.STB.Client
 				StbDateTimeAdapter departureTime = new StbDateTimeAdapter((ulong)departureTimeAbs, _simTime.timeZoneOffset);
 				// The time is formatted against the current simulator time, so that a departure
 				// now falling on another day shows its day name.
-				flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.TRUNCATE);
-				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.TRUNCATE);
+				flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.None);
 
 				if (traceSwitch.TraceVerbose)
 					TraceLogEx.Write("StbClient.DepartureCrossedMidnight: Revised departure local DateTime {0}", departureTime);
@@ -53,7 +53,7 @@ namespace PELRENIX.STB.Client
 
 			// Only flights that have already left carry a "departed at" remark. That remark has to
 			// be rebuilt because it is tied to the day that just ended.
-			if (internalData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.AIRBORNE
+			if (internalData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.DEPARTED
 				|| internalData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.DEPARTED)
 			{
 				string remark = MakeDepartedAtRemark(currentTimeAbs, internalData);
@@ -724,7 +724,7 @@ namespace PELRENIX.STB.Client
 					DataRow prediction = CreateFlightRecord(fsObjectId, ref aiData, nextScheduledFlight);
 					DataRow opAi = _aiDataTable.Rows.Find(predictionStbAiId);
 					InternalData opFlightData = (InternalData)opAi[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
-					if (opFlightData.stbOperatedFlight == STB_OPERATED_TYPE.WARP)
+					if (opFlightData.stbOperatedFlight == STB_OPERATED_TYPE.WARP_REPLACEMENT)
 					{
 						//--- Specific to STB operated Warp flights, these are literally repositioned ie moved to the other airport,
 						//--- so we have to tell STB processing that there is a new 'duplicate' aircraft (its the same aircraft, same data values, iow. a cloned flight)

@@ -358,21 +358,21 @@ namespace PELRENIX.STB.Client
             StbDateTimeAdapter sim = new StbDateTimeAdapter((ulong)departureTimeZulu, _simTime.timeZoneOffset);
             // Times are formatted relative to the current sim time, with the same upward rounding
             // used for the day of week.
-            flightRecord[0] = sim.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.Up);
-            flightRecord[21] = sim.GetDayOfWeek(RoundingMethod.Up);
+            flightRecord[0] = sim.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
+            flightRecord[21] = sim.GetDayOfWeek(RoundingMethod.None);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbClient.CreateWarpReplacement Replacement flight departure local time: {0}", sim);
 
             long arrivalTimeZulu = nextFlight.arrivalTimeL.Absolute;
             flightRecord[19] = arrivalTimeZulu;
 
             sim = new StbDateTimeAdapter((ulong)arrivalTimeZulu, _simTime.timeZoneOffset);
-            flightRecord[1] = sim.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.Up);
-            flightRecord[22] = sim.GetDayOfWeek(RoundingMethod.Up);
+            flightRecord[1] = sim.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
+            flightRecord[22] = sim.GetDayOfWeek(RoundingMethod.None);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbClient.CreateWarpReplacement Replacement flight arrival local time: {0}", sim);
 
             // The replacement starts at the gate and not yet linked to an arrival.
-            intData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.AT_GATE;
-            intData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.NOT_YET_LINKED;
+            intData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.BOARDING;
+            intData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.NO_VALUE;
 
             // The aircraft columns are copied unchanged from the warped flight, because the
             // replacement is the same aircraft.
@@ -382,8 +382,8 @@ namespace PELRENIX.STB.Client
 
             flightRecord[2] = callsign;
             flightRecord[3] = warpedFlight[3];
-            flightRecord[8] = TranslateDepartureState(intData.normalisedDepartureState, FLIGHT_TYPE.COMMERCIAL_ARRIVAL);
-            flightRecord[9] = TranslateArrivalState(intData.normalisedArrivalState, FLIGHT_TYPE.COMMERCIAL_ARRIVAL);
+            flightRecord[8] = TranslateDepartureState(intData.normalisedDepartureState, FLIGHT_TYPE.PASSENGER);
+            flightRecord[9] = TranslateArrivalState(intData.normalisedArrivalState, FLIGHT_TYPE.PASSENGER);
 
             flightRecord[24] = warpedFlight[24];
             flightRecord[23] = TranslateFSState(intData.fsState);
@@ -394,13 +394,13 @@ namespace PELRENIX.STB.Client
             flightRecord[33] = intData;
 
             flightRecord[23] = TranslateFSState("no data");
-            intData.stbOperatedFlight = STB_OPERATED_TYPE.WARP;
+            intData.stbOperatedFlight = STB_OPERATED_TYPE.WARP_REPLACEMENT;
             intData.flightType = warpedIntData.flightType;
             intData.fsFlightNumber = nextFlight.flightPlan.flightNumber;
 
             intData.fsAircraftName = warpedIntData.fsAircraftName;
             intData.scheduleTimeZone = warpedIntData.scheduleTimeZone;
-            intData.scheduleType = SCHEDULE_TYPE.DATABASE;
+            intData.scheduleType = SCHEDULE_TYPE.BGL;
             intData.coordinates = warpedIntData.coordinates;
             intData.initialFsState = "sleep";
 
@@ -416,7 +416,7 @@ namespace PELRENIX.STB.Client
             Airport arrivalAirport = _cacheManager.airports.Get(nextFlight.flightPlan.remoteAirport, false);
             // Pre-boarding start time is computed as for a preloaded flight, from the Zulu
             // departure time.
-            intData.preBoardStartTimeA = CalcPreboardAbsTime(fsObjectId, SCHEDULE_TYPE.STB_PRELOAD_FLIGHT, departureTimeZulu, departureAirport, arrivalAirport);
+            intData.preBoardStartTimeA = CalcPreboardAbsTime(fsObjectId, SCHEDULE_TYPE.BGL, departureTimeZulu, departureAirport, arrivalAirport);
 
             if (_liveSettings.foldToUpperCase)
             {
@@ -469,7 +469,7 @@ namespace PELRENIX.STB.Client
             // 10080 is the number of minutes in a week, 7 × 1440. An arrival past the week end
             // wraps to the start of the week.
             if (arriveWeekMinute >= 10080) arriveWeekMinute -= 10080;
-            StbTime departAt = new StbTime(FsScaledTime.REPEAT_PERIOD.WEEK, departWeekMinute, arriveWeekMinute);
+            StbTime departAt = new StbTime(FsScaledTime.REPEAT_PERIOD.ONE_WEEK, departWeekMinute, arriveWeekMinute);
 
             string departureIcao = (string)warpedFlight[18];
             FlightPlan flightPlan = new FlightPlan(departAt, departureIcao, deadIntData.fsFlightNumber);
@@ -555,7 +555,7 @@ namespace PELRENIX.STB.Client
 
             InternalData intData = (InternalData)(aiDataBroker.record[33]);
 
-            if (replacedId != 0 && intData.stbOperatedFlight == STB_OPERATED_TYPE.WARP && _liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY )
+            if (replacedId != 0 && intData.stbOperatedFlight == STB_OPERATED_TYPE.WARP_REPLACEMENT && _liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY )
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FSNewAiCreatedBySTB: STB AI #{0}# is a replacement for deleted AI #{1}#.", fsObjectId, replacedId);
                 DataRow replaced = FindReplacedFlight(replacedId, fsObjectId);
@@ -568,8 +568,8 @@ namespace PELRENIX.STB.Client
             }
 
             // Warp replacements created at the gate request a gate from the simulator
-            if (intData.stbOperatedFlight == STB_OPERATED_TYPE.WARP &&
-                intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.AT_GATE )
+            if (intData.stbOperatedFlight == STB_OPERATED_TYPE.WARP_REPLACEMENT &&
+                intData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.BOARDING )
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FSNewAiCreatedBySTB: AI created on ground.  Requesting gate.");
                 RequestFsStbFlightArrivalGate(fsObjectId);
@@ -610,16 +610,16 @@ namespace PELRENIX.STB.Client
 			// nothing more.
 			switch (intData.stbOperatedFlight) 
 			{
-                case STB_OPERATED_TYPE.WARP:
+                case STB_OPERATED_TYPE.WARP_REPLACEMENT:
                     _stbWarpAircraft++;
 
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FSNewAiCreatedBySTB: Warp Replacement.");
                     return;
 
-				case STB_OPERATED_TYPE.NOW:
+				case STB_OPERATED_TYPE.APPROACH_NOW:
 					_stbNowAircraft++;
 
-                    Language.Dialogue("Created STB Approach Now Flight " + FormatFlightDescription(flight) + ".", Language.MsgSeverity.INFORM, this);
+                    Language.Dialogue("Created STB Approach Now Flight " + FormatFlightDescription(flight) + ".", Language.MsgSeverity.Info, this);
 
 					// Can delete the STB Planner flight plan for the aircraft
                     if (!_fsIsRemote)
@@ -636,7 +636,7 @@ namespace PELRENIX.STB.Client
 					if(TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FSNewAiCreatedBySTB: Approach Now");
                     break;
 
-                case STB_OPERATED_TYPE.DEPART:
+                case STB_OPERATED_TYPE.DEPART_NOW:
                     // Only StbUserException is caught and reported to the user. Other exceptions
                     // propagate.
                     string errorMsg = null;
@@ -659,7 +659,7 @@ namespace PELRENIX.STB.Client
 
                     if(errorMsg == null)
                     {
-                        Language.Dialogue(msg.ToString(), Language.MsgSeverity.INFORM, this);
+                        Language.Dialogue(msg.ToString(), Language.MsgSeverity.Info, this);
 
                     }
                     else
@@ -669,7 +669,7 @@ namespace PELRENIX.STB.Client
                         msg.Append("\n\n.However an error occurred while trying to automatically depart the flight:\n\n");
                         msg.Append(errorMsg);
                          
-                        Language.Dialogue(msg.ToString(), Language.MsgSeverity.ERROR, this);
+                        Language.Dialogue(msg.ToString(), Language.MsgSeverity.Error, this);
                     }
 
 

@@ -213,15 +213,15 @@ namespace PELRENIX.STB.Client
                     // aircraft drops through and is added as a schedule duplicate.
                     switch (intData.normalisedDepartureState)
                     {
-                        case Flights.NORMALISED_DEPARTURE_STATE.ENROUTE:
+                        case Flights.NORMALISED_DEPARTURE_STATE.DEPARTED:
                         case Flights.NORMALISED_DEPARTURE_STATE.TERMINATED:
-                        case Flights.NORMALISED_DEPARTURE_STATE.FADED:
+                        case Flights.NORMALISED_DEPARTURE_STATE.DEPARTED_FROM_REALITY_BUBBLE:
                             {
                                 // Reactivate the flight.
                                 intData.initialFsState = "enroute";
                                 intData.fsState = "enroute";
-                                intData.normalisedArrivalState = Flights.NORMALISED_ARRIVAL_STATE.NOT_ARRIVED;
-                                intData.normalisedDepartureState = Flights.NORMALISED_DEPARTURE_STATE.ENROUTE;
+                                intData.normalisedArrivalState = Flights.NORMALISED_ARRIVAL_STATE.SCHEDULED;
+                                intData.normalisedDepartureState = Flights.NORMALISED_DEPARTURE_STATE.DEPARTED;
                                 ReactivateDeparture( objectIdToCheck, simObjectId, operatedFlight, intData );
                                 if (TraceLogEx.traceSwitch.TraceVerbose)
                                     TraceLogEx.Write( "< FSNewFlightCreated: Reactivated Departure", Array.Empty<object>() );
@@ -248,7 +248,7 @@ namespace PELRENIX.STB.Client
                 DataRow stbOpFlight = _aiDataTable.Rows.Find( objectIdToCheck );
                 var intData = stbOpFlight[33] as Flights.InternalData;
 
-                if (intData.stbOperatedFlight == Flights.STB_OPERATED_TYPE.SELECTED)
+                if (intData.stbOperatedFlight == Flights.STB_OPERATED_TYPE.WARP_REPLACEMENT)
                 {
                     // Renumbering the selected replacement and dropping its schedule association
                     // lets the aircraft the simulator has just created take the schedule as its
@@ -519,7 +519,7 @@ namespace PELRENIX.STB.Client
 
             predictedFlight[25] = stbOpFlight[25]; // UserChanged.
             var intData = predictedFlight[33] as Flights.InternalData;
-            intData.stbOperatedFlight = Flights.STB_OPERATED_TYPE.SELECTED;
+            intData.stbOperatedFlight = Flights.STB_OPERATED_TYPE.WARP_REPLACEMENT;
 
             // STB Operated Replacements come either from Remading a cancelled scheduled flight
             // or a diverted scheduled flight.
@@ -537,7 +537,7 @@ namespace PELRENIX.STB.Client
             var destAirport = (string)stbOpFlight[17];
             var arrivalAirport = _cacheManager.airports.Get( destAirport, false );
             var depTime = (long)stbOpFlight[20]; // STD of the removise
-            intData.preBoardStartTimeA = CalcPreboardAbsTime( fsObjectId, Flights.SCHEDULE_TYPE.SCHEDULED, depTime, departureAirport, arrivalAirport );
+            intData.preBoardStartTimeA = CalcPreboardAbsTime( fsObjectId, Flights.SCHEDULE_TYPE.BGL, depTime, departureAirport, arrivalAirport );
 
             IncreaseAirportCounts( predictedFlight );
             if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -582,7 +582,7 @@ namespace PELRENIX.STB.Client
             // estDeparture is an offset from the simulator's absolute time, so adding the two
             // gives an absolute departure time.
             var depTime = aiData.absoluteTime + aiData.estDeparture;
-            intData.preBoardStartTimeA = CalcPreboardAbsTime( fsObjectId, Flights.SCHEDULE_TYPE.SCHEDULED, depTime, depAirport, destAirport );
+            intData.preBoardStartTimeA = CalcPreboardAbsTime( fsObjectId, Flights.SCHEDULE_TYPE.BGL, depTime, depAirport, destAirport );
 
             IncreaseAirportCounts( predictedFlight );
         }

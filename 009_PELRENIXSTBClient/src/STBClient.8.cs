@@ -46,7 +46,7 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 				CloseFSConnection( false );
 				msgArgs = new string[] {Names.FlightSimulator.GetSimulatorName()};
 				Language.Dialogue(Language.STRING_KEYS.SIM_CONNECTION_UNSUCCESSFUL, 
-					msgArgs, Language.MsgSeverity.ERROR, this);
+					msgArgs, Language.MsgSeverity.Error, this);
 				// Returns the button to its DISCONNECTED behaviour, so the next click retries the
 				// connection.
 				SetConnectionState(StbSimConnect.FS_CONNECTION_STATE.DISCONNECTED);
@@ -188,7 +188,7 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 				// The state name is passed to the dialog as its message argument.
 				string[] msgArgs = {_fsConnectionState.ToString()};
 				Language.Dialogue(Language.STRING_KEYS.INVALID_STATE_TO_CONNECT, 
-					msgArgs, Language.MsgSeverity.ERROR, this);
+					msgArgs, Language.MsgSeverity.Error, this);
 				break;
 			}
 		}
@@ -649,7 +649,7 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 		_dataColumn.Caption = "Flight Category, as defined by the aircraft operator.";
 		_dataColumn.DataType = typeof(PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE);
 		// Unset rows read UNKNOWN, never DBNull.
-		_dataColumn.DefaultValue = PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE.UNKNOWN;
+		_dataColumn.DefaultValue = PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE.NO_VALUE;
 		_dataColumn.ReadOnly = false;
 		_dataColumn.Unique = false;
 		_aiDataTable.Columns.Add(_dataColumn);

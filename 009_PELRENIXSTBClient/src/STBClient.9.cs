@@ -447,7 +447,7 @@ namespace PELRENIX.STB.Client
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("Creating Passenger flight code {0}.", flightCode);
                     return flightCode;
-                case FLIGHT_TYPE.MIL:
+                case FLIGHT_TYPE.MILITARY:
                     flightCode = Language.GetNLSText(Language.STRING_KEYS.FORGE_MIL_FLIGHT_NUMBER);
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("Creating military flight code {0}.", flightCode);
@@ -458,7 +458,7 @@ namespace PELRENIX.STB.Client
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("Creating cargo flight code {0}.", flightCode);
                     return flightCode;
-                case FLIGHT_TYPE.VFR:
+                case FLIGHT_TYPE.GENERAL:
                     flightCode = Language.GetNLSText(Language.STRING_KEYS.FORGE_VFR_FLIGHT_NUMBER);
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("Creating VFR flight code {0}.", flightCode);
@@ -579,8 +579,8 @@ namespace PELRENIX.STB.Client
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = aircraftData.atcAirlineName.ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType).ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("unknown").ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.UNKNOWN, flightType).ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.UNKNOWN, flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.NO_VALUE, flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.NO_VALUE, flightType).ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = resultsRow.publicAirlineName.ToUpper();
             }
             else
@@ -592,8 +592,8 @@ namespace PELRENIX.STB.Client
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = aircraftData.atcAirlineName;
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType);
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("unknown");
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.UNKNOWN, flightType);
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.UNKNOWN, flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.NO_VALUE, flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.NO_VALUE, flightType);
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = resultsRow.publicAirlineName;
             }
             // "??:??" is only the visible text; sorting on time uses the absolute column set

@@ -590,7 +590,7 @@ namespace PELRENIX.STB.Client
             ConfigureDataGrids();
          
             // un-install add-on xml metering fragment
-            CommonSimContentDeployer deployer = new CommonSimContentDeployer(ApplicationType.STBApp);
+            CommonSimContentDeployer deployer = new CommonSimContentDeployer(ApplicationType.TrafficBoard);
             // Returns true only when it removed the tag, so the information box appears once per
             // repair and not on every start.
             bool result = deployer.RemoveStbTag();
@@ -603,7 +603,7 @@ namespace PELRENIX.STB.Client
 
             // The configuration wizard runs only while the family toggle is unset, and it runs
             // before LoadSettings so that whatever it writes is picked up by that load.
-            bool isFamilyToggle = _reg.IsSet(StbFamilyRegistry.SubKeyItemType.FAMILY_TOGGLE);
+            bool isFamilyToggle = _reg.IsSet(StbFamilyRegistry.SubKeyItemType.ConfigWizardHasRun);
             if (!isFamilyToggle)
                 RunConfigWizard();
 
@@ -649,8 +649,8 @@ namespace PELRENIX.STB.Client
             // ApplyCulture follows them so it works on the loaded text.
             StbFileHelper.LoadColumnHeadings(_columnHeadingText, _liveSettings.languageCode);
 
-            StbFileHelper.LoadStateTranslations(_stateTranslations, _liveSettings.languageCode, FLIGHT_CONTEXT.COMPLEX_STATE);
-            StbFileHelper.LoadStateTranslations(_stateTranslations, _liveSettings.languageCode, FLIGHT_CONTEXT.SIMPLE_STATE);
+            StbFileHelper.LoadStateTranslations(_stateTranslations, _liveSettings.languageCode, FLIGHT_CONTEXT.ARRIVALS);
+            StbFileHelper.LoadStateTranslations(_stateTranslations, _liveSettings.languageCode, FLIGHT_CONTEXT.DEPARTURES);
 
             ApplyCulture();
 

@@ -52,7 +52,7 @@ namespace PELRENIX.STB.Client
             // The language code selects the file name variant; the same name is tried in the
             // user's data folder first, then under the bundled default path.
             string filename = Language.getNLSFileName(COLUMN_HEADINGS_FILE, languageCode);
-            string path = FH.GetStbFamilyAppDataFilePath(filename, FileHelper.StbFamilyAppDataFolders.NLS, false);
+            string path = FH.GetStbFamilyAppDataFilePath(filename, FileHelper.StbFamilyAppDataFolders.NlsData, false);
             // Only the user file's existence is checked; the bundled default is used as is, and if
             // it is missing the loader throws.
             if (!File.Exists(path))
@@ -67,7 +67,7 @@ namespace PELRENIX.STB.Client
         public static void LoadAirlineData(object airlineDatabase)
         {
             FileHelper FH = PELRENIX.STB.Utilities.FileHelper.Instance;
-            string path = FH.GetStbFamilyAppDataFilePath(AIRLINE_FILE, FileHelper.StbFamilyAppDataFolders.NLS, false);
+            string path = FH.GetStbFamilyAppDataFilePath(AIRLINE_FILE, FileHelper.StbFamilyAppDataFolders.NlsData, false);
             if (!File.Exists(path))
                 path = AIRLINE_DEFAULT_PATH;
             LoadAirlineData(airlineDatabase, path, false);
@@ -84,7 +84,7 @@ namespace PELRENIX.STB.Client
             // only after this check. A missing file throws here instead.
             if (info.Length == 0)
             {
-                Language.Dialogue(Language.STRING_KEYS.NO_CONTENTS_IN_FILE, new String[] { path }, Language.MsgSeverity.ERROR, null);
+                Language.Dialogue(Language.STRING_KEYS.NO_CONTENTS_IN_FILE, new String[] { path }, Language.MsgSeverity.Error, null);
                 return;
             }
 
@@ -170,7 +170,7 @@ namespace PELRENIX.STB.Client
             if (confirmationMessage)
             {
                 string[] args = { loadedLines.ToString(), inputLines.ToString() };
-                Language.Dialogue(Language.STRING_KEYS.MERGED_COUNT_FROM_TOTAL, args, Language.MsgSeverity.DIALOGUE, null);
+                Language.Dialogue(Language.STRING_KEYS.MERGED_COUNT_FROM_TOTAL, args, Language.MsgSeverity.Info, null);
             }
         }
 
@@ -183,22 +183,22 @@ namespace PELRENIX.STB.Client
             string path;
             FileHelper FH = PELRENIX.STB.Utilities.FileHelper.Instance;
             // A context other than arrival or departure loads nothing.
-            if (context.Equals(FLIGHT_CONTEXT.ARRIVAL))
+            if (context.Equals(FLIGHT_CONTEXT.ARRIVALS))
             {
                 string filename = Language.getNLSFileName(ARRIVAL_TRANSLATIONS_FILE, languageCode);
-                path = FH.GetStbFamilyAppDataFilePath(filename, FileHelper.StbFamilyAppDataFolders.NLS, false);
+                path = FH.GetStbFamilyAppDataFilePath(filename, FileHelper.StbFamilyAppDataFolders.NlsData, false);
                 if (!File.Exists(path))
                     path = Language.getNLSFileName(ARRIVAL_TRANSLATIONS_DEFAULT_PATH, languageCode);
                 // Translations are cleared before loading and no merge message is shown.
-                LoadStateTranslations(dataCollection, path, FLIGHT_CONTEXT.ARRIVAL, false, true);
+                LoadStateTranslations(dataCollection, path, FLIGHT_CONTEXT.ARRIVALS, false, true);
             }
-            else if (context.Equals(FLIGHT_CONTEXT.DEPARTURE))
+            else if (context.Equals(FLIGHT_CONTEXT.DEPARTURES))
             {
                 string filename = Language.getNLSFileName(DEPARTURE_TRANSLATIONS_FILE, languageCode);
-                path = FH.GetStbFamilyAppDataFilePath(filename, FileHelper.StbFamilyAppDataFolders.NLS, false);
+                path = FH.GetStbFamilyAppDataFilePath(filename, FileHelper.StbFamilyAppDataFolders.NlsData, false);
                 if (!File.Exists(path))
                     path = Language.getNLSFileName(DEPARTURE_TRANSLATIONS_DEFAULT_PATH, languageCode);
-                LoadStateTranslations(dataCollection, path, FLIGHT_CONTEXT.DEPARTURE, false, true);
+                LoadStateTranslations(dataCollection, path, FLIGHT_CONTEXT.DEPARTURES, false, true);
             }
         }
 
@@ -211,7 +211,7 @@ namespace PELRENIX.STB.Client
             FileInfo info = new FileInfo(path);
             if (info.Length == 0)
             {
-                Language.Dialogue(Language.STRING_KEYS.NO_CONTENTS_IN_FILE, new String[] { path }, Language.MsgSeverity.WARNING, null);
+                Language.Dialogue(Language.STRING_KEYS.NO_CONTENTS_IN_FILE, new String[] { path }, Language.MsgSeverity.Warning, null);
                 return;
             }
 
@@ -244,11 +244,11 @@ namespace PELRENIX.STB.Client
                     // loop and leaves the reader open, so there is no per-line recovery here
                     // unlike the airline loader.
                     FLIGHT_TYPE fType = (FLIGHT_TYPE)Enum.Parse(typeof(FLIGHT_TYPE), key_value_pair[0], true);
-                    if (context.Equals(FLIGHT_CONTEXT.DEPARTURE))
+                    if (context.Equals(FLIGHT_CONTEXT.DEPARTURES))
                     {
                         NORMALISED_DEPARTURE_STATE dState = (NORMALISED_DEPARTURE_STATE)Enum.Parse(typeof(NORMALISED_DEPARTURE_STATE), key_value_pair[1], true);
                         if (anObject is string[,,])
-                            stringArray[Convert.ToInt16(FLIGHT_CONTEXT.DEPARTURE), (int)fType, (int)dState] = key_value_pair[2];
+                            stringArray[Convert.ToInt16(FLIGHT_CONTEXT.DEPARTURES), (int)fType, (int)dState] = key_value_pair[2];
                         else if (anObject is DataTable)
                         {
                             // The table needs at least three columns: flight type, state, then
@@ -265,7 +265,7 @@ namespace PELRENIX.STB.Client
                     {
                         NORMALISED_ARRIVAL_STATE aState = (NORMALISED_ARRIVAL_STATE)Enum.Parse(typeof(NORMALISED_ARRIVAL_STATE), key_value_pair[1], true);
                         if (anObject is string[,,])
-                            stringArray[Convert.ToInt16(FLIGHT_CONTEXT.ARRIVAL), (int)fType, (int)aState] = key_value_pair[2];
+                            stringArray[Convert.ToInt16(FLIGHT_CONTEXT.ARRIVALS), (int)fType, (int)aState] = key_value_pair[2];
                         else if (anObject is DataTable)
                         {
                             DataRow newRow = dataTable.NewRow();
@@ -281,7 +281,7 @@ namespace PELRENIX.STB.Client
             if (confirmationMessage)
             {
                 string[] args = { loadedLines.ToString(), inputLines.ToString() };
-                Language.Dialogue(Language.STRING_KEYS.MERGED_COUNT_FROM_TOTAL, args, Language.MsgSeverity.DIALOGUE, null);
+                Language.Dialogue(Language.STRING_KEYS.MERGED_COUNT_FROM_TOTAL, args, Language.MsgSeverity.Info, null);
             }
         }
 
@@ -294,7 +294,7 @@ namespace PELRENIX.STB.Client
             FileInfo info = new FileInfo(path);
             if (info.Length == 0)
             {
-                Language.Dialogue(Language.STRING_KEYS.NO_CONTENTS_IN_FILE, new String[] { path }, Language.MsgSeverity.WARNING, null);
+                Language.Dialogue(Language.STRING_KEYS.NO_CONTENTS_IN_FILE, new String[] { path }, Language.MsgSeverity.Warning, null);
                 return;
             }
             
@@ -364,7 +364,7 @@ namespace PELRENIX.STB.Client
                     }
                     catch (ArgumentException)
                     {
-                        Language.Dialogue(Language.STRING_KEYS.BAD_FLIGHT_DESC, data_elements, Language.MsgSeverity.WARNING, null);
+                        Language.Dialogue(Language.STRING_KEYS.BAD_FLIGHT_DESC, data_elements, Language.MsgSeverity.Warning, null);
                     }
                 }
             }
@@ -372,7 +372,7 @@ namespace PELRENIX.STB.Client
             if (confirmationMessage)
             {
                 string[] args = { loadedLines.ToString(), inputLines.ToString() };
-                Language.Dialogue(Language.STRING_KEYS.MERGED_COUNT_FROM_TOTAL, args, Language.MsgSeverity.DIALOGUE, null);
+                Language.Dialogue(Language.STRING_KEYS.MERGED_COUNT_FROM_TOTAL, args, Language.MsgSeverity.Info, null);
             }
         }
 
@@ -383,7 +383,7 @@ namespace PELRENIX.STB.Client
         public static void LoadCallsignOverridesData(object callsignOverridesData)
         {
             FileHelper FH = PELRENIX.STB.Utilities.FileHelper.Instance;
-            string path = FH.GetStbFamilyAppDataFilePath(CALLSIGN_OVERRIDES_FILE, FileHelper.StbFamilyAppDataFolders.NLS, false);
+            string path = FH.GetStbFamilyAppDataFilePath(CALLSIGN_OVERRIDES_FILE, FileHelper.StbFamilyAppDataFolders.NlsData, false);
             if (!File.Exists(path))
                 path = CALLSIGN_OVERRIDES_DEFAULT_PATH;
             // Overrides replace the whole collection on each load.

@@ -786,7 +786,7 @@ namespace PELRENIX.STB.Client
 			PELRENIX.STB.Utilities.FileHelper fileHelper = PELRENIX.STB.Utilities.FileHelper.Instance;
 			// The path is resolved in the constructor, so Clone, which constructs a new instance,
 			// repeats this lookup.
-			this._settingsPath = fileHelper.GetStbFamilyAppDataFilePath("settings.txt", PELRENIX.STB.Utilities.FileHelper.StbFamilyAppDataFolders.Stb, true);
+			this._settingsPath = fileHelper.GetStbFamilyAppDataFilePath("settings.txt", PELRENIX.STB.Utilities.FileHelper.StbFamilyAppDataFolders.NoSubfolders, true);
 			// This is checked once at construction. Later writes do not update it, so
 			// SettingsPathExists reports whether the file existed when the instance was made.
 			this._settingsPathExists = File.Exists(this._settingsPath);
@@ -1135,19 +1135,19 @@ namespace PELRENIX.STB.Client
 				bool tempBold;
 				if(!bool.TryParse(tokens[0],out tempBold))
 				{
-					Language.Dialogue(string.Format("LoadSettings: Bad Bold Value {0} for the {1} object.",tokens[0],objectName),Language.MsgSeverity.INFORMATION,parent);
+					Language.Dialogue(string.Format("LoadSettings: Bad Bold Value {0} for the {1} object.",tokens[0],objectName),Language.MsgSeverity.Info,parent);
 					return null;
 				}
 				float tempSize;
 				// The size is parsed with the current culture, the same culture the writer formats
 				// it with, so a file only round-trips under a matching decimal separator.
 				if(!Single.TryParse(tokens[2],out tempSize)) {
-					Language.Dialogue(string.Format("LoadSettings: Bad Size Value {0} for the {1} object.",tokens[2],objectName),Language.MsgSeverity.INFORMATION,parent);
+					Language.Dialogue(string.Format("LoadSettings: Bad Size Value {0} for the {1} object.",tokens[2],objectName),Language.MsgSeverity.Info,parent);
 					return null;
 				}
 				bool tempItalic;
 				if(!bool.TryParse(tokens[3],out tempItalic)) {
-					Language.Dialogue(string.Format("LoadSettings: Bad Italic Value {0} for the {1} object.",tokens[3],objectName),Language.MsgSeverity.INFORMATION,parent);
+					Language.Dialogue(string.Format("LoadSettings: Bad Italic Value {0} for the {1} object.",tokens[3],objectName),Language.MsgSeverity.Info,parent);
 					return null;
 				}
                 System.Drawing.FontStyle fontStyle = System.Drawing.FontStyle.Regular;
@@ -1158,7 +1158,7 @@ namespace PELRENIX.STB.Client
 				return new Font(tokens[1],tempSize,fontStyle);
 			}
 			// Unlike the per-token checks above, this dialogue is shown without an owner window.
-			Language.Dialogue(string.Format("Load Settings: Bad value collection {0} for the {1} object.",values,objectName),Language.MsgSeverity.INFORMATION,null);
+			Language.Dialogue(string.Format("Load Settings: Bad value collection {0} for the {1} object.",values,objectName),Language.MsgSeverity.Info,null);
 			return null;
 		}
 
@@ -1171,7 +1171,7 @@ namespace PELRENIX.STB.Client
 			// defaults. Callers needing usable values must call SetDefaults themselves.
 			if(!this.SettingsPathExists)
 			{
-				Language.Dialogue(Language.STRING_KEYS.APPLICATION_INIT_GO,Language.MsgSeverity.INFORMATION,parent);			
+				Language.Dialogue(Language.STRING_KEYS.APPLICATION_INIT_GO,Language.MsgSeverity.Info,parent);			
 				return ;
 			}
 			if (TraceLogEx.traceSwitch.TraceVerbose) 	TraceLogEx.Write("ReadFromTextFile: Loading settings from file {0}", this._settingsPath);
@@ -1212,40 +1212,40 @@ namespace PELRENIX.STB.Client
 				switch(tokens[0])
 				{
 					case "defaultFlapsHandle":
-						if(uint.TryParse(tokens[1],out tempUInt)) this.defaultFlapsHandle = tempUInt; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the defaultFlapsHandle object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(uint.TryParse(tokens[1],out tempUInt)) this.defaultFlapsHandle = tempUInt; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the defaultFlapsHandle object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "predictionPeriod":
-						if(uint.TryParse(tokens[1],out tempUInt)) this.predictionPeriod = tempUInt; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the predictionPeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(uint.TryParse(tokens[1],out tempUInt)) this.predictionPeriod = tempUInt; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the predictionPeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "airlineLogoHeight":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.airlineLogoHeight = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airlineLogoHeight object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.airlineLogoHeight = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airlineLogoHeight object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "airlineLogoWidth":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.airlineLogoWidth = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airlineLogoWidth object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.airlineLogoWidth = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airlineLogoWidth object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "airportLogoHeight":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.airportLogoHeight = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airportLogoHeight object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.airportLogoHeight = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airportLogoHeight object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "airportLogoWidth":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.airportLogoWidth = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airportLogoWidth object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.airportLogoWidth = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airportLogoWidth object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "airportMovementThreshold":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.airportMovementThreshold = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airportMovementThreshold object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.airportMovementThreshold = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the airportMovementThreshold object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "alwaysOnTopValue":
-						if(bool.TryParse(tokens[1],out tempBool)) this.alwaysOnTopValue = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the alwaysOnTopValue object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.alwaysOnTopValue = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the alwaysOnTopValue object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "isDepartureFlapsEnabled":
-						if(bool.TryParse(tokens[1],out tempBool)) this.isDepartureFlapsEnabled = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the isDepartureFlapsEnabled object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.isDepartureFlapsEnabled = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the isDepartureFlapsEnabled object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "autoSelectAirport":
-						if(bool.TryParse(tokens[1],out tempBool)) this.autoSelectAirportDeprecated = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoSelectAirport object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.autoSelectAirportDeprecated = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoSelectAirport object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "autoFollowAirport":
-						if(bool.TryParse(tokens[1],out tempBool)) this.autoFollowAirport = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoFollowAirport object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.autoFollowAirport = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoFollowAirport object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "autoConnect":
-						if(bool.TryParse(tokens[1],out tempBool)) this.autoConnect = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoConnect object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.autoConnect = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoConnect object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "arrivalScheduleOffset":
 						// Parsed as unsigned, so a negative offset in the file is rejected and the
@@ -1256,7 +1256,7 @@ namespace PELRENIX.STB.Client
 							this.arrivalScheduleOffset = (int)tempUInt; 
 							this.arrivalOffsetMinutes = (ushort)(tempUInt/60);
 						}
-						else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the arrivalScheduleOffset object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the arrivalScheduleOffset object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "simTimePresentation":
 						// The enum cases use Enum.Parse instead of TryParse, so an unknown name or
@@ -1266,92 +1266,92 @@ namespace PELRENIX.STB.Client
 						this.simTimePresentation = (TIME_PRESENTATION)Enum.Parse(typeof(TIME_PRESENTATION), tokens[1]);
 						break;
 					case "baggageReclaimPeriod":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.baggageReclaimPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the baggageReclaimPeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.baggageReclaimPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the baggageReclaimPeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "removeDeparturesPeriod":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.removeDeparturesPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the removeDeparturesPeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.removeDeparturesPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the removeDeparturesPeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "flightHeadingBackColour":
 						// Marked before the parse, so even a malformed value counts as specified
 						// and suppresses the fallback to row1BackColour after the loop.
 						isSpecified_flightHeadingBackColour = true;
-						if(int.TryParse(tokens[1],out tempInt)) this.flightHeadingBackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the flightHeadingBackColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.flightHeadingBackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the flightHeadingBackColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "boardBackColour":
-						if(int.TryParse(tokens[1],out tempInt)) this.boardBackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the boardBackColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.boardBackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the boardBackColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "boardHeadingColour":
-						if(int.TryParse(tokens[1],out tempInt)) this.boardHeadingColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the boardHeadingColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.boardHeadingColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the boardHeadingColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "boardHeadingFont":
 						fontResult = CreateFontObject(tokens[1],"boardHeadingFont",parent);
 						if(fontResult!=null) this.boardHeadingFont = fontResult;
 						break;
 					case "closedFlightPeriod":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.closedFlightPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the closedFlightPeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.closedFlightPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the closedFlightPeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "finalCallExtendedPeriod":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.finalCallExtendedPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the finalCallExtendedPeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.finalCallExtendedPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the finalCallExtendedPeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "distancePrecision":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.distancePrecision = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the distancePrecision object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.distancePrecision = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the distancePrecision object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "honourIfrSliders":
-						if(bool.TryParse(tokens[1],out tempBool)) this.honourIfrSliders = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the honourIfrSliders object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.honourIfrSliders = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the honourIfrSliders object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "honourVfrSliders":
-						if(bool.TryParse(tokens[1],out tempBool)) this.honourVfrSliders = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the honourVfrSliders object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.honourVfrSliders = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the honourVfrSliders object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "enableAIObserver":
-						if(bool.TryParse(tokens[1],out tempBool)) this.enableAIObserver = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the enableAIObserver object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.enableAIObserver = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the enableAIObserver object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "transparency":
-						if(Single.TryParse(tokens[1],out tempSingle)) this.transparency = tempSingle; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the transparency object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(Single.TryParse(tokens[1],out tempSingle)) this.transparency = tempSingle; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the transparency object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "finalCallEvent":
 						this.finalCallEvent = (UserAircraft.FINAL_CALL_EVENT)Enum.Parse(typeof(UserAircraft.FINAL_CALL_EVENT),tokens[1]);
 						break;
 					case "ut2Enabled":
-						if(bool.TryParse(tokens[1],out tempBool)) this.ut2Enabled = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the ut2Enabled object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.ut2Enabled = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the ut2Enabled object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "hideIncomplete":
-						if(bool.TryParse(tokens[1],out tempBool)) this.hideIncomplete = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the hideIncomplete object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.hideIncomplete = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the hideIncomplete object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "hideNotInService":
-						if(bool.TryParse(tokens[1],out tempBool)) this.hideNotInService = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the NotInService object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.hideNotInService = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the NotInService object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "autoDock":
-						if(bool.TryParse(tokens[1],out tempBool)) this.autoDock = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoDock object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.autoDock = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoDock object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "chaseAltitudeOffset":
-						if(short.TryParse(tokens[1],out tempShort))	this.chaseAltitudeOffset = tempShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the chaseAltitudeOffset object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(short.TryParse(tokens[1],out tempShort))	this.chaseAltitudeOffset = tempShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the chaseAltitudeOffset object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "chaseInitialDistance":
-						if(double.TryParse(tokens[1],out tempDouble))	this.chaseInitialDistance = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the chaseInitialDistance object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(double.TryParse(tokens[1],out tempDouble))	this.chaseInitialDistance = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the chaseInitialDistance object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "chaseInitialBearing":
-						if(ushort.TryParse(tokens[1],out tempUShort))	this.chaseInitialBearing = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the chaseInitialBearing object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort))	this.chaseInitialBearing = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the chaseInitialBearing object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "columnHeadingColour":
-						if(int.TryParse(tokens[1],out tempInt)) this.columnHeadingColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the columnHeadingColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.columnHeadingColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the columnHeadingColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "controlsBackColour":
-						if(int.TryParse(tokens[1],out tempInt)) this.controlsBackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the controlsBackColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.controlsBackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the controlsBackColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "delayedDeparturePeriod":
 						// Read as a signed short and made positive. A file value of -1800 loads as
 						// 1800, anything above 32767 is rejected, and -32768 makes Math.Abs throw
 						// an OverflowException.
-						if(short.TryParse(tokens[1],out tempShort)) this.delayedFlightPeriod = (ushort)Math.Abs(tempShort); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the delayedDeparturePeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(short.TryParse(tokens[1],out tempShort)) this.delayedFlightPeriod = (ushort)Math.Abs(tempShort); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the delayedDeparturePeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "enableScrollBarsValue":
-						if(bool.TryParse(tokens[1],out tempBool)) this.areScrollBarsEnabled = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the enableScrollBarsValue object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.areScrollBarsEnabled = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the enableScrollBarsValue object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "isShadowFollowChaseEnabledForNonBGL":
-						if(bool.TryParse(tokens[1],out tempBool)) this.isShadowFollowChaseEnabledForNonBGL = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the isShadowFollowChaseEnabledForNonBGL object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.isShadowFollowChaseEnabledForNonBGL = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the isShadowFollowChaseEnabledForNonBGL object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "enforceApproachSeparation":
-						if(bool.TryParse(tokens[1],out tempBool)) this.enforceApproachSeparation = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the enforceApproachSeparation object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.enforceApproachSeparation = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the enforceApproachSeparation object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					// Key strings are taken verbatim. A null key is written by WriteToTextFile as
 					// an empty value, so after a round trip it comes back as an empty string, not
@@ -1381,49 +1381,49 @@ namespace PELRENIX.STB.Client
 						this.followAndShadowCameraEx=tokens[1];
 						break;
 					case "flybyClosestDistanceFactor":
-						if(double.TryParse(tokens[1],out tempDouble))	this.flybyClosestDistanceFactor = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the flybyClosestDistanceFactor object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(double.TryParse(tokens[1],out tempDouble))	this.flybyClosestDistanceFactor = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the flybyClosestDistanceFactor object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "flybyGroundAltitudeOffset":
-						if(double.TryParse(tokens[1],out tempDouble))	this.flybyGroundAltitudeOffset = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the flybyGroundAltitudeOffset object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(double.TryParse(tokens[1],out tempDouble))	this.flybyGroundAltitudeOffset = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the flybyGroundAltitudeOffset object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "flybyAirbourneAltitudeOffset":
-						if(double.TryParse(tokens[1],out tempDouble))	this.flybyAirbourneAltitudeOffset = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the flybyAirbourneAltitudeOffset object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(double.TryParse(tokens[1],out tempDouble))	this.flybyAirbourneAltitudeOffset = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the flybyAirbourneAltitudeOffset object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "version":
 						this.version = tokens[1];
 						break;
 					case "useSTBServerForDeleteAI":
-						if(bool.TryParse(tokens[1],out tempBool)) this.useSTBServerForDeleteAI = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the useSTBServerForDeleteAI object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.useSTBServerForDeleteAI = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the useSTBServerForDeleteAI object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "hideDepartedDepartures":
-						if(bool.TryParse(tokens[1],out tempBool)) this.hideDepartedDepartures = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the hideDepartedDepartures object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.hideDepartedDepartures = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the hideDepartedDepartures object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "disposeInterface":
-						if(bool.TryParse(tokens[1],out tempBool)) this.disposeSimConnect = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the disposeInterface object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.disposeSimConnect = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the disposeInterface object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "defaultNonBglArrTime":
-						if(bool.TryParse(tokens[1],out tempBool)) this.defaultNonBglArrTime = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the defaultNonBglArrTime object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.defaultNonBglArrTime = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the defaultNonBglArrTime object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "defaultNonBglDepTime":
-						if(bool.TryParse(tokens[1],out tempBool)) this.defaultNonBglDepTime = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the defaultNonBglDepTime object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.defaultNonBglDepTime = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the defaultNonBglDepTime object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "recoverTaxiInKill":
-						if(bool.TryParse(tokens[1],out tempBool)) this.recoverTaxiInKill = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the recoverTaxiInKill object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.recoverTaxiInKill = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the recoverTaxiInKill object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "recoverStuckAircraft":
-						if(bool.TryParse(tokens[1],out tempBool)) this.recoverStuckAircraft = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the recoverStuckAircraft object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.recoverStuckAircraft = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the recoverStuckAircraft object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "switchViewForShadow":
-						if(bool.TryParse(tokens[1],out tempBool)) this.switchViewForShadow = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the switchViewForShadow object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.switchViewForShadow = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the switchViewForShadow object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "listAirportsOutsideBubble":
-						if(bool.TryParse(tokens[1],out tempBool)) this.listAirportsOutsideBubble = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the listAirportsOutsideBubble object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.listAirportsOutsideBubble = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the listAirportsOutsideBubble object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "autoLayout":
-						if(bool.TryParse(tokens[1],out tempBool)) this.autoLayout = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoLayout object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.autoLayout = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the autoLayout object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "showTodaysDataOnly":
-						if(bool.TryParse(tokens[1],out tempBool)) this.showTodaysDataOnly = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the showTodaysDataOnly object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.showTodaysDataOnly = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the showTodaysDataOnly object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "displayMode":
 						// "DETAIL" is an older name still accepted and mapped to HISTORY. Any
@@ -1480,10 +1480,10 @@ namespace PELRENIX.STB.Client
 						this.alternateColourColumn = (ALTERNATE_COLOUR_COLUMN)Enum.Parse(typeof(ALTERNATE_COLOUR_COLUMN),tokens[1]);
 						break;
 					case "hideDuplicates":
-						if(bool.TryParse(tokens[1],out tempBool)) this.hideDuplicates = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the hideDuplicates object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.hideDuplicates = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the hideDuplicates object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "foldToUpperCase":
-						if(bool.TryParse(tokens[1],out tempBool)) this.foldToUpperCase = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the foldToUpperCase object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.foldToUpperCase = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the foldToUpperCase object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "userLogoPath":
 						this.userLogoPath = tokens[1];
@@ -1498,16 +1498,16 @@ namespace PELRENIX.STB.Client
 						this.languageCode = tokens[1];
 						break;
 					case "remainsInViewPeriod":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.remainsInViewPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the remainsInViewPeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.remainsInViewPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the remainsInViewPeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "terminatedArrivalPeriod":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.terminatedFlightPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the terminatedArrivalPeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.terminatedFlightPeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the terminatedArrivalPeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "alternateColumnColour":
-						if(int.TryParse(tokens[1],out tempInt)) this.alternateColumnColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the alternateColumnColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.alternateColumnColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the alternateColumnColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "enableContextColours":
-						if(bool.TryParse(tokens[1],out tempBool)) this.enableContextColours = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the enableContextColours object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(bool.TryParse(tokens[1],out tempBool)) this.enableContextColours = tempBool; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the enableContextColours object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "boardingTextColours":
 						// TextColour parsing throws on fewer than three comma-separated parts or
@@ -1527,13 +1527,13 @@ namespace PELRENIX.STB.Client
 						this.cancelledTextColours = new TextColour(tokens[1]);
 						break;
 					case "row1BackColour":
-						if(int.TryParse(tokens[1],out tempInt)) this.row1BackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the row1BackColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.row1BackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the row1BackColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "row2BackColour":
-						if(int.TryParse(tokens[1],out tempInt)) this.row2BackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the row2BackColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.row2BackColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the row2BackColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "rowTextColour":
-						if(int.TryParse(tokens[1],out tempInt)) this.rowTextColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the rowTextColour object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(int.TryParse(tokens[1],out tempInt)) this.rowTextColour = Color.FromArgb(tempInt); else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the rowTextColour object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "rowTextFont":
 						fontResult = CreateFontObject(tokens[1],"rowTextFont",parent);
@@ -1564,16 +1564,16 @@ namespace PELRENIX.STB.Client
 						if(fontResult!=null) this.airportSelectionFont = fontResult;
 						break;
 					case "minimumSeparation":
-						if(float.TryParse(tokens[1],out tempSingle)) this.minimumSeparation = tempSingle; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the minimumSeparation object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(float.TryParse(tokens[1],out tempSingle)) this.minimumSeparation = tempSingle; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the minimumSeparation object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "warpDecisionPoint":
-						if(float.TryParse(tokens[1],out tempSingle)) this.warpDecisionPoint = tempSingle; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the warpDecisionPoint object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(float.TryParse(tokens[1],out tempSingle)) this.warpDecisionPoint = tempSingle; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the warpDecisionPoint object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "followAIDistance":
-						if(double.TryParse(tokens[1],out tempDouble)) this.followAiDistance = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the followAIDistance object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(double.TryParse(tokens[1],out tempDouble)) this.followAiDistance = tempDouble; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the followAIDistance object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "notInServicePeriod":
-						if(ushort.TryParse(tokens[1],out tempUShort)) this.notInServicePeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the notInServicePeriod object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						if(ushort.TryParse(tokens[1],out tempUShort)) this.notInServicePeriod = tempUShort; else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the notInServicePeriod object.",tokens[1]),Language.MsgSeverity.Info,parent);
 						break;
 					case "DepColumnProperties":
 						// Column entries are matched by their order in the file, not by name. The
@@ -1623,7 +1623,7 @@ namespace PELRENIX.STB.Client
 					if(!(bool.TryParse(values[1],out tempCol.visible)
 						&& int.TryParse(values[2],out tempCol.width)
 						&& int.TryParse(values[3],out tempCol.displayIndex)))
-						Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the ColumnProperties object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+						Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the ColumnProperties object.",tokens[1]),Language.MsgSeverity.Info,parent);
 					colPropCounter++;
 				}	
 				else
@@ -1632,7 +1632,7 @@ namespace PELRENIX.STB.Client
 				}
 
 			}
-			else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the ColumnProperties object.",tokens[1]),Language.MsgSeverity.INFORMATION,parent);
+			else Language.Dialogue(string.Format("LoadSettings: Bad value {0} for the ColumnProperties object.",tokens[1]),Language.MsgSeverity.Info,parent);
 		}
 
 		/// <summary>

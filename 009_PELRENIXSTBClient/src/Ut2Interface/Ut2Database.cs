@@ -184,12 +184,12 @@ namespace Ut2Interface
         public FsScaledTime.REPEAT_PERIOD ToRepeatPeriod(string dbName)
         {
             if (dbName.StartsWith("UT2D"))
-                return FsScaledTime.REPEAT_PERIOD.REPEAT_DAILY;
+                return FsScaledTime.REPEAT_PERIOD.ONE_DAY;
 
             if (dbName.StartsWith("UT2W"))
-                return FsScaledTime.REPEAT_PERIOD.REPEAT_WEEKLY;
+                return FsScaledTime.REPEAT_PERIOD.ONE_WEEK;
 
-            return FsScaledTime.REPEAT_PERIOD.UNKNOWN;
+            return FsScaledTime.REPEAT_PERIOD.REPEAT_PERIOD_SIZE;
         }
 
         [Obsolete("MakeIdMap is deprecated, support for UT2 is no longer provided.", true)]
