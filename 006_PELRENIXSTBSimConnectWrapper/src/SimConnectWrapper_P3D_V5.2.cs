@@ -177,15 +177,15 @@ namespace PELRENIX.STB.SimConnectWrapper
       {
          switch (keystroke)
          {
-            case STBClient.RESERVED_KEY_EVENTS.OBSERVER_TOGGLE:
+            case STBClient.RESERVED_KEY_EVENTS.P3DCAM_TOGGLE_SIDE:
                if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write ("SimConnectWrapper.IsSimKeyPressForAiViewEx: Received AiViewEx Toggle Side Keystroke.");
                RequestObserverPositionSwitch ();
                return true;
-            case STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_IN:
+            case STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_IN:
                if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write ("SimConnectWrapper.IsSimKeyPressForAiViewEx: Received StbObserver Zoom In Keystroke.");
                RequestObserverZoomIn ();
                return true;
-            case STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_OUT:
+            case STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_OUT:
                if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write ("SimConnectWrapper.IsSimKeyPressForAiViewEx: Received StbObserver Zoom Out keystroke.");
                RequestObserverZoomOut ();
                return true;
@@ -261,19 +261,19 @@ namespace PELRENIX.STB.SimConnectWrapper
          {
             // The group is switched off before its events are removed, so a key pressed during
             // removal is not delivered.
-            _simconnect.SetInputGroupState (GROUP.OBSERVERSYSTEMEVENTS, 0);
+            _simconnect.SetInputGroupState (GROUP.KEY_FORWARDING, 0);
             // The observer keys are read from the live settings field, while the other four keys
             // below come from the settings passed in. Empty or blank entries are skipped because
             // they were never mapped.
-            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsToggleSideKey)) _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, _liveSettings.stbObsToggleSideKey);
-            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsZoomInKey)) _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, _liveSettings.stbObsZoomInKey);
-            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsZoomOutKey)) _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, _liveSettings.stbObsZoomOutKey);
+            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsToggleSideKey)) _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, _liveSettings.stbObsToggleSideKey);
+            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsZoomInKey)) _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, _liveSettings.stbObsZoomInKey);
+            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsZoomOutKey)) _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, _liveSettings.stbObsZoomOutKey);
             // Null and empty keys are skipped. A whitespace-only key is still passed to
             // RemoveInputEvent.
-            if (liveSettings.fsArrivalsKey != null && liveSettings.fsArrivalsKey != "") _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, liveSettings.fsArrivalsKey);
-            if (liveSettings.fsDeparturesKey != null && liveSettings.fsDeparturesKey != "") _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, liveSettings.fsDeparturesKey);
-            if (liveSettings.fsNextKey != null && liveSettings.fsNextKey != "") _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, liveSettings.fsNextKey);
-            if (liveSettings.fsPreviousKey != null && liveSettings.fsPreviousKey != "") _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, liveSettings.fsPreviousKey);
+            if (liveSettings.fsArrivalsKey != null && liveSettings.fsArrivalsKey != "") _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, liveSettings.fsArrivalsKey);
+            if (liveSettings.fsDeparturesKey != null && liveSettings.fsDeparturesKey != "") _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, liveSettings.fsDeparturesKey);
+            if (liveSettings.fsNextKey != null && liveSettings.fsNextKey != "") _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, liveSettings.fsNextKey);
+            if (liveSettings.fsPreviousKey != null && liveSettings.fsPreviousKey != "") _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, liveSettings.fsPreviousKey);
          }
       }
 

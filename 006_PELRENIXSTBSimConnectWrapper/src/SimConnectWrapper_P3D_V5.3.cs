@@ -32,7 +32,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     NormaliseDayNumberToFsxFormat(ref simTime.simDayZ);
                     // Zeroing is done here on the copy, before the handler sees it. Handlers
                     // downstream get an offset of zero rather than deciding for themselves.
-                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.PRESENTATION_DEFAULT) simTime.timeZoneOffset = 0;
+                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) simTime.timeZoneOffset = 0;
                     this.FSPeriodicSignal(ref simTime);
                     break;
                 }
@@ -45,7 +45,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     newFlightDataRef.estArrival += 1;
                     NormaliseDayNumberToFsxFormat(ref newFlightDataRef.weekDayL);
                     NormaliseDayNumberToFsxFormat(ref newFlightDataRef.weekDayZ);
-                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.PRESENTATION_DEFAULT) newFlightDataRef.timeZone = 0;
+                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) newFlightDataRef.timeZone = 0;
                     this.FSNewFlightCreated(data.dwObjectID, ref newFlightDataRef);
                     break;
                 }
@@ -55,7 +55,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     savedFlagsRef.estArrival += 1;
                     NormaliseDayNumberToFsxFormat(ref savedFlagsRef.weekDayL);
                     NormaliseDayNumberToFsxFormat(ref savedFlagsRef.weekDayZ);
-                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.PRESENTATION_DEFAULT) savedFlagsRef.timeZone = 0;
+                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) savedFlagsRef.timeZone = 0;
                     this.FSNextFlightSchedule(data.dwObjectID, ref savedFlagsRef);
                     break;
                 }
@@ -143,7 +143,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                 {
                     var schedRef = (UserAircraft.SCHEDULE_TIME) ((object[]) data.dwData)[0];
                     NormaliseDayNumberToFsxFormat(ref schedRef.dayOfTheWeek);
-                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.PRESENTATION_DEFAULT) schedRef.timeZone = 0;
+                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) schedRef.timeZone = 0;
                     this.FsUserScheduleUpdate(ref schedRef);
                     break;
                 }
@@ -188,7 +188,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     var numbersRef = (AI_FIXED_DATA_GROUP) ((object[]) data.dwData)[0];
                     NormaliseDayNumberToFsxFormat(ref numbersRef.weekDayL);
                     NormaliseDayNumberToFsxFormat(ref numbersRef.weekDayZ);
-                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.PRESENTATION_DEFAULT) numbersRef.timeZone = 0;
+                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) numbersRef.timeZone = 0;
                     this.FSAINonBGLFlightPlan(data.dwObjectID, ref numbersRef);
                     break;
                 }
@@ -237,7 +237,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     var changeRef = (FsTime.TIME_ZONE_CHANGE) ((object[]) data.dwData)[0];
                     // The offset is zeroed before the comparison. In default presentation a zone
                     // change then only counts if the stored offset is not already zero.
-                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.PRESENTATION_DEFAULT) changeRef.zuluOffsetMinutes = 0;
+                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) changeRef.zuluOffsetMinutes = 0;
 
                     //	If there has been no change, drop the notification, otherwise update for change.
                     if (_currentTimeZoneMinutes != changeRef.zuluOffsetMinutes) this.FsTimeZoneChange(changeRef.currentTimeAbs, changeRef.zuluOffsetMinutes);
@@ -249,7 +249,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                     var flightRef = (FsTime.SIM_TIME) ((object[]) data.dwData)[0];
                     NormaliseDayNumberToFsxFormat(ref flightRef.simDayL);
                     NormaliseDayNumberToFsxFormat(ref flightRef.simDayZ);
-                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.PRESENTATION_DEFAULT) flightRef.timeZoneOffset = 0;
+                    if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) flightRef.timeZoneOffset = 0;
                     // This is the simulator start time, normalised the same way as the periodic
                     // signal.
                     this.FsTimeSimStart(ref flightRef);
@@ -393,7 +393,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                         dataRef.estArrival += 1;
                         NormaliseDayNumberToFsxFormat(ref dataRef.weekDayL);
                         NormaliseDayNumberToFsxFormat(ref dataRef.weekDayZ);
-                        if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.PRESENTATION_DEFAULT) dataRef.timeZone = 0;
+                        if (this._liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) dataRef.timeZone = 0;
                         this.FsAircraftList(((SIMCONNECT_RECV_SIMOBJECT_DATA) data).dwentrynumber,
                                             ((SIMCONNECT_RECV_SIMOBJECT_DATA) data).dwoutof,
                                             ((SIMCONNECT_RECV_SIMOBJECT_DATA) data).dwObjectID,

@@ -116,12 +116,12 @@ namespace PELRENIX.STB.SimConnectWrapper
 
         protected override void CycleViewForward()
         {
-            _simconnect.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, SYSTEM_EVENTS.AXIS_PAN_SET, 0, GROUP.SYSTEM, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            _simconnect.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, SYSTEM_EVENTS.AXIS_PAN_SET, 0, GROUP.DEFAULT, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
 
         protected override void CycleViewBackwards()
         {
-            _simconnect.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, SYSTEM_EVENTS.AXIS_PAN_DECREASE_SET, 0, GROUP.SYSTEM, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            _simconnect.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, SYSTEM_EVENTS.AXIS_PAN_DECREASE_SET, 0, GROUP.DEFAULT, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
 
 

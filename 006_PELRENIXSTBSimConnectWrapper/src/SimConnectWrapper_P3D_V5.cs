@@ -265,7 +265,7 @@ namespace PELRENIX.STB.SimConnectWrapper
 
 
         /// <summary>
-        /// Binds the configured observer keys to client events in the OBSERVER input group. A blank
+        /// Binds the configured observer keys to client events in the KEY_FORWARDING input group. A blank
         /// or whitespace setting leaves that key unbound.
         /// </summary>
         protected override void MapFsKeysToTB()
@@ -278,62 +278,61 @@ namespace PELRENIX.STB.SimConnectWrapper
                 if (!string.IsNullOrWhiteSpace(_liveSettings.stbObsToggleSideKey))
                 {
                     // Pressing the key sends the first event, and releasing it sends
-                    // OBSERVER_ACTIVATE. The final false leaves the key unmasked, so the simulator
+                    // NOT_USED, which no key handler claims. The final false leaves the key unmasked, so the simulator
                     // and other clients still receive it.
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.stbObsToggleSideKey
-                                                           , STBClient.RESERVED_KEY_EVENTS.OBSERVER_TOGGLE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_TOGGLE
-                                                           , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.stbObsToggleSideKey
+                                                           , STBClient.RESERVED_KEY_EVENTS.P3DCAM_TOGGLE_SIDE, (uint)STBClient.RESERVED_KEY_EVENTS.P3DCAM_TOGGLE_SIDE
+                                                           , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                            , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.stbObsZoomInKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.stbObsZoomInKey
-                                                           , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_IN, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_IN
-                                                           , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.stbObsZoomInKey
+                                                           , STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_IN, (uint)STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_IN
+                                                           , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                            , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.stbObsZoomOutKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.stbObsZoomOutKey
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_OUT, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_OUT
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.stbObsZoomOutKey
+                                                            , STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_OUT, (uint)STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_OUT
+                                                            , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                             , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.fsPreviousKey))
                 {
-                    // Releasing a follow-AI key sends OBSERVER_ACTIVATE with OBSERVER_FOLLOW_AI as
-                    // its data. This lets the handler tell these keys apart from the plain
-                    // observer keys.
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.fsPreviousKey
-                                                            , STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_PREVIOUS, (uint)STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_PREVIOUS
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_FOLLOW_AI
+                    // Releasing a follow-AI key also sends NOT_USED, so only the key press is
+                    // acted on.
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.fsPreviousKey
+                                                            , STBClient.RESERVED_KEY_EVENTS.PREVIOUS, (uint)STBClient.RESERVED_KEY_EVENTS.PREVIOUS
+                                                            , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                             , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.fsNextKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.fsNextKey
-                                                            , STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_NEXT, (uint)STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_NEXT
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_FOLLOW_AI
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.fsNextKey
+                                                            , STBClient.RESERVED_KEY_EVENTS.NEXT, (uint)STBClient.RESERVED_KEY_EVENTS.NEXT
+                                                            , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                             , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.fsArrivalsKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.fsArrivalsKey
-                                                             , STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_ARRIVALS, (uint)STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_ARRIVALS
-                                                             , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_FOLLOW_AI
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.fsArrivalsKey
+                                                             , STBClient.RESERVED_KEY_EVENTS.ARRIVALS, (uint)STBClient.RESERVED_KEY_EVENTS.ARRIVALS
+                                                             , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                              , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.fsDeparturesKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.fsDeparturesKey
-                                                            , STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_DEPARTURES, (uint)STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_DEPARTURES
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_FOLLOW_AI
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.fsDeparturesKey
+                                                            , STBClient.RESERVED_KEY_EVENTS.DEPARTURES, (uint)STBClient.RESERVED_KEY_EVENTS.DEPARTURES
+                                                            , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                             , false);
                     isInit = true;
                 }
@@ -343,7 +342,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                 {
                     // Mappings stay inactive until their input group is turned on, so this call
                     // has to come after all the MapInputEventToClientEvent calls.
-                    _simconnect.SetInputGroupState(STBClient.GROUP.OBSERVER, (uint)SIMCONNECT_STATE.ON);
+                    _simconnect.SetInputGroupState(STBClient.GROUP.KEY_FORWARDING, (uint)SIMCONNECT_STATE.ON);
                 }
             }
         }

@@ -5,6 +5,7 @@ using System.Drawing.Printing;
 using System.ServiceModel;
 using System.Windows.Forms;
 using PELRENIX.STB.Messages;
+using static PELRENIX.STB.Messages.Language;
 using PELRENIX.Simulator.Objects;
 using static PELRENIX.Simulator.Objects.Aircraft;
 using static PELRENIX.Simulator.Objects.Flights;

@@ -20,30 +20,30 @@ namespace PELRENIX.STB.Client
     {
       switch (command)
       {
-        case UiCommandNames.HotKeyableCommands.CLEAR_ECHO_AND_WAYPOINT: ApproachNow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.ZAP_CURRENT_TRAFFIC: ArriveNow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.DELETE_SELECTED_TRAFFIC: DeleteAI(null, null); break;
-        case UiCommandNames.HotKeyableCommands.FAST_FORWARD_TRAFFIC: DepartNow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.LISTEN_TO_SELECTED_TRAFFIC: ListenAI(null, null); break;
-        case UiCommandNames.HotKeyableCommands.NEW_AIRPORT_OBSERVER: ActivateAirportObserver(null, null); break;
-        case UiCommandNames.HotKeyableCommands.NEW_FLYBY_OBSERVER: ActivateFlybyObserver(null, null); break;
-        case UiCommandNames.HotKeyableCommands.NEW_RUNWAY_OBSERVER: ActivateRunwayObserver(null, null); break;
-        case UiCommandNames.HotKeyableCommands.NEW_PARKING_OBSERVER: ActivateParkingObserver(null, null); break;
-        case UiCommandNames.HotKeyableCommands.OBSERVER_CAMERA_ZOOM_IN: RequestObserverZoomIn(); break;
-        case UiCommandNames.HotKeyableCommands.OBSERVER_CAMERA_ZOOM_OUT: RequestObserverZoomOut(); break;
-        case UiCommandNames.HotKeyableCommands.OBSERVER_CAMERA_POSITION_SWITCH: RequestObserverPositionSwitch(); break;
-        case UiCommandNames.HotKeyableCommands.SLEW_SELECTED_TRAFFIC: ToggleAISlew(null, null); break;
-        case UiCommandNames.HotKeyableCommands.VIEW_SELECTED_TRAFFIC: ViewAI(null, null); break;
-        case UiCommandNames.HotKeyableCommands.REPEAT_CALLOUT:  break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_FORWARD_VIEW: SwitchToAiCam_Forward(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_LEFT_BODY_VIEW: SwitchToAiCam_LeftBody(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_LEFT_WINDOW_VIEW: SwitchToAiCam_LeftWindow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_NOSE_VIEW: SwitchToAiCam_Nose(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_REAR_VIEW: SwitchToAiCam_Rear(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_RIGHT_BODY_VIEW: SwitchToAiCam_RightBody(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_RIGHT_WINDOW_VIEW: SwitchToAiCam_RightWindow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_TAIL_VIEW: SwitchToAiCam_Tail(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_TOP_DOWN_VIEW: SwitchToAiCam_TopDown(null, null); break;
+        case UiCommandNames.HotKeyableCommands.APPROACH_NOW: ApproachNow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.ARRIVE_NOW: ArriveNow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.DELETE_AI: DeleteAI(null, null); break;
+        case UiCommandNames.HotKeyableCommands.DEPART_NOW: DepartNow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.LISTEN_AI: ListenAI(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_AIRPORT: ActivateAirportObserver(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_FLYBY: ActivateFlybyObserver(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_RUNWAY: ActivateRunwayObserver(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_PARKING: ActivateParkingObserver(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_ZOOM_IN: RequestObserverZoomIn(); break;
+        case UiCommandNames.HotKeyableCommands.OBS_ZOOM_OUT: RequestObserverZoomOut(); break;
+        case UiCommandNames.HotKeyableCommands.OBS_SWITCH_SIDES: RequestObserverPositionSwitch(); break;
+        case UiCommandNames.HotKeyableCommands.TOGGLE_SLEW: ToggleAISlew(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI: ViewAI(null, null); break;
+        case UiCommandNames.HotKeyableCommands.None:  break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_FORWARD: SwitchToAiCam_Forward(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_LEFT_BODY: SwitchToAiCam_LeftBody(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_LEFT_WINDOW: SwitchToAiCam_LeftWindow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_NOSE: SwitchToAiCam_Nose(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_REAR: SwitchToAiCam_Rear(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_RIGHT_BODY: SwitchToAiCam_RightBody(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_RIGHT_WINDOW: SwitchToAiCam_RightWindow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_TAIL: SwitchToAiCam_Tail(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_TOP_DOWN: SwitchToAiCam_TopDown(null, null); break;
         default:
           if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("InvokeStbCommand: no command specified.");
           break;

@@ -508,7 +508,7 @@ namespace PELRENIX.STB.Client
 
 			if (_listenObjectID != 0)
 			{
-				string[] args = new string[] { Names.FlightSimulator.GetSimulatorName() };
+				string[] args = new string[] { Simulator.Names.FlightSimulator.GetSimulatorName() };
 				ResetListenAI(true, GetNLSText(STRING_KEYS.LISTEN_AI_CONNECTION_CLOSED, args));
 			}
 

@@ -21,7 +21,7 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 	 *****************************************************************************/
 	private void ConnectToFs()
 	{
-		string[] msgArgs = { Names.FlightSimulator.GetSimulatorName() };
+		string[] msgArgs = { Simulator.Names.FlightSimulator.GetSimulatorName() };
 		string connectingToSim = Language.GetNLSText(Language.STRING_KEYS.CONNECTING_SIM, msgArgs);
 		BoardHeaderText.Text	= ChangeCase(connectingToSim);
 		this.DisplayBoxMessage(connectingToSim);
@@ -44,7 +44,7 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 						TraceLogEx.Write( "ConnectToFs: Exception" );
 				CloseFSConnection( false );
-				msgArgs = new string[] {Names.FlightSimulator.GetSimulatorName()};
+				msgArgs = new string[] {Simulator.Names.FlightSimulator.GetSimulatorName()};
 				Language.Dialogue(Language.STRING_KEYS.SIM_CONNECTION_UNSUCCESSFUL, 
 					msgArgs, Language.MsgSeverity.Error, this);
 				// Returns the button to its DISCONNECTED behaviour, so the next click retries the

@@ -4,6 +4,9 @@ using System.Windows.Forms;
 using System.Data;
 using System.Drawing;
 using System.ServiceModel;
+using PELRENIX.STB.Messages;
+using PELRENIX.STB.Utilities;
+using PELRENIX.Simulator.Objects;
 using static PELRENIX.Simulator.Objects.Airport;
 using static PELRENIX.Simulator.Objects.Aircraft;
 using static PELRENIX.Simulator.Objects.Airline;
@@ -486,7 +489,7 @@ namespace PELRENIX.STB.Client
             _userAircraft.gearsWork = Convert.ToBoolean(aircraftData.gearsWork);
             _userAircraft.sim_FlightPlanDepIcao = aircraftData.departureAirport;
             _userAircraft.sim_FlightPlanArrIcao = aircraftData.arrivalAirport;
-            string fullName = Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
+            string fullName = PELRENIX.Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
             // The airline name is normalised before the overrides are applied, so an override can
             // replace the normalised value.
             aircraftData.atcAirlineName = NormaliseCallSign(aircraftData.atcAirlineName, fullName, aircraftData.aircraftTitle, aircraftData.atcId);
@@ -554,9 +557,9 @@ namespace PELRENIX.STB.Client
         private DataRow CreateNewUserFlightRecord(ref UserAircraft.DESCRIPTION aircraftData, InternalData intData)
         {
             FLIGHT_TYPE flightType = EvaluateUserFlightType();
-            string fullName = Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
+            string fullName = PELRENIX.Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
             CacheManager cacheMan = CacheManager.Instance;
-            string modelOverride = Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
+            string modelOverride = PELRENIX.Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
             // The airline data is looked up with the make-and-model string, which is the same
             // value as fullName.
             CONFIGURATION_DATA resultsRow = GetAirlineData(aircraftData.atcAirlineName, modelOverride, aircraftData.atcId);
@@ -577,7 +580,7 @@ namespace PELRENIX.STB.Client
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description.ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.departureAirport, true).description.ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = aircraftData.atcAirlineName.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = PELRENIX.Simulator.Objects.Aircraft.getNlsFlightType(flightType).ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("unknown").ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.NO_VALUE, flightType).ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.NO_VALUE, flightType).ToUpper();
@@ -590,7 +593,7 @@ namespace PELRENIX.STB.Client
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description;
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.departureAirport, true).description;
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = aircraftData.atcAirlineName;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = PELRENIX.Simulator.Objects.Aircraft.getNlsFlightType(flightType);
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("unknown");
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.NO_VALUE, flightType);
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.NO_VALUE, flightType);
@@ -654,9 +657,9 @@ namespace PELRENIX.STB.Client
             intData.flightType = EvaluateUserFlightType();
             userFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = intData.flightType;
             if (_liveSettings.foldToUpperCase)
-                userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType).ToUpper();
+                userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = PELRENIX.Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType).ToUpper();
             else
-                userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType);
+                userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = PELRENIX.Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType);
         }
     }
 }
