@@ -321,7 +321,7 @@ namespace PELRENIX.STB.SimConnectWrapper
 
                   // STB Client defined Delete processing (performs for all Plugin Procs and Traffic setting changes)
                   if ((recEvent.eObjType == SIMCONNECT_SIMOBJECT_TYPE.AIRCRAFT || recEvent.eObjType == SIMCONNECT_SIMOBJECT_TYPE.HELICOPTER))
-                     base.ProcessAIMovementDeletion (recEvent.dwData, OBJECT_DELETE_REQUESTOR.PLUGIN);
+                     base.ProcessAIMovementDeletion (recEvent.dwData, OBJECT_DELETE_REQUESTOR.FLIGHT_SIMULATOR);
                }
                break;
             default:

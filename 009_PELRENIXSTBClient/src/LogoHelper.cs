@@ -11,7 +11,7 @@ namespace PELRENIX.STB.Client
         /// <summary>
         /// Returns a new image of the given size holding the whole of the source image.
         /// </summary>
-        public static Image ResizeImage(Image source, int width, int height)
+        public static Bitmap ResizeImage(Image source, int width, int height)
         {
             Bitmap resized = new Bitmap(width, height);
             using (Graphics graphics = Graphics.FromImage(resized))

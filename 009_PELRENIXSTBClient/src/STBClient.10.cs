@@ -152,7 +152,7 @@ namespace PELRENIX.STB.Client
             long depZuluAbs = _userAircraft.EvaluateDepartureSchedule(ref now);
             if (TraceLogEx.traceSwitch.TraceVerbose)
             {
-                StbDateTimeAdapter depZulu = new StbDateTimeAdapter((ulong)depZuluAbs);
+                StbDateTimeAdapter depZulu = new StbDateTimeAdapter((ulong)depZuluAbs, InitialiserUnits.Seconds);
                 TraceLogEx.Write("FsUserScheduleUpdate() Calculated User departure zulu: {0}", depZulu);
             }
             // The absolute time stays zulu in the *_ABSOLUTE column, while the displayed time and
@@ -162,14 +162,14 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsUserScheduleUpdate(): departureLocalDT {0}.", departureLocalDT);
             userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = depZuluAbs;
             userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
-            userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek();
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.None);
 
             // Arrival is derived from the departure just calculated, plus the configured arrival
             // schedule offset, so departure must be evaluated first.
             long arrZuluAbs = _userAircraft.EvaluateArrivalSchedule(ref now, depZuluAbs, _liveSettings.arrivalScheduleOffset);
             if (TraceLogEx.traceSwitch.TraceVerbose)
             {
-                StbDateTimeAdapter arrzulu = new StbDateTimeAdapter((ulong)arrZuluAbs);
+                StbDateTimeAdapter arrzulu = new StbDateTimeAdapter((ulong)arrZuluAbs, InitialiserUnits.Seconds);
                 TraceLogEx.Write("FsUserScheduleUpdate() Calculated User arrival zulu: {0}", arrzulu);
             }
             StbDateTimeAdapter arrivalLocalDT = new StbDateTimeAdapter((ulong)arrZuluAbs, _simTime.timeZoneOffset);
@@ -177,7 +177,7 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsUserScheduleUpdate(): arrivalLocalDT {0}.", arrivalLocalDT);
             userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = arrZuluAbs;
             userFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
-            userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek();
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.None);
 
             // The pre-board start depends on the new departure time, so it is recalculated after
             // depZuluAbs is known.
@@ -575,8 +575,8 @@ namespace PELRENIX.STB.Client
                 Language.Dialogue("CreateFlightRecord: _cacheManager is null", Language.MsgSeverity.Error, this);
 
             //needs to be done outwith below
-            Airport departureAirport = _cacheManager.airports.Get(fsData.departureIcao, isAccuracyRequired: false);
-            Airport arrivalAirport = _cacheManager.airports.Get(fsData.arrivalIcao, isAccuracyRequired: false);
+            Airport departureAirport = _cacheManager.airports.Get(fsData.departureIcao, false);
+            Airport arrivalAirport = _cacheManager.airports.Get(fsData.arrivalIcao, false);
 
             // A weekday above 6 is not a real day of the week, so the record is treated as
             // non-BGL, with unknown times.
@@ -701,12 +701,12 @@ namespace PELRENIX.STB.Client
 
             //deal with departures
             StbDateTimeAdapter depDate = new StbDateTimeAdapter((ulong)depZuluAbs, fsData.timeZone);
-            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = depDate.GetDayOfWeek();
+            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = depDate.GetDayOfWeek(RoundingMethod.None);
             string depTime = depDate.FormatForFlightList((ulong)fsData.absoluteTime, fsData.timeZone, RoundingMethod.None);
 
             //deal with arrivals
             StbDateTimeAdapter arrDate = new StbDateTimeAdapter((ulong)arrZuluAbs, fsData.timeZone); 
-            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrDate.GetDayOfWeek();
+            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrDate.GetDayOfWeek(RoundingMethod.None);
             string arrTime = arrDate.FormatForFlightList((ulong)fsData.absoluteTime, fsData.timeZone, RoundingMethod.None);
 
             if (_liveSettings.foldToUpperCase)

@@ -17,6 +17,7 @@ using PELRENIX.Simulator.Objects;
 using static PELRENIX.Simulator.Objects.Aircraft;
 using static PELRENIX.Simulator.Objects.Flights;
 using static PELRENIX.Simulator.Objects.Airline;
+using CONFIGURATION_DATA = PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA;
 
 using Timer = System.Threading.Timer;
 

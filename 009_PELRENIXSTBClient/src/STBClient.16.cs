@@ -50,7 +50,7 @@ namespace PELRENIX.STB.Client
                 return;
             }
 
-            var internalData = (InternalData)flightToFollow[(int)VIEW_COLUMN_INDEX.INTERNAL_DATA];
+            var internalData = (InternalData)flightToFollow[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             // A flight that is not BGL-scheduled can only be followed when the live setting allows
             // shadow, follow and chase for non-BGL flights.
             if (internalData.scheduleType != SCHEDULE_TYPE.BGL && !_liveSettings.isShadowFollowChaseEnabledForNonBGL) 
@@ -375,7 +375,7 @@ namespace PELRENIX.STB.Client
                 DataRow aircraft = _aiDataTable.Rows.Find(_selectedObjectID);
                 if (_selectedObjectID <= 2999999999u)
                 {
-                    var internalData = (InternalData)aircraft[(int)VIEW_COLUMN_INDEX.INTERNAL_DATA];
+                    var internalData = (InternalData)aircraft[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                     // The row is flagged as deleted by the user before the request goes out, so
                     // that later processing of the row can see the request came from the user.
                     internalData.deletedByUser = true;

@@ -565,7 +565,6 @@ namespace PELRENIX.STB.Client
                 case NORMALISED_DEPARTURE_STATE.SCHEDULED:
                 case NORMALISED_DEPARTURE_STATE.BOARDING:
                 case NORMALISED_DEPARTURE_STATE.CLOSED:
-                case NORMALISED_DEPARTURE_STATE.CLOSED:
                     return true;
                 default:
                     return false;

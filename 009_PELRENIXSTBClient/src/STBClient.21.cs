@@ -418,7 +418,7 @@ namespace PELRENIX.STB.Client
 
                 switch (internalData.normalisedDepartureState)
                 {
-                    case NORMALISED_DEPARTURE_STATE.DELAYED:
+                    case NORMALISED_DEPARTURE_STATE.SCHEDULED:
 
                         // Only SPOT, SPOT_DELAYED and the user's own aircraft move automatically
                         // from scheduled to pre-boarding. Other schedule types stay in
@@ -560,7 +560,7 @@ namespace PELRENIX.STB.Client
                         }
 
                         break;
-                    case NORMALISED_DEPARTURE_STATE.TERMINATED:
+                    case NORMALISED_DEPARTURE_STATE.DEPARTED_FROM_REALITY_BUBBLE:
 
                         long removeTime = internalData.terminationTimeA + _liveSettings.removeDeparturesPeriod;
                         if (_simTime.absoluteTime > removeTime)

@@ -304,7 +304,7 @@ namespace PELRENIX.STB.Client
         public string TranslateArrivalState(NORMALISED_ARRIVAL_STATE newArrivalState, FLIGHT_TYPE flightType)
         {
             // get the field containing the reamark as defined by the state translations (which are loaded with nls or the defaults)
-            string remark = _stateTranslations[(int)ARRIVAL_DEPARTURE_TYPE.ARRIVAL, (int)flightType,(int)newArrivalState];
+            string remark = _stateTranslations[(int)FLIGHT_CONTEXT.ARRIVALS, (int)flightType,(int)newArrivalState];
             // _stateTranslations is indexed by direction, flight type and state, and it must hold
             // an entry for every combination. A null entry would fail in ToUpper when folding is
             // on.
@@ -324,7 +324,7 @@ namespace PELRENIX.STB.Client
         public string TranslateDepartureState(NORMALISED_DEPARTURE_STATE newDepartureState, FLIGHT_TYPE flightType)
         {
             // get the field containing the reamark as defined by the state translations (which are loaded with nls or the defaults)
-            string remark = _stateTranslations[(int)ARRIVAL_DEPARTURE_TYPE.DEPARTURE, (int)flightType,(int)newDepartureState];
+            string remark = _stateTranslations[(int)FLIGHT_CONTEXT.DEPARTURES, (int)flightType,(int)newDepartureState];
             if (_liveSettings.foldToUpperCase) remark = remark.ToUpper();
             return remark;
         }
@@ -627,7 +627,7 @@ namespace PELRENIX.STB.Client
             // Nothing is requested when the simulator is disconnected. A description change takes
             // priority and returns early, so a schedule change made in the same dialog is not
             // handled on that pass.
-            if (dialog.OkPressed && _fsConnectionState != FsConnectionEvent.STATES.DISCONNECTED)
+            if (dialog.OkPressed && _fsConnectionState != StbSimConnect.FS_CONNECTION_STATE.DISCONNECTED)
             {
                 if (dialog.DescriptionChanged)
                 {

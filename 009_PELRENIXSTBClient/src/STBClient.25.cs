@@ -443,29 +443,6 @@ namespace PELRENIX.STB.Client {
     private void Test2ToolStripMenuItem_Click(object sender, EventArgs e) {
     }
 
-    private void automaticRunwayToolStripMenuItem_Click(object sender, EventArgs e) {
-      SetUserRunway();
-    }
-
-    /// <summary>
-    /// This assumes the user aircraft has a departure airport. The most active runway is only the
-    /// initial choice, and may be null when no listed flight has one.
-    /// </summary>
-    private void userSpecifiedRunwayToolStripMenuItem_Click(object sender, EventArgs e) {
-
-      // Find most active departure runway.
-      string upTakeRunway = GetMostActiveRunway(this._userAircraft.DepartureAirport.icaoCode);
-
-      Runway initialRunway = this._userAircraft.DepartureAirport.GetRunway(upTakeRunway);
-      UserRunwayDialogue dlg = new UserRunwayDialogue(_userAircraft, initialRunway);
-      // The dialog is shown only when it is valid. The result is acted on only if OK was pressed.
-      if (dlg.isValid) dlg.ShowDialog(this);
-      if (dlg.okPressed) {
-        Runway runway = (Runway)dlg.GetSelectedObject();
-        SetUserRunway(runway);
-      }
-    }
-
     /// <summary>
     /// Finds the departure runway used by most of the listed flights at the given airport.
     /// </summary>
@@ -510,21 +487,6 @@ namespace PELRENIX.STB.Client {
       }
 
       return mostBusy;
-    }
-
-    private void automaticParkingToolStripMenuItem_Click(object sender, EventArgs e) {
-
-      // Null value causes parameter to find gate; specify a DataRow if using an existing reference.
-      SetUserGate(null);
-    }
-
-    private void userSpecifiedParkingToolStripMenuItem_Click(object sender, EventArgs e) {
-      UserParkingDialogue dlg = new UserParkingDialogue(_userAircraft);
-      if (dlg.isValid) dlg.ShowDialog(this);
-      if (dlg.okPressed) {
-        string parkingGate = (string)dlg.GetSelectedObject();
-        SetUserGate(null, parkingGate);
-      }
     }
 
     private void AirportSelectionControl_SelectionChangeCommitted(object sender, EventArgs e) {

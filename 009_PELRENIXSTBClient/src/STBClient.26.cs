@@ -135,11 +135,7 @@ namespace PELRENIX.STB.Client
         {
           case NORMALISED_DEPARTURE_STATE.DEPARTED:
           case NORMALISED_DEPARTURE_STATE.ON_RUNWAY:
-          case NORMALISED_DEPARTURE_STATE.DEPARTED:
 
-          case NORMALISED_DEPARTURE_STATE.DEPARTED:
-          case NORMALISED_DEPARTURE_STATE.DEPARTED:
-          case NORMALISED_DEPARTURE_STATE.DEPARTED:
             e.CellStyle.ForeColor = _liveSettings.departedTextColours.fore;
             // When transparentFill is set, only the text colour changes and the grid's own back
             // colour stays as it is.
@@ -189,7 +185,6 @@ namespace PELRENIX.STB.Client
            break;
 
           case NORMALISED_ARRIVAL_STATE.CANCELLED:
-          case NORMALISED_ARRIVAL_STATE.CANCELLED:
             e.CellStyle.ForeColor = _liveSettings.cancelledTextColours.fore;
             if (!_liveSettings.cancelledTextColours.transparentFill)
                e.CellStyle.BackColor = _liveSettings.cancelledTextColours.fill;
@@ -198,7 +193,6 @@ namespace PELRENIX.STB.Client
           // Landing and taxi-in states, like any state not listed here, keep the default cell
           // style.
           case NORMALISED_ARRIVAL_STATE.LANDING:
-          case NORMALISED_ARRIVAL_STATE.LANDED:
             break;
         }
       }

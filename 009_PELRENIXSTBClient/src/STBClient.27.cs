@@ -88,6 +88,10 @@ namespace PELRENIX.STB.Client
             }
         }
 
+        /// <summary>
+        /// This assumes the user aircraft has a departure airport. The most active runway is only
+        /// the initial choice, and may be null when no listed flight has one.
+        /// </summary>
         private void HandleUserSpecifiedRunway(object sender, EventArgs e)
         {
             // The dialog opens with the departure airport's most active runway as its starting

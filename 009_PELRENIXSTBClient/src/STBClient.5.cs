@@ -184,7 +184,7 @@ namespace PELRENIX.STB.Client
 			}
 
 			if (includeSpecials)
-				_cacheManager.airports.Get("_ALL", true).SetArrivalsCount(_statistics.aiCounter.GetValue());
+				_cacheManager.airports.Get("_ALL", true).SetArrivalsCount((short)_statistics.aiCounter.GetValue());
 
 			List<AirportSummary> airportList = new List<AirportSummary>();
 			string arrivalsText = GetNLSText(STRING_KEYS.ARRIVALS_ABBREVIATION);
@@ -277,7 +277,7 @@ namespace PELRENIX.STB.Client
 
 			// "_ALL" counts as active through IsSpecial, so its arrivals count is refreshed first,
 			// before IsActiveAirport weighs it against the others.
-			_cacheManager.airports.Get("_ALL", true).SetArrivalsCount(_statistics.aiCounter.GetValue());
+			_cacheManager.airports.Get("_ALL", true).SetArrivalsCount((short)_statistics.aiCounter.GetValue());
 
 			Airport closestAirport = null;
 			double closestDistance = double.MaxValue;

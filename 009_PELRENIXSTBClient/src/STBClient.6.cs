@@ -13,6 +13,7 @@ using PELRENIX.STB.Utilities;
 using PELRENIX.Simulator.Objects;
 using static PELRENIX.Simulator.Objects.Aircraft;
 using static PELRENIX.Simulator.Objects.Airline;
+using CONFIGURATION_DATA = PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA;
 using static PELRENIX.Simulator.Objects.Flights;
 
 namespace PELRENIX.STB.Client
@@ -213,12 +214,12 @@ namespace PELRENIX.STB.Client
 			// Outcomes other than these two need no action.
 			switch (outcome)
 			{
-				case Airport.DECREASE_MOVEMENT_OUTCOME.DECREASED_TO_TRIM:
-					// When the count drops to the trim level, the airport is dropped from the
+				case Airport.DECREASE_MOVEMENT_OUTCOME.NO_FLIGHTS:
+					// When the count drops to zero, the airport is dropped from the
 					// cache. The next Get reloads it.
 					_cacheManager.airports.RemoveFromCache(airport.icaoCode);
 					break;
-				case Airport.DECREASE_MOVEMENT_OUTCOME.WAS_TRIMMED:
+				case Airport.DECREASE_MOVEMENT_OUTCOME.BELOW_ZERO:
                     int calcArrivals = CalculateArrivalCount(airport.icaoCode);
                     int calcDepartures = CalculateDepartureCount(airport.icaoCode);
 

@@ -10,6 +10,7 @@ using PELRENIX.STB.Utilities;
 using PELRENIX.Simulator.Objects;
 using static PELRENIX.Simulator.Objects.Aircraft;
 using static PELRENIX.Simulator.Objects.Airline;
+using CONFIGURATION_DATA = PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA;
 using static PELRENIX.Simulator.Objects.Flights;
 
 namespace PELRENIX.STB.Client

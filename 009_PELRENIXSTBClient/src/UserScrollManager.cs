@@ -42,7 +42,7 @@ namespace PELRENIX.STB.Client
                 // The cast to uint throws if a row's id cell is empty or holds another type. Both
                 // the id and the selection must match, so selecting some other flight never
                 // records.
-                if ((uint) row.Cells[(int) FlightColumn.simObjectId].Value == UserAircraft.simObjectId.Value &&
+                if ((uint) row.Cells[(int) STBClient.AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID].Value == UserAircraft.simObjectId.Value &&
                     row.Selected)
                 {
                     _preSelectedId = UserAircraft.simObjectId.Value;
