@@ -333,9 +333,9 @@ namespace PELRENIX.STB.Deployer
             // The client suffix is tested first; the two suffixes do not end the same way, so the
             // order does not change the result.
             if (addOnDescripionNodeValue.EndsWith(STB_CLIENT_DESCRIPTION))
-                return ApplicationType.CLIENT;
+                return ApplicationType.TrafficBoard;
             else if (addOnDescripionNodeValue.EndsWith(STB_DS_DESCRIPTION))
-                return ApplicationType.SERVER;
+                return ApplicationType.StbDataServer;
             else
                 return ApplicationType.IsUnknown;
         }
@@ -344,9 +344,9 @@ namespace PELRENIX.STB.Deployer
         {
             switch (app)
             {
-                case ApplicationType.CLIENT:
+                case ApplicationType.TrafficBoard:
                     return STB_CLIENT_DESCRIPTION;
-                case ApplicationType.SERVER:
+                case ApplicationType.StbDataServer:
                     return STB_DS_DESCRIPTION;
             }
             // Any type that is not CLIENT or SERVER writes the Unknown suffix, which

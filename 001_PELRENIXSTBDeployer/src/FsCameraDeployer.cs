@@ -55,7 +55,7 @@ namespace PELRENIX.STB.Deployer
         public FsCameraDeployer() 
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> FsCameraDeployer.ctor()");
-            string cameraPath = FileHelper.Instance.GetSimAppDataFilePath(FileHelper.SIM_APP_DATA_FILES.CAMERAS_CFG);
+            string cameraPath = FileHelper.Instance.GetSimAppDataFilePath(FileHelper.SIM_APP_DATA_FILES.CameraConfig);
             Initialise(cameraPath);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FsCameraDeployer.ctor()");
         }
@@ -271,7 +271,7 @@ namespace PELRENIX.STB.Deployer
                 FlightSimulator.GetSimulatorName(), _cameraCfgPath, backup);
             // This cast requires the parent window to be a Form.
             Form form = (Form)_parentWindow;
-            PELRENIX.STB.Messages.Language.ScrollableDialogue(msg, PELRENIX.STB.Messages.Language.MsgSeverity.INFORMATION, form);
+            PELRENIX.STB.Messages.Language.ScrollableDialogue(msg, PELRENIX.STB.Messages.Language.MsgSeverity.Info, form);
             File.Copy(_cameraCfgPath, backup);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FsCameraDeployer.BackupCameraCfg()");
         }

@@ -120,7 +120,7 @@ namespace PELRENIX.STB.Deployer
             {
                 string s = "Unable to install the Make Runways utility (MakeRwys.exe) due to the following error:\n\n" + errorMsg;
 
-				Language.Dialogue(s, Language.MsgSeverity.msError, parentHandle);
+				Language.Dialogue(s, Language.MsgSeverity.Error, parentHandle);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< MakeRunwaysDeployment.ManagedDeployment: {0}",s);
 
@@ -143,7 +143,7 @@ namespace PELRENIX.STB.Deployer
                 if (!Deploy(ref errorMsg))
                 {
                     s = "Failed to install the Make Runways utility (MakeRwys.exe) due to the error below. If you are unable to resolve the problem, please contact us at \n\n" + HelpHelper.GetSupportForumUrl() + "\n\n for further assistance.\n\n" + errorMsg;
-                    Language.Dialogue(s, Language.MsgSeverity.msError, parentHandle);
+                    Language.Dialogue(s, Language.MsgSeverity.Error, parentHandle);
 
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< MakeRunwaysDeployment.ManagedDeployment: {0}", s);
                     return false;
@@ -164,7 +164,7 @@ namespace PELRENIX.STB.Deployer
                 if (!Deploy(ref errorMsg))
                 {
                     s = "Failed to update the Make Runways utility (MakeRwys.exe) due to the following error:\n" + errorMsg;
-					Language.Dialogue(s, Language.MsgSeverity.msError, parentHandle);
+					Language.Dialogue(s, Language.MsgSeverity.Error, parentHandle);
 
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< MakeRunwaysDeployment.ManagedDeployment: {0}", s);
                     return false;

@@ -93,7 +93,7 @@ namespace PELRENIX.STB.Deployer
             if (!_deployer.ManagedDeployment(parentHandle))
             {
                 string s = "Unable to find or install MakeRwys.exe into " + FlightSimulator.GetFullSimulatorName();
-                Language.Dialogue(s, Language.MsgSeverity.msError, parentHandle);
+                Language.Dialogue(s, Language.MsgSeverity.Error, parentHandle);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< MakeRunwaysManager.Run(): Unable to Deploy.");
                 return false;
@@ -103,7 +103,7 @@ namespace PELRENIX.STB.Deployer
             // instances don't run side by side.
             if (MakeRunwayDeployment.IsExecuting())
             {
-                Language.Dialogue(Language.STRING_KEYS.mrw_is_running, Language.MsgSeverity.msError, null);
+                Language.Dialogue(Language.STRING_KEYS.mrw_is_running, Language.MsgSeverity.Error, null);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< MakeRunwaysManager.Run(): Already Running.");
                 return false;
             }

@@ -259,7 +259,7 @@ namespace PELRENIX.STB.Deployer
       string filename = Path.GetFileName( sourceFilePath );
       // The target name is the same as the source file name. Whether the V5 folder is created
       // depends on the true argument given to FileHelper.
-      string targetFilePath = FileHelper.Instance.GetStbFamilyAppDataFilePath( filename, FileHelper.StbFamilyAppDataFolders.STB_V5_CLIENT, true );
+      string targetFilePath = FileHelper.Instance.GetStbFamilyAppDataFilePath( filename, FileHelper.StbFamilyAppDataFolders.NoSubfolders, true );
 
       if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write( "StbClientV4toV5SettingsDeployer Copying {0} to {1}", sourceFilePath, targetFilePath );
       try
@@ -363,7 +363,7 @@ namespace PELRENIX.STB.Deployer
       foreach (string settingsFilePath in _settingsFilePaths)
       {
         string filename = Path.GetFileName( settingsFilePath );
-        string targetFilePath = FileHelper.Instance.GetStbFamilyAppDataFilePath( filename, FileHelper.StbFamilyAppDataFolders.STB_V5_CLIENT, true );
+        string targetFilePath = FileHelper.Instance.GetStbFamilyAppDataFilePath( filename, FileHelper.StbFamilyAppDataFolders.NoSubfolders, true );
         // A single matching file in the V5 folder is enough to report true. This returns true even
         // if the other targets are missing.
         if (File.Exists( targetFilePath ))

@@ -86,7 +86,7 @@ namespace PELRENIX.STB.Deployer
                     // errorMsg may still be null if the deployer failed without setting it.
                     // string.Format then substitutes an empty string.
                     string msg = string.Format(deployFailIntroMsg, errorMsg);
-                    Language.Dialogue(msg,Language.MsgSeverity.msError, parent);
+                    Language.Dialogue(msg,Language.MsgSeverity.Error, parent);
                     
                 }
                 else

@@ -86,13 +86,13 @@ namespace PELRENIX.STB.ExeConfigurator
             // the endpoint fields still point at whatever was read.
             if ( !_sqliteEndpoint.Contract.EndsWith("IStbUt2Data") )
             {
-                Language.Dialogue("Error in IStbUt2Data Contract", Language.MsgSeverity.Error);
+                Language.Dialogue("Error in IStbUt2Data Contract", Language.MsgSeverity.Error, null);
                 _valid = false;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< StbDsExeConfigFile.Load: Error in IStbUt2Data contract");
             }
             else if ( !_airportEndpoint.Contract.EndsWith("IStbAirportData") )
             {
-                Language.Dialogue("Error in IStbAirportData Contract", Language.MsgSeverity.Error);
+                Language.Dialogue("Error in IStbAirportData Contract", Language.MsgSeverity.Error, null);
                 _valid = false;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< StbDsExeConfigFile.Load: Error in IStbAirportData contract");
             }

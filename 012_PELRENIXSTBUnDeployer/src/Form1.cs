@@ -123,7 +123,7 @@ public partial class Form1 : Form
             // This is only a warning. Uninstall goes on after the dialog whether or not the listed
             // programs were closed.
             Messages.Language.Dialogue(msg.ToString(),
-                          Messages.Language.MsgSeverity.errWarning, this);
+                          Messages.Language.MsgSeverity.Warning, this);
         }
     }
 
@@ -196,12 +196,12 @@ public partial class Form1 : Form
 
             // Every type other than TrafficBoard gets the data-server registry.
             if (app == Utilities.ApplicationType.TrafficBoard)
-                reg = Utilities.RegistryFactory.Vend(Utilities.RegistryFactory.StbFamilyRegType.Client);
+                reg = Utilities.RegistryFactory.Vend(Utilities.RegistryFactory.StbFamilyRegType.STB);
             else
-                reg = Utilities.RegistryFactory.Vend(Utilities.RegistryFactory.StbFamilyRegType.DataServer);
+                reg = Utilities.RegistryFactory.Vend(Utilities.RegistryFactory.StbFamilyRegType.STBDS);
 
             Messages.TraceLogEx.Write("UnDeployer.RemoveRegistryEntries Deleting {0}", reg);
-            reg.Delete(Utilities.StbFamilyRegistry.SubKeyItemType.Version);
+            reg.Delete(Utilities.StbFamilyRegistry.SubKeyItemType.ConfigWizardHasRun);
             // Shown as Removed whenever Delete does not throw. There is no Not Installed check for
             // the registry.
             SetState(RegistryState, State.Removed);

@@ -79,9 +79,9 @@ namespace Ut2SqliteInterface
                 // split into two queries.
                 if (_stop < _start)
                 {
-                    GetWeeklyPredictions(Ut2SqliteData.DIRECTION.DEPARTURE, _start, Ut2Constants.WEEKLY_MINUTES);
+                    GetWeeklyPredictions(Ut2SqliteData.DIRECTION.DEPARTURE, _start, FsTime.MINUTES_PER_WEEK);
                     GetWeeklyPredictions(Ut2SqliteData.DIRECTION.DEPARTURE, 0, _stop);
-                    GetWeeklyPredictions(Ut2SqliteData.DIRECTION.ARRIVAL, _start, Ut2Constants.WEEKLY_MINUTES);
+                    GetWeeklyPredictions(Ut2SqliteData.DIRECTION.ARRIVAL, _start, FsTime.MINUTES_PER_WEEK);
                     GetWeeklyPredictions(Ut2SqliteData.DIRECTION.ARRIVAL, 0, _stop);
                 }
                 else
@@ -95,15 +95,15 @@ namespace Ut2SqliteInterface
             {
                 // Weekly minutes are reduced to minutes within the day before the daily databases
                 // are searched.
-                uint startDailyMinutes = _start % Ut2Constants.DAILY_MINUTES;
-                uint stopDailyMinutes = _stop % Ut2Constants.DAILY_MINUTES;
+                uint startDailyMinutes = _start % FsTime.MINUTES_PER_DAY;
+                uint stopDailyMinutes = _stop % FsTime.MINUTES_PER_DAY;
 
                 // A daily window can wrap past midnight even when the weekly window does not.
                 if (stopDailyMinutes < startDailyMinutes)
                 {
-                    GetDailyPredictions(Ut2SqliteData.DIRECTION.DEPARTURE, startDailyMinutes, Ut2Constants.DAILY_MINUTES);
+                    GetDailyPredictions(Ut2SqliteData.DIRECTION.DEPARTURE, startDailyMinutes, FsTime.MINUTES_PER_DAY);
                     GetDailyPredictions(Ut2SqliteData.DIRECTION.DEPARTURE, 0, stopDailyMinutes);
-                    GetDailyPredictions(Ut2SqliteData.DIRECTION.ARRIVAL, startDailyMinutes, Ut2Constants.DAILY_MINUTES);
+                    GetDailyPredictions(Ut2SqliteData.DIRECTION.ARRIVAL, startDailyMinutes, FsTime.MINUTES_PER_DAY);
                     GetDailyPredictions(Ut2SqliteData.DIRECTION.ARRIVAL, 0, stopDailyMinutes);
                 }
                 else

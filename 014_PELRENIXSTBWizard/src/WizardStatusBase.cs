@@ -165,7 +165,7 @@ namespace PELRENIX.STB.Wizard
                 string finalMsg = Language.GetNLSText(Language.STRING_KEYS.Pair, elements);
                 Language.Dialogue(
                     finalMsg,
-                    Language.MsgSeverity.ERROR,
+                    Language.MsgSeverity.Error,
                     this
                 );
 
@@ -242,7 +242,7 @@ namespace PELRENIX.STB.Wizard
                 string template = Language.GetNLSText(Language.STRING_KEYS.Pair, elements);
                 Language.Dialogue(
                     msg,
-                    Language.MsgSeverity.ERROR,
+                    Language.MsgSeverity.Error,
                     this
                     );
             }
@@ -291,7 +291,7 @@ namespace PELRENIX.STB.Wizard
 
             Language.Dialogue(
                 builder.ToString(),
-                Language.MsgSeverity.INFO,
+                Language.MsgSeverity.Info,
                 this
             );
 
@@ -363,7 +363,7 @@ namespace PELRENIX.STB.Wizard
                 Language.Dialogue(
                     $"Ultimate Traffic 2 support cannot be deployed for the "
                     + $"following reason:\n{whyNot}",
-                    Language.MsgSeverity.ERROR,
+                    Language.MsgSeverity.Error,
                     this
                     );
 
@@ -390,7 +390,7 @@ namespace PELRENIX.STB.Wizard
 
                 Language.Dialogue(
                     $"Ultimate Traffic 2 support failed to deploy for the following reason:\n {whyNot}",
-                    Language.MsgSeverity.ERROR,
+                    Language.MsgSeverity.Error,
                     this
                     );
 
@@ -433,7 +433,7 @@ namespace PELRENIX.STB.Wizard
                     $"The STB Simulator Content "
                     + $"(WeltaTor Invisible Aircraft and STB Simulator Plug-in) "
                     + $"cannot be deployed for the following reason:\n\n{whyNot}",
-                    Language.MsgSeverity.ERROR,
+                    Language.MsgSeverity.Error,
                     this
                     );
 
@@ -467,7 +467,7 @@ namespace PELRENIX.STB.Wizard
             {
                 Language.Dialogue(
                     $"The Common STB Simulator Content failed to deploy for the following described below. If you are unable to resolve the problem, please contact us at \n\n" + HelpHelper.GetSupportForumUrl() + $"\n\nfor further assistance.\n\n{whyNot}",
-                    Language.MsgSeverity.ERROR,
+                    Language.MsgSeverity.Error,
                     this
                     );
 
@@ -532,7 +532,7 @@ namespace PELRENIX.STB.Wizard
                 Language.Dialogue(
                     Language.STRING_KEYS.FlightSimulatorUserCfg_Incorrect,
                     new String[] { whyNot },
-                    Language.MsgSeverity.ERROR,
+                    Language.MsgSeverity.Error,
                     this);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write(
@@ -555,7 +555,7 @@ namespace PELRENIX.STB.Wizard
 
                 Language.Dialogue(
                     $"The View AI Camera Configuration failed to deploy for the following described below. If you are unable to resolve the problem, please contact us at \n\n" + HelpHelper.GetSupportForumUrl() + $"\n\nfor further assistance.\n\n{whyNot}",
-                    Language.MsgSeverity.ERROR,
+                    Language.MsgSeverity.Error,
                     this
                     );
 
