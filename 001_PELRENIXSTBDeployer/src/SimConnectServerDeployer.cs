@@ -190,7 +190,7 @@ namespace PELRENIX.STB.Deployer
 
             // Any load failure, including corrupt XML, is reported as not deployed and the error
             // text is discarded.
-            string errorMsg;
+            string errorMsg = null;
             if (Load(ref errorMsg))
                 return ContainsGlobal();
             else

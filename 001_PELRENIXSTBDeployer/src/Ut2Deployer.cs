@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using PELRENIX.STB.ExeConfigurator;
 using PELRENIX.STB.Messages;
-using PELRENIX.STB.Simulator;
+using Names = PELRENIX.STB.Simulator.Names;
 using PELRENIX.STB.StandaloneExeConfigurator;
 using PELRENIX.STB.Utilities;
 
