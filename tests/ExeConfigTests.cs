@@ -70,13 +70,14 @@ namespace Stb.Tests
         }
 
         [Fact]
-        public void UnknownKeywordIsReportedAndTheOtherArgumentsStillApply()
+        public void UnknownKeywordIsReportedAndValuesNotGivenKeepTheirLoadedSettings()
         {
-            string output = RunConfigurator("colour=blue ConfigFile=StbDsExeConfig stbDsPort=40001");
+            string output = RunConfigurator("colour=blue ConfigFile=StbExeConfig stbDsHost=OtherPc");
 
             Assert.Contains("Error, unrecognised keyword colour", output);
-            XmlNodeList server = Config("StbDataServer.exe").SelectNodes("//service/endpoint/@address");
-            Assert.Equal("net.tcp://localhost:40001/stbdata/Ut2Service", server[1].Value);
+            XmlDocument client = Config("TrafficBoardFrontEnd.exe");
+            Assert.Equal("net.tcp://otherpc:32123/stbdata/AirportService", client.SelectNodes("//client/endpoint/@address")[1].Value);
+            Assert.Equal("net.tcp://localhost:31123", client.SelectSingleNode("//service[@name='Ut2Interface.Ut2Server']/host/baseAddresses/add/@baseAddress").Value);
         }
     }
 }

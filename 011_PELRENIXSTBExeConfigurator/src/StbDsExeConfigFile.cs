@@ -117,6 +117,9 @@ namespace PELRENIX.STB.ExeConfigurator
 				if( TraceLogEx.traceSwitch.TraceVerbose ) TraceLogEx.Write("StbExeConfigFile.Save STB Data Server sqlite and airport URIs:{0}\n{1}", sqlDataServerURI, airportDataServerURI);
 			}
 
+			// Mono drops a section that was read but left unchanged when it saves the modified ones, so
+			// the values read are written back to mark every section read as changed.
+			_sqliteEndpoint.Address = _sqliteEndpoint.Address;
 			try
 			{
 				_config.Save();

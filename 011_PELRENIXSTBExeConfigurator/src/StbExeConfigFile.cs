@@ -144,6 +144,10 @@ namespace PELRENIX.STB.ExeConfigurator
 			// touch the file.
 			if( isModified )
 			{
+				// Mono drops a section that was read but left unchanged when it saves the modified ones, so
+				// the values read are written back to mark every section read as changed.
+				_serviceAddress.BaseAddress = _serviceAddress.BaseAddress;
+				_clientEndpoints[0].Address = _clientEndpoints[0].Address;
 				try
 				{
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbExeConfigFile.Update: Saving.");

@@ -173,6 +173,10 @@ namespace PELRENIX.STB.ExeConfigurator
 				if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Ut2ExeConfigFile.Update: URI: {0}", sendPortAddress);
 			}
 
+			// Mono drops a section that was read but left unchanged when it saves the modified ones, so
+			// the values read are written back to mark every section read as changed.
+			_settings[HOTKEY_CONFIG_KEY].Value = _settings[HOTKEY_CONFIG_KEY].Value;
+			_endPoint.Address = _endPoint.Address;
 			try
 			{
 				_config.Save();
