@@ -43,7 +43,7 @@ public sealed partial class OptimiseAIByLocation : Form
         if (DeleteLocalParkedAI.Checked &&
             !ushort.TryParse(LocalDepartureMinutes.Text,  out _departureMinutes))
             Language.Dialogue(Language.STRING_KEYS.OPTIMISATION_TEXT_IS_NOT_NUMBERS,
-                               Language.MsgSeverity.RECOVERABLE,this);
+                               Language.MsgSeverity.Warning,this);
         else
         {
             // Callers read changesCommitted after the form closes; Cancel or the close box leaves

@@ -17,7 +17,7 @@ namespace PELRENIX.STB.Client
 {
 	public sealed partial class SettingsNotebook : Form
 	{
-		public SettingsNotebook(StbSettings settings, ConfigurationDatabase liveAircraftDatabase, Dictionary<string, Airline.CONFIGURATION_DATA> liveAirlineDatabase,
+		public SettingsNotebook(StbSettings settings, ConfigurationDatabase liveAircraftDatabase, Dictionary<string, PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA> liveAirlineDatabase,
 			Hashtable liveHeadingsDatabase, string[,,] liveStateTranslationsDatabase, Dictionary<string, string> liveCallsignOverridesDatabase,
 			TEXT_TABLES selectedTable, string textObjectKey, List<string> followAiViews, bool showViewAiExConfig)
 		{
@@ -211,7 +211,7 @@ namespace PELRENIX.STB.Client
 			// keys could not be found.
 			if (ut2HotKeyControl.Text == "Missing") // Assume UT2 not deployable
 			{
-				Language.Dialogue("Unable to locate configuration keys for STB in UT2.  Please ensure UT2 is updated to V2.07 or later.", Language.MsgSeverity.POPUP_WARNING, this);
+				Language.Dialogue("Unable to locate configuration keys for STB in UT2.  Please ensure UT2 is updated to V2.07 or later.", Language.MsgSeverity.Warning, this);
 			}
 		}
 
@@ -318,7 +318,7 @@ namespace PELRENIX.STB.Client
 			if (position > -1) _binding1.Position = position;
 			else
 			{
-				Language.Dialogue($"Object {value} is not configured.  Adding a new row", Language.MsgSeverity.INFORMATIVE_POPUP, this);
+				Language.Dialogue($"Object {value} is not configured.  Adding a new row", Language.MsgSeverity.Info, this);
 				// The row is added at the last grid row, the new-row placeholder, by writing the
 				// key into its first cell; the grid then scrolls to it.
 				TextGrid.FirstDisplayedScrollingRowIndex = TextGrid.Rows.Count - 1;
@@ -354,7 +354,7 @@ namespace PELRENIX.STB.Client
 
 		private ConfigurationDatabase _liveAircraftDatabase = null;
 		private DataTable _aircraftDataTable = null;
-		private Dictionary<string, Airline.CONFIGURATION_DATA> _liveAirlinesDatabase = null;
+		private Dictionary<string, PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA> _liveAirlinesDatabase = null;
 		private DataTable _airlinesDataTable = null;
 		private Hashtable _liveHeadingsDatabase = null;
 		private DataTable _headingsDataTable = null;
@@ -437,9 +437,9 @@ namespace PELRENIX.STB.Client
 				// numeric values of the flight type and the normalised state enums.
 				foreach (FLIGHT_TYPE flightType in Enum.GetValues(typeof(FLIGHT_TYPE)))
 				{
-					// UTILITY flight types are skipped, so their slots in the live array keep
+					// NO_VALUE flight types are skipped, so their slots in the live array keep
 					// whatever wording they already had.
-					if (!flightType.Equals(FLIGHT_TYPE.UTILITY))
+					if (!flightType.Equals(FLIGHT_TYPE.NO_VALUE))
 						foreach (NORMALISED_ARRIVAL_STATE arrivalState in Enum.GetValues(typeof(NORMALISED_ARRIVAL_STATE)))
 						{
 							object[] dbKey = new object[2] { flightType, arrivalState };
@@ -457,7 +457,7 @@ namespace PELRENIX.STB.Client
 				if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SettingsNotebook: Departures data has changed.  Committing changes back to the board");
 				foreach (FLIGHT_TYPE flightType in Enum.GetValues(typeof(FLIGHT_TYPE)))
 				{
-					if (!flightType.Equals(FLIGHT_TYPE.UTILITY))
+					if (!flightType.Equals(FLIGHT_TYPE.NO_VALUE))
 						foreach (NORMALISED_DEPARTURE_STATE departureState in Enum.GetValues(typeof(NORMALISED_DEPARTURE_STATE)))
 						{
 							object[] dbKey = new object[2] { flightType, departureState };
@@ -487,7 +487,7 @@ namespace PELRENIX.STB.Client
 				{
 					// The casts assume every column holds a non-null value of the stated type; a
 					// DBNull cell left in a new grid row would throw InvalidCastException.
-					CONFIGURATION_DATA airlineDetails = new CONFIGURATION_DATA((string)row[1], (string)row[2], (string)row[3], (FLIGHT_TYPE)row[4]);
+					PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA airlineDetails = new PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA((string)row[1], (string)row[2], (string)row[3], (FLIGHT_TYPE)row[4]);
 					_liveAirlinesDatabase.Add((string)row[0], airlineDetails);
 				}
 			}

@@ -44,7 +44,7 @@ namespace PELRENIX.STB.Client
                 Language
                     .Dialogue(
                         "An invalid minutes value was entered for the 'Remove Not in Service Aircraft after' period.",
-                        Language.MsgSeverity.SEVERITY_HIGH, this);
+                        Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -55,7 +55,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_TIMED_FLIGHT_TIME,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -66,7 +66,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_BAGGAGE_PERIOD,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -77,7 +77,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_DEPARTURE_PERIOD,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -88,7 +88,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_REMAINS_IN_VIEW,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -99,7 +99,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_TERMINATED_ARRIVAL,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -112,7 +112,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_OFFSET, Language.MsgSeverity.SEVERITY_HIGH,
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_OFFSET, Language.MsgSeverity.Error,
                     this);
                 return false;
             }
@@ -125,7 +125,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_MOVEMENT,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -140,7 +140,7 @@ namespace PELRENIX.STB.Client
             {
                 Language.Dialogue(
                     "An invalid value was entered for the Flyby Observer Closest Distance Factor.  Enter a value between 0.0 and 10.0.",
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -153,7 +153,7 @@ namespace PELRENIX.STB.Client
             {
                 Language.Dialogue(
                     "An invalid value was entered for the Flyby Observer Ground Altitude Offset.  Enter a value between 0 and 500.",
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -168,7 +168,7 @@ namespace PELRENIX.STB.Client
             {
                 Language.Dialogue(
                     "An invalid value was entered for the Flyby Observer Airbourne Altitude Offset.  Enter a value between -500 and 500.",
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -180,7 +180,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_CHASE_OBSERVER,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -193,7 +193,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_CHASE_BEARING,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -206,7 +206,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_CHASE_ALTITUDE,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -217,7 +217,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_CLOSED_FLIGHT_TIME,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -229,7 +229,7 @@ namespace PELRENIX.STB.Client
             {
                 Language.Dialogue(
                     "An invalid value was entered for the Final Call Extended Period.  Enter a value between 0 and 20.",
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -242,7 +242,7 @@ namespace PELRENIX.STB.Client
             {
                 Language.Dialogue(
                     "An invalid value was entered for distance calculation precision.  Please enter a value between 0 and 9.",
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -252,7 +252,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_LOGOWIDTH, Language.MsgSeverity.SEVERITY_HIGH,
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_LOGOWIDTH, Language.MsgSeverity.Error,
                     this);
                 return false;
             }
@@ -263,7 +263,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_LOGOHEIGHT, Language.MsgSeverity.SEVERITY_HIGH,
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_LOGOHEIGHT, Language.MsgSeverity.Error,
                     this);
                 return false;
             }
@@ -274,7 +274,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_AP_LOGOWIDTH, Language.MsgSeverity.SEVERITY_HIGH,
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_AP_LOGOWIDTH, Language.MsgSeverity.Error,
                     this);
                 return false;
             }
@@ -285,7 +285,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_AP_LOGOHEIGHT, Language.MsgSeverity.SEVERITY_HIGH,
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_AP_LOGOHEIGHT, Language.MsgSeverity.Error,
                     this);
                 return false;
             }
@@ -299,7 +299,7 @@ namespace PELRENIX.STB.Client
             else
             {
                 Language.Dialogue(Language.STRING_KEYS.FMC_ML_INVALID_FOLLOW_AI_DISTANCE,
-                    Language.MsgSeverity.SEVERITY_HIGH, this);
+                    Language.MsgSeverity.Error, this);
                 return false;
             }
 
@@ -313,7 +313,7 @@ namespace PELRENIX.STB.Client
             {
                 Language.Dialogue(
                     "The value for default departure flaps control must be between 0 and 6.",
-                    Language.MsgSeverity.SEVERITY_HIGH,
+                    Language.MsgSeverity.Error,
                     this);
                 return false;
             }
@@ -330,7 +330,7 @@ namespace PELRENIX.STB.Client
                 else
                 {
                     Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_SEPARATION,
-                        Language.MsgSeverity.SEVERITY_HIGH, this);
+                        Language.MsgSeverity.Error, this);
                     return false;
                 }
 
@@ -341,7 +341,7 @@ namespace PELRENIX.STB.Client
                 else
                 {
                     Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_WARP_DECISION,
-                        Language.MsgSeverity.SEVERITY_HIGH, this);
+                        Language.MsgSeverity.Error, this);
                     return false;
                 }
             }
@@ -351,7 +351,7 @@ namespace PELRENIX.STB.Client
             if (_settings.userLogoPath != null && !_settings.userLogoPath.Equals("") &&
                 !Directory.Exists(_settings.userLogoPath))
             {
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_LOGO_PATH, Language.MsgSeverity.SEVERITY_HIGH,
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_INVALID_LOGO_PATH, Language.MsgSeverity.Error,
                     this);
                 return false;
             }
@@ -537,7 +537,7 @@ namespace PELRENIX.STB.Client
             {
                 SaveSettings();
                 SetUnSavedValuesVisibility(false);
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_SAVE_COMPLETE, Language.MsgSeverity.SEVERITY_CONFIRM, this);
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_SAVE_COMPLETE, Language.MsgSeverity.Info, this);
             }
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -655,7 +655,7 @@ namespace PELRENIX.STB.Client
                 }
 
                 StbFileHelper.LoadStateTranslations(_arrivalStatesDataTable, _settings.languageCode,
-                    Aircraft.FLIGHT_CONTEXT.FLIGHT_ARRIVAL);
+                    Aircraft.FLIGHT_CONTEXT.ARRIVALS);
                 _arrivalDataHasChanged = true;
 
                 if (_departureStatesDataTable == null)
@@ -664,7 +664,7 @@ namespace PELRENIX.STB.Client
                 }
 
                 StbFileHelper.LoadStateTranslations(_departureStatesDataTable, _settings.languageCode,
-                    Aircraft.FLIGHT_CONTEXT.FLIGHT_DEPARTURE);
+                    Aircraft.FLIGHT_CONTEXT.DEPARTURES);
                 _departureDataHasChanged = true;
 
                 // Swapped in only after all tables are loaded. The form is then refreshed from the
@@ -682,12 +682,12 @@ namespace PELRENIX.STB.Client
                 _settings.unSavedValues = false;
                 SetUnSavedValuesVisibility(false);
 
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_LOAD_COMPLETE, Language.MsgSeverity.SEVERITY_CONFIRM,
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_LOAD_COMPLETE, Language.MsgSeverity.Info,
                     this);
             }
             else
             {
-                Language.Dialogue(Language.STRING_KEYS.SETTINGS_NONE_FOUND, Language.MsgSeverity.SEVERITY_HIGH, this);
+                Language.Dialogue(Language.STRING_KEYS.SETTINGS_NONE_FOUND, Language.MsgSeverity.Error, this);
             }
         }
 

@@ -53,10 +53,10 @@ namespace PELRENIX.STB.Client
 							StbFileHelper.LoadColumnHeadings( _headingsDataTable, newLanguageCode );
 							if( _arrivalStatesDataTable == null )
 								CreateArrivalStatesTable();
-							StbFileHelper.LoadStateTranslations( _arrivalStatesDataTable, newLanguageCode, Aircraft.FLIGHT_CONTEXT.ARRIVING );
+							StbFileHelper.LoadStateTranslations( _arrivalStatesDataTable, newLanguageCode, Aircraft.FLIGHT_CONTEXT.ARRIVALS );
 							if( _departureStatesDataTable == null )
 								CreateDepartureStatesTable();
-							StbFileHelper.LoadStateTranslations( _departureStatesDataTable, newLanguageCode, Aircraft.FLIGHT_CONTEXT.DEPARTING );
+							StbFileHelper.LoadStateTranslations( _departureStatesDataTable, newLanguageCode, Aircraft.FLIGHT_CONTEXT.DEPARTURES );
 						
 							// Tell the client that all data in all the tables has
 							// changed.

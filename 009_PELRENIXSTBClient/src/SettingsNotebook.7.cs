@@ -14,9 +14,9 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> {0}()", "ShowDepAirlineNameCtrl_CheckedChanged");
 
-                // depColProps is indexed by the FLIGHT_COLUMNS value. The entry is changed in
+                // depColProps is indexed by the AI_DATA_TABLE_COLUMNS value. The entry is changed in
                 // place, and the board reads visibility from it.
-                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)FLIGHT_COLUMNS.AIRLINE_NAME];
+                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)STBClient.AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME];
                 colProps.visible = ShowDepAirlineNameCtrl.Checked;
 
                 _settings.unSavedValues = true;
@@ -34,7 +34,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> {0}()", "ShowDepCallSignCtrl_CheckedChanged");
 
-                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)FLIGHT_COLUMNS.CALLSIGN];
+                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)STBClient.AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
                 colProps.visible = ShowDepCallSignCtrl.Checked;
 
                 _settings.unSavedValues = true;
@@ -50,7 +50,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> {0}()", "ShowDepLogoCtrl_CheckedChanged");
 
-                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)FLIGHT_COLUMNS.AIRLINE_CODE];
+                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)STBClient.AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO];
                 colProps.visible = ShowDepLogoCtrl.Checked;
 
                 _settings.unSavedValues = true;
@@ -66,7 +66,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> {0}()", "ShowDepAircraftTypeCtrl_CheckedChanged");
 
-                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)FLIGHT_COLUMNS.AIRCRAFT_TYPE];
+                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)STBClient.AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE];
                 colProps.visible = ShowDepAircraftTypeCtrl.Checked;
 
                 _settings.unSavedValues = true;
@@ -82,7 +82,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> {0}()", "ShowDepAircraftRegCtrl_CheckedChanged");
 
-                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)FLIGHT_COLUMNS.REGISTRATION];
+                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)STBClient.AI_DATA_TABLE_COLUMNS.ATC_ID];
                 colProps.visible = ShowDepAircraftRegCtrl.Checked;
 
                 _settings.unSavedValues = true;
@@ -98,7 +98,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> {0}()", "ShowDepAircraftTitleCtrl_CheckedChanged");
 
-                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)FLIGHT_COLUMNS.AIRCRAFT_TITLE];
+                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)STBClient.AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
                 colProps.visible = ShowDepAircraftTitleCtrl.Checked;
 
                 _settings.unSavedValues = true;
@@ -114,7 +114,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> {0}()", "ShowDepFsIdCtrl_CheckedChanged");
 
-                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)FLIGHT_COLUMNS.FS_ID];
+                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)STBClient.AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
                 colProps.visible = ShowDepFsIdCtrl.Checked;
 
                 _settings.unSavedValues = true;
@@ -130,7 +130,7 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> {0}()", "ShowDepFsStateCtrl_CheckedChanged");
 
-                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)FLIGHT_COLUMNS.FS_STATE];
+                AIColumnProperties colProps = (AIColumnProperties)_settings.depColProps[(int)STBClient.AI_DATA_TABLE_COLUMNS.NLS_FS_STATE];
                 colProps.visible = ShowDepFsStateCtrl.Checked;
 
                 _settings.unSavedValues = true;
@@ -236,13 +236,13 @@ namespace PELRENIX.STB.Client
                         System.Data.DataRow row = _airlinesDataTable.NewRow();
 
                         // Populate the row with the current values from the dictionary
-                        Simulator.Objects.Airline.CONFIGURATION_DATA fields = _liveAirlinesDatabase[airlineCode];
+                        PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA fields = _liveAirlinesDatabase[airlineCode];
 
-                        row[(int)AIRLINE_COLUMNS.OPERATOR_CODE] = airlineCode;
-                        row[(int)AIRLINE_COLUMNS.PUBLIC_AIRLINE_NAME] = fields.publicAirlineName;
-                        row[(int)AIRLINE_COLUMNS.FLIGHT_TYPE] = fields.flightType;
-                        row[(int)AIRLINE_COLUMNS.IATA_CODE] = fields.iataCode;
-                        row[(int)AIRLINE_COLUMNS.ICAO_CODE] = fields.icaoCode;
+                        row[(int)AIRLINE_DATABASE_COLUMNS.CALLSIGN] = airlineCode;
+                        row[(int)AIRLINE_DATABASE_COLUMNS.AIRLINE_NAME] = fields.publicAirlineName;
+                        row[(int)AIRLINE_DATABASE_COLUMNS.FLIGHT_CATEGORY] = fields.flightType;
+                        row[(int)AIRLINE_DATABASE_COLUMNS.IATA] = fields.iataCode;
+                        row[(int)AIRLINE_DATABASE_COLUMNS.ICAO] = fields.icaoCode;
 
                         // Add the newly created row to the collection
                         _airlinesDataTable.Rows.Add(row);
@@ -299,7 +299,7 @@ namespace PELRENIX.STB.Client
                 // Only the heading text may be edited.
                 ConfigureTextTableSelection(true, false, false, false);
                 // Sorting by code gives a stable order, since dictionary order is not defined.
-                TextGrid.Sort(TextGrid.Columns[(int)HEADER_COLUMNS.CODE], System.ComponentModel.ListSortDirection.Ascending);
+                TextGrid.Sort(TextGrid.Columns[(int)GENERIC_TEXT_COLUMNS.KEY], System.ComponentModel.ListSortDirection.Ascending);
             }
         }
 
@@ -356,7 +356,7 @@ namespace PELRENIX.STB.Client
                 switch (_selectedTextTable)
                 {
                     case TEXT_TABLES.AIRCRAFT:
-                        Simulator.Objects.Aircraft.LoadAircraftData(_aircraftDataTable, @"Data/Aircraft.txt", true);
+                        PELRENIX.Simulator.Objects.Aircraft.LoadAircraftData(_aircraftDataTable, @"Data/Aircraft.txt", true);
                         _aircraftDataHasChanged = true;
                         break;
 
@@ -384,14 +384,14 @@ namespace PELRENIX.STB.Client
 
                     case TEXT_TABLES.ARRIVALS:
                         selectedRow = TextGrid.FirstDisplayedScrollingRowIndex;
-                        StbFileHelper.LoadStateTranslations(_arrivalStatesDataTable, Language.getNLSFileName(@"Data//NLS//ArrivalStates.txt", _settings.languageCode), Simulator.Objects.Aircraft.FLIGHT_CONTEXT.ARRIVAL, true, true);
+                        StbFileHelper.LoadStateTranslations(_arrivalStatesDataTable, Language.getNLSFileName(@"Data//NLS//ArrivalStates.txt", _settings.languageCode), PELRENIX.Simulator.Objects.Aircraft.FLIGHT_CONTEXT.ARRIVALS, true, true);
                         TextGrid.FirstDisplayedScrollingRowIndex = selectedRow;
                         _arrivalDataHasChanged = true;
                         break;
 
                     case TEXT_TABLES.DEPARTURES:
                         selectedRow = TextGrid.FirstDisplayedScrollingRowIndex;
-                        StbFileHelper.LoadStateTranslations(_departureStatesDataTable, Language.getNLSFileName(@"Data//NLS//DepartureStates.txt", _settings.languageCode), Simulator.Objects.Aircraft.FLIGHT_CONTEXT.DEPARTURE, true, true);
+                        StbFileHelper.LoadStateTranslations(_departureStatesDataTable, Language.getNLSFileName(@"Data//NLS//DepartureStates.txt", _settings.languageCode), PELRENIX.Simulator.Objects.Aircraft.FLIGHT_CONTEXT.DEPARTURES, true, true);
                         TextGrid.FirstDisplayedScrollingRowIndex = selectedRow;
                         _departureDataHasChanged = true;
                         break;
@@ -574,7 +574,7 @@ namespace PELRENIX.STB.Client
                     switch (_selectedTextTable)
                     {
                         case TEXT_TABLES.AIRCRAFT:
-                            Simulator.Objects.Aircraft.LoadAircraftData(_aircraftDataTable, dlg.FileName, true);
+                            PELRENIX.Simulator.Objects.Aircraft.LoadAircraftData(_aircraftDataTable, dlg.FileName, true);
                             _aircraftDataHasChanged = true;
                             break;
 
@@ -596,12 +596,12 @@ namespace PELRENIX.STB.Client
                             break;
 
                         case TEXT_TABLES.ARRIVALS:
-                            StbFileHelper.LoadStateTranslations(_arrivalStatesDataTable, dlg.FileName, Simulator.Objects.Aircraft.FLIGHT_CONTEXT.ARRIVAL, true, true);
+                            StbFileHelper.LoadStateTranslations(_arrivalStatesDataTable, dlg.FileName, PELRENIX.Simulator.Objects.Aircraft.FLIGHT_CONTEXT.ARRIVALS, true, true);
                             _arrivalDataHasChanged = true;
                             break;
 
                         case TEXT_TABLES.DEPARTURES:
-                            StbFileHelper.LoadStateTranslations(_departureStatesDataTable, dlg.FileName, Simulator.Objects.Aircraft.FLIGHT_CONTEXT.DEPARTURE, true, true);
+                            StbFileHelper.LoadStateTranslations(_departureStatesDataTable, dlg.FileName, PELRENIX.Simulator.Objects.Aircraft.FLIGHT_CONTEXT.DEPARTURES, true, true);
                             _departureDataHasChanged = true;
                             break;
                     }
@@ -716,25 +716,25 @@ namespace PELRENIX.STB.Client
             // cancelled. The cell stays in edit mode so the user can correct it.
             if (e.Exception is System.Data.ConstraintException)
             {
-                Language.Dialogue(Language.STRING_KEYS.CONTRAINT_EXCEPTION, new string[1] { e.Exception.Message }, Language.MsgSeverity.INFORMATION, this);
+                Language.Dialogue(Language.STRING_KEYS.CONTRAINT_EXCEPTION, new string[1] { e.Exception.Message }, Language.MsgSeverity.Info, this);
                 e.Cancel = true;
             }
-            else if (cell.ValueType.Equals(typeof(Simulator.Objects.Aircraft.FLIGHT_TYPE)))
+            else if (cell.ValueType.Equals(typeof(PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE)))
             {
                 // The row is named in the message by its TYPE_CODE cell, next to the offending
                 // column heading.
-                string[] values = new string[2] { dataGridView.Columns[e.ColumnIndex].HeaderText, dataGridView.Rows[e.RowIndex].Cells[(int)AIRCRAFT_ARRIVAL_COLUMNS.TYPE_CODE].Value.ToString() };
+                string[] values = new string[2] { dataGridView.Columns[e.ColumnIndex].HeaderText, dataGridView.Rows[e.RowIndex].Cells[(int)GENERIC_TEXT_COLUMNS.KEY].Value.ToString() };
                 Language.STRING_KEYS language_key = Language.STRING_KEYS.INVALID_VALUE2;
-                Language.Dialogue(language_key, values, Language.MsgSeverity.WARNING, this);
+                Language.Dialogue(language_key, values, Language.MsgSeverity.Warning, this);
                 // After the warning the exception is swallowed, so the grid does not raise its
                 // default error dialog.
                 e.ThrowException = false;
             }
             else if (cell.ValueType.Equals(typeof(ushort)))
             {
-                string[] values = new string[2] { dataGridView.Columns[e.ColumnIndex].HeaderText, dataGridView.Rows[e.RowIndex].Cells[(int)AIRCRAFT_ARRIVAL_COLUMNS.TYPE_CODE].Value.ToString() };
+                string[] values = new string[2] { dataGridView.Columns[e.ColumnIndex].HeaderText, dataGridView.Rows[e.RowIndex].Cells[(int)GENERIC_TEXT_COLUMNS.KEY].Value.ToString() };
                 Language.STRING_KEYS language_key = Language.STRING_KEYS.INVALID_VALUE3;
-                Language.Dialogue(language_key, values, Language.MsgSeverity.WARNING, this);
+                Language.Dialogue(language_key, values, Language.MsgSeverity.Warning, this);
                 e.ThrowException = false;
             }
         }
@@ -748,7 +748,7 @@ namespace PELRENIX.STB.Client
             // Create the Flight Type readonly column
             System.Data.DataColumn column;
             column = new System.Data.DataColumn();
-            column.DataType = typeof(Simulator.Objects.Aircraft.FLIGHT_TYPE);
+            column.DataType = typeof(PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE);
             column.ColumnName = Language.GetNLSText(Language.STRING_KEYS.COL_HDR_FLIGHT_TYPE);
             column.ReadOnly = true;
             column.Unique = false;
@@ -761,7 +761,7 @@ namespace PELRENIX.STB.Client
 
             // Create the State column
             column = new System.Data.DataColumn();
-            column.DataType = typeof(Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE); 
+            column.DataType = typeof(PELRENIX.Simulator.Objects.Flights.NORMALISED_ARRIVAL_STATE); 
             column.ColumnName = Language.GetNLSText(Language.STRING_KEYS.COL_HDR_SIM_STATE_NUMBER);
             column.ReadOnly = true;
             column.Unique = false;
@@ -792,7 +792,7 @@ namespace PELRENIX.STB.Client
             // Create the Flight Type readonly column
             System.Data.DataColumn column;
             column = new System.Data.DataColumn();
-            column.DataType = typeof(Simulator.Objects.Aircraft.FLIGHT_TYPE);
+            column.DataType = typeof(PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE);
             column.ColumnName = Language.GetNLSText(Language.STRING_KEYS.COL_HDR_FLIGHT_TYPE);
             column.ReadOnly = true;
             column.Unique = false;
@@ -805,7 +805,7 @@ namespace PELRENIX.STB.Client
 
             // Create the State column
             column = new System.Data.DataColumn();
-            column.DataType = typeof(Simulator.Objects.Flights.NORMALISED_DEPARTURE_STATE);
+            column.DataType = typeof(PELRENIX.Simulator.Objects.Flights.NORMALISED_DEPARTURE_STATE);
             column.ColumnName = Language.GetNLSText(Language.STRING_KEYS.COL_HDR_SIM_STATE_NUMBER);
             column.ReadOnly = true;
             column.Unique = false;

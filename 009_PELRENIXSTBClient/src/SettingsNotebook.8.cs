@@ -20,9 +20,9 @@ namespace PELRENIX.STB.Client
         {
             foreach (FLIGHT_TYPE type in Enum.GetValues(typeof(FLIGHT_TYPE)))
             {
-                // NOT_SET gets no rows, so each table holds one row for every real flight type and
+                // NO_VALUE gets no rows, so each table holds one row for every real flight type and
                 // every state. For example, 3 real types and 8 states give 24 rows.
-                if (!type.Equals(FLIGHT_TYPE.NOT_SET))
+                if (!type.Equals(FLIGHT_TYPE.NO_VALUE))
                 {
                     foreach (NORMALISED_ARRIVAL_STATE state in Enum.GetValues(typeof(NORMALISED_ARRIVAL_STATE)))
                     {
@@ -43,7 +43,7 @@ namespace PELRENIX.STB.Client
         {
             foreach (FLIGHT_TYPE type in Enum.GetValues(typeof(FLIGHT_TYPE)))
             {
-                if (!type.Equals(FLIGHT_TYPE.NOT_SET))
+                if (!type.Equals(FLIGHT_TYPE.NO_VALUE))
                 {
                     foreach (NORMALISED_DEPARTURE_STATE state in Enum.GetValues(typeof(NORMALISED_DEPARTURE_STATE)))
                     {
@@ -75,7 +75,7 @@ namespace PELRENIX.STB.Client
             // A comma in any cell shows warning msg374 and cancels the edit.
             if (str.IndexOf(',') > -1)
             {
-                Language.Dialogue(Language.STRING_KEYS.msg374, Language.MsgSeverity.warning, this);
+                Language.Dialogue(Language.STRING_KEYS.msg374, Language.MsgSeverity.Warning, this);
                 view.CancelEdit();
             }
             // Codes in the first column of the airline and airport tables are folded to upper
@@ -111,7 +111,7 @@ namespace PELRENIX.STB.Client
                 }
                 else if (cell.ValueType == typeof(FLIGHT_TYPE))
                 {
-                    cell.Value = FLIGHT_TYPE.COMMERCIAL;
+                    cell.Value = FLIGHT_TYPE.PASSENGER;
                 }
                 else if (cell.ValueType == typeof(ushort))
                 {
@@ -420,7 +420,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue(string.Format("The STB Common Simulator Content (WeltaTor Invisible Aircraft and Simulator Plugin) cannot be installed for the following reason:\n\n{0}", str), Language.MsgSeverity.warning, this);
+                Language.Dialogue(string.Format("The STB Common Simulator Content (WeltaTor Invisible Aircraft and Simulator Plugin) cannot be installed for the following reason:\n\n{0}", str), Language.MsgSeverity.Warning, this);
             }
         }
 
@@ -508,14 +508,14 @@ namespace PELRENIX.STB.Client
             // "0", "70000" or "abc" are all rejected here.
             if ((!int.TryParse(this.ut2XmitPortControl.Text, out result) || (result < 1)) || (result > 0xffff))
             {
-                Language.Dialogue(string.Format("Value {0} is invalid for the UT2 Transmission port number.  Please select a value between 1 and 65535.", this.ut2XmitPortControl.Text), Language.MsgSeverity.warning, this);
+                Language.Dialogue(string.Format("Value {0} is invalid for the UT2 Transmission port number.  Please select a value between 1 and 65535.", this.ut2XmitPortControl.Text), Language.MsgSeverity.Warning, this);
                 return false;
             }
             // The hotkey only has to be non-blank while its control is enabled. Whitespace-only
             // text counts as blank because of the Trim.
             if (this.ut2HotKeyControl.Enabled && (this.ut2HotKeyControl.Text.Trim() == ""))
             {
-                Language.Dialogue("You must specify a non-blank value for the UT2 Start Transmission Hotkey.", Language.MsgSeverity.warning, this);
+                Language.Dialogue("You must specify a non-blank value for the UT2 Start Transmission Hotkey.", Language.MsgSeverity.Warning, this);
                 return false;
             }
             // The host name is trimmed before both the blank check and its later use in Update and
@@ -523,13 +523,13 @@ namespace PELRENIX.STB.Client
             string str = this.SimHostNameCtrl.Text.Trim();
             if (this.SimHostNameCtrl.Enabled && (str == ""))
             {
-                Language.Dialogue(string.Format("You must specify a non-blank value for the {0} Computer Name.", FlightSimulator.GetSimulatorName()), Language.MsgSeverity.warning, this);
+                Language.Dialogue(string.Format("You must specify a non-blank value for the {0} Computer Name.", FlightSimulator.GetSimulatorName()), Language.MsgSeverity.Warning, this);
                 return false;
             }
             int num2 = 0;
             if ((!int.TryParse(this.StbDsPortControl.Text, out num2) || (num2 < 1)) || (num2 > 0xffff))
             {
-                Language.Dialogue(string.Format("Value {0} is invalid for the STB Data Server port number.  Please select a value between 1 and 65535.", this.StbDsPortControl.Text), Language.MsgSeverity.warning, this);
+                Language.Dialogue(string.Format("Value {0} is invalid for the STB Data Server port number.  Please select a value between 1 and 65535.", this.StbDsPortControl.Text), Language.MsgSeverity.Warning, this);
                 return false;
             }
             // Accumulates the text passed to UacElevated.ApplyConfiguration. The UT2 part, when

@@ -18,7 +18,7 @@ namespace PELRENIX.STB.Client
         /// <summary>
         /// No reconnect action is pending when the form is constructed.
         /// </summary>
-        private SettingsNotebook.TB_ACTION_REQUIRED _reconnectState = SettingsNotebook.TB_ACTION_REQUIRED.NONE;
+        private SettingsNotebook.TB_ACTION_REQUIRED _reconnectState = SettingsNotebook.TB_ACTION_REQUIRED.NO_ACTION;
         /// <summary>
         /// The Airlines table is the initial selection for the text-table editor.
         /// </summary>

@@ -141,7 +141,7 @@ namespace PELRENIX.STB.Client
 			if (this.MilitaryChoice.Checked)
 				flightType = Aircraft.FLIGHT_TYPE.MILITARY;
 			if (this.GaChoice.Checked)
-				flightType = Aircraft.FLIGHT_TYPE.GENERAL_AVIATION;
+				flightType = Aircraft.FLIGHT_TYPE.GENERAL;
 
 			return flightType;
 		}
@@ -164,7 +164,7 @@ namespace PELRENIX.STB.Client
 				case Aircraft.FLIGHT_TYPE.MILITARY:
 					this.MilitaryChoice.Checked = true;
 					break;
-				case Aircraft.FLIGHT_TYPE.GENERAL_AVIATION:
+				case Aircraft.FLIGHT_TYPE.GENERAL:
 					this.GaChoice.Checked = true;
 					break;
 				default:
@@ -334,12 +334,12 @@ namespace PELRENIX.STB.Client
 			// Each failed check returns with the dialog still open and nothing saved.
 			if (!Int32.TryParse(DepartureTime.Text, out departureScheduleOffset))
 			{
-				Messages.Language.Dialogue(Messages.Language.STRING_KEYS.MSG_USER_CFG_DPT_OFFSET_INVALID, Messages.Language.MsgSeverity.MsgWarning, this);
+				Messages.Language.Dialogue(Messages.Language.STRING_KEYS.MSG_USER_CFG_DPT_OFFSET_INVALID, Messages.Language.MsgSeverity.Warning, this);
 				return;
 			}
 			if (!UInt32.TryParse(FlightTime.Text, out arrivalScheduleOffset))
 			{
-				Messages.Language.Dialogue(Messages.Language.STRING_KEYS.MSG_USER_CFG_ARR_OFFSET_INVALID, Messages.Language.MsgSeverity.MsgWarning, this);
+				Messages.Language.Dialogue(Messages.Language.STRING_KEYS.MSG_USER_CFG_ARR_OFFSET_INVALID, Messages.Language.MsgSeverity.Warning, this);
 				return;
 			}
 
@@ -357,12 +357,12 @@ namespace PELRENIX.STB.Client
 					// Departure is checked first, so only the first unknown code is reported.
 					if (!cm.airports.InBackingStore(DepartureIcao.Text))
 					{
-						Messages.Language.Dialogue(Messages.Language.STRING_KEYS.MSG_USER_CFG_INVALID_ICAO, new[] { DepartureIcao.Text, PELRENIX.STB.Simulator.Names.FlightSimulator.GetSimulatorName() },Messages.Language.MsgSeverity.MsgWarning, this);
+						Messages.Language.Dialogue(Messages.Language.STRING_KEYS.MSG_USER_CFG_INVALID_ICAO, new[] { DepartureIcao.Text, PELRENIX.STB.Simulator.Names.FlightSimulator.GetSimulatorName() },Messages.Language.MsgSeverity.Warning, this);
 						return;
 					}
 					if (!cm.airports.InBackingStore(ArrivalIcao.Text))
 					{
-						Messages.Language.Dialogue(Messages.Language.STRING_KEYS.MSG_USER_CFG_INVALID_ICAO, new[] { ArrivalIcao.Text, PELRENIX.STB.Simulator.Names.FlightSimulator.GetSimulatorName() }, Messages.Language.MsgSeverity.MsgWarning, this);
+						Messages.Language.Dialogue(Messages.Language.STRING_KEYS.MSG_USER_CFG_INVALID_ICAO, new[] { ArrivalIcao.Text, PELRENIX.STB.Simulator.Names.FlightSimulator.GetSimulatorName() }, Messages.Language.MsgSeverity.Warning, this);
 						return;
 					}
 				}

@@ -30,7 +30,7 @@ namespace PELRENIX.STB.Client
             {
                 Messages.Language.Dialogue(Messages.Language.STRING_KEYS.STB_MSG_T0098,
                                                      new string[] { airport.ToDescriptiveString() },
-                                                     Messages.Language.MsgSeverity.WARNING, this);
+                                                     Messages.Language.MsgSeverity.Warning, this);
             }
             else
             {

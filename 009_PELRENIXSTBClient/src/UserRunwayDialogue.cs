@@ -39,7 +39,7 @@ namespace PELRENIX.STB.Client
             {
                 Messages.Language.Dialogue(Messages.Language.STRING_KEYS.STB_MSG_0063,
                                            new string[] { airport.ToDescriptiveString() },
-                                           Messages.Language.MsgSeverity.WARNING, this);
+                                           Messages.Language.MsgSeverity.Warning, this);
             }
             else
             {

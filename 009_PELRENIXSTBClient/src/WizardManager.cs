@@ -111,11 +111,11 @@ namespace PELRENIX.STB.Client
 
                 switch (currentPanel.LastClick)
                 {
-                    case PELRENIX.STB.Wizard.WizardBase.ButtonClick.NULL:
+                    case PELRENIX.STB.Wizard.WizardBase.ButtonClick.Null:
                         keepWizardingKeepWizardingKeepWizardingKeepWizardingKeep = true;
 			            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Null click, wizard complete.");
                         break;
-                    case PELRENIX.STB.Wizard.WizardBase.ButtonClick.PREV:
+                    case PELRENIX.STB.Wizard.WizardBase.ButtonClick.Previous:
                         currentPanelIndex -= 1;
                         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Previous click, navigating back to currentPanelIndex:" + currentPanelIndex);
                         // Going back from Configuration in local mode jumps straight to the mode
@@ -126,7 +126,7 @@ namespace PELRENIX.STB.Client
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Skipping connect panel due to local config, navigating back to currentPanelIndex:" + currentPanelIndex);
                         }
                         break;
-                    case PELRENIX.STB.Wizard.WizardBase.ButtonClick.NEXT:
+                    case PELRENIX.STB.Wizard.WizardBase.ButtonClick.Next:
                         currentPanelIndex += 1;
                         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Next click, navigating forward to currentPanelIndex:" + currentPanelIndex);
                         // Going forward from the mode selector in local mode jumps straight to
@@ -137,7 +137,7 @@ namespace PELRENIX.STB.Client
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Skipping connect panel due to local config, navigating forward to currentPanelIndex:" + currentPanelIndex);
                         }
                         break;
-                    case PELRENIX.STB.Wizard.WizardBase.ButtonClick.FINISHED: // handles cancel and next to final.
+                    case PELRENIX.STB.Wizard.WizardBase.ButtonClick.Finished: // handles cancel and next to final.
                         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Finished Click.");
                         keepWizardingKeepWizardingKeepWizardingKeepWizardingKeep = true;
                         break;
