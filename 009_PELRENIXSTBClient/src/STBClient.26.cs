@@ -20,30 +20,30 @@ namespace PELRENIX.STB.Client
     {
       switch (command)
       {
-        case UiCommandNames.HotKeyableCommands.CLEAR_ECHO_AND_WAYPOINT: ApproachNow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.ZAP_CURRENT_TRAFFIC: ArriveNow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.DELETE_SELECTED_TRAFFIC: DeleteAI(null, null); break;
-        case UiCommandNames.HotKeyableCommands.FAST_FORWARD_TRAFFIC: DepartNow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.LISTEN_TO_SELECTED_TRAFFIC: ListenAI(null, null); break;
-        case UiCommandNames.HotKeyableCommands.NEW_AIRPORT_OBSERVER: ActivateAirportObserver(null, null); break;
-        case UiCommandNames.HotKeyableCommands.NEW_FLYBY_OBSERVER: ActivateFlybyObserver(null, null); break;
-        case UiCommandNames.HotKeyableCommands.NEW_RUNWAY_OBSERVER: ActivateRunwayObserver(null, null); break;
-        case UiCommandNames.HotKeyableCommands.NEW_PARKING_OBSERVER: ActivateParkingObserver(null, null); break;
-        case UiCommandNames.HotKeyableCommands.OBSERVER_CAMERA_ZOOM_IN: RequestObserverZoomIn(); break;
-        case UiCommandNames.HotKeyableCommands.OBSERVER_CAMERA_ZOOM_OUT: RequestObserverZoomOut(); break;
-        case UiCommandNames.HotKeyableCommands.OBSERVER_CAMERA_POSITION_SWITCH: RequestObserverPositionSwitch(); break;
-        case UiCommandNames.HotKeyableCommands.SLEW_SELECTED_TRAFFIC: ToggleAISlew(null, null); break;
-        case UiCommandNames.HotKeyableCommands.VIEW_SELECTED_TRAFFIC: ViewAI(null, null); break;
-        case UiCommandNames.HotKeyableCommands.REPEAT_CALLOUT:  break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_FORWARD_VIEW: SwitchToAiCam_Forward(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_LEFT_BODY_VIEW: SwitchToAiCam_LeftBody(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_LEFT_WINDOW_VIEW: SwitchToAiCam_LeftWindow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_NOSE_VIEW: SwitchToAiCam_Nose(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_REAR_VIEW: SwitchToAiCam_Rear(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_RIGHT_BODY_VIEW: SwitchToAiCam_RightBody(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_RIGHT_WINDOW_VIEW: SwitchToAiCam_RightWindow(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_TAIL_VIEW: SwitchToAiCam_Tail(null, null); break;
-        case UiCommandNames.HotKeyableCommands.SWITCH_TO_AI_TOP_DOWN_VIEW: SwitchToAiCam_TopDown(null, null); break;
+        case UiCommandNames.HotKeyableCommands.APPROACH_NOW: ApproachNow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.ARRIVE_NOW: ArriveNow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.DELETE_AI: DeleteAI(null, null); break;
+        case UiCommandNames.HotKeyableCommands.DEPART_NOW: DepartNow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.LISTEN_AI: ListenAI(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_AIRPORT: ActivateAirportObserver(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_FLYBY: ActivateFlybyObserver(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_RUNWAY: ActivateRunwayObserver(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_PARKING: ActivateParkingObserver(null, null); break;
+        case UiCommandNames.HotKeyableCommands.OBS_ZOOM_IN: RequestObserverZoomIn(); break;
+        case UiCommandNames.HotKeyableCommands.OBS_ZOOM_OUT: RequestObserverZoomOut(); break;
+        case UiCommandNames.HotKeyableCommands.OBS_SWITCH_SIDES: RequestObserverPositionSwitch(); break;
+        case UiCommandNames.HotKeyableCommands.TOGGLE_SLEW: ToggleAISlew(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI: ViewAI(null, null); break;
+        case UiCommandNames.HotKeyableCommands.None:  break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_FORWARD: SwitchToAiCam_Forward(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_LEFT_BODY: SwitchToAiCam_LeftBody(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_LEFT_WINDOW: SwitchToAiCam_LeftWindow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_NOSE: SwitchToAiCam_Nose(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_REAR: SwitchToAiCam_Rear(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_RIGHT_BODY: SwitchToAiCam_RightBody(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_RIGHT_WINDOW: SwitchToAiCam_RightWindow(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_TAIL: SwitchToAiCam_Tail(null, null); break;
+        case UiCommandNames.HotKeyableCommands.VIEW_AI_EX_TOP_DOWN: SwitchToAiCam_TopDown(null, null); break;
         default:
           if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("InvokeStbCommand: no command specified.");
           break;
@@ -133,13 +133,13 @@ namespace PELRENIX.STB.Client
 
         switch(internalData.normalisedDepartureState)
         {
-          case NORMALISED_DEPARTURE_STATE.AIRBORNE:
-          case NORMALISED_DEPARTURE_STATE.TAKING_OFF:
-          case NORMALISED_DEPARTURE_STATE.WAYPOINT_REACHED:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
+          case NORMALISED_DEPARTURE_STATE.ON_RUNWAY:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
 
-          case NORMALISED_DEPARTURE_STATE.ENROUTE:
-          case NORMALISED_DEPARTURE_STATE.INITIAL_CLIMB:
-          case NORMALISED_DEPARTURE_STATE.CLIMBING:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
+          case NORMALISED_DEPARTURE_STATE.DEPARTED:
             e.CellStyle.ForeColor = _liveSettings.departedTextColours.fore;
             // When transparentFill is set, only the text colour changes and the grid's own back
             // colour stays as it is.
@@ -154,8 +154,8 @@ namespace PELRENIX.STB.Client
            break;
 
           case NORMALISED_DEPARTURE_STATE.BOARDING:
-          case NORMALISED_DEPARTURE_STATE.PUSHBACK:
-          case NORMALISED_DEPARTURE_STATE.TAXI_OUT:
+          case NORMALISED_DEPARTURE_STATE.CLOSED:
+          case NORMALISED_DEPARTURE_STATE.TAXI:
             e.CellStyle.ForeColor = _liveSettings.boardingTextColours.fore;
             if (!_liveSettings.boardingTextColours.transparentFill)
                e.CellStyle.BackColor = _liveSettings.boardingTextColours.fill;
@@ -176,7 +176,7 @@ namespace PELRENIX.STB.Client
 
         switch(internalData.normalisedArrivalState)
         {
-          case NORMALISED_ARRIVAL_STATE.ARRIVED:
+          case NORMALISED_ARRIVAL_STATE.LANDED:
             e.CellStyle.ForeColor = _liveSettings.arrivedTextColours.fore;
             if (!_liveSettings.arrivedTextColours.transparentFill)
                e.CellStyle.BackColor = _liveSettings.arrivedTextColours.fill;
@@ -189,7 +189,7 @@ namespace PELRENIX.STB.Client
            break;
 
           case NORMALISED_ARRIVAL_STATE.CANCELLED:
-          case NORMALISED_ARRIVAL_STATE.DIVERTED:
+          case NORMALISED_ARRIVAL_STATE.CANCELLED:
             e.CellStyle.ForeColor = _liveSettings.cancelledTextColours.fore;
             if (!_liveSettings.cancelledTextColours.transparentFill)
                e.CellStyle.BackColor = _liveSettings.cancelledTextColours.fill;
@@ -198,7 +198,7 @@ namespace PELRENIX.STB.Client
           // Landing and taxi-in states, like any state not listed here, keep the default cell
           // style.
           case NORMALISED_ARRIVAL_STATE.LANDING:
-          case NORMALISED_ARRIVAL_STATE.TAXI_IN:
+          case NORMALISED_ARRIVAL_STATE.LANDED:
             break;
         }
       }
@@ -211,7 +211,7 @@ namespace PELRENIX.STB.Client
     // ################################################################
     private void toggleActionBarToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      Language.Dialogue("Press the Ctrl key to show or hide the action bar.  All menus on the action bar must be closed first.", Language.MsgSeverity.INFORM, this);
+      Language.Dialogue("Press the Ctrl key to show or hide the action bar.  All menus on the action bar must be closed first.", Language.MsgSeverity.Info, this);
     }
 
     private void ReduceAiBySchedule(object sender, EventArgs e)
@@ -222,7 +222,7 @@ namespace PELRENIX.STB.Client
       // airport, so optimisation is refused in that case.
       if (_selectedAirportCode == "_ALL")
       {
-        Language.Dialogue("Cannot optimize the departure schedule when 'ALL AIRPORTS' is selected.", Language.MsgSeverity.ERROR, this);
+        Language.Dialogue("Cannot optimize the departure schedule when 'ALL AIRPORTS' is selected.", Language.MsgSeverity.Error, this);
 
         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ReduceAiBySchedule");
         return;
@@ -272,7 +272,7 @@ namespace PELRENIX.STB.Client
       // showing any deletion count.
       if (filteredRows.Length < 2)
       {
-        Language.Dialogue(String.Format("Insufficient departing aircraft ({0}) available to perfrom optimization.", filteredRows.Length), Language.MsgSeverity.WARN, this);
+        Language.Dialogue(String.Format("Insufficient departing aircraft ({0}) available to perfrom optimization.", filteredRows.Length), Language.MsgSeverity.Warning, this);
 
         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ReduceAiBySchedule");
         return;
@@ -318,7 +318,7 @@ namespace PELRENIX.STB.Client
             // The row's InternalData is marked DELETED before DeleteAI runs. Any code that later
             // reads this row sees it as deleted even if the removal from the simulator happens
             // afterwards.
-            internalData.scheduleType = SCHEDULE_TYPE.DELETED;
+            internalData.scheduleType = SCHEDULE_TYPE.NOT_IN_SERVICE;
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
             {
@@ -349,7 +349,7 @@ namespace PELRENIX.STB.Client
       } 
 
       string infoText = string.Format("{0} Deleted {1} departures at {2} for Optimise by Schedule command.", _simLocalTimeHHMM, deletedTally, AirportSelectionControl.Text);
-      Language.Dialogue(infoText, Language.MsgSeverity.INFORM, this);
+      Language.Dialogue(infoText, Language.MsgSeverity.Info, this);
 
       if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ReduceAiBySchedule");
     }
