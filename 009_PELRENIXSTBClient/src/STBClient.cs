@@ -18,7 +18,6 @@ using PELRENIX.Simulator.Objects;
 using static PELRENIX.Simulator.Objects.Aircraft;
 using static PELRENIX.Simulator.Objects.Airport;
 using static PELRENIX.Simulator.Objects.Flights;
-using static PELRENIX.Simulator.Objects.Traffic;
 using PELRENIX.FSRadio;
 
 using PELRENIX.STB.Deployer;
