@@ -2,10 +2,10 @@ using System;
 using System.Windows.Forms;
 
 using PELRENIX.STB.Client;
+using static PELRENIX.STB.Utilities.FlightIdRange;
 using PELRENIX.STB.Messages;
-using PELRENIX.Simulator.Managers;
 using LockheedMartin.Prepar3D.SimConnect;
-using PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Aircraft;
 
 namespace PELRENIX.STB.SimConnectWrapper
 {
@@ -28,7 +28,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnect.RequestDataOnSimObject(DATA_REQUESTS.COM1_FREQUENCY, DATA_DEFINITIONS.COM1_ACTIVE_FREQUENCY_DYNAMIC, fsObjectId:#{0}#, SIMCONNECT_PERIOD.SECOND, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)", fsObjectId);
             // Because of the CHANGED flag, an AI aircraft whose COM1 frequency stays the same
             // produces no reply after the first one.
-            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FSAI_COM1_FREQUENCY, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, fsObjectId, SIMCONNECT_PERIOD.SECOND, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
+            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.SQUAKE_CHANGED, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, fsObjectId, SIMCONNECT_PERIOD.SECOND, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
         }
 
 
@@ -77,7 +77,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.BEACON_RADIO_SELECTED, StbSimConnect.DATA_DEFINITIONS.BEACON_RADIO_SELECTED, false);
             // The user's COM1 uses the same data definition as the AI COM1 requests, but under its
             // own request ID, so replies for the user and for AI aircraft stay apart.
-            RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.USER_COM1_FREQUENCY, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, false);
+            RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.COM_FREQ_485, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, false);
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.USER_CHAT_MESSAGE, StbSimConnect.DATA_DEFINITIONS.USER_CHAT_MESSAGE, false);
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.USER_ATC_DATA, StbSimConnect.DATA_DEFINITIONS.USER_ATC_DATA, false);
         }
@@ -85,10 +85,10 @@ namespace PELRENIX.STB.SimConnectWrapper
 
         protected override void CancelFsFollowAiUpdates(uint fsObjectId)
         {
-            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("CancelFsFollowAiUpdates(): RequestDataOnSimObject(DATA_REQUESTS.FOLLOW_AI_AI_POSITION, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId:#{0}#, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)", fsObjectId);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("CancelFsFollowAiUpdates(): RequestDataOnSimObject(DATA_REQUESTS.PERIODIC_FOLLOW_SECONDARY_DATA, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId:#{0}#, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)", fsObjectId);
             // SIMCONNECT_PERIOD.NEVER stops the subscription. The request ID, definition and
             // object must equal those used when it was started.
-            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FSAI_POSITION_HEADING, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
+            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.PERIODIC_FOLLOW_SECONDARY_DATA, StbSimConnect.DATA_DEFINITIONS.COORDINATES_HEADING, fsObjectId, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
         }
 
 
@@ -108,7 +108,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("CancelFsAiCom1Updates(): RequestDataOnSimObject(DATA_REQUESTS.COM1_FREQUENCY, StbSimConnect.DATA_DEFINITIONS.COM1_ACTIVE_FREQUENCY_DYNAMIC, fsObjectId:#{0}#, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0)", fsObjectId);
             // This cancels the per-second COM1 subscription made in RequestFsAiCom1Updates. All
             // three identifiers match that call.
-            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.FSAI_COM1_FREQUENCY, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, fsObjectId, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
+            _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.SQUAKE_CHANGED, StbSimConnect.DATA_DEFINITIONS.FSAI_COM1_FREQUENCY, fsObjectId, SIMCONNECT_PERIOD.NEVER, SIMCONNECT_DATA_REQUEST_FLAG.CHANGED, 0, 0, 0);
         }
 
 
@@ -265,7 +265,7 @@ namespace PELRENIX.STB.SimConnectWrapper
 
 
         /// <summary>
-        /// Binds the configured observer keys to client events in the OBSERVER input group. A blank
+        /// Binds the configured observer keys to client events in the KEY_FORWARDING input group. A blank
         /// or whitespace setting leaves that key unbound.
         /// </summary>
         protected override void MapFsKeysToTB()
@@ -278,62 +278,61 @@ namespace PELRENIX.STB.SimConnectWrapper
                 if (!string.IsNullOrWhiteSpace(_liveSettings.stbObsToggleSideKey))
                 {
                     // Pressing the key sends the first event, and releasing it sends
-                    // OBSERVER_ACTIVATE. The final false leaves the key unmasked, so the simulator
+                    // NOT_USED, which no key handler claims. The final false leaves the key unmasked, so the simulator
                     // and other clients still receive it.
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.stbObsToggleSideKey
-                                                           , STBClient.RESERVED_KEY_EVENTS.OBSERVER_TOGGLE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_TOGGLE
-                                                           , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.stbObsToggleSideKey
+                                                           , STBClient.RESERVED_KEY_EVENTS.P3DCAM_TOGGLE_SIDE, (uint)STBClient.RESERVED_KEY_EVENTS.P3DCAM_TOGGLE_SIDE
+                                                           , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                            , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.stbObsZoomInKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.stbObsZoomInKey
-                                                           , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_IN, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_IN
-                                                           , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.stbObsZoomInKey
+                                                           , STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_IN, (uint)STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_IN
+                                                           , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                            , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.stbObsZoomOutKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.stbObsZoomOutKey
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_OUT, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_OUT
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.stbObsZoomOutKey
+                                                            , STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_OUT, (uint)STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_OUT
+                                                            , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                             , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.fsPreviousKey))
                 {
-                    // Releasing a follow-AI key sends OBSERVER_ACTIVATE with OBSERVER_FOLLOW_AI as
-                    // its data. This lets the handler tell these keys apart from the plain
-                    // observer keys.
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.fsPreviousKey
-                                                            , STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_PREVIOUS, (uint)STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_PREVIOUS
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_FOLLOW_AI
+                    // Releasing a follow-AI key also sends NOT_USED, so only the key press is
+                    // acted on.
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.fsPreviousKey
+                                                            , STBClient.RESERVED_KEY_EVENTS.PREVIOUS, (uint)STBClient.RESERVED_KEY_EVENTS.PREVIOUS
+                                                            , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                             , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.fsNextKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.fsNextKey
-                                                            , STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_NEXT, (uint)STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_NEXT
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_FOLLOW_AI
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.fsNextKey
+                                                            , STBClient.RESERVED_KEY_EVENTS.NEXT, (uint)STBClient.RESERVED_KEY_EVENTS.NEXT
+                                                            , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                             , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.fsArrivalsKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.fsArrivalsKey
-                                                             , STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_ARRIVALS, (uint)STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_ARRIVALS
-                                                             , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_FOLLOW_AI
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.fsArrivalsKey
+                                                             , STBClient.RESERVED_KEY_EVENTS.ARRIVALS, (uint)STBClient.RESERVED_KEY_EVENTS.ARRIVALS
+                                                             , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                              , false);
                     isInit = true;
                 }
                 if (!string.IsNullOrWhiteSpace(_liveSettings.fsDeparturesKey))
                 {
-                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.OBSERVER, _liveSettings.fsDeparturesKey
-                                                            , STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_DEPARTURES, (uint)STBClient.RESERVED_KEY_EVENTS.FOLLOW_AI_DEPARTURES
-                                                            , STBClient.RESERVED_KEY_EVENTS.OBSERVER_ACTIVATE, (uint)STBClient.RESERVED_KEY_EVENTS.OBSERVER_FOLLOW_AI
+                    _simconnect.MapInputEventToClientEvent(STBClient.GROUP.KEY_FORWARDING, _liveSettings.fsDeparturesKey
+                                                            , STBClient.RESERVED_KEY_EVENTS.DEPARTURES, (uint)STBClient.RESERVED_KEY_EVENTS.DEPARTURES
+                                                            , STBClient.RESERVED_KEY_EVENTS.NOT_USED, (uint)STBClient.RESERVED_KEY_EVENTS.NOT_USED
                                                             , false);
                     isInit = true;
                 }
@@ -343,7 +342,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                 {
                     // Mappings stay inactive until their input group is turned on, so this call
                     // has to come after all the MapInputEventToClientEvent calls.
-                    _simconnect.SetInputGroupState(STBClient.GROUP.OBSERVER, (uint)SIMCONNECT_STATE.ON);
+                    _simconnect.SetInputGroupState(STBClient.GROUP.KEY_FORWARDING, (uint)SIMCONNECT_STATE.ON);
                 }
             }
         }

@@ -9,17 +9,13 @@ using System.Linq;
 
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.Utilities.FsTime;
-using FS2020_TestClient;
+using static PELRENIX.STB.Utilities.FsTime;
 
 using PELRENIX.Simulator;
-using PELRENIX.Simulator.Objects.Aircraft.Events;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.CommonEvents;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.Simulator.Objects;
 
-using ut2sqlite;
 
 namespace PELRENIX.STB.Client
 {
@@ -36,9 +32,9 @@ namespace PELRENIX.STB.Client
 			// EN_ROUTE.
 			NORMALISED_ARRIVAL_STATE newNormalisedArrivalState;
 			if (internalData.delayedArrival)
-				newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.APPROACHING_PATTERN;
+				newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
 			else
-				newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.EN_ROUTE;
+				newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
 
 			// The departure default is DEPARTED, so any arrival-phase state leaves the departure
 			// side in DEPARTED.
@@ -56,35 +52,35 @@ namespace PELRENIX.STB.Client
 						newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.FINAL_CALL;
 					break;
 				case "clearance":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					break;
 				case "push back 1":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					break;
 				case "push back 2":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					// The user aircraft is excluded because its runway is not shown from the
 					// simulator's AI data.
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
 					break;
 				case "startup":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
 					break;
 				case "pre taxi out":
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLEARED_TO_START;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.CLOSED;
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
 					break;
 				case "taxi out":
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.TAXIING;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.TAXI;
 					if (updateAll)
 					{
-						flight[FL_BOARDING_GATE] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = System.DBNull.Value;
 						// Departure flaps are set once per taxi out, and only for AI aircraft. The
 						// flag records that they must be retracted after departure.
 						if (_liveSettings.isDepartureFlapsEnabled && fsObjectId != UserAircraft.simObjectId.GetValueOrDefault())
@@ -98,7 +94,7 @@ namespace PELRENIX.STB.Client
 				case "takeoff 1":
 					if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the departure runway for flights with non-default departure runway, updates timetable_list; don't need for user aircraft.
 						RequestFsAiDepartureRunway(fsObjectId);
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.DEPARTING;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.ON_RUNWAY;
 					break;
 				case "takeoff 2":
 					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.DEPARTED;
@@ -133,11 +129,11 @@ namespace PELRENIX.STB.Client
 					{
 						WarpToParking(flight, fsObjectId, WARP_TO_PARKING_REASON.TOO_MANY_GO_AROUNDS);
 					}
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.APPROACHING_PATTERN;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
 					if (updateAll)
 					{
 						internalData.delayedArrival = true;
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 						internalData.arrivalRunway = null;
 						// Reset so that separation can be enforced again when the aircraft comes
 						// in for another landing.
@@ -145,32 +141,32 @@ namespace PELRENIX.STB.Client
 					}
 					break;
 				case "rollout": // rollout actually happens before landing, nevertheless remarks will only ever display landed.
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 					break;
 				case "taxi in":
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 					if (updateAll)
 					{
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 						internalData.arrivalRunway = null;
 						if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the gate for all flights except user aircraft.
 							RequestFsAiArrivalGate(fsObjectId, false);
 					}
 					break;
 				case "shutdown":
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 					if (updateAll)
 					{
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 						if (fsObjectId != UserAircraft.simObjectId.GetValueOrDefault()) // Need the gate for all flights except user aircraft.
 							RequestFsAiArrivalGate(fsObjectId, false);
 					}
 					break;
 				case "postflight support":
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 					if (updateAll)
 					{
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 						internalData.arrivalRunway = null;
 						internalData.postFlightTimeA = _simTime.absoluteTime;
 					}
@@ -179,7 +175,7 @@ namespace PELRENIX.STB.Client
 					// A sleeping aircraft that had already completed its arrival has finished its
 					// post-flight delay, so this is where the arrival turns around. Any other
 					// sleep is worked out from the departure schedule.
-					if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE)) // AI only returned to sleep after post-flight processing delay.
+					if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.LANDED)) // AI only returned to sleep after post-flight processing delay.
 					{
 
 						TurnAroundArrival(fsObjectId, flight, ref internalData);
@@ -189,10 +185,10 @@ namespace PELRENIX.STB.Client
 					}
 					else
 					{
-						newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.EN_ROUTE;
-						// FL_TIMEAB must hold an Int64, because a DBNull or other type throws on
+						newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
+						// (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME must hold an Int64, because a DBNull or other type throws on
 						// this cast.
-						Int64 departureTime = (Int64)flight[FL_TIMEAB];
+						Int64 departureTime = (Int64)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
 						newNormalisedDepartureState = InterpretSleepingDeparture(fsObjectId, internalData, departureTime);
 						if (newNormalisedDepartureState == NORMALISED_DEPARTURE_STATE.DELAYED)
 							internalData.delayedTimeA = _simTime.absoluteTime;
@@ -201,11 +197,11 @@ namespace PELRENIX.STB.Client
 				case "arrival sleep":
 					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE;
 					if (updateAll)
-						flight[FL_INSTRUCTIONS] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 					break;
 				case "departure sleep":
-					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.EN_ROUTE;
-					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.NOT_YET_CLEARED;
+					newNormalisedArrivalState = NORMALISED_ARRIVAL_STATE.ON_TIME;
+					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.SCHEDULED;
 					break;
 				// Slew copies the current states, so the comparison below sees no change and the
 				// remarks are left untouched.
@@ -233,7 +229,7 @@ namespace PELRENIX.STB.Client
 					SetDepartureRemark(flight, internalData, newNormalisedDepartureState);
 
 				internalData.fsState = fsState;
-				flight[FL_SIMSTATUS] = TranslateFSState(fsState); // Real aircraft status reported from simulator
+				flight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState(fsState); // Real aircraft status reported from simulator
 			}
 			else
 			{
@@ -262,7 +258,7 @@ namespace PELRENIX.STB.Client
 				else if (IsPreboarding(intData.preBoardStartTimeA)) // Pre-boarding when the simulator starts is unlikely.
 					return NORMALISED_DEPARTURE_STATE.PRE_BOARDING;
 				else
-					return NORMALISED_DEPARTURE_STATE.NOT_YET_CLEARED;
+					return NORMALISED_DEPARTURE_STATE.SCHEDULED;
 		}
 
 		/// <summary>
@@ -271,22 +267,22 @@ namespace PELRENIX.STB.Client
 		/// </summary>
 		private void SetArrivalRemark(DataRow flight, InternalData internalData, NORMALISED_ARRIVAL_STATE normalisedState)
 		{
-			if (normalisedState.Equals(NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE))
+			if (normalisedState.Equals(NORMALISED_ARRIVAL_STATE.LANDED))
 				SetLandedRemark(flight, internalData);
 			else
 			{
 				String newRemarks = TranslateArrivalState(normalisedState, internalData.flightType);
-				flight[FL_REMARKS] = newRemarks;
+				flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = newRemarks;
 				internalData.normalisedArrivalState = normalisedState;
 			}
 		}
 
 		private void SetLandedRemark(DataRow flight, InternalData internalData)
 		{
-			String newRemarks = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE, internalData.flightType);
+			String newRemarks = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.LANDED, internalData.flightType);
 			// UNKNOWN means this client never watched the aircraft arrive, so it invents a landing
 			// time before now rather than stamping the current time.
-			if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.UNKNOWN))
+			if (internalData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.NO_VALUE))
 			{ // We missed the landing, create plausible flight.
 				// Next(600) gives 0..599, so the landing is placed 120 to 719 seconds before now.
 				int maximumLatency = RandomNumbers.generator.Next(600) + 120; // From 2 minutes to 12 minutes latency
@@ -294,7 +290,7 @@ namespace PELRENIX.STB.Client
 				newRemarks = MakeLandedAtRemark((ulong)_simTime.absoluteTime, internalData);
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 				{
-					UInt32 aiObjectId = (UInt32)(UInt32)flight[FL_AI_OBJECT_ID];
+					UInt32 aiObjectId = (UInt32)(UInt32)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 					TraceLogEx.Write("SetLandedRemark: Created synthetic remark {0} for AI #{1}#", newRemarks, aiObjectId);
 				}
 			}
@@ -302,15 +298,15 @@ namespace PELRENIX.STB.Client
 			{ // We saw this flight in any arrival state, we'll call it the arrival time and put the remark in.
 				internalData.landedAtTimeA = (ulong)_simTime.absoluteTime;
 				newRemarks = MakeLandedAtRemark((ulong)_simTime.absoluteTime, internalData);
-				flight[FL_REMARKS] = newRemarks;
+				flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = newRemarks;
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 				{
-					UInt32 aiObjectId = (UInt32)(UInt32)flight[FL_AI_OBJECT_ID];
+					UInt32 aiObjectId = (UInt32)(UInt32)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 					TraceLogEx.Write("SetLandedRemark: Created event witnessed remark {0} for AI #{1}#.", newRemarks, aiObjectId);
 				}
 			}
-			flight[FL_REMARKS] = newRemarks;
-			internalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE;
+			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = newRemarks;
+			internalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.LANDED;
 		}
 
 		/// <summary>
@@ -324,7 +320,7 @@ namespace PELRENIX.STB.Client
 			else
 			{
 				String newRemarks = TranslateDepartureState(normalisedState, internalData.flightType);
-				flight[FL_REMARKS_D] = newRemarks;
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = newRemarks;
 				internalData.normalisedDepartureState = normalisedState;
 			}
 		}
@@ -338,10 +334,10 @@ namespace PELRENIX.STB.Client
 			String newRemarks = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.DEPARTED, internalData.flightType);
 			// UNKNOWN means the departure happened before this client saw the flight, so the time
 			// is derived from the schedule.
-			if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.UNKNOWN))
+			if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.NO_VALUE))
 			{
-				Int64 departureTime = (Int64)flight[FL_TIMEAB];
-				// Int64.MaxValue in FL_TIMEAB marks a flight with no expected departure time; such
+				Int64 departureTime = (Int64)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
+				// Int64.MaxValue in (int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME marks a flight with no expected departure time; such
 				// a flight keeps the plain departed remark with no time.
 				if (!departureTime.Equals(Int64.MaxValue))  // Don't do anything if expected departure is void (e.g. a UT2 flight plan)
 				{
@@ -375,7 +371,7 @@ namespace PELRENIX.STB.Client
 				newRemarks = MakeDepartedAtRemark((ulong)_simTime.absoluteTime, internalData);
 			}
 
-			flight[FL_REMARKS_D] = newRemarks;
+			flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = newRemarks;
 			internalData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.DEPARTED;
 		}
 
@@ -389,7 +385,7 @@ namespace PELRENIX.STB.Client
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("> MakeDepartedAtRemark() departedAtDT {0}, currentTimeAbs {1}, internalData {2}", departedAtDT, currentTimeAbs, internalData);
 			String remarkTranslation = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.DEPARTED, internalData.flightType);
-			String newRemarks = String.Format("{0} {1}", remarkTranslation, departedAtDT.FormatForFlightList(currentTimeAbs, internalData.scheduleTimeZone, RoundingMethod.FIFTEEN_MINUTES));
+			String newRemarks = String.Format("{0} {1}", remarkTranslation, departedAtDT.FormatForFlightList(currentTimeAbs, internalData.scheduleTimeZone, RoundingMethod.None));
 			return newRemarks;
 		}
 
@@ -401,8 +397,8 @@ namespace PELRENIX.STB.Client
 			StbDateTimeAdapter landedAtDT = new StbDateTimeAdapter(internalData.landedAtTimeA, internalData.scheduleTimeZone);
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("> MakeLandedAtRemark() landedAtDT {0}, internalData {1}", landedAtDT, internalData);
-			String remarkTranslation = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.ARRIVAL_COMPLETE, internalData.flightType);
-			String newRemarks = String.Format("{0} {1}", remarkTranslation, landedAtDT.FormatForFlightList(currentTimeAbs, internalData.scheduleTimeZone, RoundingMethod.FIFTEEN_MINUTES));
+			String remarkTranslation = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.LANDED, internalData.flightType);
+			String newRemarks = String.Format("{0} {1}", remarkTranslation, landedAtDT.FormatForFlightList(currentTimeAbs, internalData.scheduleTimeZone, RoundingMethod.None));
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("< MakeLandedAtRemark() {0}", newRemarks);
 			return newRemarks;
@@ -421,8 +417,8 @@ namespace PELRENIX.STB.Client
 
 			if (internalData.scheduleType == SCHEDULE_TYPE.UT2)
 			{
-				string origin = (string)flight[FL_ORIGINATOR];
-				string uikType = (string)flight[FL_AIRCRAFT];
+				string origin = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
+				string uikType = (string)flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
 				ExternalSharing.PlaneInfo pi = new ExternalSharing.PlaneInfo();
 
 				if (internalData.ut2ScheduleType == PELRENIX.Simulator.Objects.Flights.UT2_SCHEDULE_TYPE.WEEKLY)
@@ -447,34 +443,34 @@ namespace PELRENIX.STB.Client
 
 			if ((int)internalData.stbOperatedFlight != 0) // Don't turn STB operated arrivals into departures.
 			{
-				SetFlightEndData(flight, FLIGHT_CONTEXT.POSTFLIGHT, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.SOR_REMARK_RESET_C);
+				SetFlightEndData(flight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.SOR_REMARK_RESET_C);
 				internalData.replacedBy = fsObjectId;
 				DataRow newFlight = _aiDataTable.NewRow();
 				InternalData newInternalData = new InternalData();
 				
-				newFlight[FL_AI_OBJECT_ID] = fsObjectId;
-				newFlight[FL_INSTANCE_DATA] = newInternalData;
-				newFlight[FL_AIRCRAFT] = flight[FL_AIRCRAFT];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = fsObjectId;
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = newInternalData;
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
 				newFlight[14] = flight[14];
 				newFlight[4] = flight[4];
-				newFlight[FL_ALTITUDE] = flight[FL_ALTITUDE];
-				newFlight[FL_ORIGINATOR] = flight[FL_ORIGINATOR];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE] = flight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
 				newFlight[15] = flight[15];
 				// The departure boards at the gate where the arrival parked.
-				newFlight[FL_BOARDING_GATE] = flight[FL_ARRIVAL_GATE];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
 				newFlight[35] = flight[35];
-				newFlight[FL_HEADING] = flight[FL_HEADING];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.HEADING] = flight[(int)AI_DATA_TABLE_COLUMNS.HEADING];
 				newFlight[24] = flight[24];
 				newFlight[3] = flight[3];
 				// The old destination airport becomes the departure airport of the new row. The
 				// airport must be in the cache, or description throws.
-				String departureAirport = (String)flight[FL_DEST_AIRPORT];
-				newFlight[FL_DEPARTURE_AIRPORT] = departureAirport;
+				String departureAirport = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = departureAirport;
 				Airport depAirport = _cacheManager.airports.Get(departureAirport, false);
 				if (_liveSettings.foldToUpperCase)
-					newFlight[FL_DEPARTURE_AIRPORT_NAME] = depAirport.description.ToUpper();
+					newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = depAirport.description.ToUpper();
 				else
-					newFlight[FL_DEPARTURE_AIRPORT_NAME] = depAirport.description;
+					newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = depAirport.description;
 
 				newInternalData.coordinates = internalData.coordinates;
 				newInternalData.flightType = internalData.flightType;
@@ -495,12 +491,12 @@ namespace PELRENIX.STB.Client
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 					TraceLogEx.Write("TurnAroundArrival: Simulator Operated arrival converted into departure.  Requested new arrival aircraft data for id: #{0}#.", fsObjectId);
 				RequestFsAiNextSchedule(fsObjectId);
-				if ((_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY) && !(internalData.scheduleType == SCHEDULE_TYPE.AI_GENERATED))
+				if ((_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY) && !(internalData.scheduleType == SCHEDULE_TYPE.OTHER))
 				{
 					internalData.replacedBy = fsObjectId;
 					RequestFsAiArrivalGate(fsObjectId, true); // true == Final destination
 					// Now put this object on the arrivals wait list - at the end of the arrival state operations the new departure schedule line will be updated with an arrival gate, and completed entirely.
-					uint dataId = SetFlightEndData(flight, FLIGHT_CONTEXT.POSTFLIGHT, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.SOR_REMARK_RESET_C);
+					uint dataId = SetFlightEndData(flight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.SOR_REMARK_RESET_C);
 					// Add throws if the object is already waiting, so one aircraft can have only
 					// one pending final gate at a time.
 					_arrivalsParking.Add(fsObjectId, dataId); // Post flight context - row isn't IAS data.  
@@ -531,7 +527,7 @@ namespace PELRENIX.STB.Client
 				return;
 			}
 
-			InternalData internalData = (InternalData)flight[FL_INSTANCE_DATA];
+			InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
 			// Forcing "slew" makes a slewed aircraft leave its normalised states unchanged.
 			if (internalData.slewActive) // is this aircraft being slewed?
@@ -566,10 +562,10 @@ namespace PELRENIX.STB.Client
 			}
 
 			// Update latest aircraft status
-			flight[FL_GROUND_SPEED] = data.speed;
-			flight[FL_HEADING] = data.heading;
-			flight[FL_ALTITUDE] = data.altitude;
-			flight[FL_COM1FREQUENCY] = data.com1Frequency;
+			flight[(int)AI_DATA_TABLE_COLUMNS.SPEED] = data.speed;
+			flight[(int)AI_DATA_TABLE_COLUMNS.HEADING] = data.heading;
+			flight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE] = data.altitude;
+			flight[(int)AI_DATA_TABLE_COLUMNS.COM1_FREQUENCY] = data.com1Frequency;
 
 			double distanceFromUserAircraft;
 			// Distance from the user aircraft is shown only when the aircraft is more than 100 ft
@@ -579,26 +575,26 @@ namespace PELRENIX.STB.Client
 			{
 				distanceFromUserAircraft = _userAircraft.CalculateDistance(data.latitude, data.longitude, data.altitude);
 				if (distanceFromUserAircraft == -1) // Indicates we couldn't find one of the two aircraft.
-					flight[FL_DISTANCE_FROM_OP] = System.DBNull.Value;
+					flight[(int)AI_DATA_TABLE_COLUMNS.USER_AI_DISTANCE] = System.DBNull.Value;
 				else
-					flight[FL_DISTANCE_FROM_OP] = Math.Round(distanceFromUserAircraft, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
+					flight[(int)AI_DATA_TABLE_COLUMNS.USER_AI_DISTANCE] = Math.Round(distanceFromUserAircraft, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
 			}
 			else
-				flight[FL_DISTANCE_FROM_OP] = System.DBNull.Value;
+				flight[(int)AI_DATA_TABLE_COLUMNS.USER_AI_DISTANCE] = System.DBNull.Value;
 
 
 			internalData.coordinates.latitude = data.latitude;
 			internalData.coordinates.longitude = data.longitude;
 
-			if (internalData.scheduleType == SCHEDULE_TYPE.PLANE_CHECKER)
+			if (internalData.scheduleType == SCHEDULE_TYPE.OTHER)
 				return; // plane checkers are virtual aircraft and dont need distance or intersection updates
 
 			//Update arrival data
-			String airportThreeLetterCode = (string)flight[FL_DEST_AIRPORT];
+			String airportThreeLetterCode = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 			Airport departureAirport = _cacheManager.airports.Get(airportThreeLetterCode, true);
 			double arrivalDistance = departureAirport.CalculateArrivalDistance(internalData, data.latitude, data.longitude);
 
-			flight[FL_ARRIVAL_DISTANCE] = Math.Round(arrivalDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
+			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE] = Math.Round(arrivalDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
 			// Separation is enforced once per approach inside the warp decision distance. A
 			// go-around clears the flag again.
 			if (_liveSettings.enforceApproachSeparation && arrivalDistance < _liveSettings.warpDecisionPoint && ! internalData.mimimumSeparationChecked)  // Make sure we only do this once.
@@ -608,13 +604,13 @@ namespace PELRENIX.STB.Client
 			}
 	 
 			//Update departure data
-			String destinationAirport = (String)flight[FL_DEPARTURE_AIRPORT];
+			String destinationAirport = (String)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 			Airport airportObj = _cacheManager.airports.Get(destinationAirport, true);
 			double departureDistance = airportObj.CalculateDepartureDistance(internalData, data.latitude, data.longitude);
 			// A departure distance of exactly zero leaves the previous value in place instead of
 			// overwriting it.
 			if (departureDistance != 0.0)	
-				flight[FL_DEPARTURE_DISTANCE] = Math.Round(departureDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE] = Math.Round(departureDistance, (int)_liveSettings.distancePrecision, MidpointRounding.AwayFromZero);
 		}
 
 		//true returned indicates that the passed DataRow has been deleted; false indicates the row stays in the table.
@@ -634,7 +630,7 @@ namespace PELRENIX.STB.Client
 				UInt32 aspFileNo;
 				// A duplicated flight plan is stored under the id of the flight it duplicates, so
 				// that file number is deleted instead.
-				if (internalData.stbOperatedFlight == STB_OPERATED_TYPE.DUPLICATED_FLIGHT_PLAN)
+				if (internalData.stbOperatedFlight == STB_OPERATED_TYPE.APPROACH_NOW)
 					aspFileNo = internalData.scheduleDuplicateOf;
 				else
 					aspFileNo = fsObjectId;
@@ -667,8 +663,8 @@ namespace PELRENIX.STB.Client
 				TraceLogEx.Write("FSArrivalParking: Flight #{0}# has arrival gate value {1}", aiObjectID, parkingSpot);
 			
 			String newParkingSpot =	NormalizeParkingData(parkingSpot);
-			flight[FL_ARRIVAL_GATE] = newParkingSpot;
-			InternalData internalData = (InternalData)flight[FL_INSTANCE_DATA];
+			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = newParkingSpot;
+			InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 			// The gate is requested only after the runway, so once the gate is known the runway is
 			// no longer needed.
 			internalData.arrivalRunway = null; // Clear the arrival runway if we have the parking gate as the request is made after receivage of the runway.
@@ -682,7 +678,7 @@ namespace PELRENIX.STB.Client
 			if (!_arrivalsParking.ContainsKey(aiObjectId))
 			{
 				String message = string.Format("Could not locate terminated flight for aircraft {0}.  The final parking position will not be updated.", aiObjectId);
-				Language.Dialogue(message, Language.MsgSeverity.ERROR, this);
+				Language.Dialogue(message, Language.MsgSeverity.Error, this);
 			}
 			else
 			{
@@ -718,12 +714,12 @@ namespace PELRENIX.STB.Client
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("FSDepartureParking: Flight #{0}# has departure gate value {1}", aiObjectID, parkingSpot);
 			String newParkingSpot = NormalizeParkingData(parkingSpot);
-			flight[FL_BOARDING_GATE] = newParkingSpot;
+			flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = newParkingSpot;
 		}
 
 		private Parking GetDepartureParkingObject(DataRow theFlight, string parkingName)
 		{
-			String departureAirport = (String)theFlight[FL_DEPARTURE_AIRPORT];
+			String departureAirport = (String)theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 			Airport airport = _cacheManager.airports.Get(departureAirport, false);
 			Parking p = airport.GetParking(parkingName);
 			return p;
@@ -731,7 +727,7 @@ namespace PELRENIX.STB.Client
 
 		private Parking GetArrivalParkingObject(DataRow theFlight, string parkingName)
 		{
-			String destinationAirport = (String)theFlight[FL_DEST_AIRPORT];
+			String destinationAirport = (String)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 			Airport airport = _cacheManager.airports.Get(destinationAirport, false);
 			Parking p = airport.GetParking(parkingName);
 			return p;
@@ -749,8 +745,8 @@ namespace PELRENIX.STB.Client
 
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write("FSArrivalRunway: Flight {0} has arrival runway value {1}", aiObjectID, runway);
-			flight[FL_INSTRUCTIONS] = runway;
-			InternalData internalData = (InternalData)flight[FL_INSTANCE_DATA];
+			flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = runway;
+			InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 			internalData.arrivalRunway = GetArrivalRunwayObject(flight, runway);
 		}
 		#endregion

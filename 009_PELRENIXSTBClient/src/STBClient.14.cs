@@ -6,25 +6,12 @@ using System.ServiceModel;
 using System.Windows.Forms;
 
 
-using PELRENIX.STB.Simulator.Types;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Interfaces;
-using PELRENIX.Simulator.Objects.Ai;
-using PELRENIX.Containers;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Messages;
-using PELRENIX.Containers.Types;
-using PELRENIX.Utilities;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Client.Properties;
-using PELRENIX.Simulator.Managers;
 using PELRENIX.STB.Simulator;
 using PELRENIX.STB.Simulator.Names;
-using PELRENIX.STB.Simulator.Interfaces;
-using PELRENIX.STB.Simulator.Types.FsObjects;
-using PELRENIX.STB.Simulator.Types.Ai;
-using PELRENIX.STB.Simulator.Types.Cameras;
-using PELRENIX.Simulator.Messages.WCF;
 using System.Linq;
 using static PELRENIX.STB.Messages.Language;
 
@@ -111,7 +98,7 @@ namespace PELRENIX.STB.Client
             _simLocalTimeHHMM, FlightSimulator.GetP3dV3SimName(), FormatFlightDescription(rowOfsimObjectIdObserved)));
             // The observer sits 500 above the airport's altitude, directly over the parking
             // latitude and longitude. Example: an airport at 1200 gives 1700.
-            ConfigureObserverTracking(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_PARKING, observeSimObjectIdUsingParking
+            ConfigureObserverTracking(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONPARKING, observeSimObjectIdUsingParking
                                 , parking.latitude, parking.longitude, currentAirport.altitude + 500, true);
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -187,15 +174,15 @@ namespace PELRENIX.STB.Client
             _viewAIIndex = (byte)(_flightContextMenu.MenuItems.Count - 1);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.AddViewsToMenu() _viewAIIndex is " + _viewAIIndex);
 
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_FORWARD, _aiViewExForwardEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_REAR, _aiViewExRearEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_TOP_DOWN, _aiViewExTopDownEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_NOSE, _aiViewExNoseEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_TAIL, _aiViewExTailEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_LEFT_WINDOW, _aiViewExLeftWindowEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_RIGHT_WINDOW, _aiViewExRightWindowEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_LEFT_BODY, _aiViewExLeftBodyEvent);
-            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_RIGHT_BODY, _aiViewExRightBodyEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_FRWD, _aiViewExForwardEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_REAR, _aiViewExRearEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TOP, _aiViewExTopDownEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_NOSE, _aiViewExNoseEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TAIL, _aiViewExTailEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_WIN, _aiViewExLeftWindowEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_WIN, _aiViewExRightWindowEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_BODY, _aiViewExLeftBodyEvent);
+            AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_BODY, _aiViewExRightBodyEvent);
 
             //Optional Observers
             if (_liveSettings.enableAIObserver)
@@ -206,10 +193,10 @@ namespace PELRENIX.STB.Client
                 AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_AIRPORT, _aiObserverEventAirport);
                 _aiObsAirportIndex = _flightContextMenu.MenuItems.Count - 1;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.AddViewsToMenu() _aiObsRunwayIndex is " + _aiObsRunwayIndex);
-                AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_RUNWAY, _aiObserverEventRunway);
+                AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONRUNWAY, _aiObserverEventRunway);
                 _aiObsRunwayIndex = _flightContextMenu.MenuItems.Count - 1;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.AddViewsToMenu() _aiObsRunwayIndex is " + _aiObsRunwayIndex);
-                AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_PARKING, _aiObserverEventParking);
+                AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONPARKING, _aiObserverEventParking);
                 _aiObsParkingIndex = _flightContextMenu.MenuItems.Count - 1;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.AddViewsToMenu() _aiObsParkingIndex is " + _aiObsParkingIndex);
                 AddAiCamerasToMenu(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_FLYBY, _aiObserverEventFlyby);
@@ -419,7 +406,7 @@ namespace PELRENIX.STB.Client
                     break;
                 }
 
-                InternalData rowOfInternalData = (InternalData)rowOfDeparting[(int)AI_DATA_TABLE_COLUMNS.ird];
+                InternalData rowOfInternalData = (InternalData)rowOfDeparting[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 replacementObjectId = rowOfInternalData.replacedBy;
 
                 if (replacementObjectId == 0)
@@ -477,29 +464,29 @@ namespace PELRENIX.STB.Client
             //Build a list of flight candidates in their various states, but only those which fitted the time settings
             foreach (DataRow rw in _aiDataTable.Rows)
             {
-                InternalData ird = (InternalData)rw[(int)AI_DATA_TABLE_COLUMNS.ird];
-                uint flightObjectId = (uint)rw[(int)AI_DATA_TABLE_COLUMNS.flightObjectId];
+                InternalData ird = (InternalData)rw[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
+                uint flightObjectId = (uint)rw[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 // The user's own aircraft is never a candidate. When simObjectId has no value,
                 // GetValueOrDefault gives 0, which then only excludes a row whose id is 0.
                 if (flightObjectId == UserAircraft.simObjectId.GetValueOrDefault())
                     continue;
 
-                String departureAirport = (string)rw[(int)AI_DATA_TABLE_COLUMNS.departureAirport];
-                String arrivalAirport = (string)rw[(int)AI_DATA_TABLE_COLUMNS.arrivalAirport];
+                String departureAirport = (string)rw[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+                String arrivalAirport = (string)rw[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 
                 // Parked local flights are only those whose state lies strictly between UNSET and
                 // BOUGHT. They must also be scheduled later than now plus the limit. The limit is
                 // in minutes and is scaled to seconds. Example: a limit of 30 means a schedule
                 // beyond absoluteTime + 1800.
-                if (aDialogue.DeleteLocalParkedAI.Checked && departureAirport == selAirportCode && ird.normalisedDepartureState > NORMALISED_DEPARTURE_STATE.UNSET && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.BOUGHT && (long)rw[(int)AI_DATA_TABLE_COLUMNS.scheduledTime] > (_simTime.absoluteTime + (localDepartureLimit * 60)))
+                if (aDialogue.DeleteLocalParkedAI.Checked && departureAirport == selAirportCode && ird.normalisedDepartureState > NORMALISED_DEPARTURE_STATE.NO_VALUE && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.TAXI && (long)rw[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] > (_simTime.absoluteTime + (localDepartureLimit * 60)))
                 {
                     deleteObjectIds.Add(flightObjectId);
                     localDeleteCountDesired++;
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("OptimizeTraffic: Parked local flight candidate: #{0}# from {1} to {2}.", flightObjectId, departureAirport, arrivalAirport);
                 }
-                else if (aDialogue.DeleteLocalTaxis.Checked && departureAirport == selAirportCode && (ird.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.BOUGHT) || ird.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.ARRIVED)))
+                else if (aDialogue.DeleteLocalTaxis.Checked && departureAirport == selAirportCode && (ird.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.TAXI) || ird.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.LANDED)))
                 {
                     deleteObjectIds.Add(flightObjectId);
                     localDeleteCountDesired++;
@@ -511,14 +498,14 @@ namespace PELRENIX.STB.Client
                     // Unlike the local parked rule, this has no lower UNSET bound. A remote flight
                     // in any state below BOUGHT qualifies once its schedule is past the remote
                     // limit.
-                    if (aDialogue.DeleteRemoteParkedAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.BOUGHT  && (long)rw[(int)AI_DATA_TABLE_COLUMNS.scheduledTime] > (_simTime.absoluteTime + (remoteDepartureLimit * 60)))
+                    if (aDialogue.DeleteRemoteParkedAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState < NORMALISED_DEPARTURE_STATE.TAXI  && (long)rw[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] > (_simTime.absoluteTime + (remoteDepartureLimit * 60)))
                     {
                         deleteObjectIds.Add(flightObjectId);
                         remoteDeleteCountDesired++;
                         if (TraceLogEx.traceSwitch.TraceVerbose)
                             TraceLogEx.Write("OptimiseTraffic: Remote ground flight candidate: #{0}# from {1} to {2}.", flightObjectId, departureAirport, arrivalAirport);
                     }
-                    if (aDialogue.DeleteRemoteTaxiAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.BOUGHT)
+                    if (aDialogue.DeleteRemoteTaxiAi.Checked && departureAirport != selAirportCode && arrivalAirport != selAirportCode && !excludedAirports.Contains(departureAirport) && ird.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.TAXI)
                     {
                         deleteObjectIds.Add(flightObjectId);
                         remoteDeleteCountDesired++;
@@ -564,9 +551,9 @@ namespace PELRENIX.STB.Client
         {
             DataRow destination = _aiDataTable.NewRow();
             destination.ItemArray = (object[]) source.ItemArray.Clone();
-            InternalData sourceInternalData = (InternalData)source[(int)AI_DATA_TABLE_COLUMNS.ird];
+            InternalData sourceInternalData = (InternalData)source[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             InternalData destinationInternalData = sourceInternalData.Clone();
-            destination[(int)AI_DATA_TABLE_COLUMNS.ird] = destinationInternalData;
+            destination[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = destinationInternalData;
             return destination;
         }
 

@@ -4,32 +4,16 @@ using System.Data;
 using System.Drawing.Imaging;
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using SimConnectSTB;
-using STB_STBCLIENT;
 using PELRENIX.STB.Utilities;
-using PELRENIX.Ut2SqLiteData.Interface;
 using PELRENIX.STB.Messages;
-using PELRENIX.STBClient.Properties;
-using PELRENIX.STBClient.TabPages;
-using PELRENIX.Wizard;
 using PELRENIX.STB.Simulator;
-using PELRENIX.Packages;
-using FSObjects;
 using static PELRENIX.STB.Utilities.FsTime;
 using PELRENIX.STB.Client;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 using Microsoft.Win32;
-using PELRENIX.Utilities;
-using PELRENIX.STB.Utilities.Packages;
 using PELRENIX.STB.Client.Properties;
-using PELRENIX.STB.ExternalSharing;
-using PELRENIX.STBClient.TabPages.LeftPanel;
-using PELRENIX.STBClient.TabPages.RightPanel;
-using PELRENIX.STB.ClientObjects;
-using PELRENIX.STB.DeployableObjects;
 using static PELRENIX.STB.Messages.TraceLogEx;
-using static StbAudible.External;
 
 namespace PELRENIX.STB.Client
 {
@@ -59,7 +43,7 @@ namespace PELRENIX.STB.Client
             // Flights already scheduled in the new zone are skipped. Each of the others has its
             // displayed times rebuilt and its scheduleTimeZone updated.
             foreach (var flight in flightArray) {
-                var internalData = (InternalData)flight[(int)AI_IDX.INTERNAL_DATA];
+                var internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 if (internalData.scheduleTimeZone == timeZoneMinutes)
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsTimeZoneChange(): No timezone change for flight {0}, scheduleTimeZone {1}", FormatFlightDescription(flight),internalData.scheduleTimeZone);
@@ -76,7 +60,7 @@ namespace PELRENIX.STB.Client
 
             // A DBNull or ushort.MaxValue day integer marks a flight with no departure side, and
             // its departure text is left as it is.
-            if ((flight[(int)AI_IDX.AI_ORIGIN_DAY_INTEGER] == DBNull.Value) || ((ushort)flight[(int)AI_IDX.AI_ORIGIN_DAY_INTEGER] == ushort.MaxValue))
+            if ((flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] == DBNull.Value) || ((ushort)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] == ushort.MaxValue))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateFlightScheduleTime() Departure time not updated as flight '{0}' does not have a valid value.", FormatFlightDescription(flight));
             }
@@ -85,7 +69,7 @@ namespace PELRENIX.STB.Client
                 UpdateDepartureInTimeZone(currentTimeAbs, flight, internalData, newTimeZoneMinutes);
             }
 
-            if ((flight[(int)AI_IDX.AI_DESTINATION_DAY_INTEGER] == DBNull.Value) || ((ushort)flight[(int)AI_IDX.AI_DESTINATION_DAY_INTEGER] == ushort.MaxValue))
+            if ((flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] == DBNull.Value) || ((ushort)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] == ushort.MaxValue))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateFlightScheduleTime() Arrival time not updated as flight '{0}' does not have a valid value.", FormatFlightDescription(flight));
             }
@@ -107,18 +91,18 @@ namespace PELRENIX.STB.Client
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> UpdateArrivalInTimeZone() Updating flight {0}, current scheduleTimeZone {1}, timeDifference {2}", FormatFlightDescription(flight), internalData.scheduleTimeZone, newTimeZoneMinutes);
 
-            long timeAbs = (long)flight[(int)AI_IDX.AI_ARRIVAL_BASE_TIME_ABS];
+            long timeAbs = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
             StbDateTimeAdapter arrivalLocalDT = new StbDateTimeAdapter((ulong) timeAbs, newTimeZoneMinutes);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateArrivalInTimeZone: arrivalLocalDT: {0}", arrivalLocalDT);
             // The stored absolute base time is reformatted in the new zone with upward rounding,
             // the same rounding used for the day integer.
-            flight[(int) AI_IDX.ARRIVAL_TIME] = arrivalLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.ROUND_UP);
-            flight[(int)AI_IDX.AI_DESTINATION_DAY_INTEGER] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.ROUND_UP);
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.None);
+            flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.None);
 
             switch (internalData.normalisedArrivalState)
             {
                 case NORMALISED_ARRIVAL_STATE.LANDED: // We need to reset the landed on yy day formatting because the first time it was displayed it will have used the wrong timezone.
-                    flight[(int) AI_IDX.ARRIVAL_REMARKS] = MakeLandedAtRemark(currentTimeAbs, internalData);
+                    flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = MakeLandedAtRemark(currentTimeAbs, internalData);
                     break;
             }
 
@@ -129,16 +113,16 @@ namespace PELRENIX.STB.Client
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> UpdateDepartureInTimeZone() Updating flight {0}, current scheduleTimeZone {1}, newTimeZone {2}", FormatFlightDescription(flight), internalData.scheduleTimeZone, newTimeZoneMinutes);
 
-            long timeAbs = (long)flight[(int)AI_IDX.AI_DEPARTURE_BASE_TIME_ABS];
+            long timeAbs = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             StbDateTimeAdapter departureLocalDT = new StbDateTimeAdapter((ulong) timeAbs, newTimeZoneMinutes);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateDepartureInTimeZone: departureLocalDT: {0}", departureLocalDT);
-            flight[(int) AI_IDX.DEPARTURE_TIME] = departureLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.ROUND_UP);
-            flight[(int)AI_IDX.AI_ORIGIN_DAY_INTEGER] = departureLocalDT.GetDayOfWeek(RoundingMethod.ROUND_UP);
+            flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList(currentTimeAbs, newTimeZoneMinutes, RoundingMethod.None);
+            flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.None);
 
             switch (internalData.normalisedDepartureState)
             {
                 case NORMALISED_DEPARTURE_STATE.DEPARTED: // We need to reset the departed on yy day formatting because the first time it was displayed it will have used the wrong timezone.
-                    flight[(int)AI_IDX.DEPARTURE_REMARKS] = MakeDepartedAtRemark(currentTimeAbs, internalData);
+                    flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = MakeDepartedAtRemark(currentTimeAbs, internalData);
                     break;
             }
 
@@ -173,24 +157,24 @@ namespace PELRENIX.STB.Client
                 return;
             }
 
-            long arrivalTimeAbs = (long)userDataRow[(int) AI_IDX.AI_ARRIVAL_BASE_TIME_ABS];
+            long arrivalTimeAbs = (long)userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
             // long.MaxValue marks an arrival time that is not set. The user flight uses no
             // rounding, unlike AI flights.
             if (arrivalTimeAbs != long.MaxValue)
             {
                 StbDateTimeAdapter arrivalLocalDT = new StbDateTimeAdapter((ulong)arrivalTimeAbs, newTimeZoneMinutes);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateUserScheduleTime() arrivalLocalDT: {0}", arrivalLocalDT);
-                userDataRow[(int)AI_IDX.ARRIVAL_TIME] = arrivalLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.NONE);
-                userDataRow[(int)AI_IDX.AI_DESTINATION_DAY_INTEGER] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.NONE);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.None);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.None);
             }
 
-            long departureTimeAbs = (long)userDataRow[(int)AI_IDX.AI_DEPARTURE_BASE_TIME_ABS];
+            long departureTimeAbs = (long)userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             if (departureTimeAbs != long.MaxValue)
             {
                 StbDateTimeAdapter departureLocalDT = new StbDateTimeAdapter((ulong) departureTimeAbs, newTimeZoneMinutes);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateUserdepartureTime() departureLocalDT: {0}", departureLocalDT);
-                userDataRow[(int)AI_IDX.DEPARTURE_TIME] = departureLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.NONE);
-                userDataRow[(int)AI_IDX.AI_ORIGIN_DAY_INTEGER] = departureLocalDT.GetDayOfWeek(RoundingMethod.NONE);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureLocalDT.FormatForFlightList(currentAbsTime, newTimeZoneMinutes, RoundingMethod.None);
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureLocalDT.GetDayOfWeek(RoundingMethod.None);
             }
 
             userInternalData.scheduleTimeZone = newTimeZoneMinutes;
@@ -204,9 +188,9 @@ namespace PELRENIX.STB.Client
             _simLocalTimeHHMM = new WEEK_CLOCK(nt.simDayL, nt.daySecondsL, nt.simDayL).display;
             var localTime = new StbDateTimeAdapter((ulong) nt.absoluteTime, nt.timeZoneOffset);
 
-            BoardTimeNow.Text = localTime.FormatHoursAndMinutes(RoundingMethod.NONE);
+            BoardTimeNow.Text = localTime.FormatHoursAndMinutes(RoundingMethod.None);
             if (_liveSettings.simTimePresentation == StbSettings.TIME_PRESENTATION.ZULU) BoardTimeNow.Text = BoardTimeNow.Text + "Z";
-            BoardDateNow.Text = localTime.FormatDate(RoundingMethod.NONE);
+            BoardDateNow.Text = localTime.FormatDate(RoundingMethod.None);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("UpdateStbTime: SimLocalTime:{0}, nowDT:{1}, BoardTime:{2}, BoardDate:{3}", _simLocalTimeHHMM, localTime, BoardTimeNow.Text, BoardDateNow.Text);
 
             // The midnight work runs only when the local sim day changes. It then runs once,
@@ -278,9 +262,9 @@ namespace PELRENIX.STB.Client
 
         private void UpdateAirportAiCount(DataRow flight, Dictionary<string, AirportCount> airports)
         {
-            if (flight[(int) AI_IDX.AI_ORIGIN_AIRPORT] != DBNull.Value)
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] != DBNull.Value)
             {
-                string departureAP = (string) flight[(int) AI_IDX.AI_ORIGIN_AIRPORT];
+                string departureAP = (string) flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
                 // Empty airport codes are not counted. A missing dictionary entry starts at 1.
                 if (departureAP != "")
                 {
@@ -298,9 +282,9 @@ namespace PELRENIX.STB.Client
                 }
             }
 
-            if (flight[(int) AI_IDX.AI_DESTINATION_AIRPORT] != DBNull.Value)
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] != DBNull.Value)
             {
-                string arrivalAP = (string) flight[(int) AI_IDX.AI_DESTINATION_AIRPORT];
+                string arrivalAP = (string) flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
                 if (arrivalAP != "")
                 {
                     AirportCount ac;
@@ -380,8 +364,8 @@ namespace PELRENIX.STB.Client
 
             foreach (var flight in flightArray)
             {
-                var internalData = (InternalData)flight[(int)AI_IDX.INTERNAL_DATA];
-                uint fsObjectId = (uint) flight[(int) AI_IDX.SIM_OBJECT_ID]; 
+                var internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
+                uint fsObjectId = (uint) flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID]; 
 
                 // Predicted flights
                 if (fsObjectId >= 3000000000u && fsObjectId <= 3999999999u)
@@ -391,7 +375,7 @@ namespace PELRENIX.STB.Client
                     // terminated period that leads to deletion.
                     if (internalData.delayedTimeA == 0)
                     {
-                        string originAirport = (string) flight[(int) AI_IDX.AI_ORIGIN_AIRPORT];
+                        string originAirport = (string) flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
                         // A predicted flight leaving from the selected airport is judged on its
                         // departure time. Any other predicted flight is judged on its arrival time
                         // and cancelled on the arrivals side.
@@ -400,7 +384,7 @@ namespace PELRENIX.STB.Client
                             // The flight is cancelled only once the sim time passes the base time
                             // plus the delayed period. For example, a base time of 36000 plus a
                             // period of 1800 cancels it only after 37800.
-                            long cancelTime = (long) flight[(int) AI_IDX.AI_DEPARTURE_BASE_TIME_ABS] + _config.delayedFlightPeriod;
+                            long cancelTime = (long) flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] + _config.delayedFlightPeriod;
                             if (_simTime.absoluteTime > cancelTime)
                             {
                                 internalData.delayedTimeA = _simTime.absoluteTime;
@@ -410,7 +394,7 @@ namespace PELRENIX.STB.Client
                         }
                         else
                         {
-                            long cancelTime = (long) flight[(int) AI_IDX.AI_ARRIVAL_BASE_TIME_ABS] + _config.delayedFlightPeriod;
+                            long cancelTime = (long) flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] + _config.delayedFlightPeriod;
                             if (_simTime.absoluteTime > cancelTime)
                             {
                                 internalData.delayedTimeA = _simTime.absoluteTime;
@@ -434,13 +418,13 @@ namespace PELRENIX.STB.Client
 
                 switch (internalData.normalisedDepartureState)
                 {
-                    case NORMALISED_DEPARTURE_STATE.SCHEDULED_PLUS_X:
+                    case NORMALISED_DEPARTURE_STATE.SCHEDULED:
 
                         // Only SPOT, SPOT_DELAYED and the user's own aircraft move automatically
                         // from scheduled to pre-boarding. Other schedule types stay in
                         // SCHEDULED_PLUS_X here.
-                        if ((internalData.scheduleType == SCHEDULE_TYPE.SPOT) ||
-                            (internalData.scheduleType == SCHEDULE_TYPE.SPOT_DELAYED) ||
+                        if ((internalData.scheduleType == SCHEDULE_TYPE.OTHER) ||
+                            (internalData.scheduleType == SCHEDULE_TYPE.OTHER) ||
                             (fsObjectId == UserAircraft.simObjectId))
                         {
                             if (IsPreboarding(internalData.preBoardStartTimeA))
@@ -460,7 +444,7 @@ namespace PELRENIX.STB.Client
                         break;
 
                     case NORMALISED_DEPARTURE_STATE.BOARDING:
-                        long departureTime = (long) flight[(int) AI_IDX.AI_DEPARTURE_BASE_TIME_ABS];
+                        long departureTime = (long) flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
                         if (isFinalCall(departureTime, internalData))
                         {
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("HousekeepFlights() Flight #{0}# going FINAL CALL from BOARDING.", fsObjectId);
@@ -471,12 +455,12 @@ namespace PELRENIX.STB.Client
 
                     case NORMALISED_DEPARTURE_STATE.FINAL_CALL:
 
-                        departureTime = (long) flight[(int) AI_IDX.AI_DEPARTURE_BASE_TIME_ABS];
+                        departureTime = (long) flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
                         // The first branch applies to a GENERIC STB operated flight that has no
                         // flight plan loaded and is past its departure time. It is ordered to
                         // depart, not marked delayed, and the branches that follow are skipped for
                         // it.
-                        if ((internalData.stbOperatedFlight == STB_OPERATED_TYPE.GENERIC) && (!internalData.flightPlanLoaded) && (_simTime.absoluteTime > departureTime))
+                        if ((internalData.stbOperatedFlight == STB_OPERATED_TYPE.WARP_REPLACEMENT) && (!internalData.flightPlanLoaded) && (_simTime.absoluteTime > departureTime))
                         {
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.HousekeepFlights() STB Scheduled flight #{0}# departing now.", fsObjectId);
                             string[] formatVars = FormatFlightMsgVars(flight);
@@ -494,7 +478,7 @@ namespace PELRENIX.STB.Client
                                 throw new StbUserException("Unable to perform Depart Now on STB operated flight due to the following error.  STB operated flights can be disabled by unchecking 'Enforce Approach Separation' and 'Recover Deleted Arrivals' on the Board Control tab in the settings notebook.", sUE);
                             }
                         }
-                        else if ((internalData.scheduleType == SCHEDULE_TYPE.SPOT) && IsDelayed(fsObjectId, departureTime, internalData.fsState))
+                        else if ((internalData.scheduleType == SCHEDULE_TYPE.OTHER) && IsDelayed(fsObjectId, departureTime, internalData.fsState))
                         {
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("STBClient.HousekeepFlights() Flight #{0}# going DELAYED from FINAL CALL.", fsObjectId);
                             internalData.delayedTimeA = _simTime.absoluteTime;
@@ -562,7 +546,7 @@ namespace PELRENIX.STB.Client
                     case NORMALISED_DEPARTURE_STATE.DEPARTED:
                         // The off-reality marker is set only once. After that, a departed flight
                         // is skipped on later signals.
-                        if (!((bool)flight[(int) AI_IDX.OFF_REALITY_MARKER]) && (fsObjectId != UserAircraft.simObjectId))
+                        if (!((bool)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTED_FROM_VIEW]) && (fsObjectId != UserAircraft.simObjectId))
                         {
                             // This uses unsigned subtraction. It assumes departedAtTimeA is not
                             // later than the current sim time.
@@ -570,13 +554,13 @@ namespace PELRENIX.STB.Client
 
                             if (currentAge > _liveSettings.remainsInViewPeriod)
                             {
-                                flight[(int) AI_IDX.OFF_REALITY_MARKER] = true;
+                                flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTED_FROM_VIEW] = true;
                                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("HousekeepFlights: Flight #{0}# departed from view.", fsObjectId);
                             }
                         }
 
                         break;
-                    case NORMALISED_DEPARTURE_STATE.TERMINATED_DEPARTURE:
+                    case NORMALISED_DEPARTURE_STATE.DEPARTED_FROM_REALITY_BUBBLE:
 
                         long removeTime = internalData.terminationTimeA + _liveSettings.removeDeparturesPeriod;
                         if (_simTime.absoluteTime > removeTime)
@@ -588,7 +572,7 @@ namespace PELRENIX.STB.Client
                             continue;
                         }
                         break;
-                    case NORMALISED_DEPARTURE_STATE.MATERIALISED_TERMINATED_DEPARTURE:
+                    case NORMALISED_DEPARTURE_STATE.TERMINATED:
                         long terminationTime = internalData.terminationTimeA + _liveSettings.terminatedFlightPeriod;
                         if (_simTime.absoluteTime > terminationTime)
                         {
@@ -597,7 +581,7 @@ namespace PELRENIX.STB.Client
                             continue;
                         }
                         break;
-                    case NORMALISED_DEPARTURE_STATE.MATERIALISED_SPOT_DEPARTURE_NOT_IN_SERVICE:
+                    case NORMALISED_DEPARTURE_STATE.NOT_IN_SERVICE:
                         // Here terminationTimeA is used directly as the removal deadline, with no
                         // period added to it.
                         if (_simTime.absoluteTime > internalData.terminationTimeA)
@@ -617,7 +601,7 @@ namespace PELRENIX.STB.Client
                     // Baggage claim and diverted flights skip the stuck-aircraft recovery that
                     // follows. Only LANDED flights fall through to it, and every other arrival
                     // state is skipped.
-                    case NORMALISED_ARRIVAL_STATE.ON_SCREEN_BAG_CLAIM:
+                    case NORMALISED_ARRIVAL_STATE.BAGGAGE_RECLAIM:
                         long removeTime = internalData.terminationTimeA + _liveSettings.baggageReclaimPeriod;
                         if (_simTime.absoluteTime > removeTime)
                         {
@@ -627,7 +611,7 @@ namespace PELRENIX.STB.Client
                         }
                         continue;
 
-                    case NORMALISED_ARRIVAL_STATE.DIVERTED:
+                    case NORMALISED_ARRIVAL_STATE.CANCELLED:
                         long terminationTime = internalData.terminationTimeA + _liveSettings.terminatedFlightPeriod;
                         if (_simTime.absoluteTime > terminationTime) // Since this flight is diverted it won't use white tyres.
                         {

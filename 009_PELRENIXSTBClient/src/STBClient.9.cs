@@ -2,26 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
-using System.Data.SQLite;
 using System.Drawing;
 using System.ServiceModel;
-using STBSimConnectInterface;
-using PELRENIX.Simulator.Interfaces;
-using PELRENIX.Simulator.Objects.Airport;
-using PELRENIX.STB.Client.Configuration;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.STB.TrafficSimulator.TrafficWizard;
-using PELRENIX.Simulator.Objects.Aircraft.Configuration;
-using PELRENIX.Simulator.Objects.Airline;
-using PELRENIX.Simulator.ClassExtensions;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.ServiceContract;
-using PELRENIX.STB.Sharing.ExternalSharing;
-using PELRENIX.STB.TrafficSimulator.Services;
-using PELRENIX.STB.Client.Menus;
-using PELRENIX.STB.Client.Contracts;
-using PELRENIX.STB.Utilities.ProviderModel;
-using PELRENIX.STB.Sharing;
+using PELRENIX.STB.Messages;
+using PELRENIX.STB.Utilities;
+using PELRENIX.Simulator.Objects;
+using static PELRENIX.Simulator.Objects.Airport;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Airline;
+using CONFIGURATION_DATA = PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA;
+using static PELRENIX.Simulator.Objects.Flights;
 
 namespace PELRENIX.STB.Client
 {
@@ -307,7 +297,7 @@ namespace PELRENIX.STB.Client
                     // not run the hidden-sort logic again.
                     _ignoreHiddenSort = true;
                     displayDirection = ToListSortDirection(flights.hiddenSortOrder);
-                    flights.grid.Sort(flights.grid.Columns[(int)SORTED_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME], displayDirection);
+                    flights.grid.Sort(flights.grid.Columns[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME], displayDirection);
                     SetSortGlyph(flights, AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME);
                     break;
                 case AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME:
@@ -328,7 +318,7 @@ namespace PELRENIX.STB.Client
                     }
                     _ignoreHiddenSort = true;
                     displayDirection = ToListSortDirection(flights.hiddenSortOrder);
-                    flights.grid.Sort(flights.grid.Columns[(int)SORTED_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME], displayDirection);
+                    flights.grid.Sort(flights.grid.Columns[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME], displayDirection);
                     SetSortGlyph(flights, AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME);
                     break;
                 case AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO:
@@ -348,7 +338,7 @@ namespace PELRENIX.STB.Client
                     }
                     _ignoreHiddenSort = true;
                     displayDirection = ToListSortDirection(flights.hiddenSortOrder);
-                    flights.grid.Sort(flights.grid.Columns[(int)SORTED_COLUMNS.AIRLINE_LOGO], displayDirection);
+                    flights.grid.Sort(flights.grid.Columns[(int)AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO], displayDirection);
                     SetSortGlyph(flights, AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO);
                     break;
             }
@@ -460,7 +450,7 @@ namespace PELRENIX.STB.Client
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("Creating Passenger flight code {0}.", flightCode);
                     return flightCode;
-                case FLIGHT_TYPE.MIL:
+                case FLIGHT_TYPE.MILITARY:
                     flightCode = Language.GetNLSText(Language.STRING_KEYS.FORGE_MIL_FLIGHT_NUMBER);
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("Creating military flight code {0}.", flightCode);
@@ -471,7 +461,7 @@ namespace PELRENIX.STB.Client
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("Creating cargo flight code {0}.", flightCode);
                     return flightCode;
-                case FLIGHT_TYPE.VFR:
+                case FLIGHT_TYPE.GENERAL:
                     flightCode = Language.GetNLSText(Language.STRING_KEYS.FORGE_VFR_FLIGHT_NUMBER);
                     if (TraceLogEx.traceSwitch.TraceVerbose)
                         TraceLogEx.Write("Creating VFR flight code {0}.", flightCode);
@@ -499,7 +489,7 @@ namespace PELRENIX.STB.Client
             _userAircraft.gearsWork = Convert.ToBoolean(aircraftData.gearsWork);
             _userAircraft.sim_FlightPlanDepIcao = aircraftData.departureAirport;
             _userAircraft.sim_FlightPlanArrIcao = aircraftData.arrivalAirport;
-            string fullName = Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
+            string fullName = PELRENIX.Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
             // The airline name is normalised before the overrides are applied, so an override can
             // replace the normalised value.
             aircraftData.atcAirlineName = NormaliseCallSign(aircraftData.atcAirlineName, fullName, aircraftData.aircraftTitle, aircraftData.atcId);
@@ -567,46 +557,46 @@ namespace PELRENIX.STB.Client
         private DataRow CreateNewUserFlightRecord(ref UserAircraft.DESCRIPTION aircraftData, InternalData intData)
         {
             FLIGHT_TYPE flightType = EvaluateUserFlightType();
-            string fullName = Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
+            string fullName = PELRENIX.Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
             CacheManager cacheMan = CacheManager.Instance;
-            string modelOverride = Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
+            string modelOverride = PELRENIX.Simulator.Objects.Aircraft.FormatType(aircraftData.aircraftMake, aircraftData.aircraftModel);
             // The airline data is looked up with the make-and-model string, which is the same
             // value as fullName.
             CONFIGURATION_DATA resultsRow = GetAirlineData(aircraftData.atcAirlineName, modelOverride, aircraftData.atcId);
             DataRow newFlight = _aiDataTable.NewRow();
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT] = aircraftData.arrivalAirport;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT] = aircraftData.departureAirport;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = aircraftData.arrivalAirport;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = aircraftData.departureAirport;
             newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] = aircraftData.atcId;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE_CODE] = flightType;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.OBJECT_ID] = UserAircraft.simObjectId.GetValueOrDefault();
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = flightType;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = UserAircraft.simObjectId.GetValueOrDefault();
             // Upper-case folding is applied to each text column as it is written, so both branches
             // must list the same columns.
             if (_liveSettings.foldToUpperCase)
             {
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = aircraftData.aircraftTitle.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.NORMALISED_ICAO_CODE] = _aircraftDB.OverrideName(fullName).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = _aircraftDB.OverrideName(fullName).ToUpper();
                 // Airport names come from the cache with its second argument set to true; the row
                 // takes the returned description directly, so a null return would throw here.
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_NAME] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_NAME] = cacheMan.airports.Get(aircraftData.departureAirport, true).description.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.GIVEN_AIRLINE_NAME] = aircraftData.atcAirlineName.ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType).ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FS_STATUS] = TranslateFSState("unknown").ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATUS] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.UNKNOWN, flightType).ToUpper();
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATUS] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.UNKNOWN, flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description.ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.departureAirport, true).description.ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = aircraftData.atcAirlineName.ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = PELRENIX.Simulator.Objects.Aircraft.getNlsFlightType(flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("unknown").ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.NO_VALUE, flightType).ToUpper();
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.NO_VALUE, flightType).ToUpper();
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = resultsRow.publicAirlineName.ToUpper();
             }
             else
             {
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = aircraftData.aircraftTitle;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.NORMALISED_ICAO_CODE] = _aircraftDB.OverrideName(fullName);
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_NAME] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_NAME] = cacheMan.airports.Get(aircraftData.departureAirport, true).description;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.GIVEN_AIRLINE_NAME] = aircraftData.atcAirlineName;
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(flightType);
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FS_STATUS] = TranslateFSState("unknown");
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATUS] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.UNKNOWN, flightType);
-                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATUS] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.UNKNOWN, flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = _aircraftDB.OverrideName(fullName);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.arrivalAirport, true).description;
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = cacheMan.airports.Get(aircraftData.departureAirport, true).description;
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = aircraftData.atcAirlineName;
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = PELRENIX.Simulator.Objects.Aircraft.getNlsFlightType(flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("unknown");
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.NO_VALUE, flightType);
+                newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.NO_VALUE, flightType);
                 newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = resultsRow.publicAirlineName;
             }
             // "??:??" is only the visible text; sorting on time uses the absolute column set
@@ -618,13 +608,13 @@ namespace PELRENIX.STB.Client
             newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = long.MaxValue;
             newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = long.MaxValue;
             // 65535 is the largest ushort, so an unknown step count sorts after every real count.
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_STEP_COUNT] = (ushort)65535;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_GATE_STEP_COUNT] = (ushort)65535;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = (ushort)65535;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = (ushort)65535;
             // The flight code uses the user's configured IATA code from application settings, not
             // a code taken from the aircraft data.
             string flightCode = MakeFlightCode(aircraftData.atcAirlineName, flightType, aircraftData.flightNumber, Properties.Settings.Default.User_IataCode);
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_CODE] = flightCode;
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA] = intData;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = flightCode;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = intData;
             // The internal data block is written after it is stored in the row; the row holds the
             // object reference, so these values are still seen through the row.
             intData.fsFlightNumber = aircraftData.flightNumber;
@@ -641,21 +631,21 @@ namespace PELRENIX.STB.Client
         /// </summary>
         private void CopyUserFlight(DataRow oldFlight, DataRow newFlight, InternalData intData)
         {
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_TERMINAL] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_TERMINAL];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_GATE] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_GATE];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ACTUAL_ARRIVAL_GATE] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ACTUAL_ARRIVAL_GATE];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_GATE_THERMO] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_GATE_THERMO];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_GATE] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_GATE];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ACTUAL_DEPARTURE_GATE] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ACTUAL_DEPARTURE_GATE];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_THERMO] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_THERMO];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
             // This replaces the reference set in CreateNewUserFlightRecord with the old row's
             // block, which is normally the same object passed in as intData.
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA]; // Copy the old internal data
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DELAYED] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DELAYED];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DELAYED] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DELAYED];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS]; // Copy the old internal data
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
             newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME];
-            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_STEP_COUNT] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE_STEP_COUNT];
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = oldFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK];
         }
 
         /// <summary>
@@ -665,11 +655,11 @@ namespace PELRENIX.STB.Client
         private void ConfigureUserFlightType(DataRow userFlight, InternalData intData)
         {
             intData.flightType = EvaluateUserFlightType();
-            userFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE_CODE] = intData.flightType;
+            userFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = intData.flightType;
             if (_liveSettings.foldToUpperCase)
-                userFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType).ToUpper();
+                userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = PELRENIX.Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType).ToUpper();
             else
-                userFlight[(int)AI_DATA_TABLE_COLUMNS.FULL_FLIGHT_TYPE] = Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType);
+                userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = PELRENIX.Simulator.Objects.Aircraft.getNlsFlightType(intData.flightType);
         }
     }
 }

@@ -6,14 +6,8 @@ using ExternalSharing;
 using Ut2SqliteInterface;
 
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Schedule;
+using static PELRENIX.Simulator.Objects.Flights;
 
-using PELRENIX.STB.Simulator.Server;
-using PELRENIX.STB.Simulator.Objects.AirspaceObjects;
-using PELRENIX.STB.Simulator.Objects.AirspaceObjects.Common;
-using PELRENIX.STB.Simulator.Objects.BaseObjects;
-using PELRENIX.STB.Simulator.FlightStatus;
 using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Messages;
 
@@ -190,12 +184,12 @@ namespace Ut2Interface
         public FsScaledTime.REPEAT_PERIOD ToRepeatPeriod(string dbName)
         {
             if (dbName.StartsWith("UT2D"))
-                return FsScaledTime.REPEAT_PERIOD.REPEAT_DAILY;
+                return FsScaledTime.REPEAT_PERIOD.ONE_DAY;
 
             if (dbName.StartsWith("UT2W"))
-                return FsScaledTime.REPEAT_PERIOD.REPEAT_WEEKLY;
+                return FsScaledTime.REPEAT_PERIOD.ONE_WEEK;
 
-            return FsScaledTime.REPEAT_PERIOD.UNKNOWN;
+            return FsScaledTime.REPEAT_PERIOD.REPEAT_PERIOD_SIZE;
         }
 
         [Obsolete("MakeIdMap is deprecated, support for UT2 is no longer provided.", true)]
