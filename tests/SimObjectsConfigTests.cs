@@ -28,7 +28,8 @@ namespace Stb.Tests
             planner.AddWayPoint(new FlightPlannerBase.WayPoint { latitude = 52.5, longitude = -1.5 });
 
             string folder = FlightPlanner.GetPath(false);
-            bool folderExisted = Directory.Exists(folder);
+            string documentsFolder = Path.GetDirectoryName(folder);
+            bool folderExisted = Directory.Exists(documentsFolder);
             string path = FlightPlanner.FormatFlightPlanPath(4711);
             Assert.Equal(Path.Combine(folder, "_SuperTrafficBoard.4711.pln"), path);
             planner.CreateXmlPlan(path);
@@ -50,7 +51,7 @@ namespace Stb.Tests
             finally
             {
                 File.Delete(path);
-                if (!folderExisted) Directory.Delete(folder);
+                if (!folderExisted) Directory.Delete(documentsFolder, true);
             }
         }
 

@@ -17,7 +17,9 @@ namespace PELRENIX.Simulator.Objects
         {
             NO_BACKING_STORE = 0,
             COMPILING = 1,
-            UNKNOWN_CACHE = 2
+            UNKNOWN_CACHE = 2,
+            // Sent by the data server when its own airport cache is closed (in use elsewhere).
+            STBDS_IN_USE = 3
         }
 
         #region Instance Accessors
