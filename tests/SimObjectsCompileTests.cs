@@ -15,24 +15,29 @@ namespace Stb.Tests
     [Collection("SimObjects")]
     public class SimObjectsCompileTests
     {
+        /// <summary>Runs a compile with the progress window, as the client does, and gives back what CompilationEnded carried.</summary>
+        private static string Compile()
+        {
+            string ended = null;
+            CompilationManager manager = new CompilationManager(false, false);
+            manager.CompilationEnded += message => ended = message;
+            Assert.True(manager.Compile(null, null));
+            DateTime stop = DateTime.UtcNow.AddMinutes(2);
+            while (ended == null && DateTime.UtcNow < stop)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return ended;
+        }
+
         [Fact]
         public void CompiledSimulatorFolderReadsBackAnAirportWithRunwaysParkingAndPlans()
         {
             using (SimObjectsTestSim sim = new SimObjectsTestSim())
             {
                 sim.WriteSimulator();
-
-                string ended = null;
-                CompilationManager manager = new CompilationManager(false, false);
-                manager.CompilationEnded += message => ended = message;
-                Assert.True(manager.Compile(null, null));
-                DateTime stop = DateTime.UtcNow.AddMinutes(2);
-                while (ended == null && DateTime.UtcNow < stop)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
-                Assert.Equal(CompilationManager.SUCCESS_MESSAGE, ended);
+                Assert.Equal(CompilationManager.SUCCESS_MESSAGE, Compile());
 
                 FileHelper fileHelper = FileHelper.Instance;
                 foreach (string store in new[] { "Airports.bin", "Index.bin", "Parking.bin", "FlightPlans.bin" })
@@ -77,6 +82,22 @@ namespace Stb.Tests
                 {
                     caches.CloseCaches();
                 }
+            }
+        }
+
+        [Fact]
+        public void CompileWithoutTheMakeRunwaysAirportFileEndsWithItsPath()
+        {
+            using (SimObjectsTestSim sim = new SimObjectsTestSim())
+            {
+                sim.WriteSimulator();
+                string airports = Path.Combine(sim.Install, "runways.xml");
+                File.Delete(airports);
+
+                string ended = Compile();
+                Assert.StartsWith("The airports database could not be compiled.", ended);
+                Assert.Contains(airports, ended);
+                Assert.False(File.Exists(FileHelper.Instance.GetStbFamilyAppDataFilePath("Index.bin", FileHelper.StbFamilyAppDataFolders.CommonCompanyApplicationData_CompileReleaseData, true)));
             }
         }
     }

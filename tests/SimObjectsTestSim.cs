@@ -34,10 +34,12 @@ namespace Stb.Tests
         public SimObjectsTestSim()
         {
             UtilitiesTestEnvironment.Init();
-            Root = Path.Combine(UtilitiesTestEnvironment.Root, "sim-" + Guid.NewGuid().ToString("N"));
+            // One folder per run: FileHelper reads the install path from the registry only once.
+            Root = Path.Combine(UtilitiesTestEnvironment.Root, "sim");
             Install = Path.Combine(Root, "P3D") + Path.DirectorySeparatorChar;
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Lockheed Martin\Prepar3D v5"))
                 key.SetValue("SetupPath", Install);
+            Assert.Equal(Install, FileHelper.Instance.GetSimInstallPath());
             // The program runs from its own folder, where the default caches (Data/*.bin) are shipped.
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             DeleteCompiledStores();
@@ -86,7 +88,7 @@ namespace Stb.Tests
 
             // add-ons.cfg (AppData) points at an add-on whose add-on.xml names its scenery.
             string addon = Path.Combine(Root, "Addons", "STB Test Traffic");
-            Write(Path.Combine(FileHelper.Instance.GetSimAppDataFilePath(FileHelper.SIM_APP_DATA_FILES.AddonsConfig)),
+            Write(FileHelper.Instance.GetSimAppDataFilePath(FileHelper.SIM_APP_DATA_FILES.AddonsConfig),
                 "[Package.0]", "PATH=" + addon, "TITLE=STB Test Traffic", "ACTIVE=true", "REQUIRED=false");
             Write(Path.Combine(addon, "Add-on.xml"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>",
