@@ -95,5 +95,15 @@ namespace Stb.Tests
             doc.Load(simConnectXml);
             Assert.Equal(2, doc.SelectNodes("//SimConnect.Comm").Count);
         }
+
+        [Fact]
+        public void MissingSimconnectXmlIsMadeFromTheInstalledSample()
+        {
+            SimConnectServerDeployer deployer = new SimConnectServerDeployer();
+            string errorMsg = null;
+
+            Assert.True(deployer.Deploy(ref errorMsg), errorMsg);
+            Assert.True(new SimConnectServerDeployer().IsDeployed());
+        }
     }
 }

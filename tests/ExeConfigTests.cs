@@ -10,14 +10,14 @@ namespace Stb.Tests
     /// server's exes and exe.config files.
     /// </summary>
     [Collection("SimFolders")]
-    public class ExeConfigTests
+    public class ExeConfigTests : System.IDisposable
     {
         private readonly string _install;
 
         public ExeConfigTests()
         {
             string home = System.Environment.GetEnvironmentVariable("HOME");
-            _install = DeployerTestSupport.FreshFolder(Path.Combine(home, "install"));
+            _install = DeployerTestSupport.FreshFolder(Path.Combine(home, "install-" + System.Guid.NewGuid().ToString("N")));
             string output = DeployerTestSupport.InstallFolder;
             foreach (string file in Directory.GetFiles(output, "*.dll"))
                 File.Copy(file, Path.Combine(_install, Path.GetFileName(file)));
@@ -27,6 +27,11 @@ namespace Stb.Tests
                 File.WriteAllText(Path.Combine(_install, exe), "");
                 File.Copy(Path.Combine(output, "ExeConfigs", exe + ".config"), Path.Combine(_install, exe + ".config"));
             }
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_install, true);
         }
 
         private string RunConfigurator(string arguments)
