@@ -4,11 +4,11 @@ using System.IO;
 using static PELRENIX.STB.Utilities.ExceptionHandler;
 using PELRENIX.STB.Utilities;
 using static PELRENIX.STB.Utilities.FileHelper;
-using static PELRENIX.STB.STB_UAC_Configurator.StbUacConfigurator;
+using static PELRENIX.STB.StandaloneExeConfigurator.StbUacConfigurator;
 
 namespace PELRENIX.STB.Deployer
 {
-	public class StbClientV3toV4SettingsDeployer : wide.DeployableObjects.IDeployableObjects
+	public class StbClientV3toV4SettingsDeployer : IDeployableObjects
 	{
 		string[] _settingsFilePaths;
 		string _v3AppDataPath;
@@ -116,9 +116,9 @@ namespace PELRENIX.STB.Deployer
 		/// rejected at build time.
 		/// </summary>
 		[Obsolete( "Interface method cannot be implemented for this class.", true )]
-		public wide.DeployableObjects.Tristate IsCorrectVersion()
+		public DeployableObjects.Tristate IsCorrectVersion()
 		{
-			return wide.DeployableObjects.Tristate.Unknown;
+			return DeployableObjects.Tristate.Unknown;
 		}
 
 		public bool IsDeployable( ref string errorMsg )
