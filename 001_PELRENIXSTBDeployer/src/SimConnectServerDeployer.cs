@@ -6,7 +6,6 @@ using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Messages;
 using PELRENIX.Simulator.Objects;
 using static PELRENIX.STB.Deployer.DeployableObjects;
-using PELRENIX.Simulator.Objects;
 
 
 namespace PELRENIX.STB.Deployer
