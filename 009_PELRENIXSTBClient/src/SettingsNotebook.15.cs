@@ -759,7 +759,6 @@ namespace PELRENIX.STB.Client
             this.FlybyClosestDistanceFactorCtrl.Name = "FlybyClosestDistanceFactorCtrl";
             this.FlybyClosestDistanceFactorCtrl.Size = new System.Drawing.Size(80, 20);
             this.FlybyClosestDistanceFactorCtrl.TabIndex = 263;
-            this.FlybyClosestDistanceFactorCtrl.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.FlybyClosestDistanceFactorCtrl.ValueChanged += new System.EventHandler(this.FlybyCtrl_ValueChanged);
             // 
             // FlybyGroundAltOffsetLabel
@@ -781,7 +780,6 @@ namespace PELRENIX.STB.Client
             this.FlybyGroundAltOffsetCtrl.Name = "FlybyGroundAltOffsetCtrl";
             this.FlybyGroundAltOffsetCtrl.Size = new System.Drawing.Size(80, 20);
             this.FlybyGroundAltOffsetCtrl.TabIndex = 265;
-            this.FlybyGroundAltOffsetCtrl.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.FlybyGroundAltOffsetCtrl.ValueChanged += new System.EventHandler(this.FlybyCtrl_ValueChanged);
             // 
             // FlybyAirAltOffsetLabel
@@ -803,7 +801,6 @@ namespace PELRENIX.STB.Client
             this.FlybyAirAltOffsetCtrl.Name = "FlybyAirAltOffsetCtrl";
             this.FlybyAirAltOffsetCtrl.Size = new System.Drawing.Size(80, 20);
             this.FlybyAirAltOffsetCtrl.TabIndex = 267;
-            this.FlybyAirAltOffsetCtrl.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.FlybyAirAltOffsetCtrl.ValueChanged += new System.EventHandler(this.FlybyCtrl_ValueChanged);
             // 
             // RestartFSLabel1
