@@ -18,13 +18,15 @@ namespace PELRENIX.STB.Client
 
         /// <summary>
         /// Shows _settings in every control. Events are suppressed meanwhile, so filling the
-        /// controls marks nothing unsaved and flags no reconnect. Text values shown in minutes are
-        /// stored in seconds, the reverse of ValidateAndStoreValues.
+        /// controls marks nothing unsaved and flags no reconnect. SummaryModeButton_CheckedChanged
+        /// flags unsaved values even while events are suppressed, so the flag is put back at the end.
+        /// Text values shown in minutes are stored in seconds, the reverse of ValidateAndStoreValues.
         /// </summary>
         public void ApplySettingsToForm()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> SettingsNotebook.ApplySettingsToForm");
             bool supressEvents = _supressEvents;
+            bool unSavedValues = _settings.unSavedValues;
             _supressEvents = true;
 
             // Data Interpretation
@@ -250,6 +252,7 @@ namespace PELRENIX.STB.Client
             if (ClientConfigFile.Instance.isUt2Supported)
                 SetUt2ControlState();
 
+            _settings.unSavedValues = unSavedValues;
             SetUnSavedValuesVisibility(_settings.unSavedValues);
             _supressEvents = supressEvents;
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< SettingsNotebook.ApplySettingsToForm");
