@@ -220,6 +220,38 @@ namespace Stb.Tests
         }
 
         [Fact]
+        public void TheUserFlightSettingsAreKeptForTheNextOpening()
+        {
+            using (var settings = new UserFlightSettings())
+            {
+                settings.Show();
+                Find<RadioButton>(settings, "CargoChoice").Checked = true;
+                Find<RadioButton>(settings, "FlightTimeChoice").Checked = true;
+                Find<Control>(settings, "FlightTime").Text = "95";
+                Find<Button>(settings, "OKButton").PerformClick();
+                Assert.True(settings.OkPressed);
+            }
+            using (var again = new UserFlightSettings())
+            {
+                Assert.Equal(Aircraft.FLIGHT_TYPE.CARGO, again.GetFlightType());
+                Assert.Equal("95", Find<Control>(again, "FlightTime").Text);
+            }
+        }
+
+        [Fact]
+        public void AFlightTimeThatIsNoWholeNumberOfMinutesKeepsTheUserFlightSettingsOpen()
+        {
+            using (var settings = new UserFlightSettings())
+            {
+                settings.Show();
+                Find<Control>(settings, "FlightTime").Text = "-5";
+                Assert.Equal(1, DeployerTestSupport.AnsweringDialogues(() => Find<Button>(settings, "OKButton").PerformClick()));
+                Assert.False(settings.OkPressed);
+                Assert.True(settings.Visible);
+            }
+        }
+
+        [Fact]
         public void TheWizardSkipsTheConnectionStepForALocalSimulatorAndReportsNotTried()
         {
             var seen = new List<string>();
