@@ -14,15 +14,25 @@ namespace Stb.Tests
     /// optimise and approach-now dialogues, the statistics window and the setup wizard.
     /// </summary>
     [Collection("SimFolders")]
-    public class ClientWindowsTests
+    public class ClientWindowsTests : IDisposable
     {
+        // The windows ask FileHelper for the simulator's install path, which it reads from the
+        // registry once; the test simulator puts it where the other tests expect it.
+        private readonly SimObjectsTestSim _sim;
+
         public ClientWindowsTests()
         {
             DeployerTestSupport.Init();
+            _sim = new SimObjectsTestSim();
             // The notebook reads the client's exe.config (StbExeConfigFile) beside the running program.
             string exe = Path.Combine(Application.StartupPath, "TrafficBoardFrontEnd.exe");
             if (!File.Exists(exe)) File.WriteAllText(exe, "");
             File.Copy(Path.Combine(DeployerTestSupport.InstallFolder, "ExeConfigs", "TrafficBoardFrontEnd.exe.config"), exe + ".config", true);
+        }
+
+        public void Dispose()
+        {
+            _sim.Dispose();
         }
 
         private static SettingsNotebook OpenNotebook(StbSettings settings)
