@@ -350,7 +350,7 @@ namespace StbDataTransport
 
             switch (type)
             {
-                case PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.AIRPORTS:
+                case PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.FACILITY:
                     _broker.IncrementCounter(StbDataServer.COUNTER_TYPES.AIRPORTS);
 
                     // A reply of exactly one byte is a status code, not a serialised object. If a
@@ -367,7 +367,7 @@ namespace StbDataTransport
                         {
                             if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                                 PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject (AirportCache): Airport database is currently compiling.");
-                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILATION_IN_PROGRESS };
+                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILING };
                         }
 
                         if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
@@ -398,7 +398,7 @@ namespace StbDataTransport
                         {
                             if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                                 PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject (ParkingCache): Airport database is currently compiling.");
-                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILATION_IN_PROGRESS };
+                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILING };
                         }
 
                         if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
@@ -412,7 +412,7 @@ namespace StbDataTransport
                         PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject: Parking Object Size {0}", parkingObject.Length);
                     return parkingObject;
 
-                case PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.SCHEDULES:
+                case PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.SCHEDULE:
                     _broker.IncrementCounter(StbDataServer.COUNTER_TYPES.SCHEDULES);
 
                     // The schedule cache uses the same status-byte protocol as the airport and
@@ -425,7 +425,7 @@ namespace StbDataTransport
                         {
                             if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                                 PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject (ScheduleCache): Airport database is currently compiling.");
-                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILATION_IN_PROGRESS };
+                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILING };
                         }
 
                         if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
@@ -445,7 +445,7 @@ namespace StbDataTransport
                     _broker.ShowDialogue(String.Format("GetCacheObjectType: Cache type not recognised {0}.", cacheType));
                     if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                         PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject Cache type not recognised {0}", cacheType.ToString());
-                    return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.INVALID_SERVICE_REQUEST };
+                    return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.UNKNOWN_CACHE };
             }
         }
 

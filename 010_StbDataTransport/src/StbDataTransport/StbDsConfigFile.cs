@@ -33,7 +33,7 @@ namespace StbDataTransport
             // tracing off as well as being reported.
             if (!Boolean.TryParse(value, out variable))
             {
-                Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.ERROR, null);
+                Language.Dialogue(string.Format("Configuration File Keyword '{0}' has an invalid value '{1}' in file '{2}'.", stanza, value, _configPath), Language.MsgSeverity.Error, null);
             }
         }
     }

@@ -35,11 +35,11 @@ namespace StbDataTransport
             if (isTerminating)
             {
                 // _form stays null until SetForm is called.
-                Language.ScrollableDialogue(Language.STRING_KEYS.DIALOGUE_UNHANDLED_TERMINATING, message, Language.MsgSeverity.ERROR, _form);
+                Language.ScrollableDialogue(Language.STRING_KEYS.DIALOGUE_UNHANDLED_TERMINATING, message, Language.MsgSeverity.Error, _form);
             }
             else
             {
-                Language.ScrollableDialogue(Language.STRING_KEYS.DIALOGUE_UNHANDLED_CONTINUING, message, Language.MsgSeverity.ERROR, _form);
+                Language.ScrollableDialogue(Language.STRING_KEYS.DIALOGUE_UNHANDLED_CONTINUING, message, Language.MsgSeverity.Error, _form);
             }
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.WriteWithUnindent("< StbDstExceptionHandler.HandleException");
         }

@@ -242,7 +242,7 @@ namespace Wizard {
 		/// Records that Next closed the form, as opposed to the window being closed.
 		/// </summary>
 		private void NextButton_Click(object sender, EventArgs e) {
-			_lastClick = ButtonClick.NextClicked;
+			_lastClick = ButtonClick.Next;
 			Close();
 		}
 		public bool IsSimConnectChecked() {
@@ -315,25 +315,25 @@ namespace Wizard {
 		private void DbUncompilableIcon_Click(object sender, EventArgs e) {
 			// Database compilation is only unavailable when the installation isn't found, so a
 			// fixed message is enough here.
-			Language.Dialogue("The airport database cannot be compiled because the Prepar3D installation could not be found.", Language.MsgSeverity.INFO, this);
+			Language.Dialogue("The airport database cannot be compiled because the Prepar3D installation could not be found.", Language.MsgSeverity.Info, this);
 		}
 		private void SimConnectServerUndeployableIcon_Click(object sender, EventArgs e) {
-			Language.Dialogue(_simConnectServerUndeployableMsg, Language.MsgSeverity.INFO, this);
+			Language.Dialogue(_simConnectServerUndeployableMsg, Language.MsgSeverity.Info, this);
 		}
 		private void SimContentUndeployableIcon_Click(object sender, EventArgs e) {
-			Language.Dialogue(_simContentUndeployableMsg, Language.MsgSeverity.INFO, this);
+			Language.Dialogue(_simContentUndeployableMsg, Language.MsgSeverity.Info, this);
 		}
 		private void AutoStartUndeployableIcon_Click(object sender, EventArgs e) {
-			Language.Dialogue(_autoStartUndeployableMsg, Language.MsgSeverity.INFO, this);
+			Language.Dialogue(_autoStartUndeployableMsg, Language.MsgSeverity.Info, this);
 		}
 		private void ViewAiUndeployableIcon_Click(object sender, EventArgs e) {
-			Language.Dialogue(_viewAiUndeployableMsg, Language.MsgSeverity.INFO, this);
+			Language.Dialogue(_viewAiUndeployableMsg, Language.MsgSeverity.Info, this);
 		}
 		private void EnhViewAiUndeployableIcon_Click(object sender, EventArgs e) {
-			Language.Dialogue(_enhViewAiUndeployableMsg, Language.MsgSeverity.INFO, this);
+			Language.Dialogue(_enhViewAiUndeployableMsg, Language.MsgSeverity.Info, this);
 		}
 		private void Ut2UndeployableIcon_Click(object sender, EventArgs e) {
-			Language.Dialogue("GHe", Language.MsgSeverity.INFO, this);
+			Language.Dialogue("GHe", Language.MsgSeverity.Info, this);
 		}
 		protected override void Dispose(bool disposing) {
 			if (disposing && (components != null)) {
