@@ -119,7 +119,8 @@ namespace StbDataTransport
             // Unhandled exceptions are reported with this window as owner.
             _exceptionHandler = new StbDsExceptionHandler();
             _exceptionHandler.SetForm(this);
-            _exceptionHandler.Register();
+            Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(_exceptionHandler.OnThreadException);
+            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(_exceptionHandler.OnUnhandledException);
 
             foreach (COUNTER_TYPES counter in Enum.GetValues(typeof(COUNTER_TYPES)))
                 _counters[counter] = 0;

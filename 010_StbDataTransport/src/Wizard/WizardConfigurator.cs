@@ -77,7 +77,7 @@ namespace Wizard {
 		/// in that branch too, so the click handler only ever shows a message that has been set.
 		/// </summary>
 		private void SetSimContentWidgetsState() {
-			CommonSimContentDeployer contentDeployer = new CommonSimContentDeployer(ApplicationType.StbDatabaseServer);
+			CommonSimContentDeployer contentDeployer = new CommonSimContentDeployer(ApplicationType.StbDataServer);
 			string undeployableReason = null;
 			if (contentDeployer.IsDeployable(ref undeployableReason)) {
 				SetCtrlState(CommonSimContentWidget, SimContentUndeployableIcon, true);
@@ -101,7 +101,7 @@ namespace Wizard {
 			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< WizardConfigurator.SetViewAiWidgetsState()");
 		}
 		private void SetAutoStartWidgetState() {
-			StbDsSimContentDeployer contentDeployer = new StbDsSimContentDeployer(ApplicationType.StbDatabaseServer);
+			StbDsSimContentDeployer contentDeployer = new StbDsSimContentDeployer(ApplicationType.StbDataServer);
 			string undeployableReason = null;
 			if (contentDeployer.IsDeployable(ref undeployableReason)) {
 				SetCtrlState(AutoStartWidget, AutoStartUndeployableIcon, true);

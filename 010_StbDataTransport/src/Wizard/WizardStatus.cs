@@ -155,7 +155,7 @@ namespace Wizard
                 success &= DeployUt2(_configPanel.GetStbPc());
 
             if (_configPanel.IsCommonSimContentChecked())
-                success &= DeployCommonSimContent(ApplicationType.StbDatabaseServer);
+                success &= DeployCommonSimContent(ApplicationType.StbDataServer);
 
             if (_configPanel.IsAutostartChecked())
                 success &= DeployAutoStart();
@@ -221,7 +221,7 @@ namespace Wizard
             _deployment.SetState(AutoStartStateIcon, AutoStartStateLabel, Deployment.State.InProgress);
             Refresh();
 
-            IDeployableObjects deployer = new StbDsSimContentDeployer(ApplicationType.StbDatabaseServer);
+            IDeployableObjects deployer = new StbDsSimContentDeployer(ApplicationType.StbDataServer);
             string whyNot = null;
             if (deployer.IsDeployed())
                 deployer.Remove();

@@ -1,0 +1,142 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using PELRENIX.Simulator.Objects;
+using StbDataTransport;
+using Xunit;
+
+namespace Stb.Tests
+{
+    /// <summary>
+    /// Hosts the data server's service (StbDataService) on a free loopback port with the binding
+    /// of StbDataServer.exe.config, and talks to it over real net.tcp connections.
+    /// </summary>
+    public sealed class DataServerHost : IDisposable
+    {
+        public readonly int Port;
+        private readonly ServiceHost _host;
+
+        public DataServerHost()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            _host = new ServiceHost(typeof(StbDataService));
+            _host.AddServiceEndpoint(typeof(StbDataTransport.IStbAirportData), MakeBinding(), Address("AirportService"));
+            _host.AddServiceEndpoint(typeof(StbDataTransport.IStbUt2Data), MakeBinding(), Address("Ut2Service"));
+            _host.Open();
+        }
+
+        public static NetTcpBinding MakeBinding()
+        {
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
+            binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.MaxBufferSize = int.MaxValue;
+            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+            binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+            return binding;
+        }
+
+        public string Address(string service)
+        {
+            return string.Format("net.tcp://127.0.0.1:{0}/stbdata/{1}", Port, service);
+        }
+
+        /// <summary>The client the 004 remote caches use.</summary>
+        public StbAirportDataClient AirportClient()
+        {
+            return new StbAirportDataClient(MakeBinding(), new EndpointAddress(Address("AirportService")));
+        }
+
+        public StbDataTransport.IStbUt2Data Ut2Channel()
+        {
+            return new ChannelFactory<StbDataTransport.IStbUt2Data>(MakeBinding(), new EndpointAddress(Address("Ut2Service"))).CreateChannel();
+        }
+
+        public void Dispose()
+        {
+            _host.Close();
+        }
+    }
+
+    [Collection("DataServer")]
+    public class DataServerServiceTests : IClassFixture<DataServerHost>
+    {
+        private readonly DataServerHost _server;
+
+        public DataServerServiceTests(DataServerHost server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void VersionIsTheDataServersLevel()
+        {
+            string version = _server.Ut2Channel().GetStbDsVersion();
+            Assert.Equal(typeof(StbDataService).Assembly.GetName().Version.ToString(), version);
+        }
+
+        [Fact]
+        public void ClosedCachesAnswerWithOneByteStatusCodes()
+        {
+            CacheManager.Instance.CloseCaches();
+            StbAirportDataClient client = _server.AirportClient();
+
+            Assert.Equal(new byte[] { (byte)CacheManager.LOAD_FAILURES.STBDS_IN_USE }, client.GetAirportIndex());
+            Assert.Equal(new[] { "STBDS_IN_USE" }, client.GetAllFlightPlanSources());
+            // No store and no compile: a single zero byte for each cache.
+            Assert.Equal(new byte[1], client.GetCacheObject((byte)CacheManager.CACHE_TYPE.FACILITY, 0, 10));
+            Assert.Equal(new byte[1], client.GetCacheObject((byte)CacheManager.CACHE_TYPE.SCHEDULE, 0, 10));
+            Assert.Equal(new byte[1], client.GetCacheObject((byte)CacheManager.CACHE_TYPE.PARKING, 0, 10));
+            client.Close();
+        }
+
+        [Fact]
+        public void UnknownCacheTypeIsAnInvalidRequest()
+        {
+            StbAirportDataClient client = _server.AirportClient();
+            Assert.Equal(new byte[] { (byte)CacheManager.LOAD_FAILURES.UNKNOWN_CACHE }, client.GetCacheObject(7, 0, 10));
+            client.Close();
+        }
+
+        [Fact]
+        public void CreatedAiIdIsHandedOutOnce()
+        {
+            UiBroker.Instance.AddCreatedAiData(3000000123, 77);
+            StbDataTransport.IStbUt2Data channel = _server.Ut2Channel();
+
+            Assert.Equal(77u, channel.GetStbDsCreatedAiId(3000000123));
+            Assert.Equal(0u, channel.GetStbDsCreatedAiId(3000000123));
+        }
+
+        [Fact]
+        public void AiRequestsAreAcceptedWithoutAWindow()
+        {
+            StbDataTransport.IStbUt2Data channel = _server.Ut2Channel();
+            FlightPlannerBase plan = new FlightPlannerBase("EGLL", "EGCC", null, "FL250", 0.5);
+
+            Assert.True(channel.ViewAI(42));
+            Assert.True(channel.CreateAndLoadAiFlightPlan(42, "EGLL", "EGCC", 25000));
+            Assert.True(channel.CreateAirbourneAi(3000000124, "Boeing 737-800", "G-ABCD", 123, plan));
+            // Nothing was created, so there is no id to collect.
+            Assert.Equal(0u, channel.GetStbDsCreatedAiId(3000000124));
+        }
+
+        [Fact]
+        public void CameraStateAndDeployAnswerWithAReason()
+        {
+            StbDataTransport.IStbUt2Data channel = _server.Ut2Channel();
+            string error = null;
+
+            bool deployed = channel.IsViewAiCameraDeployed();
+            bool result = channel.DeployViewAiCamera(ref error);
+
+            Assert.False(deployed);
+            Assert.False(result);
+            Assert.False(string.IsNullOrEmpty(error));
+        }
+    }
+}
