@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using PELRENIX.Simulator.Objects;
+using PELRENIX.STB.Utilities;
+using Xunit;
+
+namespace Stb.Tests
+{
+    /// <summary>
+    /// Runs the client's remote caches (004 Remote* agents over StbAirportDataClient) in an
+    /// application domain of their own, whose config names the data server on 127.0.0.1 the way
+    /// TrafficBoardFrontEnd.exe.config does.
+    /// </summary>
+    public class RemoteCacheProbe : MarshalByRefObject
+    {
+        public string[] Read(string icao, int parkingOffset, int parkingLength, int planOffset, int planLength)
+        {
+            CacheManager cacheManager = CacheManager.Instance;
+            cacheManager.OpenCaches(true);
+            try
+            {
+                Airport airport = cacheManager.airports.Get(icao, false);
+
+                FlightPlanSourcePathCache sources = new FlightPlanSourcePathCache();
+                sources.Load((RemoteAirportCache)cacheManager.airports);
+
+                Cache.BACKING_STORE_INDEX parkingIndex = new Cache.BACKING_STORE_INDEX(parkingOffset, parkingLength);
+                Cache.BACKING_STORE_INDEX planIndex = new Cache.BACKING_STORE_INDEX(planOffset, planLength);
+                string parking = (string)FileHelper.Deserialise(cacheManager.parking.GetSerialisedObject(ref parkingIndex));
+                string plan = (string)FileHelper.Deserialise(cacheManager.flightPlans.GetSerialisedObject(ref planIndex));
+
+                return new[] { airport.description, string.Join("|", sources.GetAllFlightPlanSources()), parking, plan };
+            }
+            finally
+            {
+                cacheManager.CloseCaches();
+            }
+        }
+    }
+
+    [Collection("DataServer")]
+    public class DataServerRemoteCacheTests : IClassFixture<DataServerHost>
+    {
+        private const string ClientConfig =
+@"<?xml version=""1.0"" encoding=""utf-8""?>
+<configuration>
+  <system.serviceModel>
+    <bindings>
+      <netTcpBinding>
+        <binding name=""StbDataBinding"" maxReceivedMessageSize=""2147483647"" maxBufferSize=""2147483647"">
+          <readerQuotas maxArrayLength=""2147483647"" maxStringContentLength=""2147483647"" />
+          <security mode=""None"" />
+        </binding>
+      </netTcpBinding>
+    </bindings>
+    <client>
+      <endpoint name=""AirportService"" address=""{0}"" binding=""netTcpBinding"" bindingConfiguration=""StbDataBinding"" contract=""IStbAirportData"" />
+    </client>
+  </system.serviceModel>
+</configuration>";
+
+        private readonly DataServerHost _server;
+
+        public DataServerRemoteCacheTests(DataServerHost server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void RemoteCachesReadTheDataServersAirportDatabase()
+        {
+            // The compiled database as the program ships it: the Database folder beside the
+            // program, read when no compiled copy exists in the shared application data folder.
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database");
+            Directory.CreateDirectory(folder);
+            string[] files = { "Airports.bin", "Index.bin", "Parking.bin", "FlightPlans.bin", };
+            try
+            {
+                BackingStoreAndIndexAgent airports = new BackingStoreAndIndexAgent(Path.Combine(folder, files[0]), Path.Combine(folder, files[1]), null, null);
+                airports.OpenForWriting(1);
+                airports.WriteToBackingStore("EGLL", new Airport("EGLL", "London Heathrow", 0));
+                airports.CloseForWriting();
+
+                BackingStoreAgent parkingStore = new BackingStoreAgent(Path.Combine(folder, files[2]));
+                parkingStore.OpenForWriting();
+                parkingStore.WriteToBackingStore("padding");
+                Cache.BACKING_STORE_INDEX parking = parkingStore.WriteToBackingStore("GATE 1");
+                parkingStore.CloseForWriting();
+
+                BackingStoreAgent planStore = new BackingStoreAgent(Path.Combine(folder, files[3]));
+                planStore.OpenForWriting();
+                Cache.BACKING_STORE_INDEX plan = planStore.WriteToBackingStore("BAW123 EGLL-EGCC");
+                planStore.CloseForWriting();
+
+                FlightPlanSourcePathCache sources = new FlightPlanSourcePathCache();
+                sources.Add(@"C:\Sim\Scenery\World\Scenery\traffic.bgl");
+                sources.Save();
+
+                CacheManager.Instance.OpenCaches(false);
+
+                string config = Path.GetTempFileName();
+                File.WriteAllText(config, string.Format(ClientConfig, _server.Address("AirportService")));
+                AppDomainSetup setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config };
+                AppDomain client = AppDomain.CreateDomain("STB client", null, setup);
+                try
+                {
+                    RemoteCacheProbe probe = (RemoteCacheProbe)client.CreateInstanceAndUnwrap(typeof(RemoteCacheProbe).Assembly.FullName, typeof(RemoteCacheProbe).FullName);
+                    string[] read = probe.Read("EGLL", parking.Offset, parking.Length, plan.Offset, plan.Length);
+
+                    Assert.Equal(new[] { "London Heathrow", @"C:\Sim\Scenery\World\Scenery\traffic.bgl", "GATE 1", "BAW123 EGLL-EGCC" }, read);
+                }
+                finally
+                {
+                    AppDomain.Unload(client);
+                    File.Delete(config);
+                }
+            }
+            finally
+            {
+                CacheManager.Instance.CloseCaches();
+                FlightPlanSourcePathCache.Delete();
+                foreach (string file in files)
+                    File.Delete(Path.Combine(folder, file));
+            }
+        }
+    }
+}
