@@ -24,9 +24,12 @@ namespace Stb.Tests
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
+            // As StbDataServer.exe.config names them: contracts by configuration name, one
+            // binding for both endpoints on the one port.
+            NetTcpBinding binding = MakeBinding();
             _host = new ServiceHost(typeof(StbDataService));
-            _host.AddServiceEndpoint(typeof(StbDataTransport.IStbAirportData), MakeBinding(), Address("AirportService"));
-            _host.AddServiceEndpoint(typeof(StbDataTransport.IStbUt2Data), MakeBinding(), Address("Ut2Service"));
+            _host.AddServiceEndpoint("StbDataTransport.IStbAirportData", binding, Address("AirportService"));
+            _host.AddServiceEndpoint("StbDataTransport.IStbUt2Data", binding, Address("Ut2Service"));
             _host.Open();
         }
 

@@ -44,7 +44,13 @@ namespace StbDataTransport
 
         public ServiceManager()
         {
-
+            // Both endpoints share one port. Mono's net.tcp transport opens one listener per
+            // binding instance, so endpoints on the first one's port are given its binding (the
+            // config names one binding configuration for both).
+            System.ServiceModel.Description.ServiceEndpointCollection endpoints = _stbDsHost.Description.Endpoints;
+            foreach (System.ServiceModel.Description.ServiceEndpoint endpoint in endpoints)
+                if (endpoint.Address.Uri.Port == endpoints[0].Address.Uri.Port)
+                    endpoint.Binding = endpoints[0].Binding;
         }
 
         public void Start()

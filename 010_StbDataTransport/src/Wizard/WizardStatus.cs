@@ -75,6 +75,8 @@ namespace Wizard
             _airportDatabaseStateIcon = AirportDatabaseStateIcon;
             _airportDatabaseStateLabel = AirportDatabaseStateLabel;
 
+            // As on the configuration panel, UT2 is shown only where it is supported.
+            Ut2Label.Visible = StbDataTransport.StbDsConfigFile.Instance.isUt2Supported;
             SimConnectLabel.Text = string.Format(SimConnectLabel.Text, FlightSimulator.GetSimulatorName());
             AutoStartLabel.Text = string.Format(AutoStartLabel.Text, FlightSimulator.GetSimulatorName());
 
