@@ -69,33 +69,8 @@ namespace Stb.Tests
         [Fact]
         public void RemoteCachesReadTheDataServersAirportDatabase()
         {
-            // The compiled database as the program ships it: the Database folder beside the
-            // program, read when no compiled copy exists in the shared application data folder.
-            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database");
-            Directory.CreateDirectory(folder);
-            string[] files = { "Airports.bin", "Index.bin", "Parking.bin", "FlightPlans.bin", };
-            try
+            using (DataServerDatabase database = new DataServerDatabase())
             {
-                BackingStoreAndIndexAgent airports = new BackingStoreAndIndexAgent(Path.Combine(folder, files[0]), Path.Combine(folder, files[1]), null, null);
-                airports.OpenForWriting(1);
-                airports.WriteToBackingStore("EGLL", new Airport("EGLL", "London Heathrow", 0));
-                airports.CloseForWriting();
-
-                BackingStoreAgent parkingStore = new BackingStoreAgent(Path.Combine(folder, files[2]));
-                parkingStore.OpenForWriting();
-                parkingStore.WriteToBackingStore("padding");
-                Cache.BACKING_STORE_INDEX parking = parkingStore.WriteToBackingStore("GATE 1");
-                parkingStore.CloseForWriting();
-
-                BackingStoreAgent planStore = new BackingStoreAgent(Path.Combine(folder, files[3]));
-                planStore.OpenForWriting();
-                Cache.BACKING_STORE_INDEX plan = planStore.WriteToBackingStore("BAW123 EGLL-EGCC");
-                planStore.CloseForWriting();
-
-                FlightPlanSourcePathCache sources = new FlightPlanSourcePathCache();
-                sources.Add(@"C:\Sim\Scenery\World\Scenery\traffic.bgl");
-                sources.Save();
-
                 CacheManager.Instance.OpenCaches(false);
 
                 string config = Path.GetTempFileName();
@@ -105,7 +80,7 @@ namespace Stb.Tests
                 try
                 {
                     RemoteCacheProbe probe = (RemoteCacheProbe)client.CreateInstanceAndUnwrap(typeof(RemoteCacheProbe).Assembly.FullName, typeof(RemoteCacheProbe).FullName);
-                    string[] read = probe.Read("EGLL", parking.Offset, parking.Length, plan.Offset, plan.Length);
+                    string[] read = probe.Read("EGLL", database.Parking.Offset, database.Parking.Length, database.Plan.Offset, database.Plan.Length);
 
                     Assert.Equal(new[] { "London Heathrow", @"C:\Sim\Scenery\World\Scenery\traffic.bgl", "GATE 1", "BAW123 EGLL-EGCC" }, read);
                 }
@@ -114,13 +89,6 @@ namespace Stb.Tests
                     AppDomain.Unload(client);
                     File.Delete(config);
                 }
-            }
-            finally
-            {
-                CacheManager.Instance.CloseCaches();
-                FlightPlanSourcePathCache.Delete();
-                foreach (string file in files)
-                    File.Delete(Path.Combine(folder, file));
             }
         }
     }

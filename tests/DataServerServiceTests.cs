@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -62,6 +63,51 @@ namespace Stb.Tests
         public void Dispose()
         {
             _host.Close();
+        }
+    }
+
+    /// <summary>
+    /// A compiled airport database as the program ships it: the Database folder beside the
+    /// program, read when no compiled copy exists in the shared application data folder.
+    /// </summary>
+    public sealed class DataServerDatabase : IDisposable
+    {
+        private static readonly string[] Files = { "Airports.bin", "Index.bin", "Parking.bin", "FlightPlans.bin" };
+        private readonly string _folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database");
+        public readonly Cache.BACKING_STORE_INDEX Parking;
+        public readonly Cache.BACKING_STORE_INDEX Plan;
+
+        public DataServerDatabase()
+        {
+            Directory.CreateDirectory(_folder);
+            BackingStoreAndIndexAgent airports = new BackingStoreAndIndexAgent(Path.Combine(_folder, Files[0]), Path.Combine(_folder, Files[1]), null, null);
+            airports.OpenForWriting(2);
+            airports.WriteToBackingStore("EGLL", new Airport("EGLL", "London Heathrow", "51.4775", "-0.461389", "83"));
+            airports.WriteToBackingStore("EGCC", new Airport("EGCC", "Manchester", "53.353744", "-2.27495", "257"));
+            airports.CloseForWriting();
+
+            BackingStoreAgent parkingStore = new BackingStoreAgent(Path.Combine(_folder, Files[2]));
+            parkingStore.OpenForWriting();
+            parkingStore.WriteToBackingStore("padding");
+            Parking = parkingStore.WriteToBackingStore("GATE 1");
+            parkingStore.CloseForWriting();
+
+            BackingStoreAgent planStore = new BackingStoreAgent(Path.Combine(_folder, Files[3]));
+            planStore.OpenForWriting();
+            Plan = planStore.WriteToBackingStore("BAW123 EGLL-EGCC");
+            planStore.CloseForWriting();
+
+            FlightPlanSourcePathCache sources = new FlightPlanSourcePathCache();
+            sources.Add(@"C:\Sim\Scenery\World\Scenery\traffic.bgl");
+            sources.Save();
+        }
+
+        public void Dispose()
+        {
+            CacheManager.Instance.CloseCaches();
+            FlightPlanSourcePathCache.Delete();
+            foreach (string file in Files)
+                File.Delete(Path.Combine(_folder, file));
         }
     }
 
