@@ -6,7 +6,6 @@ using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Messages;
 using PELRENIX.Simulator.Objects;
 using static PELRENIX.STB.Deployer.DeployableObjects;
-using PELRENIX.Simulator.Objects;
 
 
 namespace PELRENIX.STB.Deployer
@@ -190,7 +189,7 @@ namespace PELRENIX.STB.Deployer
 
             // Any load failure, including corrupt XML, is reported as not deployed and the error
             // text is discarded.
-            string errorMsg;
+            string errorMsg = null;
             if (Load(ref errorMsg))
                 return ContainsGlobal();
             else

@@ -86,13 +86,13 @@ namespace PELRENIX.STB.ExeConfigurator
             // the endpoint fields still point at whatever was read.
             if ( !_sqliteEndpoint.Contract.EndsWith("IStbUt2Data") )
             {
-                Language.Dialogue("Error in IStbUt2Data Contract", Language.MsgSeverity.Error);
+                Language.Dialogue("Error in IStbUt2Data Contract", Language.MsgSeverity.Error, null);
                 _valid = false;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< StbDsExeConfigFile.Load: Error in IStbUt2Data contract");
             }
             else if ( !_airportEndpoint.Contract.EndsWith("IStbAirportData") )
             {
-                Language.Dialogue("Error in IStbAirportData Contract", Language.MsgSeverity.Error);
+                Language.Dialogue("Error in IStbAirportData Contract", Language.MsgSeverity.Error, null);
                 _valid = false;
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< StbDsExeConfigFile.Load: Error in IStbAirportData contract");
             }
@@ -117,6 +117,9 @@ namespace PELRENIX.STB.ExeConfigurator
 				if( TraceLogEx.traceSwitch.TraceVerbose ) TraceLogEx.Write("StbExeConfigFile.Save STB Data Server sqlite and airport URIs:{0}\n{1}", sqlDataServerURI, airportDataServerURI);
 			}
 
+			// Mono drops a section that was read but left unchanged when it saves the modified ones, so
+			// the values read are written back to mark every section read as changed.
+			_sqliteEndpoint.Address = _sqliteEndpoint.Address;
 			try
 			{
 				_config.Save();
