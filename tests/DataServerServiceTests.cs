@@ -28,10 +28,25 @@ namespace Stb.Tests
             // As StbDataServer.exe.config names them: contracts by configuration name, one
             // binding for both endpoints on the one port.
             NetTcpBinding binding = MakeBinding();
-            _host = new ServiceHost(typeof(StbDataService));
+            _host = new EndpointsFromCodeHost();
             _host.AddServiceEndpoint("StbDataTransport.IStbAirportData", binding, Address("AirportService"));
             _host.AddServiceEndpoint("StbDataTransport.IStbUt2Data", binding, Address("Ut2Service"));
             _host.Open();
+        }
+
+        /// <summary>
+        /// The test assembly's own config may name the service too; only the endpoints added here
+        /// are opened.
+        /// </summary>
+        private sealed class EndpointsFromCodeHost : ServiceHost
+        {
+            public EndpointsFromCodeHost() : base(typeof(StbDataService))
+            {
+            }
+
+            protected override void ApplyConfiguration()
+            {
+            }
         }
 
         public static NetTcpBinding MakeBinding()
