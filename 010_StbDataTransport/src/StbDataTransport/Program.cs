@@ -360,7 +360,7 @@ namespace StbDataTransport
                     _broker.IncrementCounter(StbDataServer.COUNTER_TYPES.AIRPORTS);
 
                     // A reply of exactly one byte is a status code, not a serialised object. If a
-                    // compilation is running, the client gets the COMPILATION_IN_PROGRESS code so
+                    // compilation is running, the client gets the COMPILING code so
                     // it can retry later. Otherwise it gets a single default-valued byte meaning
                     // the store is unavailable.
                     if (cacheManager.airports == null || !cacheManager.airports.isOpen())
@@ -447,7 +447,7 @@ namespace StbDataTransport
 
                 default:
                     // An unknown cache type is shown to the user and traced. The client still
-                    // receives a one-byte INVALID_SERVICE_REQUEST code instead of a fault.
+                    // receives a one-byte UNKNOWN_CACHE code instead of a fault.
                     _broker.ShowDialogue(String.Format("GetCacheObjectType: Cache type not recognised {0}.", cacheType));
                     if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                         PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject Cache type not recognised {0}", cacheType.ToString());

@@ -156,6 +156,17 @@ namespace StbDataTransport
 
             StartService();
 
+            // Started with the simulator, STB-DS keeps out of the way on the taskbar.
+            try
+            {
+                if (new PELRENIX.STB.ExeConfigurator.StbDsExeConfigFile().AutoMinimize)
+                    WindowState = FormWindowState.Minimized;
+            }
+            catch (InvalidOperationException ex)
+            {
+                if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbDataServer_Load: {0}", ex.Message);
+            }
+
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< StbDataServer_Load");
         }
 
@@ -292,6 +303,9 @@ namespace StbDataTransport
         private void HandleAirportCompilationEnded(string msg)
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write(">< StbDataServer.HandleAirportCompilationEnded() msg:{0}", msg);
+            // As in the client, anything but "OK" is shown as the error.
+            if (msg != null && msg != CompilationManager.SUCCESS_MESSAGE)
+                Language.Dialogue(msg, Language.MsgSeverity.Error, this);
             OpenCaches();
         }
 
