@@ -104,7 +104,7 @@ namespace PELRENIX.STB.SimConnectWrapper
          {
             Language.Dialogue (
                "A connection to Prepar3D failed due to a 'Version Mismatch'.  This usually occurs when trying to connect to a version of Prepar3D older than V4.2.  The STB client only supports Prepare3D V4.2 and later.",
-               Language.MsgSeverity.DlgError,
+               Language.MsgSeverity.Error,
                this);
          }
          if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -177,15 +177,15 @@ namespace PELRENIX.STB.SimConnectWrapper
       {
          switch (keystroke)
          {
-            case STBClient.RESERVED_KEY_EVENTS.OBSERVER_TOGGLE:
+            case STBClient.RESERVED_KEY_EVENTS.P3DCAM_TOGGLE_SIDE:
                if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write ("SimConnectWrapper.IsSimKeyPressForAiViewEx: Received AiViewEx Toggle Side Keystroke.");
                RequestObserverPositionSwitch ();
                return true;
-            case STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_IN:
+            case STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_IN:
                if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write ("SimConnectWrapper.IsSimKeyPressForAiViewEx: Received StbObserver Zoom In Keystroke.");
                RequestObserverZoomIn ();
                return true;
-            case STBClient.RESERVED_KEY_EVENTS.OBSERVER_ZOOM_OUT:
+            case STBClient.RESERVED_KEY_EVENTS.P3DCAM_ZOOM_OUT:
                if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write ("SimConnectWrapper.IsSimKeyPressForAiViewEx: Received StbObserver Zoom Out keystroke.");
                RequestObserverZoomOut ();
                return true;
@@ -210,7 +210,7 @@ namespace PELRENIX.STB.SimConnectWrapper
       {
          // Zoom out and zoom in differ only in the request ID. The handler of the returned
          // observer data applies the field-of-view change.
-         StbObserver.RequestActiveObserverData (StbSimConnect.DATA_REQUESTS.OBSERVER_DEC_SCREEN_FOV, _simconnect);
+         StbObserver.RequestActiveObserverData (StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ZOOM_OUT, _simconnect);
       }
 
       /// <summary>
@@ -218,7 +218,7 @@ namespace PELRENIX.STB.SimConnectWrapper
       /// </summary>
       protected override void RequestObserverZoomIn ()
       {
-         StbObserver.RequestActiveObserverData (StbSimConnect.DATA_REQUESTS.OBSERVER_INC_SCREEN_FOV, _simconnect);
+         StbObserver.RequestActiveObserverData (StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ZOOM_IN, _simconnect);
       }
 
       /// <summary>
@@ -261,19 +261,19 @@ namespace PELRENIX.STB.SimConnectWrapper
          {
             // The group is switched off before its events are removed, so a key pressed during
             // removal is not delivered.
-            _simconnect.SetInputGroupState (GROUP.OBSERVERSYSTEMEVENTS, 0);
+            _simconnect.SetInputGroupState (GROUP.KEY_FORWARDING, 0);
             // The observer keys are read from the live settings field, while the other four keys
             // below come from the settings passed in. Empty or blank entries are skipped because
             // they were never mapped.
-            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsToggleSideKey)) _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, _liveSettings.stbObsToggleSideKey);
-            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsZoomInKey)) _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, _liveSettings.stbObsZoomInKey);
-            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsZoomOutKey)) _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, _liveSettings.stbObsZoomOutKey);
+            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsToggleSideKey)) _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, _liveSettings.stbObsToggleSideKey);
+            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsZoomInKey)) _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, _liveSettings.stbObsZoomInKey);
+            if (!string.IsNullOrWhiteSpace (_liveSettings.stbObsZoomOutKey)) _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, _liveSettings.stbObsZoomOutKey);
             // Null and empty keys are skipped. A whitespace-only key is still passed to
             // RemoveInputEvent.
-            if (liveSettings.fsArrivalsKey != null && liveSettings.fsArrivalsKey != "") _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, liveSettings.fsArrivalsKey);
-            if (liveSettings.fsDeparturesKey != null && liveSettings.fsDeparturesKey != "") _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, liveSettings.fsDeparturesKey);
-            if (liveSettings.fsNextKey != null && liveSettings.fsNextKey != "") _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, liveSettings.fsNextKey);
-            if (liveSettings.fsPreviousKey != null && liveSettings.fsPreviousKey != "") _simconnect.RemoveInputEvent (GROUP.OBSERVERSYSTEMEVENTS, liveSettings.fsPreviousKey);
+            if (liveSettings.fsArrivalsKey != null && liveSettings.fsArrivalsKey != "") _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, liveSettings.fsArrivalsKey);
+            if (liveSettings.fsDeparturesKey != null && liveSettings.fsDeparturesKey != "") _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, liveSettings.fsDeparturesKey);
+            if (liveSettings.fsNextKey != null && liveSettings.fsNextKey != "") _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, liveSettings.fsNextKey);
+            if (liveSettings.fsPreviousKey != null && liveSettings.fsPreviousKey != "") _simconnect.RemoveInputEvent (GROUP.KEY_FORWARDING, liveSettings.fsPreviousKey);
          }
       }
 
@@ -321,7 +321,7 @@ namespace PELRENIX.STB.SimConnectWrapper
 
                   // STB Client defined Delete processing (performs for all Plugin Procs and Traffic setting changes)
                   if ((recEvent.eObjType == SIMCONNECT_SIMOBJECT_TYPE.AIRCRAFT || recEvent.eObjType == SIMCONNECT_SIMOBJECT_TYPE.HELICOPTER))
-                     base.ProcessAIMovementDeletion (recEvent.dwData, OBJECT_DELETE_REQUESTOR.PLUGIN);
+                     base.ProcessAIMovementDeletion (recEvent.dwData, OBJECT_DELETE_REQUESTOR.FLIGHT_SIMULATOR);
                }
                break;
             default:

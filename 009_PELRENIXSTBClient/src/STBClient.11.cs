@@ -1,10 +1,7 @@
-using PELRENIX.STB.Client.Wizard;
-using PELRENIX.STB.Configuration;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.Utilities.FlightIdRange;
-using PELRENIX.STB.Utilities.FsTime;
-using PELRENIX.STB.Utilities.OperatingState;
+using static PELRENIX.STB.Utilities.FlightIdRange;
+using static PELRENIX.STB.Utilities.FsTime;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -17,15 +14,12 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Airline;
-using PELRENIX.STB.Deployable;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Airline;
+using CONFIGURATION_DATA = PELRENIX.Simulator.Objects.Airline.CONFIGURATION_DATA;
 
 using Timer = System.Threading.Timer;
-using PELRENIX.STB.External.Data;
-using PELRENIX.STB.UAC.Configurator;
-using PELRENIX.STB.Utilities.ExeConfigurator;
 
 
 namespace PELRENIX.STB.Client
@@ -94,7 +88,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+                InternalData internalData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 if (internalData.scheduleId == 0)
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -154,7 +148,7 @@ namespace PELRENIX.STB.Client
             {
                 // A visibility of -1 only silences the trace for UT2 flights without a schedule;
                 // it does not change what is removed.
-                int visibility = (int)flight[(int)AI_DATA_TABLE_COLUMNS.CAMERA_VISIBILITY];
+                int visibility = (int)flight[(int)AI_DATA_TABLE_COLUMNS.UT2_DB_ID];
                 
                 schedId = intData.scheduleId;
                 if (visibility != -1 && schedId == 0 && TraceLogEx.traceSwitch.TraceVerbose)
@@ -179,7 +173,7 @@ namespace PELRENIX.STB.Client
 
             // _notInService is decremented once for each UNMATCHED_GROUND_MOVEMENT row removed
             // here.
-            if (intData.scheduleType == SCHEDULE_TYPE.UNMATCHED_GROUND_MOVEMENT)
+            if (intData.scheduleType == SCHEDULE_TYPE.OTHER)
                 _notInService--;
 
             switch (schedId)
@@ -226,7 +220,7 @@ namespace PELRENIX.STB.Client
             }
 
             flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = newFsObjectId;
-            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             if (intData.scheduleId == 0)
             {
@@ -371,19 +365,19 @@ namespace PELRENIX.STB.Client
                 return "Unknown";
 
             StringBuilder builder = new StringBuilder();
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.CALLSIGN]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME]);
             builder.Append(" ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER]);
             builder.Append(" (");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE]);
             builder.Append(") ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO]);
             builder.Append(" ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_NAME]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION]);
             builder.Append(" to ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO]);
             builder.Append(" ");
-            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_NAME]);
+            builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION]);
             builder.Append(" (Simulator Object ID #");
             builder.Append(flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID]);
             builder.Append("#)");
@@ -491,12 +485,12 @@ namespace PELRENIX.STB.Client
 
             foreach(DataRow flight in flights) 
             {
-                InternalData fiData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+                InternalData fiData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
                 // Only aircraft on rollout at the same airport and runway, and nearer by arrival
                 // distance, are compared. The gap is measured from the arriving aircraft's
                 // reported position to the last stored coordinates of the other aircraft.
-                if (fiData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.ROLLOUT) && 
+                if (fiData.normalisedArrivalState.Equals(NORMALISED_ARRIVAL_STATE.LANDED) && 
                     flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO].Equals(arrivalAirportICAO) &&
                     flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY].Equals(arrivalRunway) &&
                     (uint)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] != arrivingObjectID &&
@@ -531,13 +525,13 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write("> WarpToParking: Object #{0}# is warped to the gate due to {1}", fsObjectId, reason);
 
-            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             // Only BGL flights are guarded against a second warp. For other schedule types a
             // repeat call runs through again.
             if (intData.scheduleType == SCHEDULE_TYPE.BGL && intData.deletedByFlightControl)
             {
-                Language.Dialogue(String.Format("Error: Aircraft {0} has already been moved to arrival stand.", fsObjectId), Language.MsgSeverity.CRITICAL, this);
+                Language.Dialogue(String.Format("Error: Aircraft {0} has already been moved to arrival stand.", fsObjectId), Language.MsgSeverity.Error, this);
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write("< WarpToParking already requested.");
                 return;
@@ -548,21 +542,21 @@ namespace PELRENIX.STB.Client
             intData.deletedByFlightControl = true;
             
             String callsign = null;
-            if (flight[(int)AI_DATA_TABLE_COLUMNS.CALLSIGN] != DBNull.Value)
-                callsign = (String)flight[(int)AI_DATA_TABLE_COLUMNS.CALLSIGN];
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] != DBNull.Value)
+                callsign = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
             String aircraftType = null;
-            if (flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT] != DBNull.Value)
-                aircraftType = (String)flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT];
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] != DBNull.Value)
+                aircraftType = (String)flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE];
             String flightNumber = null;
-            if (flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER] != DBNull.Value)
-                flightNumber = (String)flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER];
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] != DBNull.Value)
+                flightNumber = (String)flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER];
             
             String arrivalAirport = null, arrivalAirportName = null;
             if (flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] != DBNull.Value)
             {
                 arrivalAirport = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
                 // The name is read only when the ICAO code is present; otherwise both stay null.
-                arrivalAirportName = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_NAME];
+                arrivalAirportName = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION];
             }
 
             // The order of these insertions must match the placeholders of every WARP_TO_PARKING
@@ -661,7 +655,7 @@ namespace PELRENIX.STB.Client
         {
             // Find flight 
             DataRow flight = _aiDataTable.Rows.Find(fsObjectId);
-            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             // Assumed scheduled flights. 
             // Only update if TB has not already retrieved the flight number
@@ -671,8 +665,8 @@ namespace PELRENIX.STB.Client
             {
                 // The displayed number is rebuilt around the airline's IATA code, so the AIRLINE
                 // column must hold a string.
-                String newFlightNumber = MakeFlightCode((string)flight[(int)AI_DATA_TABLE_COLUMNS.AIRLINE], intData.flightType, flightNumber);
-                flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_NUMBER] = (Object)newFlightNumber;
+                String newFlightNumber = MakeFlightCode((string)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME], intData.flightType, flightNumber);
+                flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = (Object)newFlightNumber;
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write("FSFlightNumber: SPOT flight number TB:{0}, Sim:{1}, Object:#{2}#", intData.fsFlightNumber, flightNumber, fsObjectId);
                 intData.fsFlightNumber = flightNumber;

@@ -8,18 +8,12 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Data;
 
-using Ini = PELRENIX.STB.Utilities.Ini;
-using CommandLine = PELRENIX.STB.Utilities.CommandLine;
 using PELRENIX.STB.Messages;
 using Language = PELRENIX.STB.Messages.Language;
 using PELRENIX.STB.Utilities;
-using PELRENIX.Simulator.Decisions;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.PreFlight;
+using static PELRENIX.Simulator.Objects.Aircraft;
 using PELRENIX.STB.Simulator.Names;
-using GlobalData = PELRENIX.STB.Client.Data.GlobalData;
-using PELRENIX.STB.DeployableObjects;
 
 namespace PELRENIX.STB.Client
 {
@@ -42,7 +36,7 @@ namespace PELRENIX.STB.Client
 			{
 				// Retrieve the current activeSimRunway value from the DB
 				string currentActiveSimRunway = null;
-				object currentActiveSimRunwayRaw = aiRecord[(int)AI_DATA_TABLE_COLUMNS.ACTIVE_SIM_RUNWAY];
+				object currentActiveSimRunwayRaw = aiRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY];
 				// A DBNull cell is treated as null. Any non-null runway therefore counts as a
 				// change on the first report for a flight.
 				if (currentActiveSimRunwayRaw != System.DBNull.Value) 
@@ -65,11 +59,11 @@ namespace PELRENIX.STB.Client
 						}
 						
 						// Update the cache   
-						aiRecord[(int)AI_DATA_TABLE_COLUMNS.ACTIVE_SIM_RUNWAY] = runway;
+						aiRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY] = runway;
 
 						// This is a direct cast, so the INTERNAL_DATA column must hold a
 						// Flights.InternalData for every listed flight.
-						PELRENIX.Simulator.Objects.Flights.InternalData internalData = (PELRENIX.Simulator.Objects.Flights.InternalData)aiRecord[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+						PELRENIX.Simulator.Objects.Flights.InternalData internalData = (PELRENIX.Simulator.Objects.Flights.InternalData)aiRecord[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 						// Update the model of the object...
 						internalData.departureRunway = GetDepartureRunwayObject(aiRecord, runway);
 					}
@@ -81,7 +75,7 @@ namespace PELRENIX.STB.Client
 		private Runway GetDepartureRunwayObject(DataRow theFlight, string runway)
 		{
 			// The departure runway is resolved against the flight's ORIGIN airport.
-			string origin = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ORIGIN];
+			string origin = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 			Airport aiObjectAirport = _cacheManager.airports.Get(origin, false);
 			Runway rw = aiObjectAirport.GetRunway(runway);
 
@@ -93,7 +87,7 @@ namespace PELRENIX.STB.Client
 		{
 			// The arrival runway is resolved against the flight's DESTINATION airport, despite the
 			// local variable's name.
-			string origin = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DESTINATION];
+			string origin = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 			Airport aiObjectAirport = _cacheManager.airports.Get(origin, false);
 			Runway rw = aiObjectAirport.GetRunway(runway);
 
@@ -148,7 +142,7 @@ namespace PELRENIX.STB.Client
 			string stateDescription = TranslateDepartureState(newValue, internalData.flightType);                        
 			movement[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = stateDescription;
 			
-			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Update Object #{0}#: Column {1} Value {2}", movement[(int)AI_DATA_TABLE_COLUMNS.OBJECT_ID], AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION, stateDescription);
+			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Update Object #{0}#: Column {1} Value {2}", movement[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID], AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION, stateDescription);
         
 		} 
 
@@ -165,7 +159,7 @@ namespace PELRENIX.STB.Client
 			// Display the textual description
 			string stateDescription = TranslateArrivalState(newValue, internalData.flightType);                        
 			movement[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = stateDescription;	
-			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Update Object #{0}#: Column {1} Value {2}", movement[(int)AI_DATA_TABLE_COLUMNS.OBJECT_ID], AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION, stateDescription);
+			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Update Object #{0}#: Column {1} Value {2}", movement[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID], AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION, stateDescription);
 		} 
 		#endregion
 	
@@ -478,11 +472,11 @@ namespace PELRENIX.STB.Client
 					parameters[0] = FlightSimulator.GetSimulatorName();
 					
 					Language.Dialogue(Language.STRING_KEYS.SWITCH_TO_AI_CAM_FAILURE, parameters,
-						Language.MsgSeverity.CONFIG_ERROR, this);
+						Language.MsgSeverity.Error, this);
 					break;
 
 				case ViewAiCmdStatus.UserAircraft:
-					Language.Dialogue(string.Format("Cannot switch main display to an AI view (using Camera {0}) when the user aircraft is selected.", camera), Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(string.Format("Cannot switch main display to an AI view (using Camera {0}) when the user aircraft is selected.", camera), Language.MsgSeverity.Error, this);
 					break;
 
 				default:
@@ -505,52 +499,52 @@ namespace PELRENIX.STB.Client
 		/// </summary>
 		private void SwitchToAiCam_Forward(object sender, EventArgs e)
 		{
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_FORWARD);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_FRWD);
 		}
 			
 		private void SwitchToAiCam_Rear(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_REAR);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_REAR);
 		}
 
 		private void SwitchToAiCam_TopDown(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_TOP_DOWN);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TOP);
 
 		}
         
 		private void SwitchToAiCam_Nose(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_NOSE);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_NOSE);
 
 		}
         
 		private void SwitchToAiCam_Tail(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_TAIL);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_TAIL);
 		}
         
 		private void SwitchToAiCam_LeftWindow(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_LEFT_WINDOW);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_WIN);
 
 		}
         
 		private void SwitchToAiCam_RightWindow(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_RIGHT_WINDOW);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_WIN);
 
 		}
         
 		private void SwitchToAiCam_LeftBody(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_LEFT_BODY);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_LEFT_BODY);
 
 		}
         
 		private void SwitchToAiCam_RightBody(object sender, EventArgs e)		
 		{		
-			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_CAMERA_RIGHT_BODY);
+			SwitchToAiCam(StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_AI_RIGHT_BODY);
 		}
 
 		#endregion
@@ -580,11 +574,11 @@ namespace PELRENIX.STB.Client
 				case ViewAiCmdStatus.NotInSimulator:
 					Language.Dialogue(
                         string.Format("Cannot change the main display to the {0} AI observer as the selected flight is not present as an AI object in the simulator.", observerDescription),
-                        Language.MsgSeverity.CONFIG_ERROR, this);
+                        Language.MsgSeverity.Error, this);
 					return false;
 
 				case ViewAiCmdStatus.UserAircraft:
-					Language.Dialogue(string.Format("Cannot change the main display to the {0} AI observer when the user aircraft is selected.", observerDescription), Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(string.Format("Cannot change the main display to the {0} AI observer when the user aircraft is selected.", observerDescription), Language.MsgSeverity.Error, this);
 					return false;
 			}
 			return true;
@@ -607,7 +601,7 @@ namespace PELRENIX.STB.Client
 			if (aiRecord == null)
 			{
 				string message = string.Format("Cannot change the main display to the Airport AI Observer as the selected flight ({0}) is no longer listed in STB.", FormatFlightDescription(aiRecord));
-				Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+				Language.Dialogue(message, Language.MsgSeverity.Error, this);
 				if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateAirportObserver() " + message);
 			}
 			else if (!IsObserverActivateable(targetObjectId, "Airport Center"))
@@ -617,13 +611,13 @@ namespace PELRENIX.STB.Client
 			}
 			else
 			{
-				object userLatitudeValue = aiRecord[(int)AI_DATA_TABLE_COLUMNS.USER_AIRCRAFT_LATITUDE];
+				object userLatitudeValue = aiRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE];
 				double userLatitude;
-				// A missing user latitude or longitude is treated as 0.
+				// A missing arrival or departure distance is treated as 0; the nearer airport is observed.
 				if (userLatitudeValue == DBNull.Value) userLatitude = 0;
 				else userLatitude = (double)userLatitudeValue;
 
-				object userLongitudeValue = aiRecord[(int)AI_DATA_TABLE_COLUMNS.USER_AIRCRAFT_LONGITUDE];
+				object userLongitudeValue = aiRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE];
 				double userLongitude;
 				if (userLongitudeValue == DBNull.Value) userLongitude = 0;
 				else userLongitude = (double)userLongitudeValue;
@@ -631,11 +625,11 @@ namespace PELRENIX.STB.Client
 				string airportCode;
 				if(userLatitude <= userLongitude)
 				{
-					airportCode = (string)aiRecord[(int)AI_DATA_TABLE_COLUMNS.DESTINATION];
+					airportCode = (string)aiRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 				}
 				else
 				{                
-					airportCode = (string)aiRecord[(int)AI_DATA_TABLE_COLUMNS.ORIGIN];
+					airportCode = (string)aiRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 				}
 
 				// The observer is placed at the chosen airport's position, raised 400 above its
@@ -667,20 +661,20 @@ namespace PELRENIX.STB.Client
 		private AirportBean GetCurrentAirportAndRunway(DataRow theFlight)
 		{
 			// Does not work well in go arounds
-		    object currentArrRunwayRaw = theFlight[(int) AI_DATA_TABLE_COLUMNS.ALLOCATED_ARRIVAL_RUNWAY];
+		    object currentArrRunwayRaw = theFlight[(int) AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY];
             // The runway held in ACTIVE_SIM_RUNWAY is used as the departure runway.
-            object currentDepRunwayRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.ACTIVE_SIM_RUNWAY];
+            object currentDepRunwayRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY];
 
 		    // The arrival runway is checked first, so it wins when both runways are set. Null is
 		    // returned only when neither is set.
 		    if (currentArrRunwayRaw != DBNull.Value) //assume arrival runway
             {
-                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DESTINATION],
+                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO],
                                             (string) currentArrRunwayRaw );
             }
             else if (currentDepRunwayRaw != DBNull.Value) //assume departure runway
             {
-                return new AirportBean((string) theFlight[(int) AI_DATA_TABLE_COLUMNS.ORIGIN],
+                return new AirportBean((string) theFlight[(int) AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO],
                                             (string) currentDepRunwayRaw);
             }
             else return null;
@@ -696,19 +690,19 @@ namespace PELRENIX.STB.Client
         /// <returns>An AirportBean containing Airport ICAO string and parking.</returns>
         private AirportBean GetCurrentAirportAndParking(DataRow theFlight)
         {
-            object currentArrParkingRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.ALLOCATED_ARRIVAL_PARKING];
-            object currentDepParkingRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.ALLOCATED_DEPARTURE_PARKING];
+            object currentArrParkingRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            object currentDepParkingRaw = theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
 
             // The arrival parking is checked first, so it wins when both are set. Null is returned
             // only when neither is set.
             if (currentArrParkingRaw != DBNull.Value) //assume arrival parking
             {
-                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DESTINATION],
+                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO],
                                             (string)currentArrParkingRaw);
             }
             else if (currentDepParkingRaw != DBNull.Value) //assume departure parking
             {
-                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ORIGIN],
+                return new AirportBean((string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO],
                                             (string)currentDepParkingRaw);
             }
             else return null;
@@ -728,7 +722,7 @@ namespace PELRENIX.STB.Client
 			if (aiRecord == null)
 			{
 				string message = string.Format("Cannot change the main display to the Runway AI Observer as the selected flight ({0}) is no longer listed in STB.", FormatFlightDescription(aiRecord));
-				Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+				Language.Dialogue(message, Language.MsgSeverity.Error, this);
 				if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateRunwayObserver() " + message);
 			}
 			else if (!IsObserverActivateable(targetObjectId, "Runway"))
@@ -745,7 +739,7 @@ namespace PELRENIX.STB.Client
                 if (currentAirportRunway == null)
 				{
 					string message = string.Format("Cannot change the main display to the Runway AI Observer as the selected flight ({0}) does not have a runway allocated.", FormatFlightDescription(aiRecord));
-					Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(message, Language.MsgSeverity.Error, this);
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateRunwayObserver()");
 					return;
 				}
@@ -758,7 +752,7 @@ namespace PELRENIX.STB.Client
 				if (targetAirport == null)
 				{
 					string message = string.Format("Cannot change the main display to the Runway AI Observer for the selected flight ({0}) as STB does not have a definition for airport {1}.  Please recompile the STB airports database.", FormatFlightDescription(aiRecord), currentAirportRunway.getAirportIcao());
-					Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(message, Language.MsgSeverity.Error, this);
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateRunwayObserver()");
 					return;
 				}
@@ -770,7 +764,7 @@ namespace PELRENIX.STB.Client
 				if (targetRunway == null)
 				{
 					string message = string.Format("Cannot change the main display to the Runway AI Observer for the selected flight ({0}) as STB does not have a definition for runway {1} at airport {2}.  Please recompile the STB airports database.", FormatFlightDescription(aiRecord), currentAirportRunway.getOtherData(), targetAirport.ToDescriptiveString());
-					Language.Dialogue(message, Language.MsgSeverity.CONFIG_ERROR, this);
+					Language.Dialogue(message, Language.MsgSeverity.Error, this);
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateRunwayObserver()");
 					return;
 				}
@@ -800,7 +794,7 @@ namespace PELRENIX.STB.Client
 				if (distance1 > distance2)
 				{
 					ConfigureObserverTracking(
-						StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_RUNWAY, 
+						StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONRUNWAY, 
 						targetObjectId,
 						coordinates1.latitude, 
 						coordinates1.longitude,
@@ -810,7 +804,7 @@ namespace PELRENIX.STB.Client
 				else
 				{
 					ConfigureObserverTracking(
-						StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_RUNWAY, 
+						StbSimConnect.DATA_REQUESTS.VIEW_AI_EX_OBSERVER_ONRUNWAY, 
 						targetObjectId,
 						coordinates2.latitude, 
 						coordinates2.longitude,

@@ -4,15 +4,11 @@ using System.Data;
 using System.Drawing.Printing;
 using System.ServiceModel;
 using System.Windows.Forms;
-using Ut2SqliteBuilder;
 using PELRENIX.STB.Messages;
+using static PELRENIX.STB.Messages.Language;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Utilities.GlobalInstances;
-using GarroFen.Simulator.ExternalSharing;
-using GarroFen.Simulator.STB;
-using Wizard.Forms.SetupWizard;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
 using DateTime = System.DateTime;
 
 
@@ -33,14 +29,14 @@ namespace PELRENIX.STB.Client
             // ConfigureFollowAiMenu disables the item for the same condition.
             if (_crashDetectionEnabled)
             {
-                Language.Dialogue(Language.STRING_KEYS.CRASH_DETECTION_ON, MsgSeverity.Information, this);
+                Language.Dialogue(Language.STRING_KEYS.CRASH_DETECTION_ON, MsgSeverity.Info, this);
                 return;
             }
             else if (_userAircraft.fsState.onGround == 0 && _rtbMode != RETURN_TO_BASE.FROM_FOLLOW_AI)
             {
                 // An airborne user aircraft may only switch targets when a follow is already
                 // running. Starting a new follow needs the aircraft on the ground.
-                Language.Dialogue(Language.STRING_KEYS.AC_OFF_GROUND_FOLLOW_IN_ACTIVE, MsgSeverity.Information, this);
+                Language.Dialogue(Language.STRING_KEYS.AC_OFF_GROUND_FOLLOW_IN_ACTIVE, MsgSeverity.Info, this);
                 return;
             }
 
@@ -50,16 +46,16 @@ namespace PELRENIX.STB.Client
             DataRow flightToFollow = _aiDataTable.Rows.Find(aiSimID);
             if (aiSimID >= 2999999999u || flightToFollow == null)
             {
-                Language.Dialogue(Language.STRING_KEYS.INVALID_LINE, MsgSeverity.Information, this);
+                Language.Dialogue(Language.STRING_KEYS.INVALID_LINE, MsgSeverity.Info, this);
                 return;
             }
 
-            var internalData = (InternalData)flightToFollow[(int)VIEW_COLUMN_INDEX.INTERNAL_DATA];
+            var internalData = (InternalData)flightToFollow[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             // A flight that is not BGL-scheduled can only be followed when the live setting allows
             // shadow, follow and chase for non-BGL flights.
             if (internalData.scheduleType != SCHEDULE_TYPE.BGL && !_liveSettings.isShadowFollowChaseEnabledForNonBGL) 
             {
-                Language.Dialogue(NON_BGL_FOLLOW_AI_MSG, MsgSeverity.Information, this);
+                Language.Dialogue(NON_BGL_FOLLOW_AI_MSG, MsgSeverity.Info, this);
                 return;
             }
 
@@ -354,7 +350,7 @@ namespace PELRENIX.STB.Client
             case DeleteAiCmdStatus.UserAircraft:
                 Language.Dialogue(
                     "The user aircraft cannot be removed using the Delete AI command.", 
-                    MsgSeverity.Information,
+                    MsgSeverity.Info,
                     this);
                 break;
 
@@ -362,14 +358,14 @@ namespace PELRENIX.STB.Client
                 Language.Dialogue(
                     "The selected flight cannot be deleted because the simulator is in Pause State and the STB Simulator" +
                     " Plugin is not in use.", 
-                    MsgSeverity.Information,
+                    MsgSeverity.Info,
                     this);
                 break;
 
             case DeleteAiCmdStatus.FlightMissing:
                 Language.Dialogue(
                     Language.STRING_KEYS.INVALID_LINE, 
-                    MsgSeverity.Information,
+                    MsgSeverity.Info,
                     this);
                 break;
 
@@ -379,7 +375,7 @@ namespace PELRENIX.STB.Client
                 DataRow aircraft = _aiDataTable.Rows.Find(_selectedObjectID);
                 if (_selectedObjectID <= 2999999999u)
                 {
-                    var internalData = (InternalData)aircraft[(int)VIEW_COLUMN_INDEX.INTERNAL_DATA];
+                    var internalData = (InternalData)aircraft[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                     // The row is flagged as deleted by the user before the request goes out, so
                     // that later processing of the row can see the request came from the user.
                     internalData.deletedByUser = true;

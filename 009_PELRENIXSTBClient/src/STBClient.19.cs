@@ -7,22 +7,14 @@ using System.Windows.Forms;
 
 using PELRENIX.Simulator;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.FlightSchedule;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.FlightSchedule;
 
-using PELRENIX.STB.Client.Confirmation;
-using PELRENIX.STB.Client.Controls;
-using PELRENIX.STB.Client.Delayed;
-using PELRENIX.STB.Client.Fault;
-using PELRENIX.STB.Client.View;
-using PELRENIX.STB.Client.Wizard;
 
-using PELRENIX.STB.External;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Simulator;
 using PELRENIX.STB.Simulator.Names;
-using PELRENIX.STB.Simulator.Navigation;
 
 using PELRENIX.STB.Utilities;
 
@@ -71,12 +63,12 @@ namespace PELRENIX.STB.Client
 
             if (_viewObjectID == fsObjectId)
             {
-                DisplayBoxMessage(Language.GetNLSText(Language.STRING_KEYS.STB_MESSAGE_AI_FLIGHT_DELETED, _simLocalTimeHHMM, (string)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEP_CAL_REG], (string)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.FLIGHT], FlightSimulator.GetSimulatorName()));
+                DisplayBoxMessage(Language.GetNLSText(Language.STRING_KEYS.STB_MESSAGE_AI_FLIGHT_DELETED, _simLocalTimeHHMM, (string)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ATC_ID], (string)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER], FlightSimulator.GetSimulatorName()));
             }
 
             // The InternalData column is cast without a null check, so every board row must carry
             // an InternalData instance.
-            intData = (InternalData)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            intData = (InternalData)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ProcessAIMovementDeletion(): {0}", BuildDeleteMsg(aiFlight));
 
@@ -91,12 +83,11 @@ namespace PELRENIX.STB.Client
                 // types change only the overall AI counter.
                 switch (intData.stbOperatedFlight)
                 {
-                    case STB_OPERATED_TYPE.OPTIMISED_TRAFFIC:
+                    case STB_OPERATED_TYPE.WARP_REPLACEMENT:
                         _stbWarpAircraft--;
                         break;
 
-                    case STB_OPERATED_TYPE.CHARTERED_WARP:
-                    case STB_OPERATED_TYPE.PURCHASED_WARP:
+                    case STB_OPERATED_TYPE.APPROACH_NOW:
                         _stbNowAircraft--;
                         break;
                 }                
@@ -157,9 +148,9 @@ namespace PELRENIX.STB.Client
                         // In detail mode the arrival stays on the board as offline, unless it is
                         // an incomplete flight. In summary mode, or for an incomplete flight, the
                         // row is removed.
-                        if (_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY && intData.scheduleType != SCHEDULE_TYPE.INCOMPLETE_FLIGHT)
+                        if (_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY && intData.scheduleType != SCHEDULE_TYPE.NO_VALUE)
                         {
-                            SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVAL, NORMALISED_ARRIVAL_STATE.OFFLINE, Language.STRING_KEYS.STB_DEFAULTED_OFFLINE);
+                            SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.STB_DEFAULTED_OFFLINE);
                             // staay on the board for detail mode only
 
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ProcessAIMovementDeletion: STB Approach Control detail mode.  Arrival now baggage reclaim.");
@@ -192,7 +183,7 @@ namespace PELRENIX.STB.Client
                         // runs, but the row is removed straight away.
                         if (_liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY)
                         {
-                            SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVAL, NORMALISED_ARRIVAL_STATE.OFFLINE, Language.STRING_KEYS.STB_DEFAULTED_OFFLINE);
+                            SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE, Language.STRING_KEYS.STB_DEFAULTED_OFFLINE);
                             WarpToParking(aiFlight, fsObjectId, WARP_TO_PARKING_REASON.TAXI_IN_DEADLOCK);
                             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ProcessAIMovementDeletion: Detail mode, recover taxi in kill.  Arrival baggage claim");
                             return;
@@ -248,7 +239,7 @@ namespace PELRENIX.STB.Client
 
             // An offline arrival that replaced a terminated flight also drops that flight's
             // terminated entry, so no stale data is left keyed by the old id.
-            if (intData.normalisedArrivalState == NORMALISED_ARRIVAL_STATE.OFFLINE && _terminatedArrivals.ContainsKey(intData.replaces))
+            if (intData.normalisedArrivalState == NORMALISED_ARRIVAL_STATE.NOT_IN_SERVICE && _terminatedArrivals.ContainsKey(intData.replaces))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ProcessAIMovementDeletion: Removing terminated arrival data for #{0}#", intData.replaces);
                 _terminatedArrivals.Remove(intData.replaces);
@@ -306,13 +297,13 @@ namespace PELRENIX.STB.Client
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ResetableToPrediction: Cannot reset deleted Not In Servce flight #{0}# to a prediction as it does not have a schedule id.", fsObjectId);
                     return false;
 
-                case SCHEDULE_TYPE.INCOMPLETE_FLIGHT:
+                case SCHEDULE_TYPE.NO_VALUE:
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ResetableToPrediction: Cannot reset deleted incomplete flight #{0}# to a prediction as it does not have a schedule id.", fsObjectId);
                     return false;
             }
 
-            string departureAirport = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTING_APT_ICAO];
-            string arrivalAirport = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVING_APT_ICAO];
+            string departureAirport = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+            string arrivalAirport = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 
             // With the "_ALL" selection this always fails unless an airport code is literally
             // "_ALL", so no reset happens in that case.
@@ -342,7 +333,7 @@ namespace PELRENIX.STB.Client
             // selected airport must have both times in the future.
             if (departureAirport == _selectedAirportCode)
             {
-                long departureTime = (long)aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEP_ABSOLUTE_SCHEDULED_TIME];
+                long departureTime = (long)aiFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
                 if (departureTime < _simTime.absoluteTime)
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ResetableToPrediction: Cannot reset deleted departure flight #{0}# to a prediction as it occurs in the past.", fsObjectId);
@@ -352,7 +343,7 @@ namespace PELRENIX.STB.Client
 
             if (arrivalAirport == _selectedAirportCode)
             {
-                long arrivalTime = (long)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARR_ABSOLUTE_SCHEDULED_TIME];
+                long arrivalTime = (long)aiFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
                 if (arrivalTime < _simTime.absoluteTime)
                 {
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< ResetableToPrediction: Cannot reset deleted arrival flight #{0}# to a prediction as it occurs in the past.", fsObjectId);
@@ -393,20 +384,14 @@ namespace PELRENIX.STB.Client
             aiFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = internalData.scheduleId;
 
             internalData.fsState = "Scheduled";
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.AI_STATUS] = TranslateFSState("Scheduled");
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARR_OPERATIONAL_STATE] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.SCHEDULED, internalData.flightType);
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEP_OPERATIONAL_STATE] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.SCHEDULED, internalData.flightType);
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DESTINATION_DIST] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ORIGIN_DIST] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARR_PARKINGGATE] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.OBSERVED_DEP] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEP_RUNWAY] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARR_RUNWAY] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.OBSERVED_ARR] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.PUSHBACK_SLEW_COUNTER] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.POST_FLIGHT_SLEW_COUNTER] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.REMARKS] = System.DBNull.Value;
-            aiFlight[(int)AI_DATA_TABLE_COLUMNS.TIME_STATE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("Scheduled");
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(NORMALISED_ARRIVAL_STATE.SCHEDULED, internalData.flightType);
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(NORMALISED_DEPARTURE_STATE.SCHEDULED, internalData.flightType);
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
 
             internalData.arrivalParking = null;
             internalData.arrivalRunway = null;
@@ -449,27 +434,27 @@ namespace PELRENIX.STB.Client
         {
             StringBuilder stb = new StringBuilder(256);
             stb.Append("Aircraft:");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.FSTYPE_DESC]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE]);
             stb.Append(", ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEP_CAL_REG]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ATC_ID]);
             stb.Append(", Flight:");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.AIRLINE]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME]);
             stb.Append(", ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.FLIGHT]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER]);
             stb.Append(", Route: ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEP_ICAO]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO]);
             stb.Append(" ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEPARTING_APT_ICAO]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO]);
             stb.Append(" -> ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARR_ICAO]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO]);
             stb.Append(" ");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVING_APT_ICAO]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO]);
             stb.Append(", Distance (origin):");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ORIGIN_DIST]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE]);
             stb.Append(", Distance (destination):");
-            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.DESTINATION_DIST]);
+            stb.Append(aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE]);
             stb.Append(", Distance (user):");
-            InternalData data = (InternalData)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_DATA];
+            InternalData data = (InternalData)aiFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             stb.Append(PELRENIX.Simulator.Objects.Coordinates.CalculateDistance(_userAircraft.vector.latitude, _userAircraft.vector.longitude, data.coordinates.latitude, data.coordinates.longitude));
             stb.Append(", Internal Data:");
             stb.Append(data);

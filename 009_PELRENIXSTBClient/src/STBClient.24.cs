@@ -9,34 +9,15 @@ using System.Text;
 using System.Windows.Forms;
 
 using PELRENIX.STB.Client.Properties;
-using PELRENIX.FSConnectivity;
-using PELRENIX.FSConnectivity.Common;
 using PELRENIX.FSRadio;
-using PELRENIX.STB.DataStore;
-using PELRENIX.STB.Configuration;
-using PELRENIX.STB.Exchange;
-using PELRENIX.STB.ExchangeTypes;
-using PELRENIX.STB.FsObjects;
 using PELRENIX.STB.Messages;
-using PELRENIX.STB.Sim;
 using PELRENIX.STB.Utilities;
 using PELRENIX.STB.Wizard;
-using PELRENIX.STBService;
-using PELRENIX.Simulator.Objects.Airport;
-using PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Airport;
+using static PELRENIX.Simulator.Objects.Aircraft;
 using PELRENIX.STB;
-using PELRENIX.Simulator.Objects.World;
-using PELRENIX.Simulator.Objects.Environment;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Generic;
-using PELRENIX.Simulator.Objects.ATC;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.STB.Configuration.DataAccess;
-using PELRENIX.STB.Configuration.DataAccess.ConfigurationModel;
-using PELRENIX.STB.Configuration.DataAccess.Xml;
-using PELRENIX.STB.Utilities.ArrivalDelayDetection;
-using PELRENIX.STB.Utilities.TrasportInterface;
-using PELRENIX.STB.Ut2.Uut2Interface;
 using Ut2Interface;
 
 namespace PELRENIX.STB.Client
@@ -67,7 +48,7 @@ namespace PELRENIX.STB.Client
             // it.
             if (aiFlightDetails == null)
             {   // not found
-                Language.Dialogue("ListenAI: Requested Flight not found!", Language.MsgSeverity.WARNING_MSG, this);
+                Language.Dialogue("ListenAI: Requested Flight not found!", Language.MsgSeverity.Warning, this);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< Listen AI");
                 return;
@@ -221,11 +202,11 @@ namespace PELRENIX.STB.Client
             {
                 case ViewAiCmdStatus.NotInSimulator:
                     Language.Dialogue("The selected flight cannot be viewed as it does not exists as an AI aircraft in the simulator."
-                       , Language.MsgSeverity.WARNING_MSG, this);
+                       , Language.MsgSeverity.Warning, this);
                     break;
 
                 case ViewAiCmdStatus.UserAircraft:
-                    Language.Dialogue("The user aircraft cannot be selected for the View AI command.", Language.MsgSeverity.WARNING_MSG, this);
+                    Language.Dialogue("The user aircraft cannot be selected for the View AI command.", Language.MsgSeverity.Warning, this);
                     break;
 
                 default:
@@ -234,7 +215,7 @@ namespace PELRENIX.STB.Client
                     DataRow aiFlightDetails = _aiDataTable.Rows.Find(targetObjectId);
                     if (aiFlightDetails == null)
                     {   // not found
-                        Language.Dialogue("The View AI command cannot be sent to the simulator as the flight is no longer available on STB.", Language.MsgSeverity.WARNING_MSG, this);
+                        Language.Dialogue("The View AI command cannot be sent to the simulator as the flight is no longer available on STB.", Language.MsgSeverity.Warning, this);
                         break;
                     }
                     // When the simulator is on another machine, the command goes through the
@@ -323,7 +304,7 @@ namespace PELRENIX.STB.Client
         public string TranslateArrivalState(NORMALISED_ARRIVAL_STATE newArrivalState, FLIGHT_TYPE flightType)
         {
             // get the field containing the reamark as defined by the state translations (which are loaded with nls or the defaults)
-            string remark = _stateTranslations[(int)ARRIVAL_DEPARTURE_TYPE.ARRIVAL, (int)flightType,(int)newArrivalState];
+            string remark = _stateTranslations[(int)FLIGHT_CONTEXT.ARRIVALS, (int)flightType,(int)newArrivalState];
             // _stateTranslations is indexed by direction, flight type and state, and it must hold
             // an entry for every combination. A null entry would fail in ToUpper when folding is
             // on.
@@ -343,7 +324,7 @@ namespace PELRENIX.STB.Client
         public string TranslateDepartureState(NORMALISED_DEPARTURE_STATE newDepartureState, FLIGHT_TYPE flightType)
         {
             // get the field containing the reamark as defined by the state translations (which are loaded with nls or the defaults)
-            string remark = _stateTranslations[(int)ARRIVAL_DEPARTURE_TYPE.DEPARTURE, (int)flightType,(int)newDepartureState];
+            string remark = _stateTranslations[(int)FLIGHT_CONTEXT.DEPARTURES, (int)flightType,(int)newDepartureState];
             if (_liveSettings.foldToUpperCase) remark = remark.ToUpper();
             return remark;
         }
@@ -354,7 +335,7 @@ namespace PELRENIX.STB.Client
         private void LoadExcludedAirports()
         {
             FileHelper fileHelper = FileHelper.Instance;
-            String filePath = fileHelper.GetStbFamilyAppDataFilePath(EXCLUDED_AIRPORTS_FILE, FileHelper.StbFamilyAppDataFolders.Base, false);
+            String filePath = fileHelper.GetStbFamilyAppDataFilePath(EXCLUDED_AIRPORTS_FILE, FileHelper.StbFamilyAppDataFolders.NoSubfolders, false);
             if (File.Exists(filePath))
             {
                 // Encoding.Default reads the file with the system ANSI code page. Blank lines are
@@ -456,10 +437,10 @@ namespace PELRENIX.STB.Client
             }
 
             StbSimConnect.DATA_REQUESTS extendedCameraId = GetExtendedAiViewId(_liveSettings.followAndShadowCameraEx);
-            if (extendedCameraId == StbSimConnect.DATA_REQUESTS.NO_VALUE)
+            if (extendedCameraId == StbSimConnect.DATA_REQUESTS.REQUEST_NONE)
             {
                 string msg = "Unable to select an extended view camera for Shadow AI.  Please check the 'Use View in Follow/Shadow AI' in the settings notebook.  The default AI View will be usted instead.";
-                Language.Dialogue(msg, Language.MsgSeverity.ERROR_MSG, this);
+                Language.Dialogue(msg, Language.MsgSeverity.Error, this);
                 ViewAI(null, null);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< STBClient.ActivateFollowOrShadowView: View AI Camera in leiu of the required settings.");
                 return;
@@ -479,7 +460,7 @@ namespace PELRENIX.STB.Client
             if (_userAircraft.fsState.onGround == 0 && !(_rtbMode == RETURN_TO_BASE.FROM_SHADOW_AI))
             {   // deny action if in the air and not a Return to Shadow AI
                 Language.Dialogue(Language.STRING_KEYS.SHADOW_FLIGHT_AIRBORNE_WARNING,
-                    Language.MsgSeverity.WARNING_MSG, this);
+                    Language.MsgSeverity.Warning, this);
                 return;
             }
             uint objectId = ResolveSelectedObjectId();
@@ -490,18 +471,18 @@ namespace PELRENIX.STB.Client
             if (aiFlightDetails == null || objectId > 2999999999u)
             {   // not found or multiplayer
                 Language.Dialogue(Language.STRING_KEYS.SHADOW_FLIGHT_NOT_FOUND_OR_MULTIPLAYER,
-                    Language.MsgSeverity.WARNING_MSG, this);
+                    Language.MsgSeverity.Warning, this);
                 return;
             }
 
             // block the ai traffic update sequence in Sim/Stb-Ai iff its a past or future flight
-            InternalData aiInternalData = (InternalData)aiFlightDetails[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DETAILS];
+            InternalData aiInternalData = (InternalData)aiFlightDetails[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             // Past and future schedule entries can be shadowed only when the non-BGL option is on.
             // Current flights are always allowed.
-            if (aiInternalData.scheduleType != SCHEDULE_TYPE.CURRENT && !_liveSettings.isShadowFollowChaseEnabledForNonBGL)
+            if (aiInternalData.scheduleType != SCHEDULE_TYPE.BGL && !_liveSettings.isShadowFollowChaseEnabledForNonBGL)
             {
                 // Need to display an informational message box to highlight that the Options switch to enable FC for non-BGL transaction needs to be enabled.
-                Language.Dialogue(NON_BGL_SHADOW_AI_MSG, Language.MsgSeverity.WARNING_MSG, this);
+                Language.Dialogue(NON_BGL_SHADOW_AI_MSG, Language.MsgSeverity.Warning, this);
                 return;
             }
 
@@ -604,7 +585,7 @@ namespace PELRENIX.STB.Client
 
             userDataRow = _aiDataTable.Rows.Find(UserAircraft.simObjectId.Value);
             if (userDataRow != null)
-                userDataRow[(int)AI_DATA_TABLE_COLUMNS.USER_COM1_FREQUENCY] = bcdFrequency;
+                userDataRow[(int)AI_DATA_TABLE_COLUMNS.COM1_FREQUENCY] = bcdFrequency;
 
             // if the feed for liste AI is currently coming from this aircraft, then reset the listen AI scenario
             if ((_listenObjectID > 0) && (_aiCom1.GetActiveFrequencyBCD() != bcdFrequency))
@@ -646,7 +627,7 @@ namespace PELRENIX.STB.Client
             // Nothing is requested when the simulator is disconnected. A description change takes
             // priority and returns early, so a schedule change made in the same dialog is not
             // handled on that pass.
-            if (dialog.OkPressed && _fsConnectionState != FsConnectionEvent.STATES.DISCONNECTED)
+            if (dialog.OkPressed && _fsConnectionState != StbSimConnect.FS_CONNECTION_STATE.DISCONNECTED)
             {
                 if (dialog.DescriptionChanged)
                 {
@@ -672,17 +653,17 @@ namespace PELRENIX.STB.Client
         {
             // reset the user flight data
             InternalData userInternalData = _userAircraft.internalData;
-            userInternalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.None;
-            userInternalData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.None;
+            userInternalData.normalisedArrivalState = NORMALISED_ARRIVAL_STATE.NO_VALUE;
+            userInternalData.normalisedDepartureState = NORMALISED_DEPARTURE_STATE.NO_VALUE;
             userInternalData.delayedArrival = false;
             userInternalData.arrivalRunway = null;
             userInternalData.arrivalParking = null;
             userInternalData.departureRunway = null;
-            user[(int)AI_DATA_TABLE_COLUMNS.RUNWAY] = DBNull.Value;
-            user[(int)AI_DATA_TABLE_COLUMNS.PARKING] = DBNull.Value;
-            user[(int)AI_DATA_TABLE_COLUMNS.BEHAVIOUR] = DBNull.Value;
+            user[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = DBNull.Value;
+            user[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = DBNull.Value;
+            user[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = DBNull.Value;
             // PARKING is cleared twice, and the row's departure runway column is left as it is.
-            user[(int)AI_DATA_TABLE_COLUMNS.PARKING] = DBNull.Value;
+            user[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = DBNull.Value;
 
             // Reset user aircraft state data
             _userAircraft.ResetState();
@@ -753,7 +734,7 @@ namespace PELRENIX.STB.Client
             TraceLogEx.Write("Starting dump of AI Traffic Database.");
 
             FileHelper fileHelper = FileHelper.Instance;
-            String path = fileHelper.GetStbFamilyAppDataFilePath(("TBDatabase.csv"), FileHelper.StbFamilyAppDataFolders.Base, true);
+            String path = fileHelper.GetStbFamilyAppDataFilePath(("TBDatabase.csv"), FileHelper.StbFamilyAppDataFolders.NoSubfolders, true);
             // The writer appends, so each dump adds a new header line and rows after any earlier
             // dump in TBDatabase.csv.
             StreamWriter file = new StreamWriter(path, true, Encoding.UTF8);
@@ -781,7 +762,7 @@ namespace PELRENIX.STB.Client
 
             file.Close();
             SendFsResume();
-            Language.Dialogue("Dump Complete to TBDatabase.csv in the application data folder.", Language.MsgSeverity.INFORMATION_MSG, this);
+            Language.Dialogue("Dump Complete to TBDatabase.csv in the application data folder.", Language.MsgSeverity.Info, this);
         }
 
         //
@@ -800,7 +781,7 @@ namespace PELRENIX.STB.Client
             // such as a filter pseudo-airport is rejected.
             if (airport == null || airport.IsSpecial())
             {
-                Language.Dialogue(Language.STRING_KEYS.ERROR_OPTIMISETRAFFIC_INVALIDLOCATION, Language.MsgSeverity.WARNING_MSG, this);
+                Language.Dialogue(Language.STRING_KEYS.ERROR_OPTIMISETRAFFIC_INVALIDLOCATION, Language.MsgSeverity.Warning, this);
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< byLocationToolStripMenuItem_Click (Optimise by location)");
             }
             else

@@ -12,11 +12,11 @@ using PELRENIX.STB.Simulator;
 using PELRENIX.STB.Simulator.Names;
 using PELRENIX.STB.Utilities;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Flights;
 
 
 namespace PELRENIX.STB.Client {
-  using FS_CONNECTION_STATE = StbSimConnect.FS_CONNECTION_STATE;
+  using FS_CONNECTION_STATE = PELRENIX.STB.Client.StbSimConnect.FS_CONNECTION_STATE;
 
   /// <summary>
   /// The STBClient class is the base class for the main form.
@@ -38,7 +38,7 @@ namespace PELRENIX.STB.Client {
         // Verify the volume to remove.
         if (_simState.isPaused()) {
           string[] parms = { FlightSimulator.GetSimulatorName() };
-          Language.Dialogue(Language.STRING_KEYS.VOL_REMOVE_FS_IS_PAUSED, parms, Language.MsgSeverity.ERROR, this);
+          Language.Dialogue(Language.STRING_KEYS.VOL_REMOVE_FS_IS_PAUSED, parms, Language.MsgSeverity.Error, this);
           if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("< OptimizeAiVolume ", new object[] { });
           return;
         } else {
@@ -61,7 +61,7 @@ namespace PELRENIX.STB.Client {
             // fixed list rather than from a table that may change while aircraft are deleted.
             for (int i = 0; i < _aiDataTable.Rows.Count; i++) {
               DataRow row = _aiDataTable.Rows[i];
-              uint objID = (uint)row[(int)(AI_DATA_TABLE_COLUMNS.SIM_UNIQUE_CODE)];
+              uint objID = (uint)row[(int)(AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID)];
 
               // Rows whose simulator id is at or above this value are never added to the pool, so
               // the delete loop can never pick them.
@@ -76,10 +76,10 @@ namespace PELRENIX.STB.Client {
               // find a random victim
               int victimIndex = RandomNumbers.generator.Next(victims.Count - 1);
               DataRow victim = (DataRow)victims[victimIndex];
-              uint simObjectId = (uint)victim[(int)(AI_DATA_TABLE_COLUMNS.SIM_UNIQUE_CODE)];
+              uint simObjectId = (uint)victim[(int)(AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID)];
               if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("OptimizeAiVolume: Deleting aircraft #{0}#.", new object[] { simObjectId });
 
-              InternalData idata = (InternalData)victim[(int)(AI_DATA_TABLE_COLUMNS.INTERNAL_DATA)];
+              InternalData idata = (InternalData)victim[(int)(AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS)];
               // The row is flagged as deleted by the user before the delete request goes out, so
               // later handling of that row can tell a user removal from other removals.
               idata.deletedByUser = true;
@@ -114,7 +114,7 @@ namespace PELRENIX.STB.Client {
         string msg = String.Format("Unable to open the user guide.  Please check you have a PDF reader such as Acrobat correctly installed.\n" +
           "If that does not resolve the problem, please try accessing the user guide from the Start Menu.\n\n" +
           "Exception Details:\n\n{0}", ExceptionHandler.FormatException(e1));
-        Language.Dialogue(msg, Language.MsgSeverity.ERROR, this);
+        Language.Dialogue(msg, Language.MsgSeverity.Error, this);
         return;
       }
 
@@ -155,17 +155,18 @@ namespace PELRENIX.STB.Client {
     private void compileAirportsToolStripMenuItem_Click(object sender, EventArgs e) {
 
       // Compiling while connected to the simulator first sets auto reconnect and then toggles the
-      // connection through the connect button before compiling. Only the not-started state
+      // connection through the connect button before compiling. Only the disconnected state
       // compiles straight away.
       switch (_fsConnectionState) {
-        case FS_CONNECTION_STATE.NOT_STARTED:
+        case FS_CONNECTION_STATE.DISCONNECTED:
           CompileAirportsDatabase();
           break;
-        case FS_CONNECTION_STATE.STARTED:
-        case FS_CONNECTION_STATE.INITIALIZED:
-        case FS_CONNECTION_STATE.FLIGHTPLAN:
-        case FS_CONNECTION_STATE.LOADED:
-        case FS_CONNECTION_STATE.RUNNING:
+        case FS_CONNECTION_STATE.CONNECTING_TO_SIM:
+        case FS_CONNECTION_STATE.CONNECTING_TO_STBDS:
+        case FS_CONNECTION_STATE.LOADING_FLIGHTS:
+        case FS_CONNECTION_STATE.SIMULATOR_STOPPED:
+        case FS_CONNECTION_STATE.SIMULATOR_FLYING_FIRST_TIME:
+        case FS_CONNECTION_STATE.SIMULATOR_FLYING:
           if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("CompileAirportsToolStrip(): Creating auto reconnect to the simulator request.", new object[] { });
           _autoReconnect = true;
           UserCompileWarning uc = new UserCompileWarning();
@@ -182,10 +183,9 @@ namespace PELRENIX.STB.Client {
           break;
 
         // Any unknown state reports an internal error and compiles nothing.
-        case FS_CONNECTION_STATE.UNDEFINED:
         default:
           string[] parms = { FlightSimulator.GetSimulatorName() };
-          Language.Dialogue(Language.STRING_KEYS.FS_CTRL_IF_INTERNAL_ERROR, parms, Language.MsgSeverity.ERROR, this);
+          Language.Dialogue(Language.STRING_KEYS.FS_CTRL_IF_INTERNAL_ERROR, parms, Language.MsgSeverity.Error, this);
           break;
       }
     }
@@ -235,12 +235,12 @@ namespace PELRENIX.STB.Client {
         dlg.SetArrivalNearest();
 
       if (userFlight != null) {
-        dlg.SetFsState((string)userFlight[(int)AI_DATA_TABLE_COLUMNS.STATE]);
+        dlg.SetFsState((string)userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE]);
 
-        object val = userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_REMARK];
+        object val = userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
         if (val != DBNull.Value) dlg.SetDepartureRemark((string)val);
 
-        val = userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_REMARK];
+        val = userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
         if (val != DBNull.Value) dlg.SetArrivalRemark((string)val);
       }
 
@@ -316,7 +316,7 @@ namespace PELRENIX.STB.Client {
         // failure text, is shown as an error and leaves the connect button disabled.
         if (msg != "OK") {
           string detail = "An error has occurred, further details are shown below.  Please resolve this error and perform the 'Make Runways' action again before tying to compile the airports database.\n\n" + msg;
-          Language.Dialogue(detail, Language.MsgSeverity.ERROR, this);
+          Language.Dialogue(detail, Language.MsgSeverity.Error, this);
           if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("< HandleMakeRunwaysEnded(): Did Not Succeed.", new object[] { });
         } else {
           ConnectButton.Enabled = true;
@@ -417,7 +417,7 @@ namespace PELRENIX.STB.Client {
       if (_userAircraft.IsClosestToDeparture() && _userAircraft.DepartureAirport != null) {
         gateName = _userAircraft.DepartureAirport.FindNearestGate(_userAircraft.vector);
         if (gateName != null) {
-          userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_GATE] = gateName;
+          userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = gateName;
           if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose) PELRENIX.STB.Messages.TraceLogEx.Write("UserRunway(): User flight has gate {0} at departure airport {1}", new object[] { gateName, _userAircraft.DepartureAirport });
         }
 
@@ -425,7 +425,7 @@ namespace PELRENIX.STB.Client {
 
         if (gateName == null) gateName = _userAircraft.ArrivalAirport.FindNearestGate(_userAircraft.vector);
         if (gateName != null) {
-          userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_GATE] = gateName;
+          userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = gateName;
           // Assigning an arrival gate clears the arrival runway and replaces the arrival parking
           // object with the one for the chosen gate.
           _userAircraft.internalData.arrivalRunway = null;
@@ -441,29 +441,6 @@ namespace PELRENIX.STB.Client {
     }
 
     private void Test2ToolStripMenuItem_Click(object sender, EventArgs e) {
-    }
-
-    private void automaticRunwayToolStripMenuItem_Click(object sender, EventArgs e) {
-      SetUserRunway();
-    }
-
-    /// <summary>
-    /// This assumes the user aircraft has a departure airport. The most active runway is only the
-    /// initial choice, and may be null when no listed flight has one.
-    /// </summary>
-    private void userSpecifiedRunwayToolStripMenuItem_Click(object sender, EventArgs e) {
-
-      // Find most active departure runway.
-      string upTakeRunway = GetMostActiveRunway(this._userAircraft.DepartureAirport.icaoCode);
-
-      Runway initialRunway = this._userAircraft.DepartureAirport.GetRunway(upTakeRunway);
-      UserRunwayDialogue dlg = new UserRunwayDialogue(_userAircraft, initialRunway);
-      // The dialog is shown only when it is valid. The result is acted on only if OK was pressed.
-      if (dlg.isValid) dlg.ShowDialog(this);
-      if (dlg.okPressed) {
-        Runway runway = (Runway)dlg.GetSelectedObject();
-        SetUserRunway(runway);
-      }
     }
 
     /// <summary>
@@ -510,21 +487,6 @@ namespace PELRENIX.STB.Client {
       }
 
       return mostBusy;
-    }
-
-    private void automaticParkingToolStripMenuItem_Click(object sender, EventArgs e) {
-
-      // Null value causes parameter to find gate; specify a DataRow if using an existing reference.
-      SetUserGate(null);
-    }
-
-    private void userSpecifiedParkingToolStripMenuItem_Click(object sender, EventArgs e) {
-      UserParkingDialogue dlg = new UserParkingDialogue(_userAircraft);
-      if (dlg.isValid) dlg.ShowDialog(this);
-      if (dlg.okPressed) {
-        string parkingGate = (string)dlg.GetSelectedObject();
-        SetUserGate(null, parkingGate);
-      }
     }
 
     private void AirportSelectionControl_SelectionChangeCommitted(object sender, EventArgs e) {
@@ -677,8 +639,8 @@ namespace PELRENIX.STB.Client {
     /// <param name="e"></param>
     private void RearmConfigWizard(object sender, EventArgs e) {
       // Clearing the wizard registry entry is what makes the wizard run again on the next start.
-      _reg.Clear(StbFamilyRegistry.SubKeyItemType.CONFIG_WIZARD);
-      Language.Dialogue("The Configuration Wizard will run next time you start Super Traffic Board.", Language.MsgSeverity.INFO, this);
+      _reg.Clear(StbFamilyRegistry.SubKeyItemType.ConfigWizardHasRun);
+      Language.Dialogue("The Configuration Wizard will run next time you start Super Traffic Board.", Language.MsgSeverity.Info, this);
     }
     #endregion
 

@@ -1,15 +1,11 @@
 namespace PELRENIX.STB.Client
 {
-    using PELRENIX.STB.BeaconDispatcher;
     using PELRENIX.STB.Client;
     using PELRENIX.STB.Deployer;
     using PELRENIX.STB.Messages;
-    using PELRENIX.STB.Objects;
     using PELRENIX.STB.Simulator;
-    using PELRENIX.STB.Simulator.Guis;
-    using PELRENIX.STB.Simulator.Objects;
     using PELRENIX.STB.Utilities;
-    using StbSimConnect;
+    using static PELRENIX.STB.Client.StbSimConnect;
     using System;
     using System.Drawing;
     using System.IO;
@@ -92,6 +88,10 @@ namespace PELRENIX.STB.Client
             }
         }
 
+        /// <summary>
+        /// This assumes the user aircraft has a departure airport. The most active runway is only
+        /// the initial choice, and may be null when no listed flight has one.
+        /// </summary>
         private void HandleUserSpecifiedRunway(object sender, EventArgs e)
         {
             // The dialog opens with the departure airport's most active runway as its starting
@@ -132,7 +132,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue("Cannot set nearest parking position while aircraft is airbourne.", Language.MsgSeverity.WARNING, this);
+                Language.Dialogue("Cannot set nearest parking position while aircraft is airbourne.", Language.MsgSeverity.Warning, this);
             }
         }
 
@@ -145,7 +145,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                Language.Dialogue("Cannot calculate nearest parking position while aircraft is airbourne.", Language.MsgSeverity.WARNING, this);
+                Language.Dialogue("Cannot calculate nearest parking position while aircraft is airbourne.", Language.MsgSeverity.Warning, this);
             }
         }
 
@@ -397,7 +397,7 @@ namespace PELRENIX.STB.Client
             if (width < 0)
             {
                 string sMsg = Language.GetNLSText(Language.STRING_KEYS.BadScreenSize);
-                Language.Dialogue(sMsg, Language.MsgSeverity.ERROR, this);
+                Language.Dialogue(sMsg, Language.MsgSeverity.Error, this);
             }
             // Its height runs from the top of the bottom band to the bottom spacer.
             int height = (base.ClientSize.Height - this.WINDOW_SPACER.Height) - num19;

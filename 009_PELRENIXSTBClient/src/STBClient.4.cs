@@ -4,8 +4,8 @@ using PELRENIX.STB.Messages;
 using PELRENIX.STB.Simulator.Names;
 using PELRENIX.STB.Utilities;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Flights;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Flights;
 
 using Microsoft.Win32;
 
@@ -113,7 +113,7 @@ namespace PELRENIX.STB.Client {
                 Invoke(new Ut2StbBroker.Ut2MessageHandler(ReportMessage), message);
             }
             else {
-                Language.Dialogue(message, Language.MsgSeverity.information, this);
+                Language.Dialogue(message, Language.MsgSeverity.Info, this);
             }
         }
 
@@ -212,7 +212,7 @@ namespace PELRENIX.STB.Client {
                 // A null message or "OK" means success; anything else is shown to the user as an
                 // error.
                 if (msg != null && msg != "OK") {
-                    Language.Dialogue(msg, Language.MsgSeverity.error, this);
+                    Language.Dialogue(msg, Language.MsgSeverity.Error, this);
                 }
 
                 // The board always returns to disconnected after a compile. A connect that was
@@ -258,7 +258,7 @@ namespace PELRENIX.STB.Client {
 
             foreach (DataRow flightData in deletees) {
                 uint objectId = (uint)flightData[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
-                InternalData internalData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA_OBJECT];
+                InternalData internalData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
                 // Keep the user aircraft.
                 if (objectId == UserAircraft.simObjectId.GetValueOrDefault()) {
@@ -803,9 +803,9 @@ namespace PELRENIX.STB.Client {
             // direction.
             DataRow[] changedFlights = _aiDataTable.Select();
             foreach (DataRow flightData in changedFlights) {
-                InternalData internalData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_DATA_OBJECT];
+                InternalData internalData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
-                if (flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_SCHEDULE_IMPERIAL] != DBNull.Value) {
+                if (flightData[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] != DBNull.Value) {
                     DepartureCrossedMidnight(currentTimeAbs, flightData, internalData);
                 }
                 else {
@@ -816,7 +816,7 @@ namespace PELRENIX.STB.Client {
                     }
                 }
 
-                if (flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_SCHEDULE_IMPERIAL] != DBNull.Value) {
+                if (flightData[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] != DBNull.Value) {
                     ArrivalCrossedMidnight(currentTimeAbs, flightData, internalData);
                 }
                 else {
@@ -836,7 +836,7 @@ namespace PELRENIX.STB.Client {
                     FormatFlightDescription(flight));
             }
 
-            long arrivalAbsTime = (long)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_ABS];
+            long arrivalAbsTime = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
 
             // Int64.MaxValue marks a missing absolute arrival time, so the schedule text is left
             // alone. The landed remark below is still rebuilt.
@@ -850,13 +850,13 @@ namespace PELRENIX.STB.Client {
             else {
                 StbDateTimeAdapter localArrTime = new StbDateTimeAdapter((ulong)arrivalAbsTime, _simTime.timeZoneOffset);
 
-                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_SCHEDULE] =
+                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] =
                     localArrTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset,
-                        RoundingMethod.Nearest);
+                        RoundingMethod.NearestMinute);
 
                 // The imperial column is set to the day of week, rounded the same way as the
                 // schedule text above.
-                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_SCHEDULE_IMPERIAL] = localArrTime.GetDayOfWeek(RoundingMethod.Nearest);
+                flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = localArrTime.GetDayOfWeek(RoundingMethod.NearestMinute);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) {
                     TraceLogEx.Write("StbClient.ArrivalCrossedMidnight: Revised Arrival Local DateTime: {0}", localArrTime);
@@ -864,20 +864,20 @@ namespace PELRENIX.STB.Client {
             }
 
             // Midnight corrections for fixes to last Arrived Remark.
-            if (internalData.normalisedArrivalState == NORMALISED_ARRIVAL_STATE.ON_GROUND_ARRIVED) {
+            if (internalData.normalisedArrivalState == NORMALISED_ARRIVAL_STATE.LANDED) {
                 // An already-arrived flight's remark is rebuilt from the current time so that its
                 // day reference is correct after midnight.
                 string correctedRemark = MakeLandedAtRemark(currentTimeAbs, internalData);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) {
-                    string prevRemark = (string)flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_REMARK];
+                    string prevRemark = (string)flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
                     uint objectId = (uint)flight[(int)STBClient.AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                     TraceLogEx.Write("MidnightCrossed: Updaring arrival remark for flight #{0}# from {1} to {2}.",
                         objectId, prevRemark, correctedRemark);
                 }
 
-                flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_REMARK] = correctedRemark;
+                flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = correctedRemark;
             }
 
             if (TraceLogEx.traceSwitch.TraceVerbose) {

@@ -7,20 +7,12 @@ using System.Resources;
 using System.Windows.Forms;
 using PELRENIX.Simulator.Objects;
 using static PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.FlightEmulation;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.Performance;
-using PELRENIX.STB.Configurator;
-using PELRENIX.STB.DeployableObjects;
-using PELRENIX.STB.ExternalSharing.UnityBroker;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
 using Ut2Interface;
-using Ut2Interface.Utilities;
-using PELRENIX.STB.Messages.TrafficMessage;
 using PELRENIX.STB.Simulator;
-using PELRENIX.STB.TaskBar;
-using PELRENIX.STB.Utilities.FsTime;
+using static PELRENIX.STB.Utilities.FsTime;
 using static PELRENIX.STB.Messages.Language;
 using static PELRENIX.STB.Messages.TraceLogEx;
 
@@ -39,7 +31,7 @@ namespace PELRENIX.STB.Client
 			if (traceSwitch.TraceVerbose)
 				TraceLogEx.Write("> StbClient.DepartureCrossedMidnight: Flight {0}", FormatFlightDescription(flight));
 
-			long departureTimeAbs = (long)flight[(int)DatabaseFields.DEPARTURE_TIME_ABS];
+			long departureTimeAbs = (long)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
 			// long.MaxValue marks an unknown absolute departure time. The displayed time is then
 			// left unchanged, but the departed remark below is still renewed.
 			if (departureTimeAbs == long.MaxValue)
@@ -52,8 +44,8 @@ namespace PELRENIX.STB.Client
 				StbDateTimeAdapter departureTime = new StbDateTimeAdapter((ulong)departureTimeAbs, _simTime.timeZoneOffset);
 				// The time is formatted against the current simulator time, so that a departure
 				// now falling on another day shows its day name.
-				flight[(int)DatabaseFields.TIME] = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.TRUNCATE);
-				flight[(int)DatabaseFields.DAY_OF_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.TRUNCATE);
+				flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureTime.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departureTime.GetDayOfWeek(RoundingMethod.None);
 
 				if (traceSwitch.TraceVerbose)
 					TraceLogEx.Write("StbClient.DepartureCrossedMidnight: Revised departure local DateTime {0}", departureTime);
@@ -61,17 +53,17 @@ namespace PELRENIX.STB.Client
 
 			// Only flights that have already left carry a "departed at" remark. That remark has to
 			// be rebuilt because it is tied to the day that just ended.
-			if (internalData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.AIRBORNE
+			if (internalData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.DEPARTED
 				|| internalData.normalisedDepartureState == NORMALISED_DEPARTURE_STATE.DEPARTED)
 			{
 				string remark = MakeDepartedAtRemark(currentTimeAbs, internalData);
 				if (traceSwitch.TraceVerbose)
 				{
-					string oldRemark = (string)flight[(int)DatabaseFields.REMARKS];
-					uint stbAiId = (uint)flight[(int)DatabaseFields.STBAI_ID];
+					string oldRemark = (string)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
+					uint stbAiId = (uint)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 					TraceLogEx.Write("MidnightCrossed: Updating departure remark for flight #{0}# from {1} to {2}.", stbAiId, oldRemark, remark);
 				}
-				flight[(int)DatabaseFields.REMARKS] = remark;
+				flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = remark;
 			}
 
 			if (traceSwitch.TraceVerbose)
@@ -192,7 +184,7 @@ namespace PELRENIX.STB.Client
 			}
 
 			if (includeSpecials)
-				_cacheManager.airports.Get("_ALL", true).SetArrivalsCount(_statistics.aiCounter.GetValue());
+				_cacheManager.airports.Get("_ALL", true).SetArrivalsCount((short)_statistics.aiCounter.GetValue());
 
 			List<AirportSummary> airportList = new List<AirportSummary>();
 			string arrivalsText = GetNLSText(STRING_KEYS.ARRIVALS_ABBREVIATION);
@@ -285,7 +277,7 @@ namespace PELRENIX.STB.Client
 
 			// "_ALL" counts as active through IsSpecial, so its arrivals count is refreshed first,
 			// before IsActiveAirport weighs it against the others.
-			_cacheManager.airports.Get("_ALL", true).SetArrivalsCount(_statistics.aiCounter.GetValue());
+			_cacheManager.airports.Get("_ALL", true).SetArrivalsCount((short)_statistics.aiCounter.GetValue());
 
 			Airport closestAirport = null;
 			double closestDistance = double.MaxValue;
@@ -516,7 +508,7 @@ namespace PELRENIX.STB.Client
 
 			if (_listenObjectID != 0)
 			{
-				string[] args = new string[] { Names.FlightSimulator.GetSimulatorName() };
+				string[] args = new string[] { Simulator.Names.FlightSimulator.GetSimulatorName() };
 				ResetListenAI(true, GetNLSText(STRING_KEYS.LISTEN_AI_CONNECTION_CLOSED, args));
 			}
 
@@ -731,8 +723,8 @@ namespace PELRENIX.STB.Client
 				{
 					DataRow prediction = CreateFlightRecord(fsObjectId, ref aiData, nextScheduledFlight);
 					DataRow opAi = _aiDataTable.Rows.Find(predictionStbAiId);
-					InternalData opFlightData = (InternalData)opAi[(int)DatabaseFields.INTERNAL_DATA];
-					if (opFlightData.stbOperatedFlight == STB_OPERATED_TYPE.WARP)
+					InternalData opFlightData = (InternalData)opAi[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
+					if (opFlightData.stbOperatedFlight == STB_OPERATED_TYPE.WARP_REPLACEMENT)
 					{
 						//--- Specific to STB operated Warp flights, these are literally repositioned ie moved to the other airport,
 						//--- so we have to tell STB processing that there is a new 'duplicate' aircraft (its the same aircraft, same data values, iow. a cloned flight)
@@ -766,7 +758,7 @@ namespace PELRENIX.STB.Client
 				if (flight != null)
 				{
 					UpdatePredictedBglFlight(flight, ref aiData, (uint)fsObjectId);
-					flight[(int)DatabaseFields.PARKING] = (object)NormalizeParkingData(aiData.parking);
+					flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = (object)NormalizeParkingData(aiData.parking);
 					if (traceSwitch.TraceVerbose) TraceLogEx.Write("< FsNextBglFlightSchdule: Next Departure is predicted.");
 					return;
 				}

@@ -21,7 +21,7 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 	 *****************************************************************************/
 	private void ConnectToFs()
 	{
-		string[] msgArgs = { Names.FlightSimulator.GetSimulatorName() };
+		string[] msgArgs = { Simulator.Names.FlightSimulator.GetSimulatorName() };
 		string connectingToSim = Language.GetNLSText(Language.STRING_KEYS.CONNECTING_SIM, msgArgs);
 		BoardHeaderText.Text	= ChangeCase(connectingToSim);
 		this.DisplayBoxMessage(connectingToSim);
@@ -44,9 +44,9 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 						TraceLogEx.Write( "ConnectToFs: Exception" );
 				CloseFSConnection( false );
-				msgArgs = new string[] {Names.FlightSimulator.GetSimulatorName()};
+				msgArgs = new string[] {Simulator.Names.FlightSimulator.GetSimulatorName()};
 				Language.Dialogue(Language.STRING_KEYS.SIM_CONNECTION_UNSUCCESSFUL, 
-					msgArgs, Language.MsgSeverity.ERROR, this);
+					msgArgs, Language.MsgSeverity.Error, this);
 				// Returns the button to its DISCONNECTED behaviour, so the next click retries the
 				// connection.
 				SetConnectionState(StbSimConnect.FS_CONNECTION_STATE.DISCONNECTED);
@@ -175,8 +175,8 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 				ConfigureCompileMenu(true);
 				ConnectToFs();
 				break;
-			case StbSimConnect.FS_CONNECTION_STATE.FLYING:
-			case StbSimConnect.FS_CONNECTION_STATE.WAITING_FOR_FOCUS:
+			case StbSimConnect.FS_CONNECTION_STATE.SIMULATOR_FLYING:
+			case StbSimConnect.FS_CONNECTION_STATE.SIMULATOR_STOPPED:
 
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 					TraceLogEx.Write( "ConnectButton_Click: Disconnecting from flying/stopped state.");
@@ -188,7 +188,7 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 				// The state name is passed to the dialog as its message argument.
 				string[] msgArgs = {_fsConnectionState.ToString()};
 				Language.Dialogue(Language.STRING_KEYS.INVALID_STATE_TO_CONNECT, 
-					msgArgs, Language.MsgSeverity.ERROR, this);
+					msgArgs, Language.MsgSeverity.Error, this);
 				break;
 			}
 		}
@@ -649,7 +649,7 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 		_dataColumn.Caption = "Flight Category, as defined by the aircraft operator.";
 		_dataColumn.DataType = typeof(PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE);
 		// Unset rows read UNKNOWN, never DBNull.
-		_dataColumn.DefaultValue = PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE.UNKNOWN;
+		_dataColumn.DefaultValue = PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE.NO_VALUE;
 		_dataColumn.ReadOnly = false;
 		_dataColumn.Unique = false;
 		_aiDataTable.Columns.Add(_dataColumn);

@@ -1,3 +1,4 @@
+using PELRENIX.STB.ClientInterface;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,44 +11,16 @@ using System.Threading;
 using Microsoft.Win32;
 using System.ServiceModel;
 
-using PELRENIX.STB.Controls;
-using PELRENIX.STB.Controls.Input;
-using PELRENIX.STB.Controls.Display;
-using PELRENIX.STB.Profiling;
-using PELRENIX.STB.Preferences;
 using PELRENIX.STB.Utilities;
-using PELRENIX.STB.Utilities.Network;
-using PELRENIX.STB.Utilities.FsTime;
+using static PELRENIX.STB.Utilities.FsTime;
 using PELRENIX.STB.Messages;
-using PELRENIX.STB.Client.ActionBar;
-using PELRENIX.STB.VFR;
-using PELRENIX.STB.Utilities.SafeCode;
-using PELRENIX.STB.Updater;
-using PELRENIX.STB.Client.STBSimulator;
-using PELRENIX.STB.Tests;
-using PELRENIX.STB.Client.Tests;
 using PELRENIX.Simulator.Objects;
-using PELRENIX.Simulator.Objects.Aircraft;
-using PELRENIX.Simulator.Objects.Aircraft.Communications;
-using PELRENIX.Simulator.Objects.Airport;
-using PELRENIX.Simulator.Objects.Flights;
-using PELRENIX.Simulator.Objects.FsTime;
-using PELRENIX.Simulator.Objects.SceneryObjects;
-using PELRENIX.Simulator.Objects.SceneryObjects.ParkingObjects;
-using PELRENIX.Simulator.Objects.SceneryObjects.RunwayObjects;
-using PELRENIX.Simulator.Objects.STBServer;
-using PELRENIX.Simulator.Objects.Traffic;
+using static PELRENIX.Simulator.Objects.Aircraft;
+using static PELRENIX.Simulator.Objects.Airport;
+using static PELRENIX.Simulator.Objects.Flights;
 using PELRENIX.FSRadio;
 
-using StringUtilities = PELRENIX.STB.Utilities.StringHandling;
-using VFR.Objects;
 using PELRENIX.STB.Deployer;
-using PELRENIX.STB.Simulator.Cameras;
-using PELRENIX.Simulator.Objects.Aircraft.Services;
-using PELRENIX.Simulator.Objects.FlightData;
-using PELRENIX.Wizard;
-using SubSystem = PELRENIX.STB.Utilities.SubSystemIdentifier.SubSystemId;
-using Utilities;
 using ExternalSharing;
 using Ut2Interface;
 using static PELRENIX.STB.Utilities.FlightIdRange;
@@ -616,7 +589,7 @@ namespace PELRENIX.STB.Client
             ConfigureDataGrids();
          
             // un-install add-on xml metering fragment
-            CommonSimContentDeployer deployer = new CommonSimContentDeployer(ApplicationType.STBApp);
+            CommonSimContentDeployer deployer = new CommonSimContentDeployer(ApplicationType.TrafficBoard);
             // Returns true only when it removed the tag, so the information box appears once per
             // repair and not on every start.
             bool result = deployer.RemoveStbTag();
@@ -629,7 +602,7 @@ namespace PELRENIX.STB.Client
 
             // The configuration wizard runs only while the family toggle is unset, and it runs
             // before LoadSettings so that whatever it writes is picked up by that load.
-            bool isFamilyToggle = _reg.IsSet(StbFamilyRegistry.SubKeyItemType.FAMILY_TOGGLE);
+            bool isFamilyToggle = _reg.IsSet(StbFamilyRegistry.SubKeyItemType.ConfigWizardHasRun);
             if (!isFamilyToggle)
                 RunConfigWizard();
 
@@ -675,8 +648,8 @@ namespace PELRENIX.STB.Client
             // ApplyCulture follows them so it works on the loaded text.
             StbFileHelper.LoadColumnHeadings(_columnHeadingText, _liveSettings.languageCode);
 
-            StbFileHelper.LoadStateTranslations(_stateTranslations, _liveSettings.languageCode, FLIGHT_CONTEXT.COMPLEX_STATE);
-            StbFileHelper.LoadStateTranslations(_stateTranslations, _liveSettings.languageCode, FLIGHT_CONTEXT.SIMPLE_STATE);
+            StbFileHelper.LoadStateTranslations(_stateTranslations, _liveSettings.languageCode, FLIGHT_CONTEXT.ARRIVALS);
+            StbFileHelper.LoadStateTranslations(_stateTranslations, _liveSettings.languageCode, FLIGHT_CONTEXT.DEPARTURES);
 
             ApplyCulture();
 
