@@ -10,6 +10,13 @@ using Xunit;
 namespace Stb.Tests
 {
     /// <summary>
+    /// The data server tests share the process-wide CacheManager and UiBroker, so they run on
+    /// their own.
+    /// </summary>
+    [CollectionDefinition("DataServer", DisableParallelization = true)]
+    public class DataServerCollection { }
+
+    /// <summary>
     /// Hosts the data server's service (StbDataService) on a free loopback port with the binding
     /// of StbDataServer.exe.config, and talks to it over real net.tcp connections.
     /// </summary>

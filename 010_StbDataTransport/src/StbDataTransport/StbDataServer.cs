@@ -183,6 +183,27 @@ namespace StbDataTransport
             TraceLogEx.Close();
         }
 
+        /// <summary>
+        /// The window lets go of what it hooked up in its constructor: the broker's events, the
+        /// exception handler and the simulator connection.
+        /// </summary>
+        private void ReleaseProgramHooks()
+        {
+            _broker.stbDs = null;
+            _broker.SendDialogueEvent -= HandleDialogue;
+            _broker.SendIncrementEvent -= HandleIncrementCounter;
+            _broker.SendViewAiEvent -= HandleViewAi;
+            _broker.SendLoadAiFlightPlanEvent -= HandleLoadAiFlightPlan;
+            _broker.SendCreateAirbourneAiEvent -= HandleCreateAirbourneAi;
+            Application.ThreadException -= _exceptionHandler.OnThreadException;
+            AppDomain.CurrentDomain.UnhandledException -= _exceptionHandler.OnUnhandledException;
+            if (_simconnect != null)
+            {
+                _simconnect.Dispose();
+                _simconnect = null;
+            }
+        }
+
         private void startStopButton_Click(object sender, EventArgs e)
         {
             if (_serviceManager.GetState() == CommunicationState.Opened)
