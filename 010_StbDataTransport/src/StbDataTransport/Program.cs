@@ -44,7 +44,13 @@ namespace StbDataTransport
 
         public ServiceManager()
         {
-
+            // Both endpoints share one port. Mono's net.tcp transport opens one listener per
+            // binding instance, so endpoints on the first one's port are given its binding (the
+            // config names one binding configuration for both).
+            System.ServiceModel.Description.ServiceEndpointCollection endpoints = _stbDsHost.Description.Endpoints;
+            foreach (System.ServiceModel.Description.ServiceEndpoint endpoint in endpoints)
+                if (endpoint.Address.Uri.Port == endpoints[0].Address.Uri.Port)
+                    endpoint.Binding = endpoints[0].Binding;
         }
 
         public void Start()
@@ -350,11 +356,11 @@ namespace StbDataTransport
 
             switch (type)
             {
-                case PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.AIRPORTS:
+                case PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.FACILITY:
                     _broker.IncrementCounter(StbDataServer.COUNTER_TYPES.AIRPORTS);
 
                     // A reply of exactly one byte is a status code, not a serialised object. If a
-                    // compilation is running, the client gets the COMPILATION_IN_PROGRESS code so
+                    // compilation is running, the client gets the COMPILING code so
                     // it can retry later. Otherwise it gets a single default-valued byte meaning
                     // the store is unavailable.
                     if (cacheManager.airports == null || !cacheManager.airports.isOpen())
@@ -367,7 +373,7 @@ namespace StbDataTransport
                         {
                             if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                                 PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject (AirportCache): Airport database is currently compiling.");
-                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILATION_IN_PROGRESS };
+                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILING };
                         }
 
                         if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
@@ -398,7 +404,7 @@ namespace StbDataTransport
                         {
                             if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                                 PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject (ParkingCache): Airport database is currently compiling.");
-                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILATION_IN_PROGRESS };
+                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILING };
                         }
 
                         if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
@@ -412,7 +418,7 @@ namespace StbDataTransport
                         PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject: Parking Object Size {0}", parkingObject.Length);
                     return parkingObject;
 
-                case PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.SCHEDULES:
+                case PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.SCHEDULE:
                     _broker.IncrementCounter(StbDataServer.COUNTER_TYPES.SCHEDULES);
 
                     // The schedule cache uses the same status-byte protocol as the airport and
@@ -425,7 +431,7 @@ namespace StbDataTransport
                         {
                             if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                                 PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject (ScheduleCache): Airport database is currently compiling.");
-                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILATION_IN_PROGRESS };
+                            return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILING };
                         }
 
                         if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
@@ -441,11 +447,11 @@ namespace StbDataTransport
 
                 default:
                     // An unknown cache type is shown to the user and traced. The client still
-                    // receives a one-byte INVALID_SERVICE_REQUEST code instead of a fault.
+                    // receives a one-byte UNKNOWN_CACHE code instead of a fault.
                     _broker.ShowDialogue(String.Format("GetCacheObjectType: Cache type not recognised {0}.", cacheType));
                     if (PELRENIX.STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                         PELRENIX.STB.Messages.TraceLogEx.WriteWithUnindent("< StbDataService.GetCacheObject Cache type not recognised {0}", cacheType.ToString());
-                    return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.INVALID_SERVICE_REQUEST };
+                    return new byte[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.UNKNOWN_CACHE };
             }
         }
 
