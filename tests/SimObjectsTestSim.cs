@@ -178,6 +178,7 @@ namespace Stb.Tests
         {
             Environment.CurrentDirectory = _oldCurrentDirectory;
             DeleteCompiledStores();
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Lockheed Martin\Prepar3D v5", false);
             foreach (KeyValuePair<string, byte[]> file in _replaced)
             {
                 if (file.Value == null) File.Delete(file.Key);
