@@ -314,7 +314,7 @@ namespace PELRENIX.STB.Client
             this.splitContainer1.Location = new System.Drawing.Point(8, 126);
             this.splitContainer1.Name = "splitContainer1";
             this.splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
-            this.splitContainer1.Size = new System.Drawing.Size(1000, 450);
+            this.splitContainer1.Size = new System.Drawing.Size(1184, 450);
             this.splitContainer1.SplitterDistance = 225;
             this.splitContainer1.Panel1.Controls.Add(this.upperGrid);
             this.splitContainer1.Panel2.Controls.Add(this.lowerGrid);
@@ -333,6 +333,16 @@ namespace PELRENIX.STB.Client
             this.upperGrid.SelectionChanged += new System.EventHandler(this.HandleUpperSelectionChange);
             this.upperGrid.Sorted += new System.EventHandler(this.HandleUpperSorted);
             this.upperGrid.Scroll += new System.Windows.Forms.ScrollEventHandler(this.upperGrid_Scroll);
+            // the grids' own columns, one per flight data column of the board's table and in its order
+            foreach (System.Windows.Forms.DataGridView grid in new System.Windows.Forms.DataGridView[] { this.upperGrid, this.lowerGrid })
+                for (AI_DATA_TABLE_COLUMNS column = 0; column < AI_DATA_TABLE_COLUMNS.SPECIAL_VALUES_START_HERE; column++)
+                {
+                    System.Windows.Forms.DataGridViewColumn gridColumn = column == AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO ? new System.Windows.Forms.DataGridViewImageColumn()
+                        : column is AI_DATA_TABLE_COLUMNS.DEPARTED_FROM_VIEW or AI_DATA_TABLE_COLUMNS.IS_A_DUPLICATE or AI_DATA_TABLE_COLUMNS.UT2_ORPHAN ? new System.Windows.Forms.DataGridViewCheckBoxColumn()
+                        : new System.Windows.Forms.DataGridViewTextBoxColumn();
+                    gridColumn.Name = gridColumn.DataPropertyName = gridColumn.HeaderText = column.ToString();
+                    grid.Columns.Add(gridColumn);
+                }
             this.lowerGrid.AllowUserToAddRows = false;
             this.lowerGrid.AllowUserToDeleteRows = false;
             this.lowerGrid.ReadOnly = true;
@@ -367,7 +377,7 @@ namespace PELRENIX.STB.Client
             // 
             // STBClient
             // 
-            this.ClientSize = new System.Drawing.Size(1016, 664);
+            this.ClientSize = new System.Drawing.Size(1200, 720);
             this.Controls.Add(this.MessageControl);
             this.Controls.Add(this.BoardLoadBar);
             this.Controls.Add(this.splitContainer1);

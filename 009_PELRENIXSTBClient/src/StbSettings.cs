@@ -1900,7 +1900,9 @@ namespace PELRENIX.STB.Client
 					}
 					else
 					{
-						aColumn.Width = propsArray[i].width;
+						// Hidden columns are saved with width 0; Windows Forms raises it to the
+						// column's minimum width, Mono throws, so the minimum is given here.
+						aColumn.Width = Math.Max(propsArray[i].width, aColumn.MinimumWidth);
 						if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("CopySettingsToView() Column Properties: {0}",propsArray[i].ToString());
 					}
 				}

@@ -311,7 +311,7 @@ namespace PELRENIX.STB.Client.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("1024, 700")]
+        [global::System.Configuration.DefaultSettingValueAttribute("1200, 720")]
         public global::System.Drawing.Size MySize
         {
             get { return ((global::System.Drawing.Size)(this["MySize"])); }
