@@ -202,9 +202,10 @@ namespace PELRENIX.STB.Client
           newFlight[0] = departureTimeStr.ToUpper();
           newFlight[1] = arrivalTimeStr.ToUpper();
 
-          // For a departure the remote airport fills the departure columns and the board airport
-          // the arrival columns; an arrival reverses them.
-          if (data.isDeparture)
+          // A departure (Airport.GetPlannedFlights marks the plans leaving the board airport) has
+          // the board airport in the departure columns and the remote airport in the arrival
+          // columns; an arrival reverses them.
+          if (!data.isDeparture)
           {
             newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = data.flightPlan.remoteAirport;
             newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = remoteAirportName.ToUpper();
@@ -232,7 +233,7 @@ namespace PELRENIX.STB.Client
           newFlight[0] = departureTimeStr;
           newFlight[1] = arrivalTimeStr;
 
-          if (data.isDeparture)
+          if (!data.isDeparture)
           {
             newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = data.flightPlan.remoteAirport;
             newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = remoteAirportName;

@@ -514,8 +514,9 @@ namespace PELRENIX.STB.Client {
 
                 // The user's Desktop key is opened writable so the screen saver can be suspended
                 // while flying; UpdateBoardForDisconState restores the saved value through this
-                // same key.
-                _regkeyScreenSaver = Registry.CurrentUser.OpenSubKey("Control Panel").OpenSubKey("Desktop", true);
+                // same key. Windows always has the key; Mono's registry store starts without it, so
+                // it is created there (with no value, so nothing is changed).
+                _regkeyScreenSaver = Registry.CurrentUser.CreateSubKey(@"Control Panel\Desktop");
 
                 try {
                     // A value that does not fit in a UInt16 is treated as 0, so the screen saver
@@ -783,10 +784,11 @@ namespace PELRENIX.STB.Client {
         /// </summary>
         void ClearMessageBox ()
         {
-            // Slots are set to null instead of reallocating the array, because DisplayBoxMessage
-            // relies on the same 10-element buffer.
+            // Slots are emptied instead of reallocating the array, because DisplayBoxMessage
+            // relies on the same 10-element buffer. They hold "" rather than null, since Mono's
+            // TextBox.Lines fails on a null last line.
             for (int i = 0; i < 10; i++) {
-                _messages[i] = null;
+                _messages[i] = "";
             }
             MessageControl.Lines = _messages;
             MessageControl.Update();
