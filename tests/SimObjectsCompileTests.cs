@@ -16,7 +16,7 @@ namespace Stb.Tests
     public class SimObjectsCompileTests
     {
         /// <summary>Runs a compile with the progress window, as the client does, and gives back what CompilationEnded carried.</summary>
-        private static string Compile()
+        internal static string Compile()
         {
             string ended = null;
             CompilationManager manager = new CompilationManager(false, false);
