@@ -276,6 +276,29 @@ namespace Stb.Tests
             });
         }
 
+        /// <summary>
+        /// Sets the custom filter's flight types (as its dialogue leaves them in the settings) and
+        /// turns the filter on or off with its menu item.
+        /// </summary>
+        public void UseCustomFilter(bool on, bool passengers, bool cargo)
+        {
+            Act("STBClient", board =>
+            {
+                PELRENIX.STB.Client.Properties.Settings settings = PELRENIX.STB.Client.Properties.Settings.Default;
+                settings.CustomFilter_SameATC = false;
+                settings.CustomFilter_FlightType = true;
+                settings.CustomFilter_IsPaxEnabled = passengers;
+                settings.CustomFilter_IsCargoEnabled = cargo;
+                settings.CustomFilter_IsMilitaryEnabled = settings.CustomFilter_IsGaEnabled = false;
+                typeof(STBClient).GetField("_customFilterProperties", Members).SetValue(board, new CustomFilterProperties());
+                ToolStripMenuItem menuItem = (ToolStripMenuItem)Field(board, "ActivateCustomFilterControl");
+                if (menuItem.Checked)
+                    menuItem.PerformClick();
+                if (on)
+                    menuItem.PerformClick();
+            });
+        }
+
         public bool ColumnShown(string grid, string column) { return Look(board => ((DataGridView)Find(board, grid)).Columns[column].Visible); }
 
         public bool WaitForColumnShown(string grid, string column, bool expected) { return WaitFor(expected, () => ColumnShown(grid, column), (a, b) => a == b); }

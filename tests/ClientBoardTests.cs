@@ -119,6 +119,20 @@ namespace Stb.Tests
         }
 
         [Fact]
+        public void CustomFilterKeepsTheAirportsFlightsOfTheChosenTypesOnly()
+        {
+            _board.Check("ArrivalsControl");
+            ShowAirport("EGLL");
+            // No airline is configured, so every flight counts as a passenger flight.
+            _board.UseCustomFilter(true, false, true);
+            Assert.Empty(_board.WaitForRows(Upper, false, new string[0], Flight));
+            _board.UseCustomFilter(true, true, true);
+            Assert.Equal(Arrivals, _board.WaitForRows(Upper, false, Arrivals, Flight));
+            _board.UseCustomFilter(false, false, false);
+            Assert.Equal(Arrivals, _board.WaitForRows(Upper, false, Arrivals, Flight));
+        }
+
+        [Fact]
         public void LocalTimeHeadingSortsOnTheAbsoluteTimeAndASecondClickTurnsItRound()
         {
             _board.Check("ArrivalsControl");

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Stb.Tests
+{
+    [Collection("SimObjects")]
+    public class ClientBoardStartTests
+    {
+        /// <summary>
+        /// With no first-run flag the setup wizard comes first; refusing to see it again sets the
+        /// flag, so the next start goes straight to the board, with the window where it was left.
+        /// </summary>
+        [Fact]
+        public void FirstStartShowsTheSetupWizardAndTheNextTheBoardAsItWasLeft()
+        {
+            UtilitiesTestEnvironment.Init();
+            string registry = Path.Combine(UtilitiesTestEnvironment.Root, "first-start-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", registry + "-local");
+            using (ClientBoardSession first = new ClientBoardSession(registry, false))
+            {
+                Assert.True(first.Driver.WaitForWindow("WizardModeSelector"));
+                first.Driver.CloseWindow("WizardModeSelector");
+                Assert.True(first.Driver.WaitForWindow("MessageBoxForm"));
+                first.Driver.Press("MessageBoxForm", "No");
+                Assert.True(first.Driver.WaitForWindow("STBClient"));
+                first.Driver.Place(60, 40, 1100, 700);
+                first.Driver.Check("SplitAD");
+            }
+            using (ClientBoardSession next = new ClientBoardSession(registry, false))
+            {
+                Assert.True(next.Driver.WaitForWindow("STBClient"));
+                Assert.Equal("{X=60,Y=40,Width=1100,Height=700}", next.Driver.Placement());
+                Assert.True(next.Driver.IsChecked("SplitAD"));
+            }
+        }
+    }
+}
