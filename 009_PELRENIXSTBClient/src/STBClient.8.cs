@@ -151,9 +151,9 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 #region Event Handlers
 	private void ConnectButton_Click(object sender, System.EventArgs e)
 	{
-		// The button toggles. DISCONNECTED connects, FLYING or WAITING_FOR_FOCUS disconnects, and
-		// any other state (a connection in progress, for instance) shows an error dialog instead
-		// of acting.
+		// The button toggles. DISCONNECTED connects, the connected states SetConnectionState
+		// stores (SIMULATOR_FLYING, SIMULATOR_STOPPED) disconnect, and any other state (a
+		// connection in progress, for instance) shows an error dialog instead of acting.
 		switch (_fsConnectionState)
 		{
 			case StbSimConnect.FS_CONNECTION_STATE.DISCONNECTED:

@@ -165,8 +165,9 @@ namespace PELRENIX.STB.SimConnectWrapper
         protected override StbSimConnect.SIMCONNECT_CONNECT_RESULT MakeFsConnection()
         {
             StbSimConnect.SIMCONNECT_CONNECT_RESULT connectResult = StbSimConnect.SIMCONNECT_CONNECT_RESULT.CONNECTED_SUCCESSFULLY;
-            // A second Connect while a link already exists reports success and keeps the existing
-            // instance.
+            // A fresh open reports CONNECTED_SUCCESSFULLY, so the caller goes on to set the link up;
+            // a second Connect while a link already exists reports ALREADY_CONNECTED and keeps the
+            // existing instance.
             if (_simconnect == null) // the code below can be called multiple times (when user presses Connect), so protect against multiple instance creation
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("Making a new FS Connection.");
