@@ -215,15 +215,19 @@ namespace PELRENIX.STB.Client
             this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             this.toolStripSeparator10.Name = "toolStripSeparator10";
             // 
-            // header: logo, airport, title, date and time
+            // header: logo, title, date and time (the board's automatic layout puts them under the
+            // menu, and the airport list, views, buttons and indicators in the band at the bottom;
+            // the anchors keep them there when the window is resized)
             // 
             this.BoardAirportLogo.Location = new System.Drawing.Point(8, 30);
             this.BoardAirportLogo.Name = "BoardAirportLogo";
+            this.BoardAirportLogo.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.BoardAirportLogo.Size = new System.Drawing.Size(120, 60);
             this.BoardAirportLogo.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.BoardAirportLogo.TabStop = false;
             this.AirportSelectionControl.Location = new System.Drawing.Point(136, 30);
             this.AirportSelectionControl.Name = "AirportSelectionControl";
+            this.AirportSelectionControl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.AirportSelectionControl.Size = new System.Drawing.Size(300, 21);
             this.AirportSelectionControl.TabIndex = 0;
             this.AirportSelectionControl.DropDown += new System.EventHandler(this.AirportSelectionControl_DropDown);
@@ -243,6 +247,7 @@ namespace PELRENIX.STB.Client
             // 
             this.ConnectButton.Location = new System.Drawing.Point(8, 96);
             this.ConnectButton.Name = "ConnectButton";
+            this.ConnectButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.ConnectButton.Size = new System.Drawing.Size(90, 23);
             this.ConnectButton.TabIndex = 1;
             this.ConnectButton.Text = "Connect";
@@ -250,35 +255,41 @@ namespace PELRENIX.STB.Client
             this.ArrivalsControl.AutoSize = true;
             this.ArrivalsControl.Location = new System.Drawing.Point(110, 99);
             this.ArrivalsControl.Name = "ArrivalsControl";
+            this.ArrivalsControl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.ArrivalsControl.TabIndex = 2;
             this.ArrivalsControl.Text = "Arrivals";
             this.ArrivalsControl.CheckedChanged += new System.EventHandler(this.ArrivalsControl_CheckedChanged);
             this.DeparturesControl.AutoSize = true;
             this.DeparturesControl.Location = new System.Drawing.Point(190, 99);
             this.DeparturesControl.Name = "DeparturesControl";
+            this.DeparturesControl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.DeparturesControl.TabIndex = 3;
             this.DeparturesControl.Text = "Departures";
             this.DeparturesControl.CheckedChanged += new System.EventHandler(this.DeparturesControl_CheckedChanged);
             this.SplitAD.AutoSize = true;
             this.SplitAD.Location = new System.Drawing.Point(285, 99);
             this.SplitAD.Name = "SplitAD";
+            this.SplitAD.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.SplitAD.TabIndex = 4;
             this.SplitAD.Text = "Arr/Dep";
             this.SplitAD.CheckedChanged += new System.EventHandler(this.SplitAD_CheckedChanged);
             this.SplitDA.AutoSize = true;
             this.SplitDA.Location = new System.Drawing.Point(365, 99);
             this.SplitDA.Name = "SplitDA";
+            this.SplitDA.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.SplitDA.TabIndex = 5;
             this.SplitDA.Text = "Dep/Arr";
             this.SplitDA.CheckedChanged += new System.EventHandler(this.SplitDA_CheckedChanged);
             this.PreviousButton.Location = new System.Drawing.Point(450, 96);
             this.PreviousButton.Name = "PreviousButton";
+            this.PreviousButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.PreviousButton.Size = new System.Drawing.Size(75, 23);
             this.PreviousButton.TabIndex = 6;
             this.PreviousButton.Text = "Previous";
             this.PreviousButton.Click += new System.EventHandler(this.PreviousButton_Click);
             this.NextButton.Location = new System.Drawing.Point(530, 96);
             this.NextButton.Name = "NextButton";
+            this.NextButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.NextButton.Size = new System.Drawing.Size(75, 23);
             this.NextButton.TabIndex = 7;
             this.NextButton.Text = "Next";
@@ -286,27 +297,32 @@ namespace PELRENIX.STB.Client
             this.PageCounter.AutoSize = true;
             this.PageCounter.Location = new System.Drawing.Point(612, 101);
             this.PageCounter.Name = "PageCounter";
+            this.PageCounter.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             // 
             // indicators
             // 
             this.AutoAirportSelectLabel.AutoSize = true;
             this.AutoAirportSelectLabel.Location = new System.Drawing.Point(450, 58);
             this.AutoAirportSelectLabel.Name = "AutoAirportSelectLabel";
+            this.AutoAirportSelectLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.AutoAirportSelectLabel.Text = "AUTO";
             this.AutoAirportSelectLabel.Click += new System.EventHandler(this.AutoAirportSelectLabel_Click);
             this.Com1InUseLabel.AutoSize = true;
             this.Com1InUseLabel.Location = new System.Drawing.Point(500, 58);
             this.Com1InUseLabel.Name = "Com1InUseLabel";
+            this.Com1InUseLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.Com1InUseLabel.Text = "COM1";
             this.Com1InUseLabel.Click += new System.EventHandler(this.COM1InUseLabel_Click);
             this.UserAircraftInUseLabel.AutoSize = true;
             this.UserAircraftInUseLabel.Location = new System.Drawing.Point(550, 58);
             this.UserAircraftInUseLabel.Name = "UserAircraftInUseLabel";
+            this.UserAircraftInUseLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.UserAircraftInUseLabel.Text = "USER";
             this.UserAircraftInUseLabel.Click += new System.EventHandler(this.UserAircraftInUseLabel_Click);
             this.UserFlightController.AutoSize = true;
             this.UserFlightController.Location = new System.Drawing.Point(600, 58);
             this.UserFlightController.Name = "UserFlightController";
+            this.UserFlightController.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             // 
             // splitContainer1 with the upper and lower grids
             // 
