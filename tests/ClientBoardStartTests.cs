@@ -16,22 +16,30 @@ namespace Stb.Tests
         {
             UtilitiesTestEnvironment.Init();
             string registry = Path.Combine(UtilitiesTestEnvironment.Root, "first-start-" + Guid.NewGuid().ToString("N"));
+            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", registry + "-local");
-            using (ClientBoardSession first = new ClientBoardSession(registry, false))
+            try
             {
-                Assert.True(first.Driver.WaitForWindow("WizardModeSelector"));
-                first.Driver.CloseWindow("WizardModeSelector");
-                Assert.True(first.Driver.WaitForWindow("MessageBoxForm"));
-                first.Driver.Press("MessageBoxForm", "No");
-                Assert.True(first.Driver.WaitForWindow("STBClient"));
-                first.Driver.Place(60, 40, 1100, 700);
-                first.Driver.Check("SplitAD");
+                using (ClientBoardSession first = new ClientBoardSession(registry, false))
+                {
+                    Assert.True(first.Driver.WaitForWindow("WizardModeSelector"));
+                    first.Driver.CloseWindow("WizardModeSelector");
+                    Assert.True(first.Driver.WaitForWindow("MessageBoxForm"));
+                    first.Driver.Press("MessageBoxForm", "No");
+                    Assert.True(first.Driver.WaitForWindow("STBClient"));
+                    first.Driver.Place(60, 40, 1100, 700);
+                    first.Driver.Check("SplitAD");
+                }
+                using (ClientBoardSession next = new ClientBoardSession(registry, false))
+                {
+                    Assert.True(next.Driver.WaitForWindow("STBClient"));
+                    Assert.Equal("{X=60,Y=40,Width=1100,Height=700}", next.Driver.Placement());
+                    Assert.True(next.Driver.IsChecked("SplitAD"));
+                }
             }
-            using (ClientBoardSession next = new ClientBoardSession(registry, false))
+            finally
             {
-                Assert.True(next.Driver.WaitForWindow("STBClient"));
-                Assert.Equal("{X=60,Y=40,Width=1100,Height=700}", next.Driver.Placement());
-                Assert.True(next.Driver.IsChecked("SplitAD"));
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             }
         }
     }

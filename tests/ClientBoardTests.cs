@@ -12,6 +12,7 @@ namespace Stb.Tests
     public sealed class ConnectedBoard : IDisposable
     {
         private readonly SimObjectsTestSim _sim = new SimObjectsTestSim();
+        private readonly string _dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
         internal readonly ClientBoardSession Client;
 
         public ConnectedBoard()
@@ -35,6 +36,7 @@ namespace Stb.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("STB_SIMCONNECT_STATE", null);
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
                 _sim.Dispose();
             }
         }
