@@ -43,6 +43,9 @@ namespace Stb.Tests
             _windowThread.Start();
         }
 
+        /// <summary>Makes another driver of the board inside the client's application domain.</summary>
+        public T Open<T>() where T : MarshalByRefObject { return (T)_domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName); }
+
         /// <summary>
         /// Closes the board (as its window's close does), leaving changed settings unsaved when it
         /// asks, and waits for Main to end.

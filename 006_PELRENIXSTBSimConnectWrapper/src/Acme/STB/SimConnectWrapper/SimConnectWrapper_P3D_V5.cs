@@ -197,12 +197,13 @@ namespace PELRENIX.STB.SimConnectWrapper
         private String GetFlightPlan(String path)
         {
             // Keeps the last two path segments, the folder and the file, so
-            // "C:\Sim\Plans\KJFK.pln" gives "Plans\KJFK.pln". The path needs at least one
-            // backslash: with none, the first search returns -1 and the second search starts
+            // "C:\Sim\Plans\KJFK.pln" gives "Plans\KJFK.pln" (the separator is the platform's, as
+            // FlightPlanner.FormatFlightPlanPath builds the path). The path needs at least one
+            // separator: with none, the first search returns -1 and the second search starts
             // before the string and throws. With exactly one, the second search returns -1 and the
             // whole path is kept.
-            int indexFirstBackSlash = path.LastIndexOf('\\');
-            int indexLastBackSlash = path.LastIndexOf('\\', indexFirstBackSlash - 1);
+            int indexFirstBackSlash = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+            int indexLastBackSlash = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar, indexFirstBackSlash - 1);
             string flightPlan = path.Substring(indexLastBackSlash + 1);
 
             return flightPlan;

@@ -1,0 +1,137 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using PELRENIX.STB.Client;
+
+namespace Stb.Tests
+{
+    /// <summary>
+    /// Works the flight commands from inside the client's application domain (see ClientBoardSession.Open):
+    /// a right click on a flight's row opens its menu as the mouse does, items run as a click does, keys
+    /// reach the board as the keyboard gives them, and message boxes are read and closed.
+    /// </summary>
+    public sealed class ClientCommandDriver : MarshalByRefObject
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public override object InitializeLifetimeService() { return null; }
+
+        private static Form Find(string typeName)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.IsHandleCreated && (f.GetType().Name == typeName || f.GetType().BaseType.Name == typeName));
+        }
+
+        private static T OnBoard<T>(Func<STBClient, T> look)
+        {
+            Form board = Find("STBClient");
+            return (T)board.Invoke(new Func<T>(() => look((STBClient)board)));
+        }
+
+        private static object Field(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, Members | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        private static void Call(object owner, string name, params object[] arguments)
+        {
+            owner.GetType().GetMethod(name, Members, null, arguments.Select(a => a.GetType()).ToArray(), null).Invoke(owner, arguments);
+        }
+
+        private static ContextMenu FlightMenu(STBClient board) { return (ContextMenu)Field(board, "_flightContextMenu"); }
+
+        /// <summary>
+        /// Right-clicks the upper grid's row whose column shows the value and gives the flight menu's items,
+        /// each "text" or "text (off)" when disabled; separators are left out.
+        /// </summary>
+        public string[] RightClick(string column, string value)
+        {
+            Form board = Find("STBClient");
+            ContextMenu menu = OnBoard(b => FlightMenu(b));
+            object popup = null;
+            board.BeginInvoke(new Action(() =>
+            {
+                DataGridView grid = (DataGridView)board.Controls.Find("upperGrid", true)[0];
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[column].FormattedValue) == value);
+                System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(grid.Columns[column].Index, row.Index, false);
+                Call(grid, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0));
+            }));
+            // The menu holds the window thread in its own loop while it is open: read it, then close it.
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(10); popup == null && DateTime.UtcNow < stop; Thread.Sleep(100))
+                popup = OnBoard(b => Field(menu, "Wnd"));
+            return OnBoard(b =>
+            {
+                if (popup == null) throw new InvalidOperationException("no menu");
+                string[] items = menu.MenuItems.Cast<MenuItem>().Where(m => m.Text != "-").Select(m => m.Enabled ? m.Text : m.Text + " (off)").ToArray();
+                object tracker = Field(menu, "tracker");
+                tracker.GetType().GetMethod("Deactivate", Members).Invoke(tracker, null);
+                return items;
+            });
+        }
+
+        /// <summary>Runs the flight menu's item with the text (posted, so a window it opens does not hold the test).</summary>
+        public void Command(string text)
+        {
+            Form board = Find("STBClient");
+            board.BeginInvoke(new Action(() => FlightMenu((STBClient)board).MenuItems.Cast<MenuItem>().First(m => m.Text == text).PerformClick()));
+        }
+
+        /// <summary>Presses a key on the board as the keyboard does (posted).</summary>
+        public void Key(Keys key)
+        {
+            Form board = Find("STBClient");
+            board.BeginInvoke(new Action(() => Call(board, "OnKeyDown", new KeyEventArgs(key))));
+        }
+
+        /// <summary>Maps the function key to the command in the live settings, as the settings notebook leaves them.</summary>
+        public void SetHotKey(int number, string command)
+        {
+            OnBoard(board =>
+            {
+                object settings = Field(board, "_liveSettings");
+                FieldInfo key = settings.GetType().GetField("f" + number + "HotKeyCommand", Members);
+                key.SetValue(settings, Enum.Parse(key.FieldType, command));
+                return 0;
+            });
+        }
+
+        /// <summary>A field of the board, as text.</summary>
+        public string Value(string field) { return OnBoard(board => Convert.ToString(Field(board, field))); }
+
+        public bool MenuStripShown() { return OnBoard(board => board.Controls.Find("menuStrip1", true)[0].Visible); }
+
+        /// <summary>Waits (up to 20 s) for a message box, gives its text and closes it with its first button.</summary>
+        public string Message(int seconds = 20)
+        {
+            DateTime stop = DateTime.UtcNow.AddSeconds(seconds);
+            Form box;
+            while ((box = Find("MessageBoxForm")) == null && DateTime.UtcNow < stop)
+                Thread.Sleep(100);
+            if (box == null)
+                return null;
+            return (string)box.Invoke(new Func<string>(() =>
+            {
+                string text = (string)Field(box, "msgbox_text");
+                box.Controls.OfType<Button>().First().PerformClick();
+                return text;
+            }));
+        }
+
+        /// <summary>Waits (up to 30 s) until the board's field (or MenuStripShown) reads as expected.</summary>
+        public bool WaitUntil(string field, string expected)
+        {
+            Func<string> read = () => field == "MenuStripShown" ? MenuStripShown().ToString() : Value(field);
+            DateTime stop = DateTime.UtcNow.AddSeconds(30);
+            while (read() != expected && DateTime.UtcNow < stop)
+                Thread.Sleep(200);
+            return read() == expected;
+        }
+    }
+}

@@ -1,0 +1,200 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Stb.Tests
+{
+    /// <summary>
+    /// The flight commands run from the board started through its Main, against the SimConnect stand-in: each
+    /// is read back from the stand-in's call log or state file, or from the board. G-STBA (object 101) sleeps
+    /// at Heathrow, G-EUUA (102) is on its way there, flight 124 is predicted from the compiled schedule.
+    /// </summary>
+    [Collection("SimObjects")]
+    public class ClientCommandTests : IClassFixture<ClientCommandTests.LoggedBoard>
+    {
+        /// <summary>The connected board with the stand-in's call log, and radios on the user and the test jet.</summary>
+        public sealed class LoggedBoard : IDisposable
+        {
+            internal readonly string Log = Path.Combine(Path.GetTempPath(), "stb-commands-" + Guid.NewGuid().ToString("N") + ".log");
+            internal readonly ConnectedBoard Board;
+            internal readonly ClientCommandDriver Commands;
+
+            public LoggedBoard()
+            {
+                Environment.SetEnvironmentVariable("STB_SIMCONNECT_LOG", Log);
+                Board = new ConnectedBoard();
+                Commands = Board.Client.Open<ClientCommandDriver>();
+                // COM1 118.00 on the user aircraft, 121.90 on the test jet (BCD16).
+                string state = Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE");
+                string[] lines = File.ReadAllLines(state).SelectMany(l => l == "[user 1]" ? new[] { l, "COM ACTIVE FREQUENCY:1=6144" }
+                    : l == "[aircraft 101]" ? new[] { l, "COM ACTIVE FREQUENCY:1=8592" } : new[] { l }).ToArray();
+                File.WriteAllLines(state + ".new", lines);
+                File.Delete(state);
+                File.Move(state + ".new", state);
+                Thread.Sleep(2500);
+            }
+
+            public void Dispose()
+            {
+                try { Board.Dispose(); }
+                finally { Environment.SetEnvironmentVariable("STB_SIMCONNECT_LOG", null); File.Delete(Log); }
+            }
+        }
+
+        private readonly ClientBoardDriver _board;
+        private readonly ClientCommandDriver _cmd;
+        private readonly string _log;
+        private int _seen;
+
+        public ClientCommandTests(LoggedBoard board)
+        {
+            _board = board.Board.Client.Driver;
+            _cmd = board.Commands;
+            _log = board.Log;
+            Show("DeparturesControl", "G-STBA");
+        }
+
+        private void Show(string view, string registration)
+        {
+            _board.Check(view);
+            _board.TypeAirport("EGLL");
+            Assert.Equal("EGLL", _board.WaitForSelectedAirport("EGLL"));
+            Assert.Contains(registration, _board.WaitForRows("upperGrid", false, new[] { registration }, "ATC_ID"));
+            _seen = File.Exists(_log) ? File.ReadAllLines(_log).Length : 0;
+        }
+
+        /// <summary>Runs the flight menu's item on the row, as a right click and a click on the item do.</summary>
+        private string[] Run(string registration, string item)
+        {
+            string[] menu = _cmd.RightClick("ATC_ID", registration);
+            _cmd.Command(item);
+            return menu;
+        }
+
+        /// <summary>Waits (up to 20 s) for the stand-in's log to get a line starting so since the last look, and gives it.</summary>
+        private string Logged(string start)
+        {
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(20); ; Thread.Sleep(200))
+            {
+                string[] lines = File.ReadAllLines(_log);
+                int at = Array.FindIndex(lines, _seen, l => l.StartsWith(start, StringComparison.Ordinal));
+                if (at >= 0 || DateTime.UtcNow > stop)
+                {
+                    _seen = at >= 0 ? at + 1 : _seen;
+                    return at >= 0 ? lines[at] : null;
+                }
+            }
+        }
+
+        /// <summary>Waits (up to 20 s) until the object's variable in the stand-in's state meets the test, and gives it.</summary>
+        private static double StateValue(string block, string variable, Func<double, bool> test)
+        {
+            double value = double.NaN;
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(20); DateTime.UtcNow < stop && !test(value); Thread.Sleep(200))
+            {
+                string[] lines = File.ReadAllLines(Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE"));
+                string line = lines.SkipWhile(l => l != block).Skip(1).TakeWhile(l => !l.StartsWith("[")).FirstOrDefault(l => l.StartsWith(variable + "="));
+                value = line == null ? double.NaN : double.Parse(line.Substring(variable.Length + 1), System.Globalization.CultureInfo.InvariantCulture);
+            }
+            return value;
+        }
+
+        [Fact]
+        public void FlightMenuAndHotKeyRefuseDepartNowOnAFlightUnderWay()
+        {
+            Show("ArrivalsControl", "G-EUUA");
+            string[] menu = _cmd.RightClick("ATC_ID", "G-EUUA");
+            Assert.Contains("Order departure: Already Departed (off)", menu);
+            Assert.Contains("Follow AI", menu);
+            _cmd.SetHotKey(4, "DEPART_NOW");
+            _cmd.Key(Keys.F4);
+            Assert.Equal("The Depart Now command cannot be sent to the simulator as the selected flight has already departed.", _cmd.Message());
+            _cmd.SetHotKey(4, "None");
+        }
+
+        [Fact]
+        public void FollowAiFreezesTheUserBehindTheAiAndReturnToBaseRestoresIt()
+        {
+            Run("G-STBA", "Follow AI");
+            Assert.NotNull(Logged("TransmitClientEvent|0|FREEZE_COORDINATES|1"));
+            Assert.InRange(StateValue("[user 1]", "PLANE LATITUDE", v => v < 51.46), 51.0, 51.46);
+            Assert.Contains("Return To Base", _cmd.RightClick("ATC_ID", "G-STBA"));
+            _cmd.Command("Return To Base");
+            Assert.NotNull(Logged("TransmitClientEvent|0|FREEZE_COORDINATES|0"));
+            Assert.Equal(51.4705, StateValue("[user 1]", "PLANE LATITUDE", v => v == 51.4705));
+        }
+
+        [Fact]
+        public void ChaseAiPutsTheUserJustBehindTheAiUntilReturnToBase()
+        {
+            Run("G-STBA", "Chase AI");
+            Assert.NotNull(Logged("TransmitClientEvent|0|ACTIVATE_COCKPIT_CAMERA"));
+            Assert.InRange(StateValue("[user 1]", "PLANE LATITUDE", v => v < 51.47), 51.46, 51.47);
+            Run("G-STBA", "Return To Base");
+            Assert.Equal(51.4705, StateValue("[user 1]", "PLANE LATITUDE", v => v == 51.4705));
+        }
+
+        [Fact]
+        public void ListenAiTunesTheUsersCom1ToTheAisAndRadioResetPutsItBack()
+        {
+            Run("G-STBA", "Listen to pilot");
+            Assert.Equal("TransmitClientEvent|0|SET_COM_RADIO|8592", string.Join("|", Logged("TransmitClientEvent|0|SET_COM_RADIO").Split('|').Take(4)));
+            Assert.Contains("COM1 Radio Off", Run("G-STBA", "Lock COM1"));
+            Run("G-STBA", "COM1 Radio Off");
+            Assert.Equal("TransmitClientEvent|0|SET_COM_RADIO|6144", string.Join("|", Logged("TransmitClientEvent|0|SET_COM_RADIO").Split('|').Take(4)));
+        }
+
+        [Fact]
+        public void ViewAiCamerasAndObserversShowTheAiAndHotKeysZoomAndSwitchTheObserver()
+        {
+            Run("G-STBA", "View aircraft");
+            Assert.NotNull(Logged("ChangeView|AI Planes"));
+            Run("G-STBA", "AI Forward View");
+            Assert.StartsWith("CreateCameraInstance|", Logged("CreateCameraInstance|"));
+            Assert.NotNull(Logged("ChangeView|STB AI FORWARD CAMERA"));
+            Run("G-STBA", "Observer View from Airport Centre");
+            string fieldOfView = Logged("SetObserverFieldOfView|");
+            Assert.NotNull(Logged("ObserverTrackEntityOn|STB Observer|101"));
+            Assert.NotNull(Logged("ChangeView|STB Observer"));
+            // F2 zooms in (the default key map), F1 out.
+            _cmd.Key(Keys.F2);
+            Assert.NotEqual(fieldOfView, Logged("SetObserverFieldOfView|"));
+            _cmd.Key(Keys.F1);
+            Assert.Equal(fieldOfView, Logged("SetObserverFieldOfView|"));
+        }
+
+        [Fact]
+        public void FlightMenuSlewAndDepartNowOnASleepingAi()
+        {
+            string[] menu = _cmd.RightClick("ATC_ID", "G-STBA");
+            Assert.Contains("Order departure", menu);
+            Assert.Contains("Slew On", menu);
+            Assert.Contains("Approach Now: Already in Simulator (off)", menu);
+            Assert.Contains("Move to arrival stand: Not Departed (off)", menu);
+            // No STB server runs in the simulator, nothing is followed or listened to yet.
+            Assert.Contains("Shadow AI (off)", menu);
+            Assert.Contains("Return To Base (off)", menu);
+            Assert.Contains("Lock COM1 (off)", menu);
+            Assert.Contains("Observer View from Runway: No Runway (off)", menu);
+
+            Run("G-STBA", "Slew On");
+            Assert.NotNull(Logged("TransmitClientEvent|101|SLEW_ON"));
+            Run("G-STBA", "Slew Off");
+            Assert.NotNull(Logged("TransmitClientEvent|101|SLEW_OFF"));
+            Run("G-STBA", "Order departure");
+            Assert.EndsWith("_SuperTrafficBoard.101.pln|LOAD_FLIGHT_PLAN", Logged("AISetAircraftFlightPlan|101|"));
+        }
+
+        [Fact]
+        public void EscapeHidesAndShowsTheMenuStrip()
+        {
+            _cmd.Key(Keys.Escape);
+            Assert.True(_cmd.WaitUntil("MenuStripShown", "False"));
+            _cmd.Key(Keys.Escape);
+            Assert.True(_cmd.WaitUntil("MenuStripShown", "True"));
+        }
+    }
+}
