@@ -189,6 +189,42 @@ namespace Stb.Tests
         }
 
         [Fact]
+        public void ApproachNowCreatesTheFlightAirborneAndDeleteAiMovesItAwayOrTakesAPredictionOffTheBoard()
+        {
+            Show("ArrivalsControl", "G-EUUA");
+            _cmd.RightClick("TB_FLIGHT_NUMBER", "124");
+            _cmd.Command("Approach Now");
+            Assert.True(_board.WaitForWindow("ApproachNowDialogue", 10));
+            _board.Press("ApproachNowDialogue", "OKButton");
+            Assert.StartsWith("Created STB Approach Now Flight TESTAIR 224 (TESTJET TJ1) EGCC Manchester Ringway to EGLL London Heathrow", _cmd.Message());
+            // A registration of its own, flight number 224, the plan's folder and file.
+            Assert.Matches(@"^AICreateEnrouteATCAircraft\|STB Test Jet\|G-ST..\|224\|STB.?_SuperTrafficBoard\.3000000048\.pln\|", Logged("AICreateEnrouteATCAircraft|"));
+            Assert.Contains("224|103", _board.WaitForRows("upperGrid", false, new[] { "124|3000000048", "224|103", "1388|102" }, "TB_FLIGHT_NUMBER", "FS_OBJECT_ID"));
+
+            // The created AI is live: it is moved to the other side of the earth; the prediction leaves the board.
+            _cmd.RightClick("TB_FLIGHT_NUMBER", "224");
+            _cmd.Command("Delete aircraft");
+            Assert.InRange(StateValue("[aircraft 103]", "PLANE LATITUDE", v => v < 0), -90, 0);
+            _cmd.RightClick("TB_FLIGHT_NUMBER", "124");
+            _cmd.Command("Delete aircraft");
+            Assert.DoesNotContain("124", _board.WaitForRows("upperGrid", false, new[] { "224", "1388" }, "TB_FLIGHT_NUMBER"));
+        }
+
+        [Fact]
+        public void ArriveNowTakesAFlightCloseToItsAirportOutOfTheSky()
+        {
+            Show("ArrivalsControl", "G-EUUA");
+            Assert.Contains("Move to arrival stand: Too Far Away (off)", _cmd.RightClick("ATC_ID", "G-EUUA"));
+            string state = Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE");
+            File.WriteAllLines(state + ".new", File.ReadAllLines(state).Select(l => l == "PLANE LONGITUDE=-0.80" ? "PLANE LONGITUDE=-0.52" : l == "PLANE LATITUDE=51.60" ? "PLANE LATITUDE=51.49" : l));
+            File.Delete(state);
+            File.Move(state + ".new", state);
+            Thread.Sleep(4000);
+            Run("G-EUUA", "Move to arrival stand");
+            Assert.InRange(StateValue("[aircraft 102]", "PLANE LATITUDE", v => v < 0), -90, 0);
+        }
+
+        [Fact]
         public void EscapeHidesAndShowsTheMenuStrip()
         {
             _cmd.Key(Keys.Escape);
