@@ -100,7 +100,7 @@ namespace Stb.Tests
     /// runs on the board's window thread; actions are posted, so a window they open does not hold
     /// the test.
     /// </summary>
-    public sealed class ClientBoardDriver : MarshalByRefObject
+    public sealed partial class ClientBoardDriver : MarshalByRefObject
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
