@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Text;
+using PELRENIX.Simulator.Objects;
+using PELRENIX.STB.Utilities;
+using Xunit;
+
+namespace Stb.Tests
+{
+    [Collection("SimObjects")]
+    public class ClientBoardRemoteTests
+    {
+        /// <summary>
+        /// Remote mode as the setup wizard leaves it: a SimConnect.cfg naming the simulator's
+        /// computer, and the data server's host and port in the exe.config's client endpoints. The board's
+        /// airports, schedule and flight-plan sources then come over net.tcp from the data server's
+        /// service, whose caches hold the compiled database (deleted from disk once they are open,
+        /// so the client has none of its own).
+        /// </summary>
+        [Fact]
+        public void RemoteModeBoardShowsTheAirportDataOfTheDataServer()
+        {
+            string exeConfig = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TrafficBoardFrontEnd.exe.config");
+            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            byte[] config = File.ReadAllBytes(exeConfig);
+            using (SimObjectsTestSim sim = new SimObjectsTestSim())
+            using (DataServerHost server = new DataServerHost())
+            {
+                // The simulator's folders are set once the test simulator is made.
+                string simConnectCfg = FileHelper.GetGlobalSimConnectPath();
+                try
+                {
+                    ClientBoardSession.MakeSimulator(sim);
+                    CacheManager.Instance.OpenCaches(false);
+                    foreach (string store in new[] { "Airports.bin", "Index.bin", "Parking.bin", "FlightPlans.bin" })
+                        File.Delete(FileHelper.Instance.GetStbFamilyAppDataFilePath(store, FileHelper.StbFamilyAppDataFolders.CommonCompanyApplicationData_CompileReleaseData, true));
+
+                    File.WriteAllLines(simConnectCfg, new[] { "[SimConnect]", "Protocol=IPv4", "Address=127.0.0.1", "Port=500" });
+                    File.WriteAllText(exeConfig, Encoding.UTF8.GetString(config).Replace("localhost:32123", "127.0.0.1:" + server.Port));
+
+                    using (ClientBoardSession client = new ClientBoardSession(Path.Combine(sim.Root, "remote-registry"), true))
+                    {
+                        ClientBoardDriver board = client.Driver;
+                        Assert.True(board.WaitForWindow("STBClient"));
+                        board.Press("STBClient", "ConnectButton");
+                        Assert.Equal("SIMULATOR_FLYING", board.WaitForConnectionState("SIMULATOR_FLYING"));
+                        board.Check("ArrivalsControl");
+                        board.TypeAirport("EGLL");
+                        Assert.Equal("EGLL", board.WaitForSelectedAirport("EGLL"));
+                        string[] arrivals = { "124|EGCC|London Heathrow|G-STBA", "1388|EGCC|London Heathrow|G-EUUA" };
+                        Assert.Equal(arrivals, board.WaitForRows("upperGrid", false, arrivals, "TB_FLIGHT_NUMBER", "DEPARTURE_AIRPORT_ICAO", "ARRIVAL_AIRPORT_DESCRIPTION", "ATC_ID"));
+                    }
+                }
+                finally
+                {
+                    CacheManager.Instance.CloseCaches();
+                    File.WriteAllBytes(exeConfig, config);
+                    File.Delete(simConnectCfg);
+                    Environment.SetEnvironmentVariable("STB_SIMCONNECT_STATE", null);
+                    Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+                }
+            }
+        }
+    }
+}
