@@ -59,6 +59,12 @@ namespace Stb.Tests
             Assert.Null(_mainFailure);
         }
 
+        /// <summary>The simulator's camera file (other tests read it: remove it when done).</summary>
+        public static string CameraFile
+        {
+            get { return FileHelper.Instance.GetSimAppDataFilePath(FileHelper.SIM_APP_DATA_FILES.CameraConfig); }
+        }
+
         /// <summary>
         /// The simulator for the board: the test simulator folder compiled, its camera file with the
         /// View AI camera deployed, a stand-in state file and a fresh place for the client's
@@ -68,7 +74,7 @@ namespace Stb.Tests
         {
             sim.WriteSimulator();
             Assert.Equal(PELRENIX.Simulator.Objects.CompilationManager.SUCCESS_MESSAGE, SimObjectsCompileTests.Compile());
-            File.WriteAllLines(FileHelper.Instance.GetSimAppDataFilePath(FileHelper.SIM_APP_DATA_FILES.CameraConfig), new[] {
+            File.WriteAllLines(CameraFile, new[] {
                 "[CameraDefinition.001]", "Title=AI Planes", "Guid={75A8357E-AB58-4294-9416-90C73FAFDD90}", "HotKeySelect=3", "CycleHidden=No" });
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(sim.Root, "local-" + Guid.NewGuid().ToString("N")));
 
