@@ -35,6 +35,7 @@ namespace Stb.Tests
             try { Client.Dispose(); }
             finally
             {
+                File.Delete(ClientBoardSession.CameraFile);
                 Environment.SetEnvironmentVariable("STB_SIMCONNECT_STATE", null);
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
                 _sim.Dispose();
