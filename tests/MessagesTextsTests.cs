@@ -19,14 +19,6 @@ namespace Stb.Tests
     {
         private const string MISSING = "Missing Translation";
 
-        /// <summary>
-        /// A resource keeps only one of two names that differ only in case, so the client's
-        /// lookups of Connect and next fall back until they are pointed at CONNECT and NEXT; the
-        /// texts of those are checked for them.
-        /// </summary>
-        private static readonly Dictionary<string, string> CaseTwins =
-            new Dictionary<string, string> { { "Connect", "CONNECT" }, { "next", "NEXT" } };
-
         [Fact]
         public void EveryKeyTheCodeLooksUpResolvesWithItsReplacements()
         {
@@ -36,8 +28,7 @@ namespace Stb.Tests
             List<string> faults = new List<string>();
             foreach (KeyValuePair<string, List<int>> use in uses)
             {
-                string name = CaseTwins.ContainsKey(use.Key) ? CaseTwins[use.Key] : use.Key;
-                Language.STRING_KEYS key = (Language.STRING_KEYS)Enum.Parse(typeof(Language.STRING_KEYS), name);
+                Language.STRING_KEYS key = (Language.STRING_KEYS)Enum.Parse(typeof(Language.STRING_KEYS), use.Key);
                 string text = Language.GetNLSText(key);
                 if (text.StartsWith(MISSING))
                 {

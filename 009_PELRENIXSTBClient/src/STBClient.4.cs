@@ -344,7 +344,7 @@ namespace PELRENIX.STB.Client {
             CreateContextMenus();
             settingsToolStripMenuItem.Text = Language.GetNLSText(Language.STRING_KEYS.settings);
             PreviousButton.Text = Language.GetNLSText(Language.STRING_KEYS.prev);
-            NextButton.Text = Language.GetNLSText(Language.STRING_KEYS.next);
+            NextButton.Text = Language.GetNLSText(Language.STRING_KEYS.NEXT);
             ArrivalsControl.Text = Language.GetNLSText(Language.STRING_KEYS.From);
             DeparturesControl.Text = Language.GetNLSText(Language.STRING_KEYS.To);
             SplitDA.Text = Language.GetNLSText(Language.STRING_KEYS.split_1);
@@ -416,7 +416,7 @@ namespace PELRENIX.STB.Client {
             // SetControlsStatus(false) always disables the arrivals, departures and split
             // controls, whatever the data context is.
             SetControlsStatus(false);
-            ConnectButton.Text = Language.GetNLSText(Language.STRING_KEYS.Connect);
+            ConnectButton.Text = Language.GetNLSText(Language.STRING_KEYS.CONNECT);
             ConnectButton.ForeColor = Color.White;
             ConnectButton.BackColor = Color.DarkRed;
             ConnectButton.Enabled = true;
