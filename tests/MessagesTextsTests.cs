@@ -47,7 +47,7 @@ namespace Stb.Tests
                 }
                 string[] replacements = Enumerable.Range(0, count).Select(i => "<r" + i + ">").ToArray();
                 string filled = Language.GetNLSText(key, replacements);
-                if (replacements.Any(r => !filled.Contains(r)) || Regex.IsMatch(filled, @"\{\d+\}") || filled.Contains(name + " ("))
+                if (replacements.Any(r => !filled.Contains(r)) || Regex.IsMatch(filled, @"\{\d+\}") || filled.Contains(use.Key + " ("))
                     faults.Add(use.Key + ": filled as \"" + filled + "\"");
             }
             Assert.Empty(faults);
