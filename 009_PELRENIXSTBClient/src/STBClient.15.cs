@@ -579,7 +579,7 @@ namespace PELRENIX.STB.Client {
 				// Only IDs up to the top of the materialised range can be chased. Higher IDs, and
 				// rows that have since been removed, get the same deleted-flight warning.
 				if (selectedFlight == null || objectId > EnvironmentConstants.MATERIALISED_AI_TO) {
-					Language.Dialogue(Language.STRING_KEYS.UD_WARN_STB_DELETED_YOUR_SELECTED_FLT, Language.MsgSeverity.Warning, this);
+					Language.Dialogue(Language.STRING_KEYS.UD_WARN_STB_DELETED_YOUR_SELECTED_FLT, new string[] { objectId.ToString() }, Language.MsgSeverity.Warning, this);
 
 				} else {
 					// Check if the flight came from a non-BGL plan and check if chasing non-BGL flights has been disabled.

@@ -90,8 +90,7 @@ namespace PELRENIX.STB.Client
             DataRow aiDataRow = _aiDataTable.Rows.Find(_selectedObjectID);
             if (aiDataRow == null)
             {
-                // Unlike the other handlers, the error message is shown without the object id.
-                Language.Dialogue(Language.STRING_KEYS.CFG016E, Language.MsgSeverity.Error, this);
+                Language.Dialogue(Language.STRING_KEYS.CFG016E, new String[] { _selectedObjectID.ToString() }, Language.MsgSeverity.Error, this);
                 return;
             }
 
