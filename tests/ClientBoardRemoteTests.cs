@@ -54,6 +54,7 @@ namespace Stb.Tests
                 finally
                 {
                     CacheManager.Instance.CloseCaches();
+                    File.Delete(ClientBoardSession.CameraFile);
                     File.WriteAllBytes(exeConfig, config);
                     File.Delete(simConnectCfg);
                     Environment.SetEnvironmentVariable("STB_SIMCONNECT_STATE", null);
