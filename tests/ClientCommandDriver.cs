@@ -90,14 +90,14 @@ namespace Stb.Tests
             board.BeginInvoke(new Action(() => Call(board, "OnKeyDown", new KeyEventArgs(key))));
         }
 
-        /// <summary>Maps the function key to the command in the live settings, as the settings notebook leaves them.</summary>
-        public void SetHotKey(int number, string command)
+        /// <summary>Sets a live setting (a hot key's command, a simulator key), as the settings notebook leaves it.</summary>
+        public void SetLiveSetting(string name, string value)
         {
             OnBoard(board =>
             {
                 object settings = Field(board, "_liveSettings");
-                FieldInfo key = settings.GetType().GetField("f" + number + "HotKeyCommand", Members);
-                key.SetValue(settings, Enum.Parse(key.FieldType, command));
+                FieldInfo setting = settings.GetType().GetField(name, Members);
+                setting.SetValue(settings, setting.FieldType.IsEnum ? Enum.Parse(setting.FieldType, value) : value);
                 return 0;
             });
         }

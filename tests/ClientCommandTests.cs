@@ -109,10 +109,10 @@ namespace Stb.Tests
             string[] menu = _cmd.RightClick("ATC_ID", "G-EUUA");
             Assert.Contains("Order departure: Already Departed (off)", menu);
             Assert.Contains("Follow AI", menu);
-            _cmd.SetHotKey(4, "DEPART_NOW");
+            _cmd.SetLiveSetting("f4HotKeyCommand", "DEPART_NOW");
             _cmd.Key(Keys.F4);
             Assert.Equal("The Depart Now command cannot be sent to the simulator as the selected flight has already departed.", _cmd.Message());
-            _cmd.SetHotKey(4, "None");
+            _cmd.SetLiveSetting("f4HotKeyCommand", "None");
         }
 
         [Fact]
