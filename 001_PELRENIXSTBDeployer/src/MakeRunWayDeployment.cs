@@ -48,7 +48,7 @@ namespace PELRENIX.STB.Deployer
         /// executable's folder. Both the timestamp check and the copy depend on the working
         /// directory being the application folder.
         /// </summary>
-        private static string MAKE_RUNWAYS_SOURCE_PATH = @"Utilities\MakeRunwaysWithAddonSupport";
+        private static string MAKE_RUNWAYS_SOURCE_PATH = Path.Combine("Utilities", "MakeRunwaysWithAddonSupport");
 
 
         /// <summary>
