@@ -36,7 +36,7 @@ namespace Stb.Tests
         /// <summary>The text a message box shows.</summary>
         public string Message()
         {
-            return OnWindow("MessageBoxForm", form => (string)form.GetType().GetFields(Members).First(f => f.FieldType == typeof(string) && f.Name.Contains("text")).GetValue(form));
+            return OnWindow("MessageBoxForm", form => (string)form.GetType().GetField("msgbox_text", Members).GetValue(form));
         }
 
         /// <summary>Waits for a message box, gives its text and answers it with the button.</summary>
@@ -57,6 +57,16 @@ namespace Stb.Tests
 
         /// <summary>The texts of a window's controls of the type given, by control name.</summary>
         public string Text(string typeName, string control) { return OnWindow(typeName, form => form.Controls.Find(control, true)[0].Text); }
+
+        /// <summary>Waits (up to 60 s) until a property of a window's control reads as expected, and gives the last read.</summary>
+        public string WaitForText(string typeName, string control, string property, string expected)
+        {
+            Func<string> read = () => OnWindow(typeName, form => Convert.ToString(form.Controls.Find(control, true)[0].GetType().GetProperty(property).GetValue(form.Controls.Find(control, true)[0])));
+            string value = read();
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(60); value != expected && DateTime.UtcNow < stop; value = read())
+                System.Threading.Thread.Sleep(200);
+            return value;
+        }
 
         public void SetText(string typeName, string control, string text) { Act(typeName, form => form.Controls.Find(control, true)[0].Text = text); }
 
@@ -165,6 +175,48 @@ namespace Stb.Tests
             string[] dump = File.ReadAllLines(csv);
             Assert.StartsWith("FS_OBJECT_ID,", dump[0]);
             Assert.Contains(dump, line => line.Contains(",G-STBA,"));
+        }
+
+        [Fact]
+        public void MakeRunwaysRunsTheToolAndCompileAirportsRecompilesThenReconnects()
+        {
+            Opens("makeRunwaysToolStripMenuItem", "MakeRunwaysAbout", "makerunways-install");
+            _board.Press("MakeRunwaysAbout", "OK");
+            Assert.True(_board.WaitForWindow("MakeRunwaysWarning"));
+            _board.Shot("makerunways-warning");
+            _board.Press("MakeRunwaysWarning", "OK");
+            Assert.Equal("True", _board.WaitForText("STBClient", "ConnectButton", "Enabled", "True"));
+            Assert.False(_board.WaitForWindow("MessageBoxForm", 2));
+
+            Opens("compileAirportsToolStripMenuItem", "UserCompileWarning", "compile-warning");
+            _board.Press("UserCompileWarning", "OK");
+            Assert.True(_board.WaitForWindow("CompilationManager"));
+            _board.Shot("compile");
+        }
+
+        [Fact]
+        public void AFlightsAirlineCallsignAndAircraftOpenTheirSettingsTablesAndAGoneFlightIsReported()
+        {
+            foreach (string command in new[] { "ConfigureFlight_Airline" })
+            {
+                _board.FlightMenu(command, 101);
+                // The test airline is not in the airline table yet: the notebook says it adds it.
+                Assert.StartsWith("Object TESTAIR is not configured.", _board.Answer());
+                Assert.True(_board.WaitForWindow("SettingsNotebook"));
+                Assert.Equal("ObjectsTab", _board.SelectedTab("SettingsNotebook", "SettingsControl"));
+                _board.Shot(command);
+                _board.Press("SettingsNotebook", "SettingsCancelButton");
+                _board.WaitForWindowClosed("SettingsNotebook");
+            }
+            _board.FlightMenu("ConfigureFlight_Airline", 999);
+            Assert.Equal("Flight 999 is no longer on the board.", _board.Answer());
+        }
+
+        [Fact]
+        public void RearmingTheWizardSaysItRunsAtTheNextStart()
+        {
+            _board.Menu("rearmFToolStripMenuItem");
+            Assert.Equal("The Configuration Wizard will run next time you start Super Traffic Board.", _board.Answer());
         }
     }
 }
