@@ -173,7 +173,7 @@ namespace Stb.Tests
             _board.Menu("dumpDatabaseToolStripMenuItem");
             Assert.Equal("Dump Complete to TBDatabase.csv in the application data folder.", _board.Answer());
             string[] dump = File.ReadAllLines(csv);
-            Assert.StartsWith("FS_OBJECT_ID,", dump[0]);
+            Assert.Contains(",FS_OBJECT_ID,", dump[0]);
             Assert.Contains(dump, line => line.Contains(",G-STBA,"));
         }
 
