@@ -201,6 +201,8 @@ namespace Stb.Tests
         {
             StbDataTransport.IStbUt2Data channel = _server.Ut2Channel();
             string error = null;
+            // No camera file: other tests of the run may have left one in the simulator's app data.
+            File.Delete(PELRENIX.STB.Utilities.FileHelper.Instance.GetSimAppDataFilePath(PELRENIX.STB.Utilities.FileHelper.SIM_APP_DATA_FILES.CameraConfig));
 
             bool deployed = channel.IsViewAiCameraDeployed();
             bool result = channel.DeployViewAiCamera(ref error);
