@@ -235,9 +235,11 @@ namespace PELRENIX.STB.Client {
         dlg.SetArrivalNearest();
 
       if (userFlight != null) {
-        dlg.SetFsState((string)userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE]);
+        // Resetting the user state empties the state column until a state is recognised.
+        object val = userFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE];
+        if (val != DBNull.Value) dlg.SetFsState((string)val);
 
-        object val = userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
+        val = userFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
         if (val != DBNull.Value) dlg.SetDepartureRemark((string)val);
 
         val = userFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];

@@ -111,7 +111,8 @@ namespace PELRENIX.STB.Client.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        // PASSENGER, as the user flight dialogue assumes; NO_VALUE has no flight type text.
+        [global::System.Configuration.DefaultSettingValueAttribute("1")]
         public uint User_FlightType
         {
             get { return ((uint)(this["User_FlightType"])); }
