@@ -89,7 +89,7 @@ namespace Stb.Tests
                 "[sim]", "ApplicationName=Lockheed Martin® Prepar3D® v5", "ApplicationVersion=5.3.17.28160", "SimConnectVersion=5.3.0.0",
                 "Sim=1", "Pause=0", "ZULU TIME=27000", "LOCAL TIME=27000", "ZULU DAY OF WEEK=1", "LOCAL DAY OF WEEK=1",
                 "ABSOLUTE TIME=63852996600", "TIME ZONE OFFSET=0", "AirlineDensity=100", "GADensity=100",
-                "[user 1]", "TITLE=User Plane", "PLANE LATITUDE=51.4705", "PLANE LONGITUDE=-0.4545", "SIM ON GROUND=1", "BRAKE PARKING POSITION=1",
+                "[user 1]", "TITLE=User Plane", "PLANE LATITUDE=51.4705", "PLANE LONGITUDE=-0.4545", "SIM ON GROUND=1", "BRAKE PARKING POSITION=1", "PUSHBACK STATE=3",
                 "[aircraft 101]", "TITLE=" + SimObjectsTestSim.AircraftTitle, "ATC ID=" + SimObjectsTestSim.Registration, "ATC AIRLINE=TESTAIR",
                 "ATC FLIGHT NUMBER=123", "ATC TYPE=TESTJET", "ATC MODEL=TJ1", "AI TRAFFIC FROMAIRPORT=EGLL", "AI TRAFFIC TOAIRPORT=EGCC",
                 "AI TRAFFIC CURRENT AIRPORT=EGLL", "AI TRAFFIC STATE=sleep", "AI TRAFFIC ETD=1800", "AI TRAFFIC ETA=5400",

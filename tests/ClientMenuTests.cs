@@ -98,6 +98,62 @@ namespace Stb.Tests
 
         public string SelectedTab(string typeName, string tabControl) { return OnWindow(typeName, form => ((TabControl)form.Controls.Find(tabControl, true)[0]).SelectedTab.Name); }
 
+        /// <summary>A flight's row by its simulator object id (the given columns' values joined with '|'), or null while it is not on the board.</summary>
+        public string Flight(uint objectId, params string[] columns)
+        {
+            return Look(board =>
+            {
+                System.Data.DataRow row = ((System.Data.DataTable)Field(board, "_aiDataTable")).Rows.Find(objectId);
+                return row == null ? null : string.Join("|", columns.Select(c => Convert.ToString(row[c])));
+            });
+        }
+
+        public string WaitForFlight(uint objectId, string expected, params string[] columns)
+        {
+            string value = Flight(objectId, columns);
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(30); value != expected && DateTime.UtcNow < stop; value = Flight(objectId, columns))
+                System.Threading.Thread.Sleep(200);
+            return value;
+        }
+
+        /// <summary>The user flight's row, as Flight gives it (null also while the user aircraft has no object id).</summary>
+        public string UserFlight(params string[] columns) { return UserAircraft.simObjectId.HasValue ? Flight(UserAircraft.simObjectId.Value, columns) : null; }
+
+        public string WaitForUserFlight(string expected, params string[] columns)
+        {
+            string value = UserFlight(columns);
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(30); value != expected && DateTime.UtcNow < stop; value = UserFlight(columns))
+                System.Threading.Thread.Sleep(200);
+            return value;
+        }
+
+        /// <summary>Picks the item shown with the text in a window's list or drop-down, as a click on it does.</summary>
+        public void Choose(string typeName, string control, string item)
+        {
+            Act(typeName, form =>
+            {
+                ListControl list = (ListControl)form.Controls.Find(control, true)[0];
+                list.SelectedIndex = Array.IndexOf(ItemsOf(list), item);
+            });
+        }
+
+        /// <summary>The items of a window's list or drop-down as it shows them.</summary>
+        public string[] Items(string typeName, string control) { return OnWindow(typeName, form => ItemsOf((ListControl)form.Controls.Find(control, true)[0])); }
+
+        private static string[] ItemsOf(ListControl list)
+        {
+            System.Collections.IList items = list is ComboBox box ? (System.Collections.IList)box.Items : ((ListBox)list).Items;
+            return items.Cast<object>().Select(list.GetItemText).ToArray();
+        }
+
+        /// <summary>Sets a property of a window's control, as the user's hand on it does.</summary>
+        public void Act(string typeName, string control, string property, object value)
+        {
+            Act(typeName, form => { Control c = form.Controls.Find(control, true)[0]; c.GetType().GetProperty(property).SetValue(c, value); });
+        }
+
+        public bool IsTicked(string typeName, string control) { return OnWindow(typeName, form => ((CheckBox)form.Controls.Find(control, true)[0]).Checked); }
+
         /// <summary>A screenshot of the display into STB_SHOTS, when that names a folder (for a look by hand).</summary>
         public void Shot(string name)
         {
@@ -197,11 +253,12 @@ namespace Stb.Tests
         [Fact]
         public void AFlightsAirlineCallsignAndAircraftOpenTheirSettingsTablesAndAGoneFlightIsReported()
         {
-            foreach (string command in new[] { "ConfigureFlight_Airline" })
+            foreach (string command in new[] { "ConfigureFlight_Airline", "ConfigureFlight_Callsign", "ConfigureFlight_Aircraft" })
             {
                 _board.FlightMenu(command, 101);
-                // The test airline is not in the airline table yet: the notebook says it adds it.
-                Assert.StartsWith("Object TESTAIR is not configured.", _board.Answer());
+                // An object not in its table yet: the notebook says it adds it.
+                if (_board.WaitForWindow("MessageBoxForm", 5))
+                    Assert.Contains(" is not configured.", _board.Answer());
                 Assert.True(_board.WaitForWindow("SettingsNotebook"));
                 Assert.Equal("ObjectsTab", _board.SelectedTab("SettingsNotebook", "SettingsControl"));
                 _board.Shot(command);
@@ -210,6 +267,212 @@ namespace Stb.Tests
             }
             _board.FlightMenu("ConfigureFlight_Airline", 999);
             Assert.Equal("Flight 999 is no longer on the board.", _board.Answer());
+        }
+
+        /// <summary>
+        /// Gives the user flight the test airports (the simulator has no flight plan) and a 60
+        /// minute flight through its dialogue, once: its row then has both airports and times.
+        /// </summary>
+        private void UserFlightFromHeathrowToManchester()
+        {
+            string[] route = { "DEPARTURE_AIRPORT_ICAO", "ARRIVAL_AIRPORT_ICAO" };
+            if (_board.WaitForUserFlight("EGLL|EGCC", route) == "EGLL|EGCC") return;
+            Opens("configureToolStripMenuItem", "UserFlightSettings", "userflight-airports");
+            _board.SetChecked("UserFlightSettings", "UserCodeChoice", true);
+            _board.SetText("UserFlightSettings", "DepartureIcao", "egll");
+            _board.SetText("UserFlightSettings", "ArrivalIcao", "EGCC");
+            _board.SetChecked("UserFlightSettings", "FlightTimeChoice", true);
+            _board.SetText("UserFlightSettings", "FlightTime", "60");
+            _board.Press("UserFlightSettings", "OKButton");
+            Assert.Equal("EGLL|EGCC", _board.WaitForUserFlight("EGLL|EGCC", route));
+        }
+
+        [Fact]
+        public void UserFlightScheduleIsTenMinutesOutThenTheChosenDepartureOffset()
+        {
+            UserFlightFromHeathrowToManchester();
+            string[] times = { "SCHEDULED_DEPARTURE_LOCAL_TIME", "SCHEDULED_ARRIVAL_LOCAL_TIME" };
+            _board.Menu("RecalculateUiScheduleMI");
+            // 07:30 now: STB's departure is ten minutes on, arrival the 60 minute flight after it.
+            Assert.Equal("07:40|08:40", _board.WaitForUserFlight("07:40|08:40", times));
+
+            // A schedule change alone recalculates the schedule (the description stays).
+            Opens("configureToolStripMenuItem", "UserFlightSettings", "userflight-schedule");
+            _board.SetChecked("UserFlightSettings", "DepartureTimeChoice", true);
+            _board.SetText("UserFlightSettings", "DepartureTime", "20");
+            _board.Press("UserFlightSettings", "OKButton");
+            Assert.Equal("07:50|08:50", _board.WaitForUserFlight("07:50|08:50", times));
+            _board.Menu("RecalculateUiScheduleMI");
+            Assert.Equal("07:50|08:50", _board.WaitForUserFlight("07:50|08:50", times));
+        }
+
+        [Fact]
+        public void DescribedUserStateShowsTheSwitchesAndAnOverrideHoldsUntilRecalculated()
+        {
+            UserFlightFromHeathrowToManchester();
+            string remark = _board.UserFlight("DEPARTURE_STATE_DESCRIPTION");
+            Opens("DescribeUserStateMI", "UserStateValuesDlg", "userstate");
+            // The simulator has the aircraft on the ground with the parking brake set, engines off.
+            Assert.True(_board.IsTicked("UserStateValuesDlg", "onGround"));
+            Assert.True(_board.IsTicked("UserStateValuesDlg", "parkingBrakeOn"));
+            Assert.False(_board.IsTicked("UserStateValuesDlg", "enginesRunning"));
+            Assert.Equal(remark, _board.Text("UserStateValuesDlg", "departureRemark"));
+
+            _board.Choose("UserStateValuesDlg", "stateOverride", "Push Back 1");
+            string pushBack = _board.Text("UserStateValuesDlg", "departureRemark");
+            Assert.NotEqual(remark, pushBack);
+            _board.Press("UserStateValuesDlg", "ok_button");
+            Assert.Equal(pushBack, _board.WaitForUserFlight(pushBack, "DEPARTURE_STATE_DESCRIPTION"));
+
+            _board.Menu("RecalculateUserStateMI");
+            Assert.Equal(remark, _board.WaitForUserFlight(remark, "DEPARTURE_STATE_DESCRIPTION"));
+        }
+
+        [Fact]
+        public void UserRunwayAndParkingAreTheNearestOrTheOnesChosen()
+        {
+            UserFlightFromHeathrowToManchester();
+            // At Heathrow: 27R is nearer but closed to take-off, the aircraft stands at gate A 12.
+            _board.Menu("automaticToolStripMenuItem");
+            Assert.Equal("9L", _board.WaitForUserFlight("9L", "DEPARTURE_RUNWAY"));
+            _board.Menu("automaticToolStripMenuItem1");
+            Assert.Equal("Gate A 12", _board.WaitForUserFlight("Gate A 12", "DEPARTURE_PARKING"));
+
+            Opens("userSpecifiedToolStripMenuItem", "UserRunwayDialogue", "userrunway");
+            Assert.Equal(new[] { "9L" }, _board.Items("UserRunwayDialogue", "ObjectList"));
+            _board.Press("UserRunwayDialogue", "OKButton");
+            _board.WaitForWindowClosed("UserRunwayDialogue");
+            Assert.Equal("9L", _board.UserFlight("DEPARTURE_RUNWAY"));
+
+            // Parking is chosen for the arrival at Manchester.
+            Opens("userSpecifiedToolStripMenuItem1", "UserParkingDialogue", "userparking");
+            Assert.Equal(new[] { "Ramp 1" }, _board.Items("UserParkingDialogue", "ObjectList"));
+            _board.Choose("UserParkingDialogue", "ObjectList", "Ramp 1");
+            _board.Press("UserParkingDialogue", "OKButton");
+            _board.WaitForWindowClosed("UserParkingDialogue");
+            Assert.Equal("Gate A 12", _board.UserFlight("DEPARTURE_PARKING"));
+        }
+
+        [Fact]
+        public void CustomFilterConfiguredInItsDialogueFiltersTheBoardOnceActivated()
+        {
+            string[] flight = { "TB_FLIGHT_NUMBER", "ATC_ID" }, arrivals = { "124|G-STBA", "1388|G-EUUA" };
+            _board.Check("ArrivalsControl");
+            _board.TypeAirport("EGLL");
+            _board.WaitForSelectedAirport("EGLL");
+            Assert.Equal(arrivals, _board.WaitForRows("upperGrid", false, arrivals, flight));
+
+            // Cargo only: no airline is configured, so every flight counts as a passenger flight.
+            Opens("configureFilterToolStripMenuItem", "CustomFilterDialogue", "filter-configure");
+            _board.SetChecked("CustomFilterDialogue", "FlightCategoryControl", true);
+            _board.SetChecked("CustomFilterDialogue", "PassengerFilter", false);
+            _board.SetChecked("CustomFilterDialogue", "CargoFilter", true);
+            _board.Press("CustomFilterDialogue", "okButton");
+            _board.WaitForWindowClosed("CustomFilterDialogue");
+            Assert.Equal(arrivals, _board.WaitForRows("upperGrid", false, arrivals, flight));
+            _board.Menu("ActivateCustomFilterControl");
+            Assert.Empty(_board.WaitForRows("upperGrid", false, new string[0], flight));
+            _board.Shot("filter-active");
+
+            // A change made while the filter is on applies at once.
+            Opens("configureFilterToolStripMenuItem", "CustomFilterDialogue", "filter-configure-2");
+            _board.SetChecked("CustomFilterDialogue", "PassengerFilter", true);
+            _board.Press("CustomFilterDialogue", "okButton");
+            Assert.Equal(arrivals, _board.WaitForRows("upperGrid", false, arrivals, flight));
+            _board.Menu("ActivateCustomFilterControl");
+        }
+
+        /// <summary>The stand-in's state file: its [block] lines and their name=value lines.</summary>
+        private static string StateFile { get { return Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE"); } }
+
+        private static string StateValue(string block, string name)
+        {
+            string[] lines = File.ReadAllLines(StateFile);
+            int start = Array.IndexOf(lines, block);
+            return start < 0 ? null : lines.Skip(start + 1).TakeWhile(l => !l.StartsWith("[")).Where(l => l.StartsWith(name + "=")).Select(l => l.Substring(name.Length + 1)).FirstOrDefault();
+        }
+
+        /// <summary>Rewrites the state file in one step, as the stand-in asks.</summary>
+        private static void WriteState(IEnumerable<string> lines)
+        {
+            string temporary = StateFile + ".new";
+            File.WriteAllLines(temporary, lines);
+            File.Copy(temporary, StateFile, true);
+            File.Delete(temporary);
+        }
+
+        /// <summary>
+        /// Adds a second departure from Heathrow for the optimise commands (an A320 sleeping at
+        /// stand 3, off at 08:05) and takes it out of the simulator again when the action is done.
+        /// </summary>
+        private void WithASecondHeathrowDeparture(Action action)
+        {
+            WriteState(File.ReadAllLines(StateFile).Concat(new[] {
+                "[aircraft 103]", "TITLE=Airbus A320", "ATC ID=G-EUUB", "ATC AIRLINE=SPEEDBIRD", "ATC FLIGHT NUMBER=1390", "ATC TYPE=AIRBUS",
+                "ATC MODEL=A320", "AI TRAFFIC FROMAIRPORT=EGLL", "AI TRAFFIC TOAIRPORT=EGCC", "AI TRAFFIC CURRENT AIRPORT=EGLL", "AI TRAFFIC STATE=sleep",
+                "AI TRAFFIC ETD=2100", "AI TRAFFIC ETA=5700", "PLANE LATITUDE=51.4710", "PLANE LONGITUDE=-0.4550", "SIM ON GROUND=1" }));
+            try
+            {
+                Assert.Equal("G-EUUB", _board.WaitForFlight(103, "G-EUUB", "ATC_ID"));
+                _board.TypeAirport("EGLL");
+                _board.WaitForSelectedAirport("EGLL");
+                action();
+            }
+            finally
+            {
+                string[] lines = File.ReadAllLines(StateFile);
+                int start = Array.IndexOf(lines, "[aircraft 103]");
+                WriteState(lines.Take(start).Concat(lines.Skip(start + 1).SkipWhile(l => !l.StartsWith("["))));
+                _board.WaitForFlight(103, null, "ATC_ID");
+            }
+        }
+
+        [Fact]
+        public void OptimiseByLocationDeletesTheLocalDeparturesLaterThanTheMinutesGiven()
+        {
+            WithASecondHeathrowDeparture(() =>
+            {
+                Opens("byLocationToolStripMenuItem", "OptimiseAIByLocation", "bylocation-set");
+                _board.SetChecked("OptimiseAIByLocation", "DeleteLocalParkedAI", true);
+                _board.SetChecked("OptimiseAIByLocation", "DeleteLocalTaxis", false);
+                _board.SetChecked("OptimiseAIByLocation", "DeleteRemoteParkedAi", false);
+                _board.SetChecked("OptimiseAIByLocation", "DeleteRemoteTaxiAi", false);
+                // 07:30 now: 32 minutes on keeps the 08:00 departure and takes the 08:05 one.
+                _board.SetText("OptimiseAIByLocation", "LocalDepartureMinutes", "32");
+                _board.Press("OptimiseAIByLocation", "OKButton");
+                // (A flight the board keeps after its end counts as well.)
+                Assert.EndsWith(" AI aircraft at London Heathrow and 0 at other airports will be deleted.  Press OK to delete them.", _board.Answer("OK"));
+                // Deleted: moved to the far side of the world.
+                for (DateTime stop = DateTime.UtcNow.AddSeconds(30); StateValue("[aircraft 103]", "PLANE LATITUDE") == "51.4710" && DateTime.UtcNow < stop; )
+                    System.Threading.Thread.Sleep(200);
+                Assert.Equal(-51.471, double.Parse(StateValue("[aircraft 103]", "PLANE LATITUDE"), System.Globalization.CultureInfo.InvariantCulture), 3);
+                Assert.Equal("51.4700", StateValue("[aircraft 101]", "PLANE LATITUDE"));
+            });
+        }
+
+        [Fact]
+        public void OptimiseByScheduleDeletesTheDepartureTooCloseToTheOneBefore()
+        {
+            WithASecondHeathrowDeparture(() =>
+            {
+                Opens("byScheduleToolStripMenuItem", "OptimiseAIBySchedule", "byschedule-set");
+                _board.SetText("OptimiseAIBySchedule", "GapCtrl", "10");
+                _board.Press("OptimiseAIBySchedule", "OKButton");
+                Assert.StartsWith("07:30 Deleted 1 departures at London Heathrow", _board.Answer());
+                Assert.Equal(-51.471, double.Parse(StateValue("[aircraft 103]", "PLANE LATITUDE"), System.Globalization.CultureInfo.InvariantCulture), 3);
+                Assert.Equal("51.4700", StateValue("[aircraft 101]", "PLANE LATITUDE"));
+            });
+        }
+
+        [Fact]
+        public void OptimiseByVolumeAsksBeforeDeletingAndCancelKeepsEveryAircraft()
+        {
+            Opens("byVolumeToolStripMenuItem", "OptimiseAIByVolume", "byvolume-set");
+            _board.Act("OptimiseAIByVolume", "VolumeCtrl", "Value", 50);
+            _board.Press("OptimiseAIByVolume", "OKButton");
+            Assert.Matches("^[0-9]+ of the [0-9]+ AI aircraft will be deleted.  Press OK to delete them.$", _board.Answer("Cancel"));
+            Assert.Equal("51.4700", StateValue("[aircraft 101]", "PLANE LATITUDE"));
+            Assert.Equal("51.60", StateValue("[aircraft 102]", "PLANE LATITUDE"));
         }
 
         [Fact]

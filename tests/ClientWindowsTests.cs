@@ -261,6 +261,71 @@ namespace Stb.Tests
             }
         }
 
+        /// <summary>
+        /// Runs an action that shows message boxes, answers each with its accept button and gives
+        /// their texts.
+        /// </summary>
+        private static List<string> MessagesOf(Action action)
+        {
+            var texts = new List<string>();
+            using (var timer = new Timer())
+            {
+                timer.Interval = 200;
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms)
+                    {
+                        if (!form.Modal || form.GetType().Name != "MessageBoxForm") continue;
+                        texts.Add((string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form));
+                        form.AcceptButton.PerformClick();
+                        break;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
+        }
+
+        [Fact]
+        public void HarmlessMistakesInTheDialoguesAreReportedAsTheCodeWordsThem()
+        {
+            var messages = new List<string>();
+            using (var settings = new UserFlightSettings())
+            {
+                settings.Show();
+                Find<Control>(settings, "DepartureTime").Text = "soon";
+                messages.AddRange(MessagesOf(() => Find<Button>(settings, "OKButton").PerformClick()));
+            }
+            using (var location = new OptimiseAIByLocation())
+            {
+                location.Show();
+                location.DeleteLocalParkedAI.Checked = true;
+                location.LocalDepartureMinutes.Text = "ten";
+                messages.AddRange(MessagesOf(() => Find<Button>(location, "OKButton").PerformClick()));
+                Assert.False(location.changesCommitted);
+            }
+            using (var schedule = new OptimiseAIBySchedule("EGLL"))
+            {
+                schedule.Show();
+                Find<TextBox>(schedule, "GapCtrl").Text = "0";
+                messages.AddRange(MessagesOf(() => Find<Button>(schedule, "OKButton").PerformClick()));
+            }
+            var departure = new Airport("EGLL", "London Heathrow", "51.4775", "-0.4614", "83");
+            var arrival = new Airport("LFPG", "Paris Charles de Gaulle", "49.0097", "2.5479", "392");
+            using (var approach = new ApproachNowDialogue(departure, arrival, new Aircraft.SIMPLE_VECTOR()))
+            {
+                approach.Show();
+                Find<TextBox>(approach, "DistanceCtrl").Text = "19";
+                messages.AddRange(MessagesOf(() => Find<Button>(approach, "OKButton").PerformClick()));
+            }
+            Assert.Equal(new[] {
+                "Please enter the departure time as a whole number of minutes.",
+                "Please enter the minutes as a whole number.",
+                "Please enter the minimum gap between departures as a whole number of minutes greater than zero.",
+                "Please enter the distance from LFPG as a whole number of nautical miles, at least 20." }, messages.ToArray());
+        }
+
         [Fact]
         public void TheWizardSkipsTheConnectionStepForALocalSimulatorAndReportsNotTried()
         {
@@ -291,6 +356,72 @@ namespace Stb.Tests
                 Assert.Equal(new[] { "WizardModeSelector", "WizardConfigurator", "WizardStatus" }, seen.ToArray());
                 Assert.Equal(WizardManager.Outcome.NotTried, manager.GetOutcome());
                 Assert.False(manager.IsStbRestartRequired());
+            }
+        }
+    }
+
+    /// <summary>The row filters the board builds for its views and the custom filter.</summary>
+    public class ClientFilterRuleTests
+    {
+        [Fact]
+        public void AirportDayAndFlightTypeClausesAreJoinedWithAndTheTypesWithOr()
+        {
+            var builder = new FilterBuilder();
+            builder.SetFlightContext(STBClient.VIEW_CONTEXT.ARRIVALS, "EGLL");
+            builder.ShowTodaysArrivals(1);
+            builder.RestrictByFlightType(new CustomFilterProperties.FlightTypeStates { isPaxEnabled = true, isGaEnabled = true });
+            Assert.Equal("ARRIVAL_AIRPORT_ICAO='EGLL' AND ARRIVAL_DAY_OF_THE_WEEK='1' AND (FLIGHT_TYPE='1' OR FLIGHT_TYPE='4')", builder.GetFilter());
+        }
+
+        [Fact]
+        public void EveryAirportOrNoChosenTypeAddsNoClauseAndAQuoteInACodeIsDoubled()
+        {
+            var builder = new FilterBuilder();
+            builder.SetFlightContext(STBClient.VIEW_CONTEXT.DEPARTURES, "_ALL");
+            builder.RestrictByFlightType(new CustomFilterProperties.FlightTypeStates());
+            Assert.Null(builder.GetFilter());
+            builder.SetFlightContext(STBClient.VIEW_CONTEXT.DEPARTURES, "O'X");
+            builder.HideDepartedDepartures();
+            Assert.Equal("DEPARTURE_AIRPORT_ICAO='O''X' AND DEPARTED_FROM_VIEW=false", builder.GetFilter());
+        }
+    }
+
+    [Collection("SimObjects")]
+    public class ClientExitTests
+    {
+        /// <summary>
+        /// Exit with settings changed but not saved asks first; Discard ends the program.
+        /// </summary>
+        [Fact]
+        public void ExitAsksAboutUnsavedSettingsAndThenEndsTheProgram()
+        {
+            UtilitiesTestEnvironment.Init();
+            string registry = Path.Combine(UtilitiesTestEnvironment.Root, "exit-" + Guid.NewGuid().ToString("N"));
+            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", registry + "-local");
+            try
+            {
+                using (ClientBoardSession session = new ClientBoardSession(registry, true))
+                {
+                    ClientBoardDriver board = session.Driver;
+                    Assert.True(board.WaitForWindow("STBClient"));
+                    board.Menu("settingsToolStripMenuItem");
+                    Assert.True(board.WaitForWindow("SettingsNotebook"));
+                    board.SetChecked("SettingsNotebook", "ShowArrFsIdCtrl", true);
+                    board.Press("SettingsNotebook", "SettingsOKButton");
+                    board.WaitForWindowClosed("SettingsNotebook");
+
+                    board.Menu("exitToolStripMenuItem");
+                    Assert.True(board.WaitForWindow("SaveBeforeExit"));
+                    board.Shot("exit-save");
+                    board.Press("SaveBeforeExit", "DiscardButton");
+                    board.WaitForWindowClosed("STBClient");
+                    System.Threading.Thread.Sleep(3000);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             }
         }
     }

@@ -159,11 +159,10 @@ namespace PELRENIX.STB.SimConnectWrapper
             // AI cameras and observers in the simulator.
             CreateExtendedAiViewsInSim();
 
-            // Simulator state, the user aircraft's id and description (its flight row), its state and slew, the time zone and the
+            // Simulator state, the user aircraft's id, its state and slew, the time zone and the
             // once-a-second clock, then the AI already in the simulator.
             RequestSimState();
             _simconnect.RequestDataOnSimObject(StbSimConnect.DATA_REQUESTS.GET_USER_FS_OBJECT_ID, StbSimConnect.DATA_DEFINITIONS.USER_FS_STATE_UPDATE, SimConnect.SIMCONNECT_OBJECT_ID_USER, SIMCONNECT_PERIOD.ONCE, SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT, 0, 0, 0);
-            RequestFsUserDescription();
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.USER_STATIC_PARAMETERS, StbSimConnect.DATA_DEFINITIONS.USER_FS_STATE_UPDATE, false);
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.ON_OFF_SLEW_CENTER, StbSimConnect.DATA_DEFINITIONS.SLEW_ACTIVE, false);
             RequestDataOnUserObject_Updates(StbSimConnect.DATA_REQUESTS.FS_EXEC_TIMEZONE_CHANGE, StbSimConnect.DATA_DEFINITIONS.TIME_ZONE_CHANGES, true);
