@@ -1,12 +1,35 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Windows.Forms;
 using PELRENIX.Simulator.Objects;
 using PELRENIX.STB.Utilities;
 using Xunit;
 
 namespace Stb.Tests
 {
+    public sealed partial class ClientBoardDriver
+    {
+        /// <summary>The text of the scrollable dialogue (the exception handler's report).</summary>
+        public string ScrollableText() { return OnWindow("ScrollableDialogue", form => form.Controls.OfType<TextBox>().First().Text); }
+
+        /// <summary>
+        /// Presses a button as a click does: an exception its handler lets through goes to the
+        /// thread-exception handler, as the message loop hands it on (the invoke used here would keep it).
+        /// </summary>
+        public void Click(string typeName, string button)
+        {
+            Act(typeName, form =>
+            {
+                try { ((Button)form.Controls.Find(button, true)[0]).PerformClick(); }
+                catch (Exception e) { Application.OnThreadException(e); }
+            });
+        }
+    }
+
     [Collection("SimObjects")]
     public class ClientBoardRemoteTests
     {
@@ -54,6 +77,52 @@ namespace Stb.Tests
                 finally
                 {
                     CacheManager.Instance.CloseCaches();
+                    File.Delete(ClientBoardSession.CameraFile);
+                    File.WriteAllBytes(exeConfig, config);
+                    File.Delete(simConnectCfg);
+                    Environment.SetEnvironmentVariable("STB_SIMCONNECT_STATE", null);
+                    Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Remote mode with no data server at the configured address: the connect fails with the
+        /// data server's disconnect exception, which the client's exception handler reports; the
+        /// board is left disconnected and carries on.
+        /// </summary>
+        [Fact]
+        public void RemoteConnectWithNoDataServerIsReportedAndLeavesTheBoardDisconnected()
+        {
+            string exeConfig = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TrafficBoardFrontEnd.exe.config");
+            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            byte[] config = File.ReadAllBytes(exeConfig);
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int unusedPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (SimObjectsTestSim sim = new SimObjectsTestSim())
+            {
+                string simConnectCfg = FileHelper.GetGlobalSimConnectPath();
+                try
+                {
+                    ClientBoardSession.MakeSimulator(sim);
+                    File.WriteAllLines(simConnectCfg, new[] { "[SimConnect]", "Protocol=IPv4", "MaxReceiveSize=4096", "DisableNagle=0", "Address=127.0.0.1", "Port=2024" });
+                    File.WriteAllText(exeConfig, Encoding.UTF8.GetString(config).Replace("localhost:32123", "127.0.0.1:" + unusedPort));
+
+                    using (ClientBoardSession client = new ClientBoardSession(Path.Combine(sim.Root, "remote-registry"), true))
+                    {
+                        ClientBoardDriver board = client.Driver;
+                        Assert.True(board.WaitForWindow("STBClient"));
+                        board.Click("STBClient", "ConnectButton");
+                        Assert.True(board.WaitForWindow("ScrollableDialogue"));
+                        Assert.Contains("StbDisconnectException: Unable to contact SuperTrafficBoard Data Server.  STB will be disconnected.", board.ScrollableText());
+                        board.Press("ScrollableDialogue", "OK");
+                        Assert.Equal("DISCONNECTED", board.WaitForConnectionState("DISCONNECTED"));
+                    }
+                }
+                finally
+                {
                     File.Delete(ClientBoardSession.CameraFile);
                     File.WriteAllBytes(exeConfig, config);
                     File.Delete(simConnectCfg);
