@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using PELRENIX.STB.Deployer;
@@ -77,11 +75,11 @@ namespace Stb.Tests
             string registry = Path.Combine(UtilitiesTestEnvironment.Root, "wizard-remote-" + Guid.NewGuid().ToString("N"));
             string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
             string simConnectCfg = FileHelper.GetGlobalSimConnectPath();
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", registry + "-local");
             File.Delete(simConnectCfg);
             using (StartupFolderExeConfig exeConfig = new StartupFolderExeConfig())
             try
             {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", registry + "-local");
                 using (ClientBoardSession client = new ClientBoardSession(registry, false))
                 {
                     ClientBoardDriver wizard = client.Driver;
