@@ -15,19 +15,6 @@ namespace Stb.Tests
     {
         /// <summary>The text of the scrollable dialogue (the exception handler's report).</summary>
         public string ScrollableText() { return OnWindow("ScrollableDialogue", form => form.Controls.OfType<TextBox>().First().Text); }
-
-        /// <summary>
-        /// Presses a button as a click does: an exception its handler lets through goes to the
-        /// thread-exception handler, as the message loop hands it on (the invoke used here would keep it).
-        /// </summary>
-        public void Click(string typeName, string button)
-        {
-            Act(typeName, form =>
-            {
-                try { ((Button)form.Controls.Find(button, true)[0]).PerformClick(); }
-                catch (Exception e) { Application.OnThreadException(e); }
-            });
-        }
     }
 
     [Collection("SimObjects")]
@@ -88,8 +75,8 @@ namespace Stb.Tests
 
         /// <summary>
         /// Remote mode with no data server at the configured address: the connect fails with the
-        /// data server's disconnect exception, which the client's exception handler reports; the
-        /// board is left disconnected and carries on.
+        /// data server's disconnect exception, which the connect handler hands to the exception
+        /// handler's report; the board is left disconnected and carries on.
         /// </summary>
         [Fact]
         public void RemoteConnectWithNoDataServerIsReportedAndLeavesTheBoardDisconnected()
@@ -114,7 +101,7 @@ namespace Stb.Tests
                     {
                         ClientBoardDriver board = client.Driver;
                         Assert.True(board.WaitForWindow("STBClient"));
-                        board.Click("STBClient", "ConnectButton");
+                        board.Press("STBClient", "ConnectButton");
                         Assert.True(board.WaitForWindow("ScrollableDialogue"));
                         Assert.Contains("StbDisconnectException: Unable to contact SuperTrafficBoard Data Server.  STB will be disconnected.", board.ScrollableText());
                         board.Press("ScrollableDialogue", "OK");

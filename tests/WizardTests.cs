@@ -17,35 +17,34 @@ namespace Stb.Tests
     /// <summary>
     /// The exe.config editors (011) open TrafficBoardFrontEnd.exe.config in Application.StartupPath,
     /// the folder of the process's program: in a test run the test host's folder, where the
-    /// client's exe (only looked for) and its config are put for the test and taken away after.
+    /// client's exe (only looked for) and its config are put (as ClientWindowsTests leaves them);
+    /// the test starts from the config as shipped and the folder is left as it was found.
     /// </summary>
     internal sealed class StartupFolderExeConfig : IDisposable
     {
-        private static readonly string Output = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TrafficBoardFrontEnd.exe");
         private readonly string _exe = Path.Combine(Application.StartupPath, "TrafficBoardFrontEnd.exe");
-        private readonly bool _made;
-        private readonly byte[] _config;
+        private readonly bool _exeMade;
+        private readonly byte[] _oldConfig;
         public readonly string ConfigPath;
 
         public StartupFolderExeConfig()
         {
             ConfigPath = _exe + ".config";
-            _made = Path.GetFullPath(_exe) != Path.GetFullPath(Output);
-            _config = File.ReadAllBytes(Output + ".config");
-            if (_made)
+            _exeMade = !File.Exists(_exe);
+            if (_exeMade)
                 File.WriteAllBytes(_exe, new byte[0]);
-            File.WriteAllBytes(ConfigPath, _config);
+            _oldConfig = File.Exists(ConfigPath) ? File.ReadAllBytes(ConfigPath) : null;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExeConfigs", "TrafficBoardFrontEnd.exe.config"), ConfigPath, true);
         }
 
         public void Dispose()
         {
-            if (_made)
-            {
-                File.Delete(ConfigPath);
-                File.Delete(_exe);
-            }
+            if (_oldConfig != null)
+                File.WriteAllBytes(ConfigPath, _oldConfig);
             else
-                File.WriteAllBytes(ConfigPath, _config);
+                File.Delete(ConfigPath);
+            if (_exeMade)
+                File.Delete(_exe);
         }
     }
 

@@ -18,9 +18,6 @@ namespace PELRENIX.STB.Client
             TraceLogEx.Initialise(FileHelper.GetMyDocumentsStbPath("STBClient.Trace.txt", true), true);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            // An exception a window's event lets through (a lost data server connection, for one) is
-            // reported in the exception handler's dialogue and the board carries on.
-            Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(new ExceptionHandler().OnThreadException);
             Application.Run(new SimConnectWrapper_P3D_V5());
         }
     }

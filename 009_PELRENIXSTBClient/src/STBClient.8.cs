@@ -173,7 +173,10 @@ public abstract partial class STBClient : System.Windows.Forms.Form
 				_userAircraft.ResetState();
 
 				ConfigureCompileMenu(true);
-				ConnectToFs();
+				// A lost data server connection has been closed down by CompleteSimConnection; its
+				// report goes to the exception handler's dialogue and the board carries on.
+				try { ConnectToFs(); }
+				catch (StbDisconnectException ex) { new ExceptionHandler().OnThreadException(this, new System.Threading.ThreadExceptionEventArgs(ex)); }
 				break;
 			case StbSimConnect.FS_CONNECTION_STATE.SIMULATOR_FLYING:
 			case StbSimConnect.FS_CONNECTION_STATE.SIMULATOR_STOPPED:
