@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -57,11 +58,11 @@ namespace Stb.Tests
             Show("DeparturesControl", "G-STBA");
         }
 
-        private void Show(string view, string registration)
+        private void Show(string view, string registration, string airport = "EGLL")
         {
             _board.Check(view);
-            _board.TypeAirport("EGLL");
-            Assert.Equal("EGLL", _board.WaitForSelectedAirport("EGLL"));
+            _board.TypeAirport(airport);
+            Assert.Equal(airport, _board.WaitForSelectedAirport(airport));
             Assert.Contains(registration, _board.WaitForRows("upperGrid", false, new[] { registration }, "ATC_ID"));
             _seen = File.Exists(_log) ? File.ReadAllLines(_log).Length : 0;
         }
@@ -75,18 +76,59 @@ namespace Stb.Tests
         }
 
         /// <summary>Waits (up to 20 s) for the stand-in's log to get a line starting so since the last look, and gives it.</summary>
-        private string Logged(string start)
+        private string Logged(string start) { return Logged(_log, ref _seen, start); }
+
+        internal static string Logged(string log, ref int seen, string start)
         {
             for (DateTime stop = DateTime.UtcNow.AddSeconds(20); ; Thread.Sleep(200))
             {
-                string[] lines = File.ReadAllLines(_log);
-                int at = Array.FindIndex(lines, _seen, l => l.StartsWith(start, StringComparison.Ordinal));
+                string[] lines = File.ReadAllLines(log);
+                int at = Array.FindIndex(lines, seen, l => l.StartsWith(start, StringComparison.Ordinal));
                 if (at >= 0 || DateTime.UtcNow > stop)
                 {
-                    _seen = at >= 0 ? at + 1 : _seen;
+                    seen = at >= 0 ? at + 1 : seen;
                     return at >= 0 ? lines[at] : null;
                 }
             }
+        }
+
+        /// <summary>
+        /// Sets variables ("name=value") of a block of the stand-in's state, adding the block when it is missing,
+        /// or with none given takes the block out; the file is rewritten in one step and read again by the stand-in.
+        /// </summary>
+        internal static void SetState(string block, params string[] values)
+        {
+            string state = Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE");
+            List<string> lines = File.ReadAllLines(state).ToList();
+            int at = lines.IndexOf(block);
+            if (at < 0)
+            {
+                lines.Add(block);
+                at = lines.Count - 1;
+            }
+            int end = lines.FindIndex(at + 1, l => l.StartsWith("["));
+            if (values.Length == 0)
+                lines.RemoveRange(at, (end < 0 ? lines.Count : end) - at);
+            foreach (string value in values)
+            {
+                end = lines.FindIndex(at + 1, l => l.StartsWith("["));
+                int line = lines.FindIndex(at + 1, (end < 0 ? lines.Count : end) - at - 1, l => l.StartsWith(value.Substring(0, value.IndexOf('=') + 1)));
+                if (line >= 0) lines[line] = value;
+                else lines.Insert(end < 0 ? lines.Count : end, value);
+            }
+            File.WriteAllLines(state + ".new", lines);
+            File.Delete(state);
+            File.Move(state + ".new", state);
+            Thread.Sleep(2500);
+        }
+
+        /// <summary>Right-clicks the row until its flight menu has the item enabled (up to 20 s), and gives the menu.</summary>
+        private string[] WaitForItem(string column, string value, string item)
+        {
+            string[] menu = _cmd.RightClick(column, value);
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(20); !menu.Contains(item) && DateTime.UtcNow < stop; menu = _cmd.RightClick(column, value))
+                Thread.Sleep(1000);
+            return menu;
         }
 
         /// <summary>Waits (up to 20 s) until the object's variable in the stand-in's state meets the test, and gives it.</summary>
@@ -174,8 +216,7 @@ namespace Stb.Tests
             Assert.Contains("Slew On", menu);
             Assert.Contains("Approach Now: Already in Simulator (off)", menu);
             Assert.Contains("Move to arrival stand: Not Departed (off)", menu);
-            // No STB server runs in the simulator, nothing is followed or listened to yet.
-            Assert.Contains("Shadow AI (off)", menu);
+            // Nothing is followed or listened to yet.
             Assert.Contains("Return To Base (off)", menu);
             Assert.Contains("Lock COM1 (off)", menu);
             Assert.Contains("Observer View from Runway: No Runway (off)", menu);
@@ -222,6 +263,100 @@ namespace Stb.Tests
             Thread.Sleep(4000);
             Run("G-EUUA", "Move to arrival stand");
             Assert.InRange(StateValue("[aircraft 102]", "PLANE LATITUDE", v => v < 0), -90, 0);
+        }
+
+        [Fact]
+        public void ShadowAiWaitsForTheStbServerThenShadowsTheAiUntilReturnToBase()
+        {
+            Assert.Contains("Shadow AI (off)", _cmd.RightClick("ATC_ID", "G-STBA"));
+            // The STB plugin in the simulator says it is online (version 2.1, which cannot delete AI).
+            SetState("[sim]", "Event=STB.SERVER_ONLINE " + 0x02010000);
+            Assert.Contains("Shadow AI", WaitForItem("ATC_ID", "G-STBA", "Shadow AI"));
+            _cmd.Command("Shadow AI");
+            Assert.NotNull(Logged("TransmitClientEvent|0|SHADOW_AI_ON|101|"));
+            Run("G-STBA", "Return To Base");
+            Assert.NotNull(Logged("TransmitClientEvent|0|SHADOW_AI_OFF|0|"));
+        }
+
+        [Fact]
+        public void RunwayParkingAndFlybyObserversWatchTheAiAndZoomInOutAndSwitchSides()
+        {
+            // G-EUUB lands on 9L at Heathrow, then taxies to gate A 12.
+            SetState("[aircraft 105]", "TITLE=Airbus A320", "ATC ID=G-EUUB", "ATC AIRLINE=SPEEDBIRD", "ATC FLIGHT NUMBER=1390", "ATC TYPE=AIRBUS",
+                "ATC MODEL=A320", "AI TRAFFIC FROMAIRPORT=EGCC", "AI TRAFFIC TOAIRPORT=EGLL", "AI TRAFFIC STATE=landing", "AI TRAFFIC ASSIGNED RUNWAY=9L",
+                "AI TRAFFIC ASSIGNED PARKING=Gate A 12", "AI TRAFFIC ETD=-3600", "AI TRAFFIC ETA=60", "PLANE LATITUDE=51.4775", "PLANE LONGITUDE=-0.50",
+                "PLANE ALTITUDE=200", "AIRSPEED TRUE=140", "SIM ON GROUND=0");
+            try
+            {
+                Show("ArrivalsControl", "G-EUUB");
+                Assert.Contains("Observer View from Runway", Run("G-EUUB", "Observer View from Runway"));
+                string fieldOfView = Logged("SetObserverFieldOfView|");
+                Assert.NotNull(Logged("ObserverTrackEntityOn|STB Observer|105"));
+                // F2 zooms in, F1 out (the default key map).
+                _cmd.Key(Keys.F2);
+                Assert.NotEqual(fieldOfView, Logged("SetObserverFieldOfView|"));
+                _cmd.Key(Keys.F1);
+                Assert.Equal(fieldOfView, Logged("SetObserverFieldOfView|"));
+
+                // F3 puts the flyby observer on the flight's other side.
+                Assert.Contains("Observer Flyby View", Run("G-EUUB", "Observer Flyby View"));
+                Assert.NotNull(Logged("ObserverTrackEntityOn|STB Observer|105"));
+                string side = Logged("SetObserverPosition|STB Observer|");
+                _cmd.Key(Keys.F3);
+                Assert.NotEqual(side, Logged("SetObserverPosition|STB Observer|"));
+
+                SetState("[aircraft 105]", "AI TRAFFIC STATE=taxi in", "SIM ON GROUND=1", "PLANE ALTITUDE=83");
+                Assert.Contains("Observer View from Parking", WaitForItem("ATC_ID", "G-EUUB", "Observer View from Parking"));
+                _cmd.Command("Observer View from Parking");
+                Assert.NotNull(Logged("SetObserverPosition|STB Observer|Latitude=51.47;Longitude=-0.4543"));
+            }
+            finally
+            {
+                SetState("[aircraft 105]");
+            }
+        }
+
+        [Fact]
+        public void FunctionKeysRunTheCommandsTheSettingsGiveThem()
+        {
+            string[] commands = { "TOGGLE_SLEW", "VIEW_AI", "VIEW_AI_EX_NOSE", "OBS_FLYBY", "OBS_ZOOM_IN", "OBS_SWITCH_SIDES", "OBS_AIRPORT", "TOGGLE_SLEW" };
+            string[] results = { "TransmitClientEvent|101|SLEW_ON", "ChangeView|AI Planes", "ChangeView|STB AI NOSE", "ObserverTrackEntityOn|STB Observer|101",
+                "SetObserverFieldOfView|STB Observer", "SetObserverPosition|STB Observer", "ObserverTrackEntityOn|STB Observer|101", "TransmitClientEvent|101|SLEW_OFF" };
+            _cmd.RightClick("ATC_ID", "G-STBA");
+            try
+            {
+                for (int key = 5; key <= 12; key++)
+                {
+                    _cmd.SetLiveSetting("f" + key + "HotKeyCommand", commands[key - 5]);
+                    _cmd.Key(Keys.F1 + key - 1);
+                    Assert.True(Logged(results[key - 5]) != null, "F" + key + " " + commands[key - 5]);
+                }
+            }
+            finally
+            {
+                for (int key = 5; key <= 12; key++)
+                    _cmd.SetLiveSetting("f" + key + "HotKeyCommand", "None");
+            }
+        }
+
+        [Fact]
+        public void SimulatorKeysPageTheBoardAndSwitchArrivalsAndDepartures()
+        {
+            _cmd.SetLiveSetting("fsArrivalsKey", "Shift+A");
+            _cmd.SetLiveSetting("fsDeparturesKey", "Shift+D");
+            // The keys are mapped in the simulator when the board connects.
+            _board.Press("STBClient", "ConnectButton");
+            Assert.Equal("DISCONNECTED", _board.WaitForConnectionState("DISCONNECTED"));
+            _board.Press("STBClient", "ConnectButton");
+            Assert.Equal("SIMULATOR_FLYING", _board.WaitForConnectionState("SIMULATOR_FLYING"));
+            Assert.NotNull(Logged("MapInputEventToClientEvent|KEY_FORWARDING|Shift+A|ARRIVALS"));
+            Assert.NotNull(Logged("MapInputEventToClientEvent|KEY_FORWARDING|Shift+D|DEPARTURES"));
+            Assert.NotNull(Logged("SetInputGroupState|KEY_FORWARDING|1"));
+            Show("DeparturesControl", "G-STBA");
+            SetState("[sim]", "KeyPress=Shift+A");
+            Assert.True(_board.IsChecked("ArrivalsControl"));
+            SetState("[sim]", "KeyPress=Shift+D");
+            Assert.True(_board.IsChecked("DeparturesControl"));
         }
 
         [Fact]

@@ -147,6 +147,9 @@ namespace PELRENIX.STB.SimConnectWrapper
             // The View AI camera's select command, when the camera is deployed on this computer.
             if (!String.IsNullOrEmpty(aiCameraCommand) && TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SimConnectWrapper.ConfigureSimConnect: View AI camera selected with {0}.", aiCameraCommand);
 
+            // The simulator keys set for the board and the observer (the settings dialogue clears and maps them again).
+            MapFsKeysToTB();
+
             // Simulator system events.
             _simconnect.SubscribeToSystemEvent(SUBSCRIBED_SYSTEM_EVENTS.OBJECT_ADDED, "ObjectAdded");
             _simconnect.SubscribeToSystemEvent(SUBSCRIBED_SYSTEM_EVENTS.OBJECT_REMOVED, "ObjectRemoved");

@@ -75,6 +75,7 @@ namespace LockheedMartin.Prepar3D.SimConnect
         private readonly Dictionary<uint, Definition> _definitions = new Dictionary<uint, Definition>();
         private readonly Dictionary<uint, Subscription> _subscriptions = new Dictionary<uint, Subscription>();
         private readonly Dictionary<uint, string> _systemEvents = new Dictionary<uint, string>();
+        private readonly Dictionary<string, uint> _clientEvents = new Dictionary<string, uint>(StringComparer.OrdinalIgnoreCase);
         private readonly List<InputMapping> _inputMappings = new List<InputMapping>();
         private readonly Dictionary<uint, uint> _inputGroupStates = new Dictionary<uint, uint>();
         private readonly Dictionary<string, SIMCONNECT_DATA_OBSERVER> _observers = new Dictionary<string, SIMCONNECT_DATA_OBSERVER>();
@@ -158,6 +159,8 @@ namespace LockheedMartin.Prepar3D.SimConnect
 
         public void MapClientEventToSimEvent(Enum EventID, string EventName)
         {
+            lock (_sync)
+                _clientEvents[EventName] = Id(EventID);
             Log("MapClientEventToSimEvent", EventID, EventName);
         }
 
@@ -507,7 +510,7 @@ namespace LockheedMartin.Prepar3D.SimConnect
             }
         }
 
-        /// <summary>Reads the state file again after someone else wrote it, and raises what changed: objects added or removed, sim started or stopped, pause, a key press.</summary>
+        /// <summary>Reads the state file again after someone else wrote it, and raises what changed: objects added or removed, sim started or stopped, pause, a key press, an event from another client.</summary>
         private void Reload()
         {
             SimState old = _state;
@@ -535,6 +538,20 @@ namespace LockheedMartin.Prepar3D.SimConnect
                         SIMCONNECT_RECV_EVENT data = new SIMCONNECT_RECV_EVENT { dwID = (uint)RecvId.EVENT, uEventID = mapping.DownEventId, dwData = mapping.DownValue };
                         _queue.Enqueue(() => OnRecvEvent?.Invoke(this, data));
                     }
+                }
+            }
+            // "Event=<name> [data]": another client (a simulator plugin) transmits the named event, e.g. "Event=STB.SERVER_ONLINE 33619968".
+            string simEvent;
+            if (_state.Sim.Values.TryGetValue("Event", out simEvent))
+            {
+                _state.Sim.Values.Remove("Event");
+                _state.Save();
+                string[] parts = simEvent.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                uint eventId;
+                if (parts.Length > 0 && _clientEvents.TryGetValue(parts[0], out eventId))
+                {
+                    SIMCONNECT_RECV_EVENT data = new SIMCONNECT_RECV_EVENT { dwID = (uint)RecvId.EVENT, uEventID = eventId, dwData = parts.Length > 1 ? (uint)SimState.ToLong(parts[1]) : 0 };
+                    _queue.Enqueue(() => OnRecvEvent?.Invoke(this, data));
                 }
             }
         }
