@@ -266,6 +266,44 @@ namespace Stb.Tests
         }
 
         [Fact]
+        public void DepartNowOnAPredictedFlightCreatesItParkedAtItsAirportOnceTheUserIsNear()
+        {
+            // Flight 124 leaves Manchester, 130 nm from the user at Heathrow.
+            Show("ArrivalsControl", "G-EUUA");
+            Assert.Contains("Order departure: Too far away (off)", _cmd.RightClick("TB_FLIGHT_NUMBER", "124"));
+            // The user loads a flight at Manchester: the simulator stops and starts again there.
+            MoveUser("PLANE LATITUDE=53.36", "PLANE LONGITUDE=-2.27");
+            string created = null;
+            try
+            {
+                Show("DeparturesControl", "G-STBA", "EGCC");
+                string[] menu = WaitForItem("TB_FLIGHT_NUMBER", "124", "Order departure");
+                Assert.True(menu.Contains("Order departure"), string.Join(", ", menu));
+                _cmd.Command("Order departure");
+                // A registration of its own.
+                Assert.Matches(@"^AICreateParkedATCAircraft\|STB Test Jet\|G-ST..\|EGCC\|", Logged("AICreateParkedATCAircraft|"));
+                created = Logged("AISetAircraftFlightPlan|");
+                Assert.StartsWith("Created STB Depart Now Flight TESTAIR 224 (TESTJET TJ1) EGCC Manchester Ringway to EGLL London Heathrow", _cmd.Message());
+                Assert.EndsWith("|LOAD_FLIGHT_PLAN", created);
+            }
+            finally
+            {
+                if (created != null)
+                    SetState("[aircraft " + created.Split('|')[1] + "]");
+                MoveUser("PLANE LATITUDE=51.4705", "PLANE LONGITUDE=-0.4545");
+            }
+        }
+
+        /// <summary>Puts the user aircraft elsewhere as loading a flight does: the simulator stops and starts again.</summary>
+        private void MoveUser(params string[] position)
+        {
+            SetState("[user 1]", position);
+            SetState("[sim]", "Sim=0");
+            SetState("[sim]", "Sim=1");
+            Assert.Equal("SIMULATOR_FLYING", _board.WaitForConnectionState("SIMULATOR_FLYING"));
+        }
+
+        [Fact]
         public void ShadowAiWaitsForTheStbServerThenShadowsTheAiUntilReturnToBase()
         {
             Assert.Contains("Shadow AI (off)", _cmd.RightClick("ATC_ID", "G-STBA"));
@@ -366,6 +404,42 @@ namespace Stb.Tests
             Assert.True(_cmd.WaitUntil("MenuStripShown", "False"));
             _cmd.Key(Keys.Escape);
             Assert.True(_cmd.WaitUntil("MenuStripShown", "True"));
+        }
+    }
+
+    /// <summary>
+    /// Arrive Now on a flight of the simulator's traffic files: the AI leaves the sky and a replacement flying its
+    /// next leg waits parked at the arrival airport. The test jet is gone for good after it, so it has a board of its own.
+    /// </summary>
+    [Collection("SimObjects")]
+    public class ClientArriveNowReplacementTests : IClassFixture<ClientCommandTests.LoggedBoard>
+    {
+        private readonly ClientCommandTests.LoggedBoard _fixture;
+
+        public ClientArriveNowReplacementTests(ClientCommandTests.LoggedBoard fixture) { _fixture = fixture; }
+
+        [Fact]
+        public void ArriveNowReplacesATrafficFileFlightByItsNextLegParkedAtItsArrivalAirport()
+        {
+            ClientBoardDriver board = _fixture.Board.Client.Driver;
+            int seen = File.ReadAllLines(_fixture.Log).Length;
+            // Flight 123 has left Heathrow and is 4 nm from Manchester.
+            ClientCommandTests.SetState("[aircraft 101]", "AI TRAFFIC STATE=enroute", "PLANE LATITUDE=53.41", "PLANE LONGITUDE=-2.30", "PLANE ALTITUDE=3000",
+                "AIRSPEED TRUE=200", "SIM ON GROUND=0");
+            board.Check("ArrivalsControl");
+            board.TypeAirport("EGCC");
+            Assert.Equal("EGCC", board.WaitForSelectedAirport("EGCC"));
+            Assert.Equal(new[] { "123|G-STBA" }, board.WaitForRows("upperGrid", false, new[] { "123|G-STBA" }, "TB_FLIGHT_NUMBER", "ATC_ID"));
+            string[] menu = _fixture.Commands.RightClick("ATC_ID", "G-STBA");
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(20); !menu.Contains("Move to arrival stand") && DateTime.UtcNow < stop; menu = _fixture.Commands.RightClick("ATC_ID", "G-STBA"))
+                Thread.Sleep(1000);
+            Assert.True(menu.Contains("Move to arrival stand"), string.Join(", ", menu));
+            _fixture.Commands.Command("Move to arrival stand");
+
+            string created = ClientCommandTests.Logged(_fixture.Log, ref seen, "AICreateParkedATCAircraft|");
+            Assert.Equal("AICreateParkedATCAircraft|STB Test Jet|G-STBA|EGCC", string.Join("|", created.Split('|').Take(4)));
+            board.Check("DeparturesControl");
+            Assert.Contains("124|103", board.WaitForRows("upperGrid", false, new[] { "124|103" }, "TB_FLIGHT_NUMBER", "FS_OBJECT_ID"));
         }
     }
 }

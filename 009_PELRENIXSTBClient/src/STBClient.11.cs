@@ -640,7 +640,7 @@ namespace PELRENIX.STB.Client
 
 
             CreateFsParkedAi(createId, (String)flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE],
-                             aircraftType, arrivalAirport);
+                             (String)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID], arrivalAirport);
             
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write("< WarpToParking");
