@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -57,11 +58,11 @@ namespace Stb.Tests
             Show("DeparturesControl", "G-STBA");
         }
 
-        private void Show(string view, string registration)
+        private void Show(string view, string registration, string airport = "EGLL")
         {
             _board.Check(view);
-            _board.TypeAirport("EGLL");
-            Assert.Equal("EGLL", _board.WaitForSelectedAirport("EGLL"));
+            _board.TypeAirport(airport);
+            Assert.Equal(airport, _board.WaitForSelectedAirport(airport));
             Assert.Contains(registration, _board.WaitForRows("upperGrid", false, new[] { registration }, "ATC_ID"));
             _seen = File.Exists(_log) ? File.ReadAllLines(_log).Length : 0;
         }
@@ -75,18 +76,59 @@ namespace Stb.Tests
         }
 
         /// <summary>Waits (up to 20 s) for the stand-in's log to get a line starting so since the last look, and gives it.</summary>
-        private string Logged(string start)
+        private string Logged(string start) { return Logged(_log, ref _seen, start); }
+
+        internal static string Logged(string log, ref int seen, string start)
         {
             for (DateTime stop = DateTime.UtcNow.AddSeconds(20); ; Thread.Sleep(200))
             {
-                string[] lines = File.ReadAllLines(_log);
-                int at = Array.FindIndex(lines, _seen, l => l.StartsWith(start, StringComparison.Ordinal));
+                string[] lines = File.ReadAllLines(log);
+                int at = Array.FindIndex(lines, seen, l => l.StartsWith(start, StringComparison.Ordinal));
                 if (at >= 0 || DateTime.UtcNow > stop)
                 {
-                    _seen = at >= 0 ? at + 1 : _seen;
+                    seen = at >= 0 ? at + 1 : seen;
                     return at >= 0 ? lines[at] : null;
                 }
             }
+        }
+
+        /// <summary>
+        /// Sets variables ("name=value") of a block of the stand-in's state, adding the block when it is missing,
+        /// or with none given takes the block out; the file is rewritten in one step and read again by the stand-in.
+        /// </summary>
+        internal static void SetState(string block, params string[] values)
+        {
+            string state = Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE");
+            List<string> lines = File.ReadAllLines(state).ToList();
+            int at = lines.IndexOf(block);
+            if (at < 0)
+            {
+                lines.Add(block);
+                at = lines.Count - 1;
+            }
+            int end = lines.FindIndex(at + 1, l => l.StartsWith("["));
+            if (values.Length == 0)
+                lines.RemoveRange(at, (end < 0 ? lines.Count : end) - at);
+            foreach (string value in values)
+            {
+                end = lines.FindIndex(at + 1, l => l.StartsWith("["));
+                int line = lines.FindIndex(at + 1, (end < 0 ? lines.Count : end) - at - 1, l => l.StartsWith(value.Substring(0, value.IndexOf('=') + 1)));
+                if (line >= 0) lines[line] = value;
+                else lines.Insert(end < 0 ? lines.Count : end, value);
+            }
+            File.WriteAllLines(state + ".new", lines);
+            File.Delete(state);
+            File.Move(state + ".new", state);
+            Thread.Sleep(2500);
+        }
+
+        /// <summary>Right-clicks the row until its flight menu has the item enabled (up to 20 s), and gives the menu.</summary>
+        private string[] WaitForItem(string column, string value, string item)
+        {
+            string[] menu = _cmd.RightClick(column, value);
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(20); !menu.Contains(item) && DateTime.UtcNow < stop; menu = _cmd.RightClick(column, value))
+                Thread.Sleep(1000);
+            return menu;
         }
 
         /// <summary>Waits (up to 20 s) until the object's variable in the stand-in's state meets the test, and gives it.</summary>
@@ -174,8 +216,7 @@ namespace Stb.Tests
             Assert.Contains("Slew On", menu);
             Assert.Contains("Approach Now: Already in Simulator (off)", menu);
             Assert.Contains("Move to arrival stand: Not Departed (off)", menu);
-            // No STB server runs in the simulator, nothing is followed or listened to yet.
-            Assert.Contains("Shadow AI (off)", menu);
+            // Nothing is followed or listened to yet.
             Assert.Contains("Return To Base (off)", menu);
             Assert.Contains("Lock COM1 (off)", menu);
             Assert.Contains("Observer View from Runway: No Runway (off)", menu);
@@ -225,12 +266,180 @@ namespace Stb.Tests
         }
 
         [Fact]
+        public void DepartNowOnAPredictedFlightCreatesItParkedAtItsAirportOnceTheUserIsNear()
+        {
+            // Flight 124 leaves Manchester, 130 nm from the user at Heathrow.
+            Show("ArrivalsControl", "G-EUUA");
+            Assert.Contains("Order departure: Too far away (off)", _cmd.RightClick("TB_FLIGHT_NUMBER", "124"));
+            // The user loads a flight at Manchester: the simulator stops and starts again there.
+            MoveUser("PLANE LATITUDE=53.36", "PLANE LONGITUDE=-2.27");
+            string created = null;
+            try
+            {
+                Show("DeparturesControl", "G-STBA", "EGCC");
+                string[] menu = WaitForItem("TB_FLIGHT_NUMBER", "124", "Order departure");
+                Assert.True(menu.Contains("Order departure"), string.Join(", ", menu));
+                _cmd.Command("Order departure");
+                // A registration of its own.
+                Assert.Matches(@"^AICreateParkedATCAircraft\|STB Test Jet\|G-ST..\|EGCC\|", Logged("AICreateParkedATCAircraft|"));
+                created = Logged("AISetAircraftFlightPlan|");
+                Assert.StartsWith("Created STB Depart Now Flight TESTAIR 224 (TESTJET TJ1) EGCC Manchester Ringway to EGLL London Heathrow", _cmd.Message());
+                Assert.EndsWith("|LOAD_FLIGHT_PLAN", created);
+            }
+            finally
+            {
+                if (created != null)
+                    SetState("[aircraft " + created.Split('|')[1] + "]");
+                MoveUser("PLANE LATITUDE=51.4705", "PLANE LONGITUDE=-0.4545");
+            }
+        }
+
+        /// <summary>Puts the user aircraft elsewhere as loading a flight does: the simulator stops and starts again.</summary>
+        private void MoveUser(params string[] position)
+        {
+            SetState("[user 1]", position);
+            SetState("[sim]", "Sim=0");
+            SetState("[sim]", "Sim=1");
+            Assert.Equal("SIMULATOR_FLYING", _board.WaitForConnectionState("SIMULATOR_FLYING"));
+        }
+
+        [Fact]
+        public void ShadowAiWaitsForTheStbServerThenShadowsTheAiUntilReturnToBase()
+        {
+            Assert.Contains("Shadow AI (off)", _cmd.RightClick("ATC_ID", "G-STBA"));
+            // The STB plugin in the simulator says it is online (version 2.1, which cannot delete AI).
+            SetState("[sim]", "Event=STB.SERVER_ONLINE " + 0x02010000);
+            Assert.Contains("Shadow AI", WaitForItem("ATC_ID", "G-STBA", "Shadow AI"));
+            _cmd.Command("Shadow AI");
+            Assert.NotNull(Logged("TransmitClientEvent|0|SHADOW_AI_ON|101|"));
+            Run("G-STBA", "Return To Base");
+            Assert.NotNull(Logged("TransmitClientEvent|0|SHADOW_AI_OFF|0|"));
+        }
+
+        [Fact]
+        public void RunwayParkingAndFlybyObserversWatchTheAiAndZoomInOutAndSwitchSides()
+        {
+            // G-EUUB lands on 9L at Heathrow, then taxies to gate A 12.
+            SetState("[aircraft 105]", "TITLE=Airbus A320", "ATC ID=G-EUUB", "ATC AIRLINE=SPEEDBIRD", "ATC FLIGHT NUMBER=1390", "ATC TYPE=AIRBUS",
+                "ATC MODEL=A320", "AI TRAFFIC FROMAIRPORT=EGCC", "AI TRAFFIC TOAIRPORT=EGLL", "AI TRAFFIC STATE=landing", "AI TRAFFIC ASSIGNED RUNWAY=9L",
+                "AI TRAFFIC ASSIGNED PARKING=Gate A 12", "AI TRAFFIC ETD=-3600", "AI TRAFFIC ETA=60", "PLANE LATITUDE=51.4775", "PLANE LONGITUDE=-0.50",
+                "PLANE ALTITUDE=200", "AIRSPEED TRUE=140", "SIM ON GROUND=0");
+            try
+            {
+                Show("ArrivalsControl", "G-EUUB");
+                Assert.Contains("Observer View from Runway", Run("G-EUUB", "Observer View from Runway"));
+                string fieldOfView = Logged("SetObserverFieldOfView|");
+                Assert.NotNull(Logged("ObserverTrackEntityOn|STB Observer|105"));
+                // F2 zooms in, F1 out (the default key map).
+                _cmd.Key(Keys.F2);
+                Assert.NotEqual(fieldOfView, Logged("SetObserverFieldOfView|"));
+                _cmd.Key(Keys.F1);
+                Assert.Equal(fieldOfView, Logged("SetObserverFieldOfView|"));
+
+                // F3 puts the flyby observer on the flight's other side.
+                Assert.Contains("Observer Flyby View", Run("G-EUUB", "Observer Flyby View"));
+                Assert.NotNull(Logged("ObserverTrackEntityOn|STB Observer|105"));
+                string side = Logged("SetObserverPosition|STB Observer|");
+                _cmd.Key(Keys.F3);
+                Assert.NotEqual(side, Logged("SetObserverPosition|STB Observer|"));
+
+                SetState("[aircraft 105]", "AI TRAFFIC STATE=taxi in", "SIM ON GROUND=1", "PLANE ALTITUDE=83");
+                Assert.Contains("Observer View from Parking", WaitForItem("ATC_ID", "G-EUUB", "Observer View from Parking"));
+                _cmd.Command("Observer View from Parking");
+                Assert.NotNull(Logged("SetObserverPosition|STB Observer|Latitude=51.47;Longitude=-0.4543"));
+            }
+            finally
+            {
+                SetState("[aircraft 105]");
+            }
+        }
+
+        [Fact]
+        public void FunctionKeysRunTheCommandsTheSettingsGiveThem()
+        {
+            string[] commands = { "TOGGLE_SLEW", "VIEW_AI", "VIEW_AI_EX_NOSE", "OBS_FLYBY", "OBS_ZOOM_IN", "OBS_SWITCH_SIDES", "OBS_AIRPORT", "TOGGLE_SLEW" };
+            string[] results = { "TransmitClientEvent|101|SLEW_ON", "ChangeView|AI Planes", "ChangeView|STB AI NOSE", "ObserverTrackEntityOn|STB Observer|101",
+                "SetObserverFieldOfView|STB Observer", "SetObserverPosition|STB Observer", "ObserverTrackEntityOn|STB Observer|101", "TransmitClientEvent|101|SLEW_OFF" };
+            _cmd.RightClick("ATC_ID", "G-STBA");
+            try
+            {
+                for (int key = 5; key <= 12; key++)
+                {
+                    _cmd.SetLiveSetting("f" + key + "HotKeyCommand", commands[key - 5]);
+                    _cmd.Key(Keys.F1 + key - 1);
+                    Assert.True(Logged(results[key - 5]) != null, "F" + key + " " + commands[key - 5]);
+                }
+            }
+            finally
+            {
+                for (int key = 5; key <= 12; key++)
+                    _cmd.SetLiveSetting("f" + key + "HotKeyCommand", "None");
+            }
+        }
+
+        [Fact]
+        public void SimulatorKeysPageTheBoardAndSwitchArrivalsAndDepartures()
+        {
+            _cmd.SetLiveSetting("fsArrivalsKey", "Shift+A");
+            _cmd.SetLiveSetting("fsDeparturesKey", "Shift+D");
+            // The keys are mapped in the simulator when the board connects.
+            _board.Press("STBClient", "ConnectButton");
+            Assert.Equal("DISCONNECTED", _board.WaitForConnectionState("DISCONNECTED"));
+            _board.Press("STBClient", "ConnectButton");
+            Assert.Equal("SIMULATOR_FLYING", _board.WaitForConnectionState("SIMULATOR_FLYING"));
+            Assert.NotNull(Logged("MapInputEventToClientEvent|KEY_FORWARDING|Shift+A|ARRIVALS"));
+            Assert.NotNull(Logged("MapInputEventToClientEvent|KEY_FORWARDING|Shift+D|DEPARTURES"));
+            Assert.NotNull(Logged("SetInputGroupState|KEY_FORWARDING|1"));
+            Show("DeparturesControl", "G-STBA");
+            SetState("[sim]", "KeyPress=Shift+A");
+            Assert.True(_board.IsChecked("ArrivalsControl"));
+            SetState("[sim]", "KeyPress=Shift+D");
+            Assert.True(_board.IsChecked("DeparturesControl"));
+        }
+
+        [Fact]
         public void EscapeHidesAndShowsTheMenuStrip()
         {
             _cmd.Key(Keys.Escape);
             Assert.True(_cmd.WaitUntil("MenuStripShown", "False"));
             _cmd.Key(Keys.Escape);
             Assert.True(_cmd.WaitUntil("MenuStripShown", "True"));
+        }
+    }
+
+    /// <summary>
+    /// Arrive Now on a flight of the simulator's traffic files: the AI leaves the sky and a replacement flying its
+    /// next leg waits parked at the arrival airport. The test jet is gone for good after it, so it has a board of its own.
+    /// </summary>
+    [Collection("SimObjects")]
+    public class ClientArriveNowReplacementTests : IClassFixture<ClientCommandTests.LoggedBoard>
+    {
+        private readonly ClientCommandTests.LoggedBoard _fixture;
+
+        public ClientArriveNowReplacementTests(ClientCommandTests.LoggedBoard fixture) { _fixture = fixture; }
+
+        [Fact]
+        public void ArriveNowReplacesATrafficFileFlightByItsNextLegParkedAtItsArrivalAirport()
+        {
+            ClientBoardDriver board = _fixture.Board.Client.Driver;
+            int seen = File.ReadAllLines(_fixture.Log).Length;
+            // Flight 123 has left Heathrow and is 4 nm from Manchester.
+            ClientCommandTests.SetState("[aircraft 101]", "AI TRAFFIC STATE=enroute", "PLANE LATITUDE=53.41", "PLANE LONGITUDE=-2.30", "PLANE ALTITUDE=3000",
+                "AIRSPEED TRUE=200", "SIM ON GROUND=0");
+            board.Check("ArrivalsControl");
+            board.TypeAirport("EGCC");
+            Assert.Equal("EGCC", board.WaitForSelectedAirport("EGCC"));
+            Assert.Equal(new[] { "123|G-STBA" }, board.WaitForRows("upperGrid", false, new[] { "123|G-STBA" }, "TB_FLIGHT_NUMBER", "ATC_ID"));
+            string[] menu = _fixture.Commands.RightClick("ATC_ID", "G-STBA");
+            for (DateTime stop = DateTime.UtcNow.AddSeconds(20); !menu.Contains("Move to arrival stand") && DateTime.UtcNow < stop; menu = _fixture.Commands.RightClick("ATC_ID", "G-STBA"))
+                Thread.Sleep(1000);
+            Assert.True(menu.Contains("Move to arrival stand"), string.Join(", ", menu));
+            _fixture.Commands.Command("Move to arrival stand");
+
+            string created = ClientCommandTests.Logged(_fixture.Log, ref seen, "AICreateParkedATCAircraft|");
+            Assert.Equal("AICreateParkedATCAircraft|STB Test Jet|G-STBA|EGCC", string.Join("|", created.Split('|').Take(4)));
+            board.Check("DeparturesControl");
+            Assert.Contains("124|103", board.WaitForRows("upperGrid", false, new[] { "124|103" }, "TB_FLIGHT_NUMBER", "FS_OBJECT_ID"));
         }
     }
 }
