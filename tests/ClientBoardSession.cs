@@ -30,6 +30,10 @@ namespace Stb.Tests
         public ClientBoardSession(string userRegistry, bool wizardHasRun)
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
+            // The exe.config editors (011) open the client's exe.config in Application.StartupPath, the test host's folder.
+            string hostExe = Path.Combine(System.Windows.Forms.Application.StartupPath, "TrafficBoardFrontEnd.exe");
+            if (!File.Exists(hostExe)) File.WriteAllText(hostExe, "");
+            if (!File.Exists(hostExe + ".config")) File.Copy(Path.Combine(folder, "TrafficBoardFrontEnd.exe.config"), hostExe + ".config");
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "TrafficBoardFrontEnd.exe.config") };
             _domain = AppDomain.CreateDomain("STB Client", null, setup);
             Driver = (ClientBoardDriver)_domain.CreateInstanceAndUnwrap(typeof(ClientBoardDriver).Assembly.FullName, typeof(ClientBoardDriver).FullName);

@@ -236,8 +236,13 @@ namespace Stb.Tests
         [Fact]
         public void MakeRunwaysRunsTheToolAndCompileAirportsRecompilesThenReconnects()
         {
-            Opens("makeRunwaysToolStripMenuItem", "MakeRunwaysAbout", "makerunways-install");
-            _board.Press("MakeRunwaysAbout", "OK");
+            // Make Runways is installed into the simulator on its first run (About), then run (Warning).
+            _board.Menu("makeRunwaysToolStripMenuItem");
+            if (_board.WaitForWindow("MakeRunwaysAbout", 10))
+            {
+                _board.Shot("makerunways-install");
+                _board.Press("MakeRunwaysAbout", "OK");
+            }
             Assert.True(_board.WaitForWindow("MakeRunwaysWarning"));
             _board.Shot("makerunways-warning");
             _board.Press("MakeRunwaysWarning", "OK");

@@ -178,6 +178,8 @@ namespace Stb.Tests
         {
             Environment.CurrentDirectory = _oldCurrentDirectory;
             DeleteCompiledStores();
+            // Make Runways deployed into the simulator by a wizard is installed again by the next test's run.
+            File.Delete(Path.Combine(Install, "MakeRwys.exe"));
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Lockheed Martin\Prepar3D v5", false);
             foreach (KeyValuePair<string, byte[]> file in _replaced)
             {
