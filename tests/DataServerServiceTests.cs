@@ -101,6 +101,8 @@ namespace Stb.Tests
 
         public DataServerDatabase()
         {
+            // A compiled copy left by a test host that crashed would be read instead.
+            SimObjectsTestSim.DeleteCompiledStores();
             Directory.CreateDirectory(_folder);
             BackingStoreAndIndexAgent airports = new BackingStoreAndIndexAgent(Path.Combine(_folder, Files[0]), Path.Combine(_folder, Files[1]), null, null);
             airports.OpenForWriting(2);

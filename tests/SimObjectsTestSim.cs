@@ -46,7 +46,7 @@ namespace Stb.Tests
         }
 
         /// <summary>The compiled stores live in ProgramData (Mono: /usr/share); none is left behind.</summary>
-        private static void DeleteCompiledStores()
+        internal static void DeleteCompiledStores()
         {
             foreach (string store in new[] { "Airports.bin", "Index.bin", "Parking.bin", "FlightPlans.bin" })
                 File.Delete(FileHelper.Instance.GetStbFamilyAppDataFilePath(store, FileHelper.StbFamilyAppDataFolders.CommonCompanyApplicationData_CompileReleaseData, true));
