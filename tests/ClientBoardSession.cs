@@ -30,10 +30,7 @@ namespace Stb.Tests
         public ClientBoardSession(string userRegistry, bool wizardHasRun)
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
-            // The exe.config editors (011) open the client's exe.config in Application.StartupPath, the test host's folder.
-            string hostExe = Path.Combine(System.Windows.Forms.Application.StartupPath, "TrafficBoardFrontEnd.exe");
-            if (!File.Exists(hostExe)) File.WriteAllText(hostExe, "");
-            if (!File.Exists(hostExe + ".config")) File.Copy(Path.Combine(folder, "TrafficBoardFrontEnd.exe.config"), hostExe + ".config");
+            PutClientInTestHostFolder(false);
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "TrafficBoardFrontEnd.exe.config") };
             _domain = AppDomain.CreateDomain("STB Client", null, setup);
             Driver = (ClientBoardDriver)_domain.CreateInstanceAndUnwrap(typeof(ClientBoardDriver).Assembly.FullName, typeof(ClientBoardDriver).FullName);
@@ -45,6 +42,18 @@ namespace Stb.Tests
             });
             _windowThread.SetApartmentState(ApartmentState.STA);
             _windowThread.Start();
+        }
+
+        /// <summary>
+        /// The exe.config editors (011) open the client's exe.config in Application.StartupPath, the test host's folder:
+        /// the client's exe and its exe.config go there (a fresh copy of the config when asked).
+        /// </summary>
+        internal static void PutClientInTestHostFolder(bool freshConfig)
+        {
+            string hostExe = Path.Combine(System.Windows.Forms.Application.StartupPath, "TrafficBoardFrontEnd.exe");
+            if (!File.Exists(hostExe)) File.WriteAllText(hostExe, "");
+            if (freshConfig || !File.Exists(hostExe + ".config"))
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TrafficBoardFrontEnd.exe.config"), hostExe + ".config", true);
         }
 
         /// <summary>Makes another driver of the board inside the client's application domain.</summary>

@@ -25,9 +25,7 @@ namespace Stb.Tests
             DeployerTestSupport.Init();
             _sim = new SimObjectsTestSim();
             // The notebook reads the client's exe.config (StbExeConfigFile) beside the running program.
-            string exe = Path.Combine(Application.StartupPath, "TrafficBoardFrontEnd.exe");
-            if (!File.Exists(exe)) File.WriteAllText(exe, "");
-            File.Copy(Path.Combine(DeployerTestSupport.InstallFolder, "ExeConfigs", "TrafficBoardFrontEnd.exe.config"), exe + ".config", true);
+            ClientBoardSession.PutClientInTestHostFolder(true);
         }
 
         public void Dispose()
