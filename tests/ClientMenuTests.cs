@@ -154,6 +154,25 @@ namespace Stb.Tests
 
         public bool IsTicked(string typeName, string control) { return OnWindow(typeName, form => ((CheckBox)form.Controls.Find(control, true)[0]).Checked); }
 
+        /// <summary>Shows the page of a window's tab control by the page's name.</summary>
+        public void ShowTab(string typeName, string tabControl, string page)
+        {
+            Act(typeName, form => { TabControl tabs = (TabControl)form.Controls.Find(tabControl, true)[0]; tabs.SelectedTab = tabs.TabPages[page]; });
+        }
+
+        /// <summary>Clicks a window's control (an icon or a label), as the mouse does.</summary>
+        public void Click(string typeName, string control) { Act(typeName, form => Raise(form.Controls.Find(control, true)[0], "OnClick")); }
+
+        /// <summary>Waits for the long message's window, gives its text and closes it with OK.</summary>
+        public string AnswerLong()
+        {
+            Assert.True(WaitForWindow("ScrollableDialogue"), "no long message");
+            string text = OnWindow("ScrollableDialogue", form => form.Controls.OfType<TextBox>().First().Text);
+            Press("ScrollableDialogue", "OK");
+            WaitForWindowClosed("ScrollableDialogue");
+            return text;
+        }
+
         /// <summary>A screenshot of the display into STB_SHOTS, when that names a folder (for a look by hand).</summary>
         public void Shot(string name)
         {
@@ -478,6 +497,70 @@ namespace Stb.Tests
             Assert.Matches("^[0-9]+ of the [0-9]+ AI aircraft will be deleted.  Press OK to delete them.$", _board.Answer("Cancel"));
             Assert.Equal("51.4700", StateValue("[aircraft 101]", "PLANE LATITUDE"));
             Assert.Equal("51.60", StateValue("[aircraft 102]", "PLANE LATITUDE"));
+        }
+
+        /// <summary>
+        /// The Deployment tab's buttons (pressed with the tab shown: a button on a hidden tab does not
+        /// click): the View AI camera is installed into the simulator's camera file after the backup
+        /// notice and then shows as installed but not removable, with the reason behind its icon;
+        /// the common simulator content is installed into the add-ons folder and removed again.
+        /// </summary>
+        [Fact]
+        public void DeploymentTabInstallsTheViewAiCameraAndTheCommonContentAndShowsTheirState()
+        {
+            string camera = ClientBoardSession.CameraFile, addOns = FileHelper.Instance.GetSimDocumentsAddOnsPath();
+            string common = Path.Combine(addOns, "SuperTrafficBoard Common");
+            byte[] boardCamera = File.ReadAllBytes(camera);
+            bool madeAddOns = !Directory.Exists(addOns), hadCommon = Directory.Exists(common);
+            // The AI camera with no hot key yet (the board's has key 3); the simulator's add-ons folder.
+            File.WriteAllLines(camera, new[] { "[CameraDefinition.001]", "Title=AI Planes", "Guid={75A8357E-AB58-4294-9416-90C73FAFDD90}", "CycleHidden=No" });
+            Directory.CreateDirectory(addOns);
+            try
+            {
+                _board.Menu("settingsToolStripMenuItem");
+                Assert.True(_board.WaitForWindow("SettingsNotebook"));
+                _board.ShowTab("SettingsNotebook", "SettingsControl", "DeploymentTab");
+                Assert.Equal("Install", _board.WaitForText("SettingsNotebook", "ViewAiActionButton", "Text", "Install"));
+                Assert.Equal("Install", _board.WaitForText("SettingsNotebook", "SimContentActionButton", "Text", "Install"));
+                _board.Shot("deployment");
+                _board.Press("SettingsNotebook", "ViewAiActionButton");
+                Assert.StartsWith("STB is about to make a change to your ", _board.AnswerLong());
+                Assert.Equal("Uninstall", _board.WaitForText("SettingsNotebook", "ViewAiActionButton", "Text", "Uninstall"));
+                Assert.Contains("HotKeySelect=1", File.ReadAllText(camera));
+                Assert.Equal("False", _board.WaitForText("SettingsNotebook", "ViewAiActionButton", "Enabled", "False"));
+                Assert.Equal("True", _board.WaitForText("SettingsNotebook", "RestartFSLabel", "Visible", "True"));
+                _board.Click("SettingsNotebook", "ViewAiUnremovableIcon");
+                Assert.StartsWith("Other add-ons may depend on the ", _board.Answer());
+
+                _board.Press("SettingsNotebook", "SimContentActionButton");
+                Assert.Equal("Uninstall", _board.WaitForText("SettingsNotebook", "SimContentActionButton", "Text", "Uninstall"));
+                Assert.True(File.Exists(Path.Combine(common, "add-on.xml")));
+                _board.Shot("deployment-installed");
+                _board.Press("SettingsNotebook", "SimContentActionButton");
+                Assert.Equal("Install", _board.WaitForText("SettingsNotebook", "SimContentActionButton", "Text", "Install"));
+                Assert.False(Directory.Exists(common));
+            }
+            finally
+            {
+                if (_board.WaitForWindow("SettingsNotebook", 0))
+                    _board.CloseWindow("SettingsNotebook");
+                _board.WaitForWindowClosed("SettingsNotebook");
+                File.WriteAllBytes(camera, boardCamera);
+                foreach (string backup in Directory.GetFiles(Path.GetDirectoryName(camera), Path.GetFileName(camera) + ".*.bak"))
+                    File.Delete(backup);
+                if (!hadCommon && Directory.Exists(common)) Directory.Delete(common, true);
+                if (madeAddOns) Directory.Delete(addOns);
+            }
+        }
+
+        /// <summary>The user guide is not installed here: the menu item says it cannot be opened.</summary>
+        [Fact]
+        public void UserGuideNotInstalledSaysItCannotBeOpened()
+        {
+            Assert.False(File.Exists(Path.Combine("Documentation", "User Guide.pdf")));
+            _board.Menu("userGuideToolStripMenuItem");
+            string message = _board.AnswerLong();
+            Assert.StartsWith("Unable to open the user guide.  Please check you have a PDF reader such as Acrobat correctly installed.", message);
         }
 
         [Fact]
