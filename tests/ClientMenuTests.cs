@@ -167,7 +167,7 @@ namespace Stb.Tests
         public string AnswerLong()
         {
             Assert.True(WaitForWindow("ScrollableDialogue"), "no long message");
-            string text = OnWindow("ScrollableDialogue", form => form.Controls.OfType<TextBox>().First().Text);
+            string text = ScrollableText();
             Press("ScrollableDialogue", "OK");
             WaitForWindowClosed("ScrollableDialogue");
             return text;
@@ -550,6 +550,36 @@ namespace Stb.Tests
                     File.Delete(backup);
                 if (!hadCommon && Directory.Exists(common)) Directory.Delete(common, true);
                 if (madeAddOns) Directory.Delete(addOns);
+            }
+        }
+
+        /// <summary>
+        /// With a SimConnect.cfg (the simulator on another computer) the tab's data server group is
+        /// open, and Load takes the simulator computer's name from the file.
+        /// </summary>
+        [Fact]
+        public void DeploymentTabLoadsTheSimulatorComputerNameFromSimConnectCfg()
+        {
+            string simConnectCfg = FileHelper.GetGlobalSimConnectPath();
+            Assert.False(File.Exists(simConnectCfg));
+            File.WriteAllLines(simConnectCfg, new[] { "[SimConnect]", "Protocol=IPv4", "Address=simpc", "Port=2024" });
+            try
+            {
+                _board.Menu("settingsToolStripMenuItem");
+                Assert.True(_board.WaitForWindow("SettingsNotebook"));
+                _board.ShowTab("SettingsNotebook", "SettingsControl", "DeploymentTab");
+                Assert.Equal("True", _board.WaitForText("SettingsNotebook", "LoadSimConnectCfgButton", "Enabled", "True"));
+                _board.Press("SettingsNotebook", "LoadSimConnectCfgButton");
+                Assert.Equal("simpc", _board.WaitForText("SettingsNotebook", "SimHostNameCtrl", "Text", "simpc"));
+            }
+            finally
+            {
+                if (_board.WaitForWindow("MessageBoxForm", 0))
+                    _board.Answer();
+                if (_board.WaitForWindow("SettingsNotebook", 0))
+                    _board.CloseWindow("SettingsNotebook");
+                _board.WaitForWindowClosed("SettingsNotebook");
+                File.Delete(simConnectCfg);
             }
         }
 

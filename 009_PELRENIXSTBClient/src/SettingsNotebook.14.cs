@@ -1534,12 +1534,13 @@ namespace PELRENIX.STB.Client
         }
 
         /// <summary>
-        /// Takes the simulator computer name from the client's SimConnect.cfg.
+        /// Takes the simulator computer name from the client's SimConnect.cfg (Load returns false
+        /// once it has read a file, true when it made default values for want of one).
         /// </summary>
         private void LoadSimConnectCfgButton_Click(object sender, EventArgs e)
         {
             SimConnectClientConfig simConnectCfg = new SimConnectClientConfig();
-            if (simConnectCfg.Load())
+            if (!simConnectCfg.Load())
                 SimHostNameCtrl.Text = simConnectCfg.simComputerName;
             else
                 Language.Dialogue("No valid SimConnect configuration file was found for this computer.", Language.MsgSeverity.Warning, this);
