@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace Stb.Tests
@@ -7,6 +8,8 @@ namespace Stb.Tests
     [Collection("SimObjects")]
     public class ClientBoardStartTests
     {
+        private const string Placed = "{X=60,Y=40,Width=1100,Height=700}";
+
         /// <summary>
         /// With no first-run flag the setup wizard comes first; refusing to see it again sets the
         /// flag, so the next start goes straight to the board, with the window where it was left.
@@ -27,13 +30,19 @@ namespace Stb.Tests
                     Assert.True(first.Driver.WaitForWindow("MessageBoxForm"));
                     first.Driver.Press("MessageBoxForm", "No");
                     Assert.True(first.Driver.WaitForWindow("STBClient"));
-                    first.Driver.Place(60, 40, 1100, 700);
+                    // Mono takes in the X server's answers to the board's first showing as they come, and one can
+                    // still move it: it is placed again until it stays.
+                    for (int tries = 0; tries < 10 && (tries == 0 || first.Driver.Placement() != Placed); tries++)
+                    {
+                        first.Driver.Place(60, 40, 1100, 700);
+                        Thread.Sleep(500);
+                    }
                     first.Driver.Check("SplitAD");
                 }
                 using (ClientBoardSession next = new ClientBoardSession(registry, false))
                 {
                     Assert.True(next.Driver.WaitForWindow("STBClient"));
-                    Assert.Equal("{X=60,Y=40,Width=1100,Height=700}", next.Driver.Placement());
+                    Assert.Equal(Placed, next.Driver.Placement());
                     Assert.True(next.Driver.IsChecked("SplitAD"));
                 }
             }
