@@ -97,9 +97,34 @@ namespace Stb.Tests
             {
                 object settings = Field(board, "_liveSettings");
                 FieldInfo setting = settings.GetType().GetField(name, Members);
-                setting.SetValue(settings, setting.FieldType.IsEnum ? Enum.Parse(setting.FieldType, value) : value);
+                setting.SetValue(settings, setting.FieldType.IsEnum ? Enum.Parse(setting.FieldType, value) : Convert.ChangeType(value, setting.FieldType));
                 return 0;
             });
+        }
+
+        /// <summary>Gives the board scroll bars or paging per the live settings, as applying the settings does.</summary>
+        public void ApplyScrollSettings() { OnBoard(board => typeof(STBClient).GetMethod("ConfigureVerticalScroll", Members).Invoke(board, null)); }
+
+        /// <summary>
+        /// Sets the board window's height and gives the old one; 0 makes the upper grid show one whole row, whether
+        /// Mono still counts its horizontal scroll bar or not.
+        /// </summary>
+        public int BoardHeight(int height)
+        {
+            return OnBoard(board =>
+            {
+                int old = board.Height;
+                DataGridView grid = (DataGridView)board.Controls.Find("upperGrid", true)[0];
+                int oneRow = grid.ColumnHeadersHeight + grid.Rows[0].Height + SystemInformation.HorizontalScrollBarHeight + 2;
+                board.Height = height > 0 ? height : old - grid.ClientSize.Height + oneRow;
+                return old;
+            });
+        }
+
+        /// <summary>The page counter's text and the upper grid's first row as the paging left it, "Page 1 of 2|0".</summary>
+        public string Paging()
+        {
+            return OnBoard(board => board.Controls.Find("PageCounter", true)[0].Text + "|" + ((DataGridView)board.Controls.Find("upperGrid", true)[0]).FirstDisplayedScrollingRowIndex);
         }
 
         /// <summary>A field of the board, as text.</summary>
@@ -124,10 +149,10 @@ namespace Stb.Tests
             }));
         }
 
-        /// <summary>Waits (up to 30 s) until the board's field (or MenuStripShown) reads as expected.</summary>
+        /// <summary>Waits (up to 30 s) until the board's field (or MenuStripShown, Paging) reads as expected.</summary>
         public bool WaitUntil(string field, string expected)
         {
-            Func<string> read = () => field == "MenuStripShown" ? MenuStripShown().ToString() : Value(field);
+            Func<string> read = () => field == "MenuStripShown" ? MenuStripShown().ToString() : field == "Paging" ? Paging() : Value(field);
             DateTime stop = DateTime.UtcNow.AddSeconds(30);
             while (read() != expected && DateTime.UtcNow < stop)
                 Thread.Sleep(200);

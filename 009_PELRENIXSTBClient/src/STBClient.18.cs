@@ -281,8 +281,9 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                // Worked numbers: 25 flights with 10 rows on screen gives 25 / 10 + 1 = 3 pages.
-                totalPages = ((_upperView.list.Count / count) + 1);
+                // A partial last page counts as a page: 25 flights with 10 rows on screen gives
+                // (25 + 9) / 10 = 3 pages, and 20 flights give 2.
+                totalPages = ((_upperView.list.Count + count - 1) / count);
                 // Partial pages round up, so the clamped last screen from Next still reads as the
                 // last page. For example, first row 15 with 10 shown gives (15 + 9) / 10 + 1 = 3,
                 // and first row 0 gives page 1.
