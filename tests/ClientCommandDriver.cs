@@ -93,17 +93,31 @@ namespace Stb.Tests
         /// <summary>Sets a live setting (a hot key's command, a simulator key), as the settings notebook leaves it.</summary>
         public void SetLiveSetting(string name, string value)
         {
-            OnBoard(board =>
-            {
-                object settings = Field(board, "_liveSettings");
-                FieldInfo setting = settings.GetType().GetField(name, Members);
-                setting.SetValue(settings, setting.FieldType.IsEnum ? Enum.Parse(setting.FieldType, value) : Convert.ChangeType(value, setting.FieldType));
-                return 0;
-            });
+            OnBoard(board => Set(Field(board, "_liveSettings"), name, value));
         }
 
-        /// <summary>Gives the board scroll bars or paging per the live settings, as applying the settings does.</summary>
-        public void ApplyScrollSettings() { OnBoard(board => typeof(STBClient).GetMethod("ConfigureVerticalScroll", Members).Invoke(board, null)); }
+        private static object Set(object settings, string name, string value)
+        {
+            FieldInfo setting = settings.GetType().GetField(name, Members);
+            setting.SetValue(settings, setting.FieldType.IsEnum ? Enum.Parse(setting.FieldType, value) : Convert.ChangeType(value, setting.FieldType));
+            return settings;
+        }
+
+        /// <summary>
+        /// Changes live settings ("name=value") as the settings dialogue does around its OK: the simulator's key
+        /// mappings are cleared, then mapped again per the settings, and the board gets scroll bars or paging.
+        /// </summary>
+        public void ApplySettings(params string[] settings)
+        {
+            OnBoard(board =>
+            {
+                Call(board, "ClearFsKeyMappings", Field(board, "_liveSettings"));
+                foreach (string setting in settings)
+                    Set(Field(board, "_liveSettings"), setting.Substring(0, setting.IndexOf('=')), setting.Substring(setting.IndexOf('=') + 1));
+                Call(board, "MapFsKeysToTB");
+                return typeof(STBClient).GetMethod("ConfigureVerticalScroll", Members).Invoke(board, null);
+            });
+        }
 
         /// <summary>
         /// Sets the board window's height and gives the old one; 0 makes the upper grid show one whole row, whether

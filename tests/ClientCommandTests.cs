@@ -400,42 +400,33 @@ namespace Stb.Tests
         [Fact]
         public void PageKeysAndTheSimulatorsPreviousNextKeysPageABoardWithoutScrollBars()
         {
-            // Two more A320s on their way to Heathrow, so its arrivals are more than one row whatever ran before.
+            // Two A320s on their way to Manchester: its arrivals are two rows or more, whatever ran before.
             for (int id = 106; id <= 107; id++)
                 SetState("[aircraft " + id + "]", "TITLE=Airbus A320", "ATC ID=G-EU" + id, "ATC AIRLINE=SPEEDBIRD", "ATC FLIGHT NUMBER=" + (1300 + id),
-                    "ATC TYPE=AIRBUS", "ATC MODEL=A320", "AI TRAFFIC FROMAIRPORT=EGCC", "AI TRAFFIC TOAIRPORT=EGLL", "AI TRAFFIC STATE=enroute",
+                    "ATC TYPE=AIRBUS", "ATC MODEL=A320", "AI TRAFFIC FROMAIRPORT=EGLL", "AI TRAFFIC TOAIRPORT=EGCC", "AI TRAFFIC STATE=enroute",
                     "AI TRAFFIC ETD=-1800", "AI TRAFFIC ETA=" + (10 * id), "PLANE LATITUDE=51.60", "PLANE LONGITUDE=-0.80", "PLANE ALTITUDE=6000", "AIRSPEED TRUE=250", "SIM ON GROUND=0");
-            _cmd.SetLiveSetting("fsPreviousKey", "Shift+P");
-            _cmd.SetLiveSetting("fsNextKey", "Shift+N");
             int height = 0;
             try
             {
-                // The keys are mapped in the simulator when the board connects.
-                _board.Press("STBClient", "ConnectButton");
-                Assert.Equal("DISCONNECTED", _board.WaitForConnectionState("DISCONNECTED"));
-                _board.Press("STBClient", "ConnectButton");
-                Assert.Equal("SIMULATOR_FLYING", _board.WaitForConnectionState("SIMULATOR_FLYING"));
-                Show("ArrivalsControl", "G-EU107");
-                int pages = _board.Rows("upperGrid", "ATC_ID").Length;
-                Assert.Contains("G-EU106", _board.Rows("upperGrid", "ATC_ID"));
-                // A board one row high with no scroll bars: a page per flight.
+                Show("ArrivalsControl", "G-EU107", "EGCC");
+                string[] flights = _board.Rows("upperGrid", "ATC_ID");
+                Assert.Contains("G-EU106", flights);
+                // A board one row high with no scroll bars has a page per flight; the settings map the simulator's keys.
                 height = _cmd.BoardHeight(0);
-                _cmd.SetLiveSetting("areScrollBarsEnabled", "False");
-                _cmd.ApplyScrollSettings();
-                Assert.Equal("Page 1 of " + pages + "|0", _cmd.Paging());
+                _cmd.ApplySettings("areScrollBarsEnabled=False", "fsPreviousKey=Shift+P", "fsNextKey=Shift+N");
+                Assert.Equal("Page 1 of " + flights.Length + "|0", _cmd.Paging());
                 _cmd.Key(Keys.PageDown);
-                Assert.True(_cmd.WaitUntil("Paging", "Page 2 of " + pages + "|1"), _cmd.Paging());
+                Assert.True(_cmd.WaitUntil("Paging", "Page 2 of " + flights.Length + "|1"), _cmd.Paging());
                 _cmd.Key(Keys.PageUp);
-                Assert.True(_cmd.WaitUntil("Paging", "Page 1 of " + pages + "|0"), _cmd.Paging());
+                Assert.True(_cmd.WaitUntil("Paging", "Page 1 of " + flights.Length + "|0"), _cmd.Paging());
                 SetState("[sim]", "KeyPress=Shift+N");
-                Assert.True(_cmd.WaitUntil("Paging", "Page 2 of " + pages + "|1"), _cmd.Paging());
+                Assert.True(_cmd.WaitUntil("Paging", "Page 2 of " + flights.Length + "|1"), _cmd.Paging());
                 SetState("[sim]", "KeyPress=Shift+P");
-                Assert.True(_cmd.WaitUntil("Paging", "Page 1 of " + pages + "|0"), _cmd.Paging());
+                Assert.True(_cmd.WaitUntil("Paging", "Page 1 of " + flights.Length + "|0"), _cmd.Paging());
             }
             finally
             {
-                _cmd.SetLiveSetting("areScrollBarsEnabled", "True");
-                _cmd.ApplyScrollSettings();
+                _cmd.ApplySettings("areScrollBarsEnabled=True");
                 if (height > 0) _cmd.BoardHeight(height);
                 SetState("[aircraft 106]");
                 SetState("[aircraft 107]");
