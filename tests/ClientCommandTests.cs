@@ -400,10 +400,11 @@ namespace Stb.Tests
         [Fact]
         public void PageKeysAndTheSimulatorsPreviousNextKeysPageABoardWithoutScrollBars()
         {
-            // Two A320s on their way to Manchester: its arrivals are two rows or more, whatever ran before.
+            // Two A320s on a round trip from Manchester: its arrivals are two rows or more, whatever ran before, and
+            // Heathrow's boards stay as the other tests know them.
             for (int id = 106; id <= 107; id++)
                 SetState("[aircraft " + id + "]", "TITLE=Airbus A320", "ATC ID=G-EU" + id, "ATC AIRLINE=SPEEDBIRD", "ATC FLIGHT NUMBER=" + (1300 + id),
-                    "ATC TYPE=AIRBUS", "ATC MODEL=A320", "AI TRAFFIC FROMAIRPORT=EGLL", "AI TRAFFIC TOAIRPORT=EGCC", "AI TRAFFIC STATE=enroute",
+                    "ATC TYPE=AIRBUS", "ATC MODEL=A320", "AI TRAFFIC FROMAIRPORT=EGCC", "AI TRAFFIC TOAIRPORT=EGCC", "AI TRAFFIC STATE=enroute",
                     "AI TRAFFIC ETD=-1800", "AI TRAFFIC ETA=" + (10 * id), "PLANE LATITUDE=51.60", "PLANE LONGITUDE=-0.80", "PLANE ALTITUDE=6000", "AIRSPEED TRUE=250", "SIM ON GROUND=0");
             int height = 0;
             try
