@@ -93,13 +93,52 @@ namespace Stb.Tests
         /// <summary>Sets a live setting (a hot key's command, a simulator key), as the settings notebook leaves it.</summary>
         public void SetLiveSetting(string name, string value)
         {
+            OnBoard(board => Set(Field(board, "_liveSettings"), name, value));
+        }
+
+        private static object Set(object settings, string name, string value)
+        {
+            FieldInfo setting = settings.GetType().GetField(name, Members);
+            setting.SetValue(settings, setting.FieldType.IsEnum ? Enum.Parse(setting.FieldType, value) : Convert.ChangeType(value, setting.FieldType));
+            return settings;
+        }
+
+        /// <summary>
+        /// Changes live settings ("name=value") as the settings dialogue does around its OK: the simulator's key
+        /// mappings are cleared, then mapped again per the settings, and the board gets scroll bars or paging.
+        /// </summary>
+        public void ApplySettings(params string[] settings)
+        {
             OnBoard(board =>
             {
-                object settings = Field(board, "_liveSettings");
-                FieldInfo setting = settings.GetType().GetField(name, Members);
-                setting.SetValue(settings, setting.FieldType.IsEnum ? Enum.Parse(setting.FieldType, value) : value);
-                return 0;
+                Call(board, "ClearFsKeyMappings", Field(board, "_liveSettings"));
+                foreach (string setting in settings)
+                    Set(Field(board, "_liveSettings"), setting.Substring(0, setting.IndexOf('=')), setting.Substring(setting.IndexOf('=') + 1));
+                Call(board, "MapFsKeysToTB");
+                return typeof(STBClient).GetMethod("ConfigureVerticalScroll", Members).Invoke(board, null);
             });
+        }
+
+        /// <summary>
+        /// Sets the board window's height and gives the old one; 0 makes the upper grid show one whole row, whether
+        /// Mono still counts its horizontal scroll bar or not.
+        /// </summary>
+        public int BoardHeight(int height)
+        {
+            return OnBoard(board =>
+            {
+                int old = board.Height;
+                DataGridView grid = (DataGridView)board.Controls.Find("upperGrid", true)[0];
+                int oneRow = grid.ColumnHeadersHeight + grid.Rows[0].Height + SystemInformation.HorizontalScrollBarHeight + 2;
+                board.Height = height > 0 ? height : old - grid.ClientSize.Height + oneRow;
+                return old;
+            });
+        }
+
+        /// <summary>The page counter's text and the upper grid's first row as the paging left it, "Page 1 of 2|0".</summary>
+        public string Paging()
+        {
+            return OnBoard(board => board.Controls.Find("PageCounter", true)[0].Text + "|" + ((DataGridView)board.Controls.Find("upperGrid", true)[0]).FirstDisplayedScrollingRowIndex);
         }
 
         /// <summary>A field of the board, as text.</summary>
@@ -124,10 +163,10 @@ namespace Stb.Tests
             }));
         }
 
-        /// <summary>Waits (up to 30 s) until the board's field (or MenuStripShown) reads as expected.</summary>
+        /// <summary>Waits (up to 30 s) until the board's field (or MenuStripShown, Paging) reads as expected.</summary>
         public bool WaitUntil(string field, string expected)
         {
-            Func<string> read = () => field == "MenuStripShown" ? MenuStripShown().ToString() : Value(field);
+            Func<string> read = () => field == "MenuStripShown" ? MenuStripShown().ToString() : field == "Paging" ? Paging() : Value(field);
             DateTime stop = DateTime.UtcNow.AddSeconds(30);
             while (read() != expected && DateTime.UtcNow < stop)
                 Thread.Sleep(200);

@@ -378,7 +378,7 @@ namespace Stb.Tests
         }
 
         [Fact]
-        public void SimulatorKeysPageTheBoardAndSwitchArrivalsAndDepartures()
+        public void SimulatorKeysSwitchArrivalsAndDepartures()
         {
             _cmd.SetLiveSetting("fsArrivalsKey", "Shift+A");
             _cmd.SetLiveSetting("fsDeparturesKey", "Shift+D");
@@ -395,6 +395,43 @@ namespace Stb.Tests
             Assert.True(_board.IsChecked("ArrivalsControl"));
             SetState("[sim]", "KeyPress=Shift+D");
             Assert.True(_board.IsChecked("DeparturesControl"));
+        }
+
+        [Fact]
+        public void PageKeysAndTheSimulatorsPreviousNextKeysPageABoardWithoutScrollBars()
+        {
+            // Two A320s on a round trip from Manchester: its arrivals are two rows or more, whatever ran before, and
+            // Heathrow's boards stay as the other tests know them.
+            for (int id = 106; id <= 107; id++)
+                SetState("[aircraft " + id + "]", "TITLE=Airbus A320", "ATC ID=G-EU" + id, "ATC AIRLINE=SPEEDBIRD", "ATC FLIGHT NUMBER=" + (1300 + id),
+                    "ATC TYPE=AIRBUS", "ATC MODEL=A320", "AI TRAFFIC FROMAIRPORT=EGCC", "AI TRAFFIC TOAIRPORT=EGCC", "AI TRAFFIC STATE=enroute",
+                    "AI TRAFFIC ETD=-1800", "AI TRAFFIC ETA=" + (10 * id), "PLANE LATITUDE=51.60", "PLANE LONGITUDE=-0.80", "PLANE ALTITUDE=6000", "AIRSPEED TRUE=250", "SIM ON GROUND=0");
+            int height = 0;
+            try
+            {
+                Show("ArrivalsControl", "G-EU107", "EGCC");
+                string[] flights = _board.Rows("upperGrid", "ATC_ID");
+                Assert.Contains("G-EU106", flights);
+                // A board one row high with no scroll bars has a page per flight; the settings map the simulator's keys.
+                height = _cmd.BoardHeight(0);
+                _cmd.ApplySettings("areScrollBarsEnabled=False", "fsPreviousKey=Shift+P", "fsNextKey=Shift+N");
+                Assert.Equal("Page 1 of " + flights.Length + "|0", _cmd.Paging());
+                _cmd.Key(Keys.PageDown);
+                Assert.True(_cmd.WaitUntil("Paging", "Page 2 of " + flights.Length + "|1"), _cmd.Paging());
+                _cmd.Key(Keys.PageUp);
+                Assert.True(_cmd.WaitUntil("Paging", "Page 1 of " + flights.Length + "|0"), _cmd.Paging());
+                SetState("[sim]", "KeyPress=Shift+N");
+                Assert.True(_cmd.WaitUntil("Paging", "Page 2 of " + flights.Length + "|1"), _cmd.Paging());
+                SetState("[sim]", "KeyPress=Shift+P");
+                Assert.True(_cmd.WaitUntil("Paging", "Page 1 of " + flights.Length + "|0"), _cmd.Paging());
+            }
+            finally
+            {
+                _cmd.ApplySettings("areScrollBarsEnabled=True");
+                if (height > 0) _cmd.BoardHeight(height);
+                SetState("[aircraft 106]");
+                SetState("[aircraft 107]");
+            }
         }
 
         [Fact]
