@@ -30,8 +30,8 @@ namespace Stb.Tests
                     Assert.True(first.Driver.WaitForWindow("MessageBoxForm"));
                     first.Driver.Press("MessageBoxForm", "No");
                     Assert.True(first.Driver.WaitForWindow("STBClient"));
-                    // Mono takes in the X server's answers to the board's first showing as they come, and one can
-                    // still move it: it is placed again until it stays.
+                    // Placed again until it stays: the board's Load, or Mono's first placement of the window, can come
+                    // after it shows.
                     for (int tries = 0; tries < 10 && (tries == 0 || first.Driver.Placement() != Placed); tries++)
                     {
                         first.Driver.Place(60, 40, 1100, 700);
@@ -42,6 +42,9 @@ namespace Stb.Tests
                 using (ClientBoardSession next = new ClientBoardSession(registry, false))
                 {
                     Assert.True(next.Driver.WaitForWindow("STBClient"));
+                    // The board can show before its Load has put it back where it was left.
+                    for (int tries = 0; tries < 10 && next.Driver.Placement() != Placed; tries++)
+                        Thread.Sleep(500);
                     Assert.Equal(Placed, next.Driver.Placement());
                     Assert.True(next.Driver.IsChecked("SplitAD"));
                 }
