@@ -102,9 +102,7 @@ namespace Stb.Tests
                         ClientBoardDriver board = client.Driver;
                         Assert.True(board.WaitForWindow("STBClient"));
                         board.Press("STBClient", "ConnectButton");
-                        Assert.True(board.WaitForWindow("ScrollableDialogue"));
-                        Assert.Contains("StbDisconnectException: Unable to contact SuperTrafficBoard Data Server.  STB will be disconnected.", board.ScrollableText());
-                        board.Press("ScrollableDialogue", "OK");
+                        Assert.Contains("StbDisconnectException: Unable to contact SuperTrafficBoard Data Server.  STB will be disconnected.", board.AnswerLong());
                         Assert.Equal("DISCONNECTED", board.WaitForConnectionState("DISCONNECTED"));
                     }
                 }

@@ -56,6 +56,20 @@ namespace Stb.Tests
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TrafficBoardFrontEnd.exe.config"), hostExe + ".config", true);
         }
 
+        /// <summary>
+        /// Runs a test of a client started afresh: it gets a user registry folder and a data home (user.config) of its
+        /// own; the data home is put back after.
+        /// </summary>
+        internal static void OnOwnHome(string name, Action<string> test)
+        {
+            UtilitiesTestEnvironment.Init();
+            string registry = Path.Combine(UtilitiesTestEnvironment.Root, name + "-" + Guid.NewGuid().ToString("N"));
+            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", registry + "-local");
+            try { test(registry); }
+            finally { Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome); }
+        }
+
         /// <summary>Makes another driver of the board inside the client's application domain.</summary>
         public T Open<T>() where T : MarshalByRefObject { return (T)_domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName); }
 

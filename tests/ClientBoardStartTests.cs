@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Threading;
 using Xunit;
 
@@ -17,11 +15,7 @@ namespace Stb.Tests
         [Fact]
         public void FirstStartShowsTheSetupWizardAndTheNextTheBoardAsItWasLeft()
         {
-            UtilitiesTestEnvironment.Init();
-            string registry = Path.Combine(UtilitiesTestEnvironment.Root, "first-start-" + Guid.NewGuid().ToString("N"));
-            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", registry + "-local");
-            try
+            ClientBoardSession.OnOwnHome("first-start", registry =>
             {
                 using (ClientBoardSession first = new ClientBoardSession(registry, false))
                 {
@@ -48,11 +42,7 @@ namespace Stb.Tests
                     Assert.Equal(Placed, next.Driver.Placement());
                     Assert.True(next.Driver.IsChecked("SplitAD"));
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
-            }
+            });
         }
     }
 }

@@ -111,9 +111,10 @@ namespace Stb.Tests
         {
             OnBoard(board =>
             {
-                Call(board, "ClearFsKeyMappings", Field(board, "_liveSettings"));
+                object live = Field(board, "_liveSettings");
+                Call(board, "ClearFsKeyMappings", live);
                 foreach (string setting in settings)
-                    Set(Field(board, "_liveSettings"), setting.Substring(0, setting.IndexOf('=')), setting.Substring(setting.IndexOf('=') + 1));
+                    Set(live, setting.Substring(0, setting.IndexOf('=')), setting.Substring(setting.IndexOf('=') + 1));
                 Call(board, "MapFsKeysToTB");
                 return typeof(STBClient).GetMethod("ConfigureVerticalScroll", Members).Invoke(board, null);
             });

@@ -393,11 +393,7 @@ namespace Stb.Tests
         [Fact]
         public void ExitAsksAboutUnsavedSettingsAndThenEndsTheProgram()
         {
-            UtilitiesTestEnvironment.Init();
-            string registry = Path.Combine(UtilitiesTestEnvironment.Root, "exit-" + Guid.NewGuid().ToString("N"));
-            string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", registry + "-local");
-            try
+            ClientBoardSession.OnOwnHome("exit", registry =>
             {
                 using (ClientBoardSession session = new ClientBoardSession(registry, true))
                 {
@@ -416,11 +412,7 @@ namespace Stb.Tests
                     board.WaitForWindowClosed("STBClient");
                     System.Threading.Thread.Sleep(3000);
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
-            }
+            });
         }
     }
 }
