@@ -101,5 +101,55 @@ TITLE=Airbus A320
                 File.Delete(log);
             }
         }
+
+        /// <summary>
+        /// Program.Main's single-instance check: while one data server runs (on a first start, at
+        /// its setup wizard), a second start exits at once. Each is started as README says, through
+        /// a copy of the runtime named after the program.
+        /// </summary>
+        [Fact]
+        public void SecondStartExitsWhileOneRuns()
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            string runtime = Path.Combine(folder, "StbDataServer");
+            string home = Path.Combine(Path.GetTempPath(), "stb-ds-home-" + Guid.NewGuid().ToString("N"));
+            File.Copy(Process.GetCurrentProcess().MainModule.FileName, runtime, true);
+            Func<Process> start = () =>
+            {
+                ProcessStartInfo info = new ProcessStartInfo(runtime, "StbDataServer.exe") { WorkingDirectory = folder, UseShellExecute = false };
+                info.EnvironmentVariables["HOME"] = home;
+                info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
+                info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(home, ".local", "share");
+                return Process.Start(info);
+            };
+            using (Process first = start())
+            {
+                try
+                {
+                    // The wizard's library is loaded once the first is past its check and at its wizard.
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (!File.ReadAllText("/proc/" + first.Id + "/maps").Contains("PELRENIX.STB.Wizard.dll"))
+                    {
+                        Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60), "the first data server did not reach its wizard");
+                        System.Threading.Thread.Sleep(200);
+                    }
+                    using (Process second = start())
+                    {
+                        Assert.True(second.WaitForExit(30000), "the second data server did not exit");
+                        Assert.Equal(0, second.ExitCode);
+                    }
+                    Assert.False(first.HasExited);
+                }
+                finally
+                {
+                    if (!first.HasExited)
+                        first.Kill();
+                    first.WaitForExit(10000);
+                    File.Delete(runtime);
+                    if (Directory.Exists(home))
+                        Directory.Delete(home, true);
+                }
+            }
+        }
     }
 }
