@@ -36,6 +36,30 @@ namespace Stb.Tests
             }
         }
 
+        /// <summary>
+        /// File > Compile Airports Database in the window: until the compile has ended on the
+        /// window's thread, a client's airport request is answered with the compiling code; then
+        /// the service hands out the new database's index.
+        /// </summary>
+        public byte[][] CompileWhileAClientAsks()
+        {
+            using (DataServerHost server = new DataServerHost())
+            using (StbDataServer window = new StbDataServer(new string[0]))
+            {
+                IntPtr handle = window.Handle;
+                StbAirportDataClient client = server.AirportClient();
+                ((ToolStripMenuItem)window.MainMenuStrip.Items[0]).DropDownItems["compileMenuItem"].PerformClick();
+                byte[] whileCompiling = client.GetCacheObject((byte)PELRENIX.Simulator.Objects.CacheManager.CACHE_TYPE.FACILITY, 0, 10);
+                Control state = window.Controls.Find("databaseStateValue", true)[0];
+                PumpUntil(() => state.Text == "Available");
+                byte[] index = client.GetAirportIndex();
+
+                client.Close();
+                PELRENIX.Simulator.Objects.CacheManager.Instance.CloseCaches();
+                return new[] { whileCompiling, index };
+            }
+        }
+
         /// <summary>The window's thread runs the SimConnect replies and the broker's requests.</summary>
         private static void PumpUntil(Func<bool> done)
         {
@@ -99,6 +123,28 @@ TITLE=Airbus A320
                 Environment.SetEnvironmentVariable("STB_SIMCONNECT_LOG", null);
                 File.Delete(state);
                 File.Delete(log);
+            }
+        }
+
+        [Fact]
+        public void ClientIsToldToWaitWhileTheWindowCompiles()
+        {
+            using (SimObjectsTestSim sim = new SimObjectsTestSim())
+            {
+                sim.WriteSimulator();
+                AppDomain domain = AppDomain.CreateDomain("STB-DS compile", null, AppDomain.CurrentDomain.SetupInformation);
+                try
+                {
+                    DataServerWindowRun run = (DataServerWindowRun)domain.CreateInstanceAndUnwrap(typeof(DataServerWindowRun).Assembly.FullName, typeof(DataServerWindowRun).FullName);
+                    byte[][] answers = run.CompileWhileAClientAsks();
+
+                    Assert.Equal(new[] { (byte)PELRENIX.Simulator.Objects.CacheManager.LOAD_FAILURES.COMPILING }, answers[0]);
+                    Assert.True(answers[1].Length > 1, "no airport index after the compile");
+                }
+                finally
+                {
+                    AppDomain.Unload(domain);
+                }
             }
         }
 
