@@ -14,7 +14,7 @@ namespace Stb.Tests
     /// </summary>
     public class DataServerWindowRun : MarshalByRefObject
     {
-        public string[] ViewAiThenCreateAi()
+        public string[] ViewAiLoadPlanThenCreateAi()
         {
             using (DataServerHost server = new DataServerHost())
             using (StbDataServer window = new StbDataServer(new string[0]))
@@ -25,6 +25,9 @@ namespace Stb.Tests
 
                 Assert.True(channel.ViewAI(102));
                 PumpUntil(() => File.ReadAllText(log).Contains("PAUSE_OFF"));
+
+                Assert.True(channel.CreateAndLoadAiFlightPlan(101, "EGLL", "EGCC", 25000));
+                PumpUntil(() => File.ReadAllText(log).Contains("AISetAircraftFlightPlan|101|"));
 
                 PELRENIX.Simulator.Objects.FlightPlannerBase plan = new PELRENIX.Simulator.Objects.FlightPlannerBase("EGLL", "EGCC", null, "25000", 0.5);
                 Assert.True(channel.CreateAirbourneAi(3000000555, "Boeing 737-800", "G-ABCD", 123, plan));
@@ -74,7 +77,7 @@ namespace Stb.Tests
     }
 
     /// <summary>
-    /// A remote client's View AI and create AI requests, sent over net.tcp, carried out by the
+    /// A remote client's View AI, load flight plan and create AI requests, sent over net.tcp, carried out by the
     /// data server window through the SimConnect stand-in (a simulator described by a state file).
     /// </summary>
     [Collection("DataServer")]
@@ -91,7 +94,7 @@ TITLE=Airbus A320
 ";
 
         [Fact]
-        public void RemoteViewAiAndCreateAiAreCarriedOutInTheSimulator()
+        public void RemoteViewAiLoadPlanAndCreateAiAreCarriedOutInTheSimulator()
         {
             string state = Path.GetTempFileName();
             string log = Path.GetTempFileName();
@@ -105,7 +108,7 @@ TITLE=Airbus A320
                 using (new DataServerDatabase())
                 {
                     DataServerWindowRun run = (DataServerWindowRun)domain.CreateInstanceAndUnwrap(typeof(DataServerWindowRun).Assembly.FullName, typeof(DataServerWindowRun).FullName);
-                    result = run.ViewAiThenCreateAi();
+                    result = run.ViewAiLoadPlanThenCreateAi();
                 }
 
                 // The simulator paused, showed the AI camera, stepped once to #102 (second of
