@@ -42,8 +42,7 @@ namespace Stb.Tests
                 {
                     ClientBoardSession.MakeSimulator(sim);
                     CacheManager.Instance.OpenCaches(false);
-                    foreach (string store in new[] { "Airports.bin", "Index.bin", "Parking.bin", "FlightPlans.bin" })
-                        File.Delete(FileHelper.Instance.GetStbFamilyAppDataFilePath(store, FileHelper.StbFamilyAppDataFolders.CommonCompanyApplicationData_CompileReleaseData, true));
+                    SimObjectsTestSim.DeleteCompiledStores();
 
                     File.WriteAllLines(simConnectCfg, new[] { "[SimConnect]", "Protocol=IPv4", "MaxReceiveSize=4096", "DisableNagle=0", "Address=127.0.0.1", "Port=2024" });
                     File.WriteAllText(exeConfig, Encoding.UTF8.GetString(config).Replace("localhost:32123", "127.0.0.1:" + server.Port));

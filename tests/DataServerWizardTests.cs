@@ -26,11 +26,7 @@ namespace Stb.Tests
         public bool WizardHasRun() { return RegistryFactory.Vend().IsSet(StbFamilyRegistry.SubKeyItemType.ConfigWizardHasRun); }
 
         /// <summary>Deletes the airport database the program compiled into its ProgramData folder.</summary>
-        public void DeleteCompiledStores()
-        {
-            foreach (string store in new[] { "Airports.bin", "Index.bin", "Parking.bin", "FlightPlans.bin" })
-                File.Delete(FileHelper.Instance.GetStbFamilyAppDataFilePath(store, FileHelper.StbFamilyAppDataFolders.CommonCompanyApplicationData_CompileReleaseData, true));
-        }
+        public void DeleteCompiledStores() { SimObjectsTestSim.DeleteCompiledStores(); }
     }
 
     [Collection("SimObjects")]
