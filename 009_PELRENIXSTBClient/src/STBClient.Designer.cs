@@ -253,6 +253,7 @@ namespace PELRENIX.STB.Client
             this.ConnectButton.Text = "Connect";
             this.ConnectButton.Click += new System.EventHandler(this.ConnectButton_Click);
             this.ArrivalsControl.AutoSize = true;
+            this.ArrivalsControl.ForeColor = System.Drawing.Color.White;
             this.ArrivalsControl.Location = new System.Drawing.Point(110, 99);
             this.ArrivalsControl.Name = "ArrivalsControl";
             this.ArrivalsControl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
@@ -260,6 +261,7 @@ namespace PELRENIX.STB.Client
             this.ArrivalsControl.Text = "Arrivals";
             this.ArrivalsControl.CheckedChanged += new System.EventHandler(this.ArrivalsControl_CheckedChanged);
             this.DeparturesControl.AutoSize = true;
+            this.DeparturesControl.ForeColor = System.Drawing.Color.White;
             this.DeparturesControl.Location = new System.Drawing.Point(190, 99);
             this.DeparturesControl.Name = "DeparturesControl";
             this.DeparturesControl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
@@ -267,6 +269,7 @@ namespace PELRENIX.STB.Client
             this.DeparturesControl.Text = "Departures";
             this.DeparturesControl.CheckedChanged += new System.EventHandler(this.DeparturesControl_CheckedChanged);
             this.SplitAD.AutoSize = true;
+            this.SplitAD.ForeColor = System.Drawing.Color.White;
             this.SplitAD.Location = new System.Drawing.Point(285, 99);
             this.SplitAD.Name = "SplitAD";
             this.SplitAD.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
@@ -274,6 +277,7 @@ namespace PELRENIX.STB.Client
             this.SplitAD.Text = "Arr/Dep";
             this.SplitAD.CheckedChanged += new System.EventHandler(this.SplitAD_CheckedChanged);
             this.SplitDA.AutoSize = true;
+            this.SplitDA.ForeColor = System.Drawing.Color.White;
             this.SplitDA.Location = new System.Drawing.Point(365, 99);
             this.SplitDA.Name = "SplitDA";
             this.SplitDA.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
