@@ -96,6 +96,13 @@ namespace Stb.Tests
             });
         }
 
+        /// <summary>The cells of a window's grid's current row joined with '|', or null when it has none.</summary>
+        public string CurrentGridRow(string typeName, string grid)
+        {
+            return OnWindow(typeName, form => ((DataGridView)form.Controls.Find(grid, true)[0]).CurrentRow?.Cells.Cast<DataGridViewCell>()
+                .Aggregate((string)null, (row, c) => (row == null ? "" : row + "|") + Convert.ToString(c.FormattedValue)));
+        }
+
         public string SelectedTab(string typeName, string tabControl) { return OnWindow(typeName, form => ((TabControl)form.Controls.Find(tabControl, true)[0]).SelectedTab.Name); }
 
         /// <summary>A flight's row by its simulator object id (the given columns' values joined with '|'), or null while it is not on the board.</summary>
@@ -277,17 +284,23 @@ namespace Stb.Tests
         [Fact]
         public void AFlightsAirlineCallsignAndAircraftOpenTheirSettingsTablesAndAGoneFlightIsReported()
         {
-            foreach (string command in new[] { "ConfigureFlight_Airline", "ConfigureFlight_Callsign", "ConfigureFlight_Aircraft" })
+            // The test jet's airline, title and aircraft are in none of the tables: each opens its own table on a new row
+            // keyed by it, with the defaults of a new row.
+            foreach (string[] command in new[] { new[] { "ConfigureFlight_Airline", "EditAirlinesChoice", "TESTAIR", "TESTAIR||||PASSENGER" },
+                new[] { "ConfigureFlight_Callsign", "EditCallsignOverridesChoice", SimObjectsTestSim.AircraftTitle, SimObjectsTestSim.AircraftTitle + "|" },
+                new[] { "ConfigureFlight_Aircraft", "EditAircraftChoice", "TESTJET TJ1", "TESTJET TJ1||3|10000|300" } })
             {
-                _board.FlightMenu(command, 101);
-                // An object not in its table yet: the notebook says it adds it.
-                if (_board.WaitForWindow("MessageBoxForm", 5))
-                    Assert.Contains(" is not configured.", _board.Answer());
+                _board.FlightMenu(command[0], 101);
+                Assert.Equal("Object " + command[2] + " is not configured.  Adding a new row", _board.Answer());
                 Assert.True(_board.WaitForWindow("SettingsNotebook"));
                 Assert.Equal("ObjectsTab", _board.SelectedTab("SettingsNotebook", "SettingsControl"));
-                _board.Shot(command);
+                string chosen = _board.WaitForText("SettingsNotebook", command[1], "Checked", "True");
+                string row = _board.CurrentGridRow("SettingsNotebook", "TextGrid");
+                _board.Shot(command[0]);
                 _board.Press("SettingsNotebook", "SettingsCancelButton");
                 _board.WaitForWindowClosed("SettingsNotebook");
+                Assert.Equal("True", chosen);
+                Assert.Equal(command[3], row);
             }
             _board.FlightMenu("ConfigureFlight_Airline", 999);
             Assert.Equal("Flight 999 is no longer on the board.", _board.Answer());

@@ -319,11 +319,21 @@ namespace PELRENIX.STB.Client
 			else
 			{
 				Language.Dialogue($"Object {value} is not configured.  Adding a new row", Language.MsgSeverity.Info, this);
-				// The row is added at the last grid row, the new-row placeholder, by writing the
-				// key into its first cell; the grid then scrolls to it.
-				TextGrid.FirstDisplayedScrollingRowIndex = TextGrid.Rows.Count - 1;
-				TextGrid.Rows[TextGrid.Rows.Count - 1].Cells[0].Selected = true;
-				TextGrid.Rows[TextGrid.Rows.Count - 1].Cells[0].Value = value;
+				// The row is added to the bound table, keyed by the object, with the defaults of a
+				// row the user adds (empty texts, passenger flights), and counts as an edit of the
+				// table; the binding, and the grid with it, moves to it. The grid's new-row
+				// placeholder is off while the row is added: under Mono the grid would otherwise
+				// start a row of its own there.
+				DataRow newRow = _selectedDataTable.NewRow();
+				foreach (DataColumn column in _selectedDataTable.Columns)
+					if (column.DataType == typeof(string)) newRow[column] = "";
+					else if (column.DataType == typeof(FLIGHT_TYPE)) newRow[column] = FLIGHT_TYPE.PASSENGER;
+				newRow[0] = value;
+				TextGrid.AllowUserToAddRows = false;
+				_selectedDataTable.Rows.Add(newRow);
+				TextGrid.AllowUserToAddRows = true;
+				_binding1.Position = _binding1.Find(Language.GetNLSText(primaryKeyColumn), value);
+				TextGrid_ValueChanged(TextGrid, null);
 			}
 		}
 
