@@ -99,8 +99,11 @@ namespace Stb.Tests
         /// <summary>The cells of a window's grid's current row joined with '|', or null when it has none.</summary>
         public string CurrentGridRow(string typeName, string grid)
         {
-            return OnWindow(typeName, form => ((DataGridView)form.Controls.Find(grid, true)[0]).CurrentRow?.Cells.Cast<DataGridViewCell>()
-                .Aggregate((string)null, (row, c) => (row == null ? "" : row + "|") + Convert.ToString(c.FormattedValue)));
+            return OnWindow(typeName, form =>
+            {
+                DataGridViewRow row = ((DataGridView)form.Controls.Find(grid, true)[0]).CurrentRow;
+                return row == null ? null : string.Join("|", row.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.FormattedValue)));
+            });
         }
 
         public string SelectedTab(string typeName, string tabControl) { return OnWindow(typeName, form => ((TabControl)form.Controls.Find(tabControl, true)[0]).SelectedTab.Name); }
