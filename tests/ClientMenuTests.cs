@@ -102,9 +102,17 @@ namespace Stb.Tests
             return OnWindow(typeName, form =>
             {
                 DataGridViewRow row = ((DataGridView)form.Controls.Find(grid, true)[0]).CurrentRow;
-                return row == null ? null : string.Join("|", row.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.FormattedValue)));
+                return row == null ? null : RowText(row);
             });
         }
+
+        /// <summary>Writes a cell of a window's grid's current row, as typing into it does.</summary>
+        public void SetCurrentGridCell(string typeName, string grid, int column, string value)
+        {
+            Act(typeName, form => ((DataGridView)form.Controls.Find(grid, true)[0]).CurrentRow.Cells[column].Value = value);
+        }
+
+        private static string RowText(DataGridViewRow row) { return string.Join("|", row.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.FormattedValue))); }
 
         public string SelectedTab(string typeName, string tabControl) { return OnWindow(typeName, form => ((TabControl)form.Controls.Find(tabControl, true)[0]).SelectedTab.Name); }
 
@@ -307,6 +315,31 @@ namespace Stb.Tests
             }
             _board.FlightMenu("ConfigureFlight_Airline", 999);
             Assert.Equal("Flight 999 is no longer on the board.", _board.Answer());
+        }
+
+        [Fact]
+        public void AnAircraftSavedInTheNotebookIsWhatTheAircraftLoaderReadsBack()
+        {
+            string saved = FileHelper.Instance.GetStbFamilyAppDataFilePath(PELRENIX.Simulator.Objects.Aircraft.AIRCRAFT_FILE, FileHelper.StbFamilyAppDataFolders.DATA, true);
+            try
+            {
+                _board.FlightMenu("ConfigureFlight_Aircraft", 101);
+                _board.Answer();
+                Assert.True(_board.WaitForWindow("SettingsNotebook"));
+                _board.SetCurrentGridCell("SettingsNotebook", "TextGrid", 1, "Test Jet");
+                _board.Press("SettingsNotebook", "SettingsSaveButton");
+                Assert.Equal("The settings were saved.", _board.Answer());
+                var read = new Dictionary<string, PELRENIX.Simulator.Objects.Aircraft.CONFIGURATION_DATA>();
+                PELRENIX.Simulator.Objects.Aircraft.LoadAircraftData(read);
+                Assert.Equal("Test Jet 10000", read["TESTJET TJ1"].name + " " + read["TESTJET TJ1"].cruiseAltitude);
+            }
+            finally
+            {
+                if (_board.WaitForWindow("SettingsNotebook", 0))
+                    _board.Press("SettingsNotebook", "SettingsCancelButton");
+                _board.WaitForWindowClosed("SettingsNotebook");
+                File.Delete(saved);
+            }
         }
 
         /// <summary>

@@ -479,11 +479,11 @@ namespace PELRENIX.STB.Client
         /// with columns in table order. Enum columns are written by their names. Other values are
         /// written through their default string form. Values containing commas are not quoted.
         /// </summary>
-        private void SaveTextData(string file, System.Data.DataTable dt)
+        private void SaveTextData(string file, System.Data.DataTable dt,
+            FileHelper.StbFamilyAppDataFolders folder = FileHelper.StbFamilyAppDataFolders.NlsData)
         {
             FileHelper fh = FileHelper.Instance;
-            string databaseFile = fh.GetStbFamilyAppDataFilePath(file, FileHelper.StbFamilyAppDataFolders.NlsData, true);
-            // The third argument is passed as true to the path helper for the NLS data folder.
+            string databaseFile = fh.GetStbFamilyAppDataFilePath(file, folder, true);
             StreamWriter writer = new StreamWriter(databaseFile, false, Encoding.UTF8);
 
             // A null filter and a null sort return every row in the table's current order.
@@ -561,7 +561,8 @@ namespace PELRENIX.STB.Client
 
             if (_aircraftDataTable != null)
             {
-                SaveTextData("Aircraft.txt", _aircraftDataTable);
+                // The aircraft file is read from the Data folder (Aircraft.LoadAircraftData), so it is written there.
+                SaveTextData("Aircraft.txt", _aircraftDataTable, FileHelper.StbFamilyAppDataFolders.DATA);
             }
 
             if (_airlinesDataTable != null)
