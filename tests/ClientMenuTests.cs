@@ -106,6 +106,17 @@ namespace Stb.Tests
             });
         }
 
+        /// <summary>A window's grid as it shows it: its column headings, then each row (not the new-row placeholder), joined with '|'.</summary>
+        public string[] GridLines(string typeName, string grid)
+        {
+            return OnWindow(typeName, form =>
+            {
+                DataGridView view = (DataGridView)form.Controls.Find(grid, true)[0];
+                return new[] { string.Join("|", view.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText)) }
+                    .Concat(view.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(RowText)).ToArray();
+            });
+        }
+
         /// <summary>Writes a cell of a window's grid's current row, as typing into it does.</summary>
         public void SetCurrentGridCell(string typeName, string grid, int column, string value)
         {
@@ -339,6 +350,37 @@ namespace Stb.Tests
                     _board.Press("SettingsNotebook", "SettingsCancelButton");
                 _board.WaitForWindowClosed("SettingsNotebook");
                 File.Delete(saved);
+            }
+        }
+
+        [Fact]
+        public void EveryObjectsTableShowsItsOwnColumnsAndRowsWhicheverTableWasShownBefore()
+        {
+            // Each table's headings, row count and first row; the object tables are empty here, the others hold the shipped texts.
+            var tables = new Dictionary<string, string[]>
+            {
+                { "EditAirlinesChoice", new[] { "ICAO|Airline Name|IATA Code|ICAO Code|Operation Type", "0", null } },
+                { "EditAircraftChoice", new[] { "Aircraft Type|Registration|Category|Maximum Level|Climb Rate", "0", null } },
+                { "EditCallsignOverridesChoice", new[] { "ATC Identifier|Simulator Call Sign", "0", null } },
+                { "EditArrivalStatesChoice", new[] { "Flight Type|State|State Text", "40", "PASSENGER|NO_VALUE|" } },
+                { "EditDepartureStatesChoice", new[] { "Flight Type|State|State Text", "60", "PASSENGER|NO_VALUE|" } },
+                { "EditHeadingsChoice", new[] { "Code|Heading Text", "39", "AIRCRAFT_TITLE|Title" } },
+            };
+            Opens("settingsToolStripMenuItem", "SettingsNotebook", "objects");
+            try
+            {
+                _board.ShowTab("SettingsNotebook", "SettingsControl", "ObjectsTab");
+                foreach (string choice in tables.Keys.Concat(new[] { "EditAirlinesChoice", "EditHeadingsChoice", "EditCallsignOverridesChoice", "EditArrivalStatesChoice" }))
+                {
+                    _board.SetChecked("SettingsNotebook", choice, true);
+                    string[] grid = _board.GridLines("SettingsNotebook", "TextGrid");
+                    Assert.Equal(tables[choice], new[] { grid[0], (grid.Length - 1).ToString(), grid.Skip(1).FirstOrDefault() });
+                }
+            }
+            finally
+            {
+                _board.Press("SettingsNotebook", "SettingsCancelButton");
+                _board.WaitForWindowClosed("SettingsNotebook");
             }
         }
 

@@ -192,6 +192,8 @@ namespace PELRENIX.STB.Client
 
         void ConfigureTextTableSelection(bool col1ReadOnly, bool col2ReadOnly, bool addRowsEnabled, bool filterEnabled)
         {
+            // The grid lets go of the binding while its list changes, and is bound again below.
+            TextGrid.DataSource = null;
             // Clear the filter before swapping the data source, so a filter naming a column of the
             // previous table is never applied to the new one.
             _binding1.Filter = null;
