@@ -175,8 +175,12 @@ namespace Stb.Tests
             Run("G-STBA", "Chase AI");
             Assert.NotNull(Logged("TransmitClientEvent|0|ACTIVATE_COCKPIT_CAMERA"));
             Assert.InRange(StateValue("[user 1]", "PLANE LATITUDE", v => v < 51.47), 51.46, 51.47);
+            int returned = _seen;
             Run("G-STBA", "Return To Base");
             Assert.Equal(51.4705, StateValue("[user 1]", "PLANE LATITUDE", v => v == 51.4705));
+            // The user aircraft is taken out of slew, and not put into it.
+            Assert.NotNull(Logged("TransmitClientEvent|0|SLEW_OFF"));
+            Assert.DoesNotContain(File.ReadAllLines(_log).Skip(returned), l => l.StartsWith("TransmitClientEvent|0|SLEW_ON"));
         }
 
         [Fact]

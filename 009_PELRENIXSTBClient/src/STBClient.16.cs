@@ -216,7 +216,7 @@ namespace PELRENIX.STB.Client
             case RETURN_TO_BASE.FROM_CHASE_AI:
                 // Chase restores the full saved vector, then turns slew off.
                 SetFsUserComplexVector(_rtbVector);
-                TransmitClientEvent(StbSimConnect.SYSTEM_EVENTS.SLEW_ON, 0);
+                TransmitClientEvent(StbSimConnect.SYSTEM_EVENTS.SLEW_OFF, 0);
                 break;
 
             case RETURN_TO_BASE.FROM_SHADOW_AI:
