@@ -41,6 +41,9 @@ namespace Stb.Tests
                         Thread.Sleep(500);
                     Assert.Equal(Placed, next.Driver.Placement());
                     Assert.True(next.Driver.IsChecked("SplitAD"));
+                    // Tracing as shipped (not verbose) does not offer the database dump and the unit tests.
+                    Assert.False(next.Driver.Offered("dumpDatabaseToolStripMenuItem"));
+                    Assert.False(next.Driver.Offered("unitTestsToolStripMenuItem"));
                 }
             });
         }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using PELRENIX.STB.Client;
+using PELRENIX.STB.Messages;
 using PELRENIX.STB.Utilities;
 using Xunit;
 
@@ -16,6 +17,9 @@ namespace Stb.Tests
     {
         /// <summary>Runs an item of the menu strip, as a click on it does.</summary>
         public void Menu(string item) { Act("STBClient", board => ((ToolStripMenuItem)Field(board, item)).PerformClick()); }
+
+        /// <summary>Whether an item of the menu strip is offered (shown when its menu opens).</summary>
+        public bool Offered(string item) { return Look(board => ((ToolStripMenuItem)Field(board, item)).Available); }
 
         /// <summary>Runs a flight menu command on the flight with the simulator object id.</summary>
         public void FlightMenu(string handler, uint objectId)
@@ -213,13 +217,33 @@ namespace Stb.Tests
     }
 
     [Collection("SimObjects")]
-    public class ClientMenuTests : IClassFixture<ConnectedBoard>
+    public class ClientMenuTests : IClassFixture<ClientMenuTests.VerboseBoard>
     {
+        /// <summary>
+        /// The connected board started with verbose tracing in the client's exe.config (as Trace Settings... saves
+        /// it), which offers Dump Database and Unit Tests; the level is put back once the board has read it.
+        /// </summary>
+        public sealed class VerboseBoard : IDisposable
+        {
+            internal readonly ConnectedBoard Board;
+
+            public VerboseBoard()
+            {
+                TraceConfigFile config = new TraceConfigFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TrafficBoardFrontEnd.exe.config"));
+                string level = config.GetTraceLevel();
+                config.UpdateTraceLevel("Verbose", true);
+                try { Board = new ConnectedBoard(); }
+                finally { config.UpdateTraceLevel(level, true); }
+            }
+
+            public void Dispose() { Board.Dispose(); }
+        }
+
         private readonly ClientBoardDriver _board;
 
-        public ClientMenuTests(ConnectedBoard board)
+        public ClientMenuTests(VerboseBoard board)
         {
-            _board = board.Client.Driver;
+            _board = board.Board.Client.Driver;
         }
 
         private void Opens(string item, string window, string shot)
@@ -274,6 +298,7 @@ namespace Stb.Tests
             _board.CloseWindow("FlightDetailsForm");
             string csv = FileHelper.Instance.GetStbFamilyAppDataFilePath("TBDatabase.csv", FileHelper.StbFamilyAppDataFolders.NoSubfolders, true);
             File.Delete(csv);
+            Assert.True(_board.Offered("dumpDatabaseToolStripMenuItem"));
             _board.Menu("dumpDatabaseToolStripMenuItem");
             Assert.Equal("Dump Complete to TBDatabase.csv in the application data folder.", _board.Answer());
             string[] dump = File.ReadAllLines(csv);

@@ -178,6 +178,7 @@ namespace PELRENIX.STB.Client
             this.traceSettingsToolStripMenuItem.Click += new System.EventHandler(this.traceSettingsToolStripMenuItem_Click);
             this.unitTestsToolStripMenuItem.Name = "unitTestsToolStripMenuItem";
             this.unitTestsToolStripMenuItem.Text = "Unit Tests";
+            this.unitTestsToolStripMenuItem.Visible = false;
             this.unitTestsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.runUnitTestsToolStripMenuItem, this.crashTestToolStripMenuItem });
             this.runUnitTestsToolStripMenuItem.Name = "runUnitTestsToolStripMenuItem";
             this.runUnitTestsToolStripMenuItem.Text = "Run";
@@ -187,6 +188,7 @@ namespace PELRENIX.STB.Client
             this.crashTestToolStripMenuItem.Click += new System.EventHandler(this.crashTestToolStripMenuItem_Click);
             this.dumpDatabaseToolStripMenuItem.Name = "dumpDatabaseToolStripMenuItem";
             this.dumpDatabaseToolStripMenuItem.Text = "Dump Database";
+            this.dumpDatabaseToolStripMenuItem.Visible = false;
             this.dumpDatabaseToolStripMenuItem.Click += new System.EventHandler(this.dumpDatabaseToolStripMenuItem_Click);
             this.toolStripSeparator3.Name = "toolStripSeparator3";
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
