@@ -161,12 +161,17 @@ namespace PELRENIX.STB.Deployer
         }
         /// <summary>
         /// Scans the file line by line. A stanza header records its index and leaves AI mode, an
-        /// AI-camera marker enters AI mode, and HotKeySelect lines are classified by mode. A
-        /// missing file returns early, leaving every field as it was.
+        /// AI-camera marker enters AI mode, and HotKeySelect lines are classified by mode. The
+        /// AI state, stanza index and used keys are cleared first, so a missing file returns early
+        /// with them cleared.
         /// </summary>
         public void LoadCfg()
         {
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> FsCameraDeployer.LoadCfg: Loading Camera file {0}", _cameraCfgPath);
+            _aiCameraStanzaIndex = null;
+            Array.Clear(_hotKeySelectsUsed, 0, _hotKeySelectsUsed.Length);
+            _viewAiHotKey = -1;
+            _aiCameraState = ViewAiCameraState.UNDEFINED;
             if (!File.Exists(_cameraCfgPath))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FSCameraDeployer.LoadCfg: Camera file {0} not found.", _cameraCfgPath);
