@@ -33,6 +33,8 @@ namespace PELRENIX.STB.Deployer
 
         private BackgroundWorker _worker = new BackgroundWorker();
 
+        private StringEventHandler _completedCallback;
+
 
 
 
@@ -40,8 +42,7 @@ namespace PELRENIX.STB.Deployer
         public delegate void StringEventHandler(String s);
 
         /// <summary>
-        /// Run adds a handler on each successful launch and never removes it. Repeated runs on the
-        /// same instance call earlier callbacks again.
+        /// Run adds a handler on each successful launch and removes it once that run completes.
         /// </summary>
         public event StringEventHandler SendMakeRunwaysEndEvent;
 
@@ -116,6 +117,7 @@ namespace PELRENIX.STB.Deployer
             {
                 // The callback is subscribed before Launch so it cannot miss the completion event.
                 SendMakeRunwaysEndEvent += completedCallback;
+                _completedCallback = completedCallback;
                 preLaunchCmd?.Invoke();
                 Launch();
                 return true;
@@ -190,6 +192,8 @@ namespace PELRENIX.STB.Deployer
             // synchronization context, so handlers can update controls directly.
             if (e.Error == null) SendMakeRunwaysEndEvent?.Invoke(SUCCESS_MESSAGE);
             else SendMakeRunwaysEndEvent?.Invoke(e.Error.Message);
+            SendMakeRunwaysEndEvent -= _completedCallback;
+            _completedCallback = null;
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< MakeRunways.WorkComplete()");
         }
