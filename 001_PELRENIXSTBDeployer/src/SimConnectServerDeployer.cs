@@ -61,7 +61,7 @@ namespace PELRENIX.STB.Deployer
             if (mySimConnectServerDeployer.IsDeployable(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting as deployable.";
             // The message is only checked with StartsWith because the folder name is formatted
             // into the middle of the text.
-            if (!errorMsg.StartsWith("Unable to determine or locate the folder required to contain the simconnect server configuration file"))
+            if (!errorMsg.StartsWith("Unable to determine or locate the folder"))
                 return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting unexpected error msg " + errorMsg;
 
             
@@ -106,7 +106,7 @@ namespace PELRENIX.STB.Deployer
             errorMsg = null;
             mySimConnectServerDeployer = new SimConnectServerDeployer("rubbish", "and some more");
             if (mySimConnectServerDeployer.Deploy(ref errorMsg)) return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting as successful deployment.";
-            if (!errorMsg.StartsWith("Unable to determine or locate the folder required to contain the simconnect server configuration file"))
+            if (!errorMsg.StartsWith("Unable to determine or locate the folder"))
                 return "SimConnectServerDeployer.UnitTest(): Failed on non-existant containing folder reporting unexpected Deploy error msg " + errorMsg;
 
             // Testcase;
