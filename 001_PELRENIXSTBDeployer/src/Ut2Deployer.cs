@@ -217,11 +217,17 @@ namespace PELRENIX.STB.Deployer
 
                 // If permitted by client, apply the configuration elevated.
                 if (_elevateWhenUnauthorised) DeployExternally(Action.Deploy);
+                else
+                {
+                    errorMsg = string.Format("Access to the UT2 configuration file was denied: {0}", ex.Message);
+                    if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< Ut2Deployer.Deploy() False, {0}", errorMsg);
+                    return false;
+                }
             }
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< Ut2Deployer.Deploy() True ");
 
-            // Reached after a refused write as well, whether or not the elevated helper was run.
+            // Reached after a refused write only when the elevated helper was run.
             return true;
         }
 
