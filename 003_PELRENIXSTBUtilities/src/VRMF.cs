@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 using PELRENIX.STB.Messages;
 
@@ -45,9 +46,10 @@ namespace PELRENIX.STB.Utilities
         /// Returns a short 'Vrm' version string as its much more meaningful in the labels etc.
         /// </summary>
         /// <returns></returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string getShortVersion()
         {
-            Version vers = getVersion();
+            Version vers = Assembly.GetCallingAssembly().GetName().Version;
 
             // Major.minor.build, dropping the revision.
             string shortVers = vers.ToString(3);
