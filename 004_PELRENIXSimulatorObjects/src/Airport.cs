@@ -976,9 +976,12 @@ namespace PELRENIX.Simulator.Objects {
 
             if (Messages.TraceLogEx.traceSwitch.TraceVerbose) Messages.TraceLogEx.Write("Airport.FindFutureFlightPlan: Looking for plans departing after {0} week minutes.", iActualZuluWeekMinutes);
 
-            // ushort.MaxValue marks a period slot not yet computed. The last slot starts out
+            // ushort.MaxValue marks a period slot not yet computed. The one-week slot starts out
             // already holding the week minute.
-            ushort[] oAiTimeMinutes = new ushort[] { ushort.MaxValue, ushort.MaxValue, ushort.MaxValue, ushort.MaxValue, ushort.MaxValue, ushort.MaxValue, ushort.MaxValue, (ushort)iActualZuluWeekMinutes };
+            ushort[] oAiTimeMinutes = new ushort[(int)FsScaledTime.REPEAT_PERIOD.REPEAT_PERIOD_SIZE];
+            for (int i = 0; i < oAiTimeMinutes.Length; i++)
+                oAiTimeMinutes[i] = ushort.MaxValue;
+            oAiTimeMinutes[(int)FsScaledTime.REPEAT_PERIOD.ONE_WEEK] = (ushort)iActualZuluWeekMinutes;
 
             // Setup the search criterias.
             int deltaMinutes = int.MaxValue;
