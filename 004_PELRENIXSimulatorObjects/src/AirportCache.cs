@@ -63,7 +63,8 @@ namespace PELRENIX.Simulator.Objects
 
             if (userArrivalAirport != null)
             { 
-                userArrivalAirport.ClearCounts();
+                if (!ReferenceEquals(userDepartureAirport, userArrivalAirport))
+                    userArrivalAirport.ClearCounts();
                 userArrivalAirport.IncreaseArrivalsCount();
 
                 if (!ReferenceEquals(userDepartureAirport, userArrivalAirport))
