@@ -22,15 +22,15 @@ namespace PELRENIX.Simulator.Objects
         {
             bearing += delta;
             // Only one wrap is applied, so the result stays in range only when bearing plus delta
-            // is below 720. A value between 359 and 360, such as 359.5, becomes negative.
-            if ( bearing>359) bearing -= 360;
+            // is below 720. A value between 359 and 360, such as 359.5, is kept as it is.
+            if ( bearing>=360) bearing -= 360;
         }
 
         public static double IncreaseBearing(double bearingInDegrees, double deltaInDegrees)
         {
             double value = bearingInDegrees + deltaInDegrees;
-            // The same single wrap as above: 350 plus 20 gives 10, but 359.5 gives -0.5.
-            if ( value>359) value -= 360;
+            // The same single wrap as above: 350 plus 20 gives 10, and 359.5 stays 359.5.
+            if ( value>=360) value -= 360;
             return value;
         }
 
@@ -181,7 +181,7 @@ namespace PELRENIX.Simulator.Objects
                 longEnd = longStart; 
             else 
             {
-                longEnd = (longStart + Math.Asin(Math.Sin(brng) * Math.Sin(dist) / Math.Cos(latEnd)) + Math.PI) % (2*Math.PI) - Math.PI; // use mod (%) instead of loop for better performance
+                longEnd = ((longStart + Math.Asin(Math.Sin(brng) * Math.Sin(dist) / Math.Cos(latEnd)) + Math.PI) % (2*Math.PI) + 2*Math.PI) % (2*Math.PI) - Math.PI; // use mod (%) instead of loop for better performance
             }
 
             coords.latitude = latEnd  / DEGREES_TO_RADIANS_FACTOR;
@@ -231,7 +231,7 @@ namespace PELRENIX.Simulator.Objects
                 longEnd = longStart; 
             else 
             {
-                longEnd = (longStart + Math.Asin(Math.Sin(brng) * Math.Sin(dist) / Math.Cos(latEnd)) + Math.PI) % (2*Math.PI) - Math.PI; // use mod (%) instead of loop for better performance
+                longEnd = ((longStart + Math.Asin(Math.Sin(brng) * Math.Sin(dist) / Math.Cos(latEnd)) + Math.PI) % (2*Math.PI) + 2*Math.PI) % (2*Math.PI) - Math.PI; // use mod (%) instead of loop for better performance
             }
 
             coords.latitude = latEnd  / DEGREES_TO_RADIANS_FACTOR;
@@ -278,7 +278,7 @@ namespace PELRENIX.Simulator.Objects
                 longEnd = longStart; 
             else 
             {
-                longEnd = (longStart + Math.Asin(Math.Sin(brng) * Math.Sin(dist) / Math.Cos(latEnd)) + Math.PI) % (2*Math.PI) - Math.PI; // use mod (%) instead of loop for better performance
+                longEnd = ((longStart + Math.Asin(Math.Sin(brng) * Math.Sin(dist) / Math.Cos(latEnd)) + Math.PI) % (2*Math.PI) + 2*Math.PI) % (2*Math.PI) - Math.PI; // use mod (%) instead of loop for better performance
             }
 
             coords.latitude = latEnd  / DEGREES_TO_RADIANS_FACTOR;
@@ -303,9 +303,9 @@ namespace PELRENIX.Simulator.Objects
             if ( minHeading<0 )
             {
                 double temp = minHeading+360;
-                // Strict >, so exactly minHeading+360 is rejected, whereas the direct range check
-                // above is inclusive.
-                if (heading2>temp) return true;
+                // Inclusive >=, so exactly minHeading+360 is accepted, as in the direct range check
+                // above.
+                if (heading2>=temp) return true;
             }
 
             if ( maxHeading>359 )
@@ -334,9 +334,9 @@ namespace PELRENIX.Simulator.Objects
         public static double ReciprecateHeading(double heading)
         {
             heading += 180;
-            // The wrap uses >359, so 179.5 becomes 359.5 rather than -0.5. Input must already lie
+            // The wrap uses >=360, so 179.5 becomes 359.5 rather than -0.5. Input must already lie
             // between 0 and 360.
-            if ( heading>359) heading -= 360;
+            if ( heading>=360) heading -= 360;
             return heading;
         }
 
