@@ -250,9 +250,9 @@ namespace PELRENIX.Simulator.Objects
 			while (line != null)
 			{
 				String[] argv = line.Split('=');
-				// Split always returns at least one element, so a line with no '=' reaches argv[1]
-				// when its key is ATC_TYPE or ATC_MODEL and throws.
-				if (argv.Length > 0)
+				// Split always returns at least one element, so a line with no '=' splits into one
+				// element and is skipped.
+				if (argv.Length > 1)
 				{
 					String key = argv[0].Trim().ToUpper();
 					switch (key)
