@@ -127,7 +127,7 @@ namespace PELRENIX.Simulator.Objects
                 {
                     CloseCache();
                     OpenCache();
-                    paths = _client.GetAllFlightPlanSources();
+                    paths = GetAllFlightPlanSources(false);
                 }else
                     throw new StbDisconnectException("Unable to contact SuperTrafficBoard Data Server after retry.  STB will be disconnected.  Additional details below:", e);
             }catch (Exception e)
