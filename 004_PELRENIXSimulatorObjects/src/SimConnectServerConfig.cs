@@ -319,6 +319,7 @@ namespace PELRENIX.Simulator.Objects
 		private static XmlNode GetAddressNode(XmlNode commNode)
 		{
 			var xpathExpr = "Address";
+			if (commNode == null) return null;
 			var addrNode = commNode.SelectSingleNode(xpathExpr);
 			return addrNode;
 		}
@@ -348,8 +349,8 @@ namespace PELRENIX.Simulator.Objects
 			 * Cannot use Unit Tests for this, as it requires UI display/response.
 			 */
 
-			// if we haven't loaded yet
-			if (_xmldoc == null)
+			// if we haven't loaded yet, or the last load failed
+			if (_xmldoc == null || _xmldoc.DocumentElement == null)
 			{
 				string errorMsg = null;
 				if (!Load(ref errorMsg))
