@@ -95,11 +95,15 @@ namespace PELRENIX.Simulator.Objects
                 this._bglType = BGL_TYPE.NOT_BGL;
                 if (TraceLogEx.traceSwitch.TraceVerbose)                                    
                 TraceLogEx.Write("TrafficBgl.Analyse(): {0} is zero length.", this._bglPath);                    
+                this._br.Close();
                 return;
             }                        
 
             if (!IsATrafficBgl())
+            {
+               this._br.Close();
                return;
+            }
              
             LoadDatabaseDescriptors();
 
@@ -113,12 +117,18 @@ namespace PELRENIX.Simulator.Objects
                 if (this._databaseDescriptors.TryGetValue(BglDatabase.TYPES.FLIGHT_PLANS_FSX_P3D, out  this._fpDatabaseDecriptor))
                     this._trafficType = TRAFFIC_TYPE.FSX_P3D;
                 else                
+                {
+                    this._br.Close();
                     throw new ArgumentException(String.Format("No Flight Plan Database in {0}.",this._bglPath));                    
+                }
             }
 
             // An aircraft database is required, since flight plans are resolved against it.
             if (!this._databaseDescriptors.TryGetValue(BglDatabase.TYPES.VEHICLES, out this._aircraftDatabaseDescriptor))
+            {
+                this._br.Close();
                 throw new ArgumentException(String.Format("No Aircraft Database in {0}.", this._bglPath));                            
+            }
 
             // It's a traffic database
             AnalyseTrafficBglFile();
