@@ -140,7 +140,7 @@ namespace PELRENIX.STB.SimConnectWrapper
                         _takeOff2StateReceived = true;
                         // This places the camera well down the runway to suit the takeoff roll.
                         // Example: 120 kt × 5 / 3600 × 1.25 is about 0.21 NM.
-                        halfDistanceTravelled = simObjectSituation.airspeed * GroundTravelFactor / 3600 * 1.25;
+                        halfDistanceTravelled = simObjectAttainableGroundSpeed * GroundTravelFactor / 3600 * 1.25;
                         break;
                     default:
                         if (TraceLogEx.traceSwitch.TraceVerbose)
