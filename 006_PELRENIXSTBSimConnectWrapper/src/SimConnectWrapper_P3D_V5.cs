@@ -117,7 +117,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write(">< SimConnectWrapper.SendFsPause");
             // With GROUPID_IS_PRIORITY, the group argument is read as a priority rather than a
             // notification group ID. The event is sent to the user object.
-            _simconnect.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, StbSimConnect.SYSTEM_EVENTS.PAUSE_SET, 0, STBClient.GROUP.DEFAULT, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            _simconnect.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, StbSimConnect.SYSTEM_EVENTS.PAUSE_SET, 1, STBClient.GROUP.DEFAULT, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
 
 
