@@ -52,6 +52,8 @@ namespace PELRENIX.STB.Client
 
       if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("CompositeIdAgent.Create: Adding key {0} ValueType {1}.", key, _nextScheduleId);
 
+      _compositeIds.Add(key, _nextScheduleId);
+
       // Returns the current value, then advances it by one. In the default unchecked context, the
       // increment after 4,294,967,295 wraps to 0.
       return this._nextScheduleId++;
