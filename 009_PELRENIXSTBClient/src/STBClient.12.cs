@@ -698,6 +698,7 @@ namespace PELRENIX.STB.Client
 				if (TraceLogEx.traceSwitch.TraceVerbose)
 					TraceLogEx.Write("FSArrivalParkingFinal: Flight #{0}# has arrival gate value {1}.", aiObjectId, parkingSpot);
 				String newParkingSpot = NormalizeParkingData(parkingSpot);
+				flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = newParkingSpot;
 			}
 		}
 
