@@ -197,6 +197,7 @@ namespace PELRENIX.STB.Client
             int oldCount = upperGrid.DisplayedRowCount(false);
 
             int newFirstRow = upperGrid.FirstDisplayedScrollingRowIndex;
+            if (newFirstRow == -1) return;
             // Steps back by the number of rows now on screen and stops at the first row.
             newFirstRow = newFirstRow - oldCount;
             if (newFirstRow < 0) newFirstRow = 0;
@@ -272,9 +273,9 @@ namespace PELRENIX.STB.Client
             int totalPages;
             int count = upperGrid.DisplayedRowCount(false);
 
-            // When every row fits on screen the board is a single page and the division below is
-            // skipped.
-            if (count == upperGrid.RowCount)
+            // When every row fits on screen, or no row is fully shown, the board is a single page
+            // and the division below is skipped.
+            if (count == upperGrid.RowCount || count == 0)
             {
                 currentPage = 1;
                 totalPages = 1;
