@@ -364,6 +364,7 @@ namespace PELRENIX.STB.Client
                         continue;
                     }
 
+                    UpdateUt2FlightOnStb(fsObjectId, incompleteFlightDr, ut2AiDeets);
                     // Remove this one from the list
                     updatedAi.Add(fsObjectId); // Delete after processing this list
                     // The entry is set to null rather than removed. The key stays in the cache, so
