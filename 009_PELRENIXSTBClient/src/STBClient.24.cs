@@ -588,7 +588,7 @@ namespace PELRENIX.STB.Client
                 userDataRow[(int)AI_DATA_TABLE_COLUMNS.COM1_FREQUENCY] = bcdFrequency;
 
             // if the feed for liste AI is currently coming from this aircraft, then reset the listen AI scenario
-            if ((_listenObjectID > 0) && (_aiCom1.GetActiveFrequencyBCD() != bcdFrequency))
+            if ((_listenObjectID > 0) && (_aiCom1 != null) && (_aiCom1.GetActiveFrequencyBCD() != bcdFrequency))
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FSUserCom1Changed: User frequency is different to listen AI {0}, {1}"
                     , _aiCom1.GetActiveFrequencyBCD().ToString(), _aiCom1.GetActiveReadOut());
@@ -688,8 +688,13 @@ namespace PELRENIX.STB.Client
             }
 
             userDataRow = _aiDataTable.Rows.Find(UserAircraft.simObjectId.Value);
-            // If the user row is not found, userDataRow is null, and ResetUserState(DataRow) will
-            // fail when it writes the columns.
+            // If the user row is not found, userDataRow is null, and there is nothing to reset.
+            if (userDataRow == null)
+            {
+                if (TraceLogEx.traceSwitch.TraceError)
+                    TraceLogEx.Write("< ResetUserState: SPOT User Flight is not in the AI table.");
+                return;
+            }
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ResetUserState: Resettomg user flight {0}.", FormatFlightDescription(userDataRow));
 
             ResetUserState(userDataRow);
