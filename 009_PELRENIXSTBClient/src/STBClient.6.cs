@@ -363,7 +363,7 @@ namespace PELRENIX.STB.Client
             flightRecord[21] = sim.GetDayOfWeek(RoundingMethod.None);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbClient.CreateWarpReplacement Replacement flight departure local time: {0}", sim);
 
-            long arrivalTimeZulu = nextFlight.arrivalTimeL.Absolute;
+            long arrivalTimeZulu = nextFlight.arrivalTimeZ.Absolute;
             flightRecord[19] = arrivalTimeZulu;
 
             sim = new StbDateTimeAdapter((ulong)arrivalTimeZulu, _simTime.timeZoneOffset);
