@@ -201,7 +201,7 @@ namespace PELRENIX.STB.Client
                 if (_customFilterProperties.GetFlightTypeEnabled()) loopBuilder.RestrictByFlightType(_customFilterProperties.GetFlightTypes());
             }
             if (_selectedAirportCode == null) flights.list.RowFilter = FilterBuilder.NoRows();
-            else flights.list.RowFilter = loopBuilder.GetFilter();
+            else flights.list.RowFilter = (loopBuilder ?? new FilterBuilder()).GetFilter();
             // The glyph is put back on the visible column that stands in for the hidden sort key,
             // because setting RowFilter can clear it.
             if (flights.hiddenSortColumn == AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME)
