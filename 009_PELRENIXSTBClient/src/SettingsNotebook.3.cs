@@ -645,9 +645,9 @@ namespace PELRENIX.STB.Client
                 }
 
                 // This runs before _settings is replaced, so the headings and state texts are
-                // loaded using the language code that was in effect before the load, not the one
-                // just read from the file.
-                StbFileHelper.LoadColumnHeadings(_headingsDataTable, _settings.languageCode);
+                // loaded using the language code just read from the file, not the one that was
+                // in effect before the load.
+                StbFileHelper.LoadColumnHeadings(_headingsDataTable, tmpSettings.languageCode);
                 _headingDataHasChanged = true;
 
                 if (_arrivalStatesDataTable == null)
@@ -655,7 +655,7 @@ namespace PELRENIX.STB.Client
                     CreateArrivalStatesTable();
                 }
 
-                StbFileHelper.LoadStateTranslations(_arrivalStatesDataTable, _settings.languageCode,
+                StbFileHelper.LoadStateTranslations(_arrivalStatesDataTable, tmpSettings.languageCode,
                     Aircraft.FLIGHT_CONTEXT.ARRIVALS);
                 _arrivalDataHasChanged = true;
 
@@ -664,7 +664,7 @@ namespace PELRENIX.STB.Client
                     CreateDepartureStatesTable();
                 }
 
-                StbFileHelper.LoadStateTranslations(_departureStatesDataTable, _settings.languageCode,
+                StbFileHelper.LoadStateTranslations(_departureStatesDataTable, tmpSettings.languageCode,
                     Aircraft.FLIGHT_CONTEXT.DEPARTURES);
                 _departureDataHasChanged = true;
 
