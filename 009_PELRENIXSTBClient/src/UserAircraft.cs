@@ -596,10 +596,10 @@ namespace PELRENIX.STB.Client
             if (_vector.latitude == 0 || _vector.longitude == 0)
                 return -1;
 
-            double distanceInKm = PELRENIX.Simulator.Objects.Coordinates.CalculateDistance(_vector.latitude, _vector.longitude, latitude, longitude);
-            // 5280 feet in a mile, 1609 m in a mile
-            double altitueInKm = Math.Abs(_vector.altitude - altitude) * 0.00018939;
-            return distanceInKm + altitueInKm;
+            double distanceInNm = PELRENIX.Simulator.Objects.Coordinates.CalculateDistance(_vector.latitude, _vector.longitude, latitude, longitude);
+            // 6076 feet in a nautical mile
+            double altitudeInNm = Math.Abs(_vector.altitude - altitude) * 0.000164579;
+            return distanceInNm + altitudeInNm;
         }
 
         public enum AIRPORTS_TYPE    
