@@ -1187,6 +1187,7 @@ namespace PELRENIX.STB.Client
 			this.UserIataCtrl.Name = "UserIataCtrl";
 			this.UserIataCtrl.Size = new System.Drawing.Size(93, 20);
 			this.UserIataCtrl.TabIndex = 123;
+			this.UserIataCtrl.TextChanged += new System.EventHandler(this.UserIataCtrl_TextChanged);
 			// 
 			// label3
 			// 
