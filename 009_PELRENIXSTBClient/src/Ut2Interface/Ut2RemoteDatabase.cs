@@ -63,7 +63,7 @@ namespace Ut2Interface {
             } catch( Exception e ) {
                 // Non-WCF exceptions fall through to the bare throw, which keeps the original
                 // stack trace.
-                if ( e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
+                if ( e is TimeoutException || e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
                     throw new StbDisconnectException(@"A communications error with STB-DS occurred.  STB will be disconnected.  Additional details below:", e);
                 }
 
@@ -287,7 +287,7 @@ namespace Ut2Interface {
                 }
                 else throw new StbDisconnectException("Unable to contact SuperTrafficBoard Data Server after retry.  STB will be disconnected.  Additional details below:", ce);
             } catch( Exception e ) {
-                if ( e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
+                if ( e is TimeoutException || e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
                     throw new StbDisconnectException(@"A communications error with STB-DS occurred.  STB will be disconnected.  Additional details below:", e);
                 }
 
@@ -331,7 +331,7 @@ namespace Ut2Interface {
                 }
                 else throw new StbDisconnectException("Unable to contact SuperTrafficBoard Data Server after retry.  STB will be disconnected.  Additional details below:", ce);
             } catch( Exception e ) {
-                if ( e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
+                if ( e is TimeoutException || e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
                     throw new StbDisconnectException(@"A communications error with STB-DS occurred.  STB will be disconnected.  Additional details below:", e);
                 }
 
@@ -377,7 +377,7 @@ namespace Ut2Interface {
                 }
                 else throw new StbDisconnectException("Unable to contact SuperTrafficBoard Data Server after retry.  STB will be disconnected.  Additional details below:", ce);
             } catch( Exception e ) {
-                if ( e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
+                if ( e is TimeoutException || e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
                     throw new StbDisconnectException(@"A communications error with STB-DS occurred.  STB will be disconnected.  Additional details below:", e);
                 }
 
@@ -422,7 +422,7 @@ namespace Ut2Interface {
                     result = GetStbDsCreatedAiId( requestId, false );
                 } else throw new StbDisconnectException( "Unable to contact SuperTrafficBoard Data Server after retry.  STB will be disconnected.  Additional details below:", ce );
             } catch( Exception e ) {
-                if ( e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
+                if ( e is TimeoutException || e.GetType().ToString().StartsWith( SERVICE_MODEL_SIGNATURE ) ) {
                     throw new StbDisconnectException(@"A communications error with STB-DS occurred.  STB will be disconnected.  Additional details below:", e);
                 }
 
