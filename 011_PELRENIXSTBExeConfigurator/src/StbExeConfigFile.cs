@@ -118,6 +118,7 @@ namespace PELRENIX.STB.ExeConfigurator
 				// The rewritten base address has no path, so any path that followed the port in
 				// the old base address is dropped.
 				_serviceAddress.BaseAddress = string.Format("net.tcp://localhost:{0}", ut2PortUpdate);
+				this._ut2TransmissionPort = ut2PortUpdate;
 				isModified = true;
 				if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbExeConfigFile.Update: Changed UT2 Transmission URI: {0}", _serviceAddress.BaseAddress);
 			}
