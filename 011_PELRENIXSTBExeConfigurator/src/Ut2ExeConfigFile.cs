@@ -112,6 +112,9 @@ namespace PELRENIX.STB.ExeConfigurator
 			bool isHotKeyFound = false;
 			bool isManuKeyFound = false;
 
+			if( _settings == null )
+				return false;
+
 			for( int i = 0; i < _settings.Count; i++ )
 			{
 				if( _settings.AllKeys[i] == HOTKEY_CONFIG_KEY )
