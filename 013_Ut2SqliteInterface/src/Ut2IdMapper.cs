@@ -108,8 +108,8 @@ namespace Ut2SqliteInterface
                     ids.Add(Path.GetFileName(databasePath), idMap);
                     // Move the start of the next range
                     rangeStart = rangeEnd + 1;
-                    if (rangeStart > 3999999999)
-                        new InvalidOperationException(string.Format("Ut2IdMapper.MakeMap: All UT2 schedule IDs have been used ({0}).", rangeStart));
+                    if (rangeStart > 3999999999 || rangeStart < 3500000000)
+                        throw new InvalidOperationException(string.Format("Ut2IdMapper.MakeMap: All UT2 schedule IDs have been used ({0}).", rangeStart));
                 }
                 finally
                 {
