@@ -178,13 +178,13 @@ namespace Ut2SqliteInterface
 
                 reader = cmd.ExecuteReader();
 
-                reader.Read();
+                bool hasRow = reader.Read();
                 if (reader.HasRows && _predictions == null)
                     _predictions = new List<Ut2DbPredictionData>();
 
-                // HasRows stays true after the last row, so the loop depends on its final Read
-                // returning false, which only happens after a read on the last row.
-                while (reader.HasRows)
+                // HasRows stays true after the last row, so the loop follows the result of Read
+                // instead.
+                while (hasRow)
                 {
                     Ut2DbPredictionData prediction = new Ut2DbPredictionData();
                     prediction.remoteAirport = reader.GetString(0);
@@ -205,7 +205,7 @@ namespace Ut2SqliteInterface
                     prediction.direction = direction;
                     prediction.database = database;
                     _predictions.Add(prediction);
-                    reader.Read();
+                    hasRow = reader.Read();
                 }
             }
             finally
