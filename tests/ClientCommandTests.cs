@@ -197,6 +197,7 @@ namespace Stb.Tests
         public void ViewAiCamerasAndObserversShowTheAiAndHotKeysZoomAndSwitchTheObserver()
         {
             Run("G-STBA", "View aircraft");
+            Assert.NotNull(Logged("TransmitClientEvent|0|PAUSE_SET|1|"));
             Assert.NotNull(Logged("ChangeView|AI Planes"));
             Run("G-STBA", "AI Forward View");
             Assert.StartsWith("CreateCameraInstance|", Logged("CreateCameraInstance|"));

@@ -25,6 +25,7 @@ namespace Stb.Tests
 
                 Assert.True(channel.ViewAI(102));
                 PumpUntil(() => File.ReadAllText(log).Contains("PAUSE_OFF"));
+                Assert.Contains("TransmitClientEvent|0|PAUSE_SET|1|", File.ReadAllText(log));
 
                 Assert.True(channel.CreateAndLoadAiFlightPlan(101, "EGLL", "EGCC", 25000));
                 PumpUntil(() => File.ReadAllText(log).Contains("AISetAircraftFlightPlan|101|"));

@@ -84,5 +84,14 @@ namespace Stb.Tests
             Assert.Equal("net.tcp://otherpc:32123/stbdata/AirportService", client.SelectNodes("//client/endpoint/@address")[1].Value);
             Assert.Equal("net.tcp://localhost:31123", client.SelectSingleNode("//service[@name='Ut2Interface.Ut2Server']/host/baseAddresses/add/@baseAddress").Value);
         }
+
+        [Fact]
+        public void Ut2RemoveWithNoUt2ConfigurationEndsWithoutAnError()
+        {
+            string output = RunConfigurator("UT2_Remove");
+
+            Assert.Contains("Resetting UT2 Configuration", output);
+            Assert.DoesNotContain("An Exception Occurred", output);
+        }
     }
 }

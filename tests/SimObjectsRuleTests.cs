@@ -10,8 +10,8 @@ namespace Stb.Tests
 {
     /// <summary>
     /// The rules the airport database rests on: how a traffic BGL leg is decoded, how an AI
-    /// aircraft is matched to a plan within its repeat period, and how the airport cache index is
-    /// looked up.
+    /// aircraft is matched to a plan within its repeat period, how bearings and positions wrap,
+    /// and how the airport cache index is looked up.
     /// </summary>
     [Collection("SimObjects")]
     public class SimObjectsRuleTests
@@ -102,6 +102,19 @@ namespace Stb.Tests
         }
 
         [Fact]
+        public void BearingsHeadingsAndLongitudesWrapIntoOneTurn()
+        {
+            Assert.Equal(359.5, Coordinates.IncreaseBearing(359, 0.5));
+            Assert.Equal(359.5, Coordinates.ReciprecateHeading(179.5));
+            // A tolerance reaching back across north accepts the heading at its far end.
+            Assert.True(Coordinates.CompareHeadings(5, 355, 10));
+            // Ten miles west from just east of the date line lands just west of it.
+            Assert.InRange(Coordinates.CalculateCoordinates(0, -179.9, 270, 10.0).longitude, 179, 180);
+            Aircraft.WORLD_COORDINATES_HEADING followed = new Aircraft.WORLD_COORDINATES_HEADING { longitude = -179.9, heading = 270 };
+            Assert.InRange(Coordinates.CalculateCoordinates(ref followed, 10.0).longitude, 179, 180);
+        }
+
+        [Fact]
         public void AirportCacheLooksAirportsUpThroughItsIndex()
         {
             using (new SimObjectsTestSim())
@@ -128,6 +141,12 @@ namespace Stb.Tests
                 Assert.Equal("ZZZZ", cache.Get("ZZZZ", true).description);
                 Assert.True(cache.IsCached("ZZZZ"));
                 Assert.Equal(AirportCache.UNKNOWN_AIRPORT_CODE, cache.Get("", true).description);
+
+                // A user flight from and back to one airport counts there as a departure and an arrival.
+                Airport heathrow = cache.Get("EGLL", true);
+                cache.ClearNonUserAirports(heathrow, heathrow);
+                Assert.Equal(1, heathrow.departuresCount);
+                Assert.Equal(1, heathrow.arrivalsCount);
 
                 // With the store detached, a read comes back as the one-byte NO_BACKING_STORE code.
                 cache.CloseCache();

@@ -75,7 +75,7 @@ namespace Stb.Tests
             Write(Path.Combine(aircraft, "testjet.air"), "flight model");
             Write(Path.Combine(aircraft, "aircraft.cfg"),
                 "[fltsim.0]", "title=" + AircraftTitle, "atc_airline=TESTAIR", "ui_type=Test Jet",
-                "[General]", "atc_type=TESTJET", "atc_model=TJ1");
+                "[General]", "atc_type", "atc_type=TESTJET", "atc_model=TJ1");    // a key with no value is passed over
 
             // scenery.cfg names the stock world scenery: a folder with only non-traffic BGLs.
             Write(Path.Combine(Install, "Scenery", "World", "scenery", "terrain.bgl"), new string('x', 200));
