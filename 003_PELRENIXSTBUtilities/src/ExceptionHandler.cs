@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using PELRENIX.STB.Messages;
 
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx;
 
 namespace PELRENIX.STB.Utilities
 {
@@ -32,7 +32,7 @@ namespace PELRENIX.STB.Utilities
 
         protected virtual void HandleException(ExceptionHandlerTypes exceptionHandler, Exception exception, bool isTerminating)
         {
-            if (STBTraceSwitch.traceSwitch.TraceError) STBTraceSwitch.WriteWithThreadId("ExceptionHandler.HandleException: {0} {1}", exceptionHandler, exception);
+            if (TraceLogEx.traceSwitch.TraceError) TraceLogEx.WriteWithThreadId("ExceptionHandler.HandleException: {0} {1}", exceptionHandler, exception);
             if (exception == null)
                 exception = new Exception("Unknown unhandled exception.");
             MakeCrashFile(exception);
@@ -64,7 +64,7 @@ namespace PELRENIX.STB.Utilities
             }
             catch (Exception e)
             {
-                if (STBTraceSwitch.traceSwitch.TraceError) STBTraceSwitch.Write("ExceptionHandler.MakeCrashFile: Could not write {0}: {1}", GetCrashFilePath(), e);
+                if (TraceLogEx.traceSwitch.TraceError) TraceLogEx.Write("ExceptionHandler.MakeCrashFile: Could not write {0}: {1}", GetCrashFilePath(), e);
             }
         }
 

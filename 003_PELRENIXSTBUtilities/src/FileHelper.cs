@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using PELRENIX.STB.Simulator.Names;
 
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx;
 
 namespace PELRENIX.STB.Utilities
 {
@@ -139,7 +139,7 @@ namespace PELRENIX.STB.Utilities
         {
             string path = GetSimInstallPath();
             bool installed = !string.IsNullOrWhiteSpace(path) && Directory.Exists(path);
-            if (STBTraceSwitch.traceSwitch.TraceVerbose) STBTraceSwitch.Write("FileHelper.IsSimInstalled(): {0} ({1})", installed, path);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FileHelper.IsSimInstalled(): {0} ({1})", installed, path);
             return installed;
         }
 
@@ -273,7 +273,7 @@ namespace PELRENIX.STB.Utilities
                     path = shipped;
             }
 
-            if (STBTraceSwitch.traceSwitch.TraceVerbose) STBTraceSwitch.Write("FileHelper.GetStbFamilyAppDataFilePath({0}, {1}, {2}): {3}", fileName, folder, forWrite, path);
+            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FileHelper.GetStbFamilyAppDataFilePath({0}, {1}, {2}): {3}", fileName, folder, forWrite, path);
             return path;
         }
 
@@ -317,7 +317,7 @@ namespace PELRENIX.STB.Utilities
                 return;
             foreach (string file in Directory.GetFiles(root, searchPattern, SearchOption.AllDirectories))
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose) STBTraceSwitch.Write("FileHelper.DeleteStbFamilyAppDataFiles(): Deleting {0}", file);
+                if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FileHelper.DeleteStbFamilyAppDataFiles(): Deleting {0}", file);
                 File.Delete(file);
             }
         }
@@ -417,7 +417,7 @@ namespace PELRENIX.STB.Utilities
             {
                 if (File.Exists(candidate))
                 {
-                    if (STBTraceSwitch.traceSwitch.TraceVerbose) STBTraceSwitch.Write("FileHelper.FindSimConnect(): Found {0}", candidate);
+                    if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FileHelper.FindSimConnect(): Found {0}", candidate);
                     return candidate;
                 }
             }

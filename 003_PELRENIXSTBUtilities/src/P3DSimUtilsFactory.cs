@@ -1,7 +1,7 @@
 using System;
 
-using STBSimulatorTraceSwitch = PELRENIX.STB.Simulator.Names.FlightSimulator;
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx;
+using FlightSimulator = PELRENIX.STB.Simulator.Names.FlightSimulator;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx;
 
 namespace PELRENIX.STB.Utilities
 {    
@@ -14,24 +14,24 @@ namespace PELRENIX.STB.Utilities
         {
             // FSX and FSX-SE are valid simulator types elsewhere but have no P3D helper, so they
             // fall through to the exception.
-            STBSimulatorTraceSwitch.SIMULATOR_TYPE simVer = STBSimulatorTraceSwitch.GetSimulator();
+            FlightSimulator.SIMULATOR_TYPE simVer = FlightSimulator.GetSimulator();
 
             switch (simVer)
             {
-                case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3D:
+                case FlightSimulator.SIMULATOR_TYPE.P3D:
                     return new P3DV1SimUtils();
-                case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV2:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV2:
                     return new P3DV2SimUtils();
-                case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV3:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV3:
                     return new P3DV3SimUtils();
-                case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV4:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV4:
                     return new P3DV4SimUtils();
-                case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV5:
+                case FlightSimulator.SIMULATOR_TYPE.P3DV5:
                     return new P3DV5SimUtils();
                 default:
                     // Because this runs inside the singleton's static initializer, a throw here
                     // surfaces as a TypeInitializationException.
-                    throw new InvalidOperationException("P3DSimUtilsFactory.Vend(): Unsupported simulator type: " + STBSimulatorTraceSwitch.GetSimulator().ToString());
+                    throw new InvalidOperationException("P3DSimUtilsFactory.Vend(): Unsupported simulator type: " + FlightSimulator.GetSimulator().ToString());
             }
         }
     }

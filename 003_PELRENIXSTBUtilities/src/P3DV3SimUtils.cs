@@ -1,4 +1,4 @@
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx;
 
 namespace PELRENIX.STB.Utilities
 {

@@ -4,8 +4,8 @@ using System.Linq;
 using Microsoft.Win32;
 using System.Windows.Forms;
 
-using STBSimulatorTraceSwitch = PELRENIX.STB.Simulator.Names.FlightSimulator;
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx; 
+using FlightSimulator = PELRENIX.STB.Simulator.Names.FlightSimulator;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx; 
 
 namespace PELRENIX.STB.Utilities
 {
@@ -84,8 +84,8 @@ namespace PELRENIX.STB.Utilities
             // Scenery.cfg.
             if (File.Exists(newSceneryLibraryPath))
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("GetSceneryLibraryConfigFilePath() Returning New Scenery Path: {0}", newSceneryLibraryPath);
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("GetSceneryLibraryConfigFilePath() Returning New Scenery Path: {0}", newSceneryLibraryPath);
 
                 return newSceneryLibraryPath;
             }
@@ -94,8 +94,8 @@ namespace PELRENIX.STB.Utilities
                 // Returned whether or not Scenery.cfg exists; callers must check existence
                 // themselves.
                 string sceneryLibraryPath = Path.Combine(GetSimProgramDataFolder(), "Scenery.cfg");
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("GetSceneryLibraryConfigFilePath() Returning Scenery Path: {0}", sceneryLibraryPath);
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("GetSceneryLibraryConfigFilePath() Returning Scenery Path: {0}", sceneryLibraryPath);
 
                 return sceneryLibraryPath;
             }
@@ -125,12 +125,12 @@ namespace PELRENIX.STB.Utilities
         /// </summary>
         protected override string GetSimInstallPathFromRegistry()
         {
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("> P3DFileHelper.GetSimInstallPathFromRegistry()");
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("> P3DFileHelper.GetSimInstallPathFromRegistry()");
 
             IP3DSimUtils simVer = P3DSimUtilsSingleton.Instance;
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("P3DFileHelper.GetSimInstallPathFromRegistry(): Trying {0}", simVer.Get64BitInstallPathKey());
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("P3DFileHelper.GetSimInstallPathFromRegistry(): Trying {0}", simVer.Get64BitInstallPathKey());
 
             string localMachSetupPath = null;
             // Only the path from Get64BitInstallPathKey is tried; for v1 to v3 that is a
@@ -141,8 +141,8 @@ namespace PELRENIX.STB.Utilities
 
             if (localMachSetupPath == null)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("P3DFileHelper.GetSimInstallPathFromRegistry(): Unable to obtain a path from the registry.  Returning null.");                
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("P3DFileHelper.GetSimInstallPathFromRegistry(): Unable to obtain a path from the registry.  Returning null.");                
                 return null;
             }
 
@@ -150,8 +150,8 @@ namespace PELRENIX.STB.Utilities
             // name straight onto this value.
             localMachSetupPath = localMachSetupPath.Trim();
 
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("< P3dFileHelper.GetSimInstallPathFromRegistry(): Returning path {0}.", localMachSetupPath);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("< P3dFileHelper.GetSimInstallPathFromRegistry(): Returning path {0}.", localMachSetupPath);
 
             return localMachSetupPath;
         }

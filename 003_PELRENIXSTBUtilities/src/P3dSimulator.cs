@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 
-using STBSimulatorTraceSwitch = PELRENIX.STB.Simulator.Names.FlightSimulator;
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx;
+using FlightSimulator = PELRENIX.STB.Simulator.Names.FlightSimulator;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx;
 
 namespace PELRENIX.STB.Utilities
 {
@@ -18,14 +18,14 @@ namespace PELRENIX.STB.Utilities
 
             if (simPath == null)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("P3dSimulatorUtilities.MakeP3dCommand: Cannot find simulator install path.");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("P3dSimulatorUtilities.MakeP3dCommand: Cannot find simulator install path.");
                 return null;
             }
 
             // Straight concatenation with no separator inserted, so the install path or the exe
             // name must supply the backslash.
-            string simPathExe = simPath + STBSimulatorTraceSwitch.GetSimulatorExe();
+            string simPathExe = simPath + FlightSimulator.GetSimulatorExe();
 
             return simPathExe;
         }

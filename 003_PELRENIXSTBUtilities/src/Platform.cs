@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx;
 
 namespace PELRENIX.STB.Utilities
 {
@@ -15,8 +15,8 @@ namespace PELRENIX.STB.Utilities
         {
             OperatingSystem sInfo = Environment.OSVersion;
             Version v = sInfo.Version;
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("GetOsVersion: OS:{0}, Version:{1}", sInfo, v.Major);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("GetOsVersion: OS:{0}, Version:{1}", sInfo, v.Major);
             int slash = v.Major;
             return slash;
         }
@@ -28,8 +28,8 @@ namespace PELRENIX.STB.Utilities
         /// <returns>boolean as to whether or not found.</returns>
         public static bool IsApplicationInstalled(string appName)
         {
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("> Platform.IsApplicationInstalled appName:" + appName);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("> Platform.IsApplicationInstalled appName:" + appName);
             
             // Only the uninstall view of this process's registry view is searched, so on a 64-bit
             // OS a 32-bit process sees the Wow6432Node list.
@@ -52,18 +52,18 @@ namespace PELRENIX.STB.Utilities
                         // entry.
                         if (s.StartsWith(appName))
                         {
-                            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                                STBTraceSwitch.Write("< Platform.IsApplicationInstalled: {0} is installed as {1}.", appName, s);                            
+                            if (TraceLogEx.traceSwitch.TraceVerbose)
+                                TraceLogEx.Write("< Platform.IsApplicationInstalled: {0} is installed as {1}.", appName, s);                            
                             return true;
                         }
-                        if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                            STBTraceSwitch.Write("Platform.IsApplicationInstalled: This is not the application you are looking for '{0}'", s);
+                        if (TraceLogEx.traceSwitch.TraceVerbose)
+                            TraceLogEx.Write("Platform.IsApplicationInstalled: This is not the application you are looking for '{0}'", s);
                     }
                 }
             }
 
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("< Platform.IsApplicationInstalled: {0} is NOT installed.", appName);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("< Platform.IsApplicationInstalled: {0} is NOT installed.", appName);
             return false;
         }
     }

@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 using PELRENIX.STB.Simulator.Names;
 
-using STBSimulatorTraceSwitch = PELRENIX.STB.Simulator.Names.FlightSimulator;
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx;
+using FlightSimulator = PELRENIX.STB.Simulator.Names.FlightSimulator;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx;
 
 namespace PELRENIX.STB.Utilities
 {
@@ -44,25 +44,25 @@ namespace PELRENIX.STB.Utilities
         /// </summary>
         public static StbFamilyRegistry Vend(StbFamilyRegType regType)
         {
-            STBSimulatorTraceSwitch.SIMULATOR_TYPE theSim = STBSimulatorTraceSwitch.GetSimulator();
+            FlightSimulator.SIMULATOR_TYPE theSim = FlightSimulator.GetSimulator();
             switch (regType)
             {
                 case StbFamilyRegType.STB:
                     switch (theSim)
                     {
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSX:
+                        case FlightSimulator.SIMULATOR_TYPE.FSX:
                             return new FsxStbRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSXSE_SXS:
+                        case FlightSimulator.SIMULATOR_TYPE.FSXSE_SXS:
                             return new FsxSeStbRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3D:
+                        case FlightSimulator.SIMULATOR_TYPE.P3D:
                             return new P3dStbRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV2:
+                        case FlightSimulator.SIMULATOR_TYPE.P3DV2:
                             return new P3dV2StbRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV3:
+                        case FlightSimulator.SIMULATOR_TYPE.P3DV3:
                             return new P3dV3StbRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV4:
+                        case FlightSimulator.SIMULATOR_TYPE.P3DV4:
                             return new P3dV4StbRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV5:
+                        case FlightSimulator.SIMULATOR_TYPE.P3DV5:
                             return new P3dV5StbRegistry();
                         default:
                             throw new InvalidOperationException(
@@ -73,19 +73,19 @@ namespace PELRENIX.STB.Utilities
                 case StbFamilyRegType.STBDS:
                     switch (theSim)
                     {
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSX:
+                        case FlightSimulator.SIMULATOR_TYPE.FSX:
                             return new FsxStbDsRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.FSXSE_SXS:
+                        case FlightSimulator.SIMULATOR_TYPE.FSXSE_SXS:
                             return new FsxSeStbDsRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3D:
+                        case FlightSimulator.SIMULATOR_TYPE.P3D:
                             return new P3dStbDsRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV2:
+                        case FlightSimulator.SIMULATOR_TYPE.P3DV2:
                             return new P3dV2StbDsRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV3:
+                        case FlightSimulator.SIMULATOR_TYPE.P3DV3:
                             return new P3dV3StbDsRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV4:
+                        case FlightSimulator.SIMULATOR_TYPE.P3DV4:
                             return new P3dV4StbDsRegistry();
-                        case STBSimulatorTraceSwitch.SIMULATOR_TYPE.P3DV5:
+                        case FlightSimulator.SIMULATOR_TYPE.P3DV5:
                             return new P3dV5StbDsRegistry();
                         default:
                             throw new InvalidOperationException(

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Win32;
 
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx; 
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx; 
 
 namespace PELRENIX.STB.Utilities
 {
@@ -22,16 +22,16 @@ namespace PELRENIX.STB.Utilities
         /// </summary>
         public static string GetRegistryValue(RegistryKey key, string subKey)
         {
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("> FileHelper.GetRegistryValue() key:{0}, subKey:{1}", key.ToString(), subKey);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("> FileHelper.GetRegistryValue() key:{0}, subKey:{1}", key.ToString(), subKey);
 
             try
             {
                 string result = ((string)key.GetValue(subKey, null));
                 if (result == null)
                 {
-                    if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                        STBTraceSwitch.Write("< FileHelper.GetRegistryValue: Key or SubKey does not exist.");
+                    if (TraceLogEx.traceSwitch.TraceVerbose)
+                        TraceLogEx.Write("< FileHelper.GetRegistryValue: Key or SubKey does not exist.");
                     return null;
                 }
 
@@ -39,14 +39,14 @@ namespace PELRENIX.STB.Utilities
                 // are stripped.
                 result = result.Trim(new char[] { '\0' });
 
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< FileHelper.GetRegistryValue: Read {0}", result);
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< FileHelper.GetRegistryValue: Read {0}", result);
                 return result;
             }
             catch (UnauthorizedAccessException uae)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< FileHelper.GetRegistryValue: Could not access {1}/{2}, UAC?\n\n{0}", uae.ToString(), key, subKey);
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< FileHelper.GetRegistryValue: Could not access {1}/{2}, UAC?\n\n{0}", uae.ToString(), key, subKey);
             }
             return null;
         }
@@ -56,8 +56,8 @@ namespace PELRENIX.STB.Utilities
         // to be user-specific anyway.
         public static bool DoesFsxSeCoexist()
         {
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("> Registry.DoesFsxSeCoexist()");
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("> Registry.DoesFsxSeCoexist()");
 
             // The key handle is never closed here.
             RegistryKey subkey = Registry.CurrentUser.CreateSubKey(HKEY_STEAM_COEXISTANCE);
@@ -67,24 +67,24 @@ namespace PELRENIX.STB.Utilities
 
                 if (result == null)
                 {
-                    if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                        STBTraceSwitch.Write("< Registry.DoesFsxSeCoexist(): Returning false, key value does not exist.");
+                    if (TraceLogEx.traceSwitch.TraceVerbose)
+                        TraceLogEx.Write("< Registry.DoesFsxSeCoexist(): Returning false, key value does not exist.");
                     return false;
                 }
                 else if ((int)result == 1)
                 {
-                    if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                        STBTraceSwitch.Write("< Registry.DoesFsxSeCoexist(): Returning true");
+                    if (TraceLogEx.traceSwitch.TraceVerbose)
+                        TraceLogEx.Write("< Registry.DoesFsxSeCoexist(): Returning true");
                     return true;
                 }
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< Registry.DoesFsxSeCoexist():Returning false.");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< Registry.DoesFsxSeCoexist():Returning false.");
                 return false;
             }
             else
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< Registry.DoesFsxSeCoexist(): Returning false, failed to read key Software\\Microsoft\\Microsoft Games\\Flight Simulator - Steam Edition");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< Registry.DoesFsxSeCoexist(): Returning false, failed to read key Software\\Microsoft\\Microsoft Games\\Flight Simulator - Steam Edition");
                 return false;
             }
         }
@@ -113,16 +113,16 @@ namespace PELRENIX.STB.Utilities
         /// </summary>
         public bool IsSet(SubKeyItemType itemType)
         {
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("> Utilities.StbRegistry.IsSet() subKeyItemType:" + itemType.ToString());
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("> Utilities.StbRegistry.IsSet() subKeyItemType:" + itemType.ToString());
 
             string value = GetValue(itemType);
 
             // i.e. if registry item not found, null is returned... 
             if (string.IsNullOrEmpty(value))
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< Utilities.StbRegistry.IsSet() Item has no value, returning false");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< Utilities.StbRegistry.IsSet() Item has no value, returning false");
                 return false;
             }
 
@@ -133,13 +133,13 @@ namespace PELRENIX.STB.Utilities
             }
             catch (Exception e)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< Utilities.StbRegistry.IsSet() Invalid item value {0}.  Exception:{1}", value, e.ToString());
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< Utilities.StbRegistry.IsSet() Invalid item value {0}.  Exception:{1}", value, e.ToString());
                 return false;
             }
 
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("< Utilities.StbRegistry.IsSet(): Key value " + result.ToString());
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("< Utilities.StbRegistry.IsSet(): Key value " + result.ToString());
 
             return result;
         }
@@ -175,8 +175,8 @@ namespace PELRENIX.STB.Utilities
 
         private RegistryKey ConstructKey(SubKeyItemType subKeyItemType, bool writeable)
         {            
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("> StbRegistry.ConstructKey: subKeyItemType:{0}", subKeyItemType);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("> StbRegistry.ConstructKey: subKeyItemType:{0}", subKeyItemType);
 
             string subKey = GetSimAndAppSpecificSubKey();
 
@@ -184,8 +184,8 @@ namespace PELRENIX.STB.Utilities
 
             if (rootKey == null)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("StbRegistry.ConstructKey: Unable to open key, attempting to create.");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("StbRegistry.ConstructKey: Unable to open key, attempting to create.");
                 return null;
             }
 
@@ -194,21 +194,21 @@ namespace PELRENIX.STB.Utilities
             RegistryKey result = rootKey.OpenSubKey(subKey, writeable);
             if (result == null && writeable)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("StbRegistry.ConstructKey: Unable to open key, attempting to create.");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("StbRegistry.ConstructKey: Unable to open key, attempting to create.");
                 // CreateSubKey under HKLM throws UnauthorizedAccessException without elevation.
                 result = rootKey.CreateSubKey(subKey);
             }
 
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("< StbRegistry.ConstructKey: rootKey:{0}, subKey:{1}, key:{2}", rootKey, subKey, result);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("< StbRegistry.ConstructKey: rootKey:{0}, subKey:{1}, key:{2}", rootKey, subKey, result);
             return result;
         }
 
         private void SetValue(SubKeyItemType subKeyItemType, string value)
         {
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("> Utilities.StbRegistry.SetValue() ItemType:{0}, value:{1}", subKeyItemType, value);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("> Utilities.StbRegistry.SetValue() ItemType:{0}, value:{1}", subKeyItemType, value);
 
             // There is no null check here; a null from ConstructKey would throw
             // NullReferenceException.
@@ -218,8 +218,8 @@ namespace PELRENIX.STB.Utilities
             registryKey.SetValue(itemToSet, value);
             registryKey.Close();
                       
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("< Utilities.StbRegistry.SetValue()");
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("< Utilities.StbRegistry.SetValue()");
         }
 
         /// <summary>
@@ -228,14 +228,14 @@ namespace PELRENIX.STB.Utilities
         /// </summary>
         public string GetValue(SubKeyItemType subKeyItemType)
         {
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("> Utilities.StbRegistry.GetValue() Item:" + subKeyItemType.ToString());
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("> Utilities.StbRegistry.GetValue() Item:" + subKeyItemType.ToString());
 
             RegistryKey registryKey = ConstructKey(subKeyItemType, false);
             if (registryKey == null)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< Utilities.StbRegistry.GetValue(): null key, returing empty string.");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< Utilities.StbRegistry.GetValue(): null key, returing empty string.");
                 return string.Empty;
             }
 
@@ -243,22 +243,22 @@ namespace PELRENIX.STB.Utilities
             // registryKey was already checked above, so this check never fires.
             if (registryKey == null)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< Utilities.StbRegistry.GetValue(): Key does not extist; returning null.");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< Utilities.StbRegistry.GetValue(): Key does not extist; returning null.");
                 return null;
             }
 
             object valueObject = registryKey.GetValue(itemToGet);
             if (valueObject == null)
             {
-                if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                    STBTraceSwitch.Write("< Utilities.StbRegistry.GetValue(): Item does not value; returning null.");
+                if (TraceLogEx.traceSwitch.TraceVerbose)
+                    TraceLogEx.Write("< Utilities.StbRegistry.GetValue(): Item does not value; returning null.");
                 return null;
             }
             string result = valueObject.ToString();
 
-            if (STBTraceSwitch.traceSwitch.TraceVerbose)
-                STBTraceSwitch.Write("< Utilities.StbRegistry.GetValue() : Value:" + result);
+            if (TraceLogEx.traceSwitch.TraceVerbose)
+                TraceLogEx.Write("< Utilities.StbRegistry.GetValue() : Value:" + result);
             return result;
         }
 

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
-using STBTraceSwitch = PELRENIX.STB.Messages.TraceLogEx;
+using TraceLogEx = PELRENIX.STB.Messages.TraceLogEx;
 
 namespace PELRENIX.STB.Utilities
 {
@@ -116,7 +116,7 @@ namespace PELRENIX.STB.Utilities
             }
             catch (Exception ex)
             {
-                if (STBTraceSwitch.traceSwitch.TraceError) STBTraceSwitch.Write("WarningDialogue: Could not open {0}: {1}", target, ex);
+                if (TraceLogEx.traceSwitch.TraceError) TraceLogEx.Write("WarningDialogue: Could not open {0}: {1}", target, ex);
             }
         }
     }
