@@ -8,7 +8,6 @@ using PELRENIX.STB.Messages;
 using System.Windows.Forms;
 using PELRENIX.STB.Utilities;
 using LockheedMartin.Prepar3D.SimConnect;
-using SimConnect_CS = LockheedMartin.Prepar3D.SimConnect;
 
 namespace PELRENIX.STB.SimConnectWrapper
 {

@@ -508,4 +508,4 @@ namespace PELRENIX.STB.SimConnectWrapper
     };  // class SimConnectWrapper_P3D_V5
 
     #endregion Class SimConnectWrapper_P3D_V5
-}   // namespace Acme.STB.SimConnectWrapper
+}   // namespace PELRENIX.STB.SimConnectWrapper
