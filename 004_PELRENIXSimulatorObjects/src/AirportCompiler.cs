@@ -40,7 +40,7 @@ namespace PELRENIX.Simulator.Objects
         public event CompilationManager.StringEventHandler ReportException;
         public event CompilationManager.StringEventHandler SetProgressMessage;
         public event CompilationManager.IntEventHandler ResetProgress;
-        public event CompilationManager.StringEventHandler ReportUserMsg; //Forwarded by AircraftCompiler per Issue 315
+        public event CompilationManager.StringEventHandler ReportUserMsg; //Forwarded by AircraftCompiler
         public event CompilationManager.StringEventHandler ReportContentError; // !!Must be re-broadcast.
 
 
@@ -219,7 +219,7 @@ namespace PELRENIX.Simulator.Objects
             int interval = (int)file.Length;
             // Progress is reset with the file length as its range; an empty file would give zero,
             // so it is raised to one to avoid a division by zero in the progress reporter.
-            if (interval == 0) interval = 1; //Issue 209: Help, Divide by Zero!
+            if (interval == 0) interval = 1; // Avoids a divide by zero
             this.ResetProgress(interval);
         }
 
@@ -460,7 +460,7 @@ namespace PELRENIX.Simulator.Objects
                             Parking parking = new Parking(heading, type);
 
                             string gateName = FormatGateName(parkingType, gateNumber, prefix);
-                            //Issue 274: Eliminate duplicate gates / ramps
+                            //Eliminate duplicate gates / ramps
                             if (parkingSpots.ContainsKey(gateName))
                             {
                                 parkingSpots.Remove(gateName);
@@ -905,7 +905,7 @@ namespace PELRENIX.Simulator.Objects
                 trafficBgl.ReportProgress     += this.ReportProgress;
                 trafficBgl.ResetProgress      += this.ResetProgress;
 
-                //Bug 330
+                // A BGL that cannot be read is reported with its path and scenery entry.
                 try { trafficBgl.Initialise(); }
                 catch (Exception exception)
                 {

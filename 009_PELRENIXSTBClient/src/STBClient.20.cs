@@ -760,7 +760,7 @@ namespace PELRENIX.STB.Client
         return false;
       }
       //
-      // Bug 4.0.10 - prevent near miss if user and AI heading the same way.
+      // Prevent near miss if user and AI heading the same way.
       //
       int aiHeadingTrue = (int)aiFlight[(int)AI_DATA_TABLE_COLUMNS.HEADING];
       // The AI heading must be within 20 degrees of the user heading, meaning both fly the same

@@ -494,7 +494,7 @@ namespace PELRENIX.STB.Client
                 Language.GetNLSText(Language.STRING_KEYS.USER_AIRCRAFT_IN_USE_TIP, par));
             
             // activate the shadow AI view if required
-            // Ticket 752 fix - moved prior to the SHADOW_ON command as lat/Lon coordinates are so high that the SIM will start the user aircraft falling because of gravity.
+            // Moved prior to the SHADOW_ON command as lat/Lon coordinates are so high that the SIM will start the user aircraft falling because of gravity.
             ActivateFollowOrShadowView();
 
             // Shadow command must be executed after the user aicraft has been frozen.
