@@ -171,13 +171,13 @@ namespace PELRENIX.STB.Client
             this.BoardDateNow.Size = dateSize;
             this.BoardTimeNow.Size = timeSize;
             this.BoardDateNow.Location = loc;
-            Point pt2 = new Point(loc.X, loc.Y + dateSize.Height);
-            this.BoardTimeNow.Location = pt2;
+            Point timeLoc = new Point(loc.X, loc.Y + dateSize.Height);
+            this.BoardTimeNow.Location = timeLoc;
 
             Size textSize = TextRenderer.MeasureText("Super Traffic Board", this.BoardHeaderText.Font);
             textSize.Width = this.BoardHeaderText.Width;
-            Point pt3 = new Point(base.ClientSize.Width - this.BoardAirportLogo.Width, loc.Y);
-            this.BoardAirportLogo.Location = pt3;
+            Point logoLoc = new Point(base.ClientSize.Width - this.BoardAirportLogo.Width, loc.Y);
+            this.BoardAirportLogo.Location = logoLoc;
             int max = this.BoardDateNow.Height + this.BoardTimeNow.Height;
             if (textSize.Height > max)
             {
@@ -192,9 +192,9 @@ namespace PELRENIX.STB.Client
            
             // The split container starts below the tallest header item. Its top is returned as the
             // first free y below the header.
-            Point loc4 = new Point(loc.X, loc.Y + max);
-            splitContainer1.Location = loc4;
-            return loc4.Y;
+            Point splitLoc = new Point(loc.X, loc.Y + max);
+            splitContainer1.Location = splitLoc;
+            return splitLoc.Y;
         }
 
         private void AdjustSizeForBorder(ref Size size, Size border)
@@ -222,7 +222,7 @@ namespace PELRENIX.STB.Client
             // The bottom band is built from the bottom edge upward and left to right in columns.
             // Each column starts right of the widest control in the column before it, plus a
             // margin.
-            int num = base.ClientSize.Height - this.WINDOW_SPACER.Height;
+            int bottomY = base.ClientSize.Height - this.WINDOW_SPACER.Height;
             string aircraftText = Language.GetNLSText(Language.STRING_KEYS.AircraftInUseLabel);
             Size aircraftSize = TextRenderer.MeasureText(aircraftText, this.UserAircraftInUseLabel.Font);
             AdjustSizeForBorder(ref aircraftSize, this.INDICATOR_BORDER);
@@ -231,35 +231,35 @@ namespace PELRENIX.STB.Client
             AdjustSizeForBorder(ref com1Size, this.INDICATOR_BORDER);
             // The two labels in a column share one width so their right edges line up.
             NormaliseToWidest(ref aircraftSize, ref com1Size);
-            Point p = new Point(this.WINDOW_SPACER.Width, num - com1Size.Height - this.CONTROL_MARGIN.Height);
-            this.Com1InUseLabel.Location = p;
+            Point com1Loc = new Point(this.WINDOW_SPACER.Width, bottomY - com1Size.Height - this.CONTROL_MARGIN.Height);
+            this.Com1InUseLabel.Location = com1Loc;
             this.Com1InUseLabel.Size = com1Size;
-            Point pt2 = new Point(this.WINDOW_SPACER.Width, p.Y - aircraftSize.Height - this.CONTROL_MARGIN.Height);
-            this.UserAircraftInUseLabel.Location = pt2;
+            Point aircraftLoc = new Point(this.WINDOW_SPACER.Width, com1Loc.Y - aircraftSize.Height - this.CONTROL_MARGIN.Height);
+            this.UserAircraftInUseLabel.Location = aircraftLoc;
             this.UserAircraftInUseLabel.Size = aircraftSize;
-            int upperRight = pt2.X + aircraftSize.Width + this.CONTROL_MARGIN.Width;
-            int lowerRight = p.X + com1Size.Width + this.CONTROL_MARGIN.Width;
+            int upperRight = aircraftLoc.X + aircraftSize.Width + this.CONTROL_MARGIN.Width;
+            int lowerRight = com1Loc.X + com1Size.Width + this.CONTROL_MARGIN.Width;
             int columnX = upperRight;
             if (lowerRight > columnX)
             {
                 columnX = lowerRight;
             }
 
-            string text2 = Language.GetNLSText(Language.STRING_KEYS.AutoRadioLabel);
-            Size AutoSize = TextRenderer.MeasureText(text2, this.AutoAirportSelectLabel.Font);
-            AdjustSizeForBorder(ref AutoSize, this.INDICATOR_BORDER);
-            string nLSText = Language.GetNLSText(Language.STRING_KEYS.ControllerLabel);
-            Size controllerSize = TextRenderer.MeasureText(nLSText, this.UserFlightController.Font);
+            string autoText = Language.GetNLSText(Language.STRING_KEYS.AutoRadioLabel);
+            Size autoSize = TextRenderer.MeasureText(autoText, this.AutoAirportSelectLabel.Font);
+            AdjustSizeForBorder(ref autoSize, this.INDICATOR_BORDER);
+            string controllerText = Language.GetNLSText(Language.STRING_KEYS.ControllerLabel);
+            Size controllerSize = TextRenderer.MeasureText(controllerText, this.UserFlightController.Font);
             AdjustSizeForBorder(ref controllerSize, this.INDICATOR_BORDER);
-            NormaliseToWidest(ref AutoSize, ref controllerSize);
-            Point controllerLoc = new Point(columnX, pt2.Y);
+            NormaliseToWidest(ref autoSize, ref controllerSize);
+            Point controllerLoc = new Point(columnX, aircraftLoc.Y);
             this.UserFlightController.Location = controllerLoc;
             this.UserFlightController.Size = controllerSize;
-            Point autoLoc = new Point(columnX, p.Y);
+            Point autoLoc = new Point(columnX, com1Loc.Y);
             this.AutoAirportSelectLabel.Location = autoLoc;
-            this.AutoAirportSelectLabel.Size = AutoSize;
+            this.AutoAirportSelectLabel.Size = autoSize;
             upperRight = controllerLoc.X + controllerSize.Width + this.CONTROL_MARGIN.Width;
-            lowerRight = autoLoc.X + AutoSize.Width + this.CONTROL_MARGIN.Width;
+            lowerRight = autoLoc.X + autoSize.Width + this.CONTROL_MARGIN.Width;
             columnX = upperRight;
             if (lowerRight > columnX)
             {
@@ -286,7 +286,7 @@ namespace PELRENIX.STB.Client
             this.AirportSelectionControl.Size = airportSize;
             this.AirportSelectionControl.Location = selectionLoc;
 
-            int num6 = selectionLoc.X + airportSize.Width + this.GROUP_MARGIN.Width;
+            int viewColumnX = selectionLoc.X + airportSize.Width + this.GROUP_MARGIN.Width;
 
             string arrivalsText = this.ArrivalsControl.Text;
             this.ArrivalsControl.Text = "";
@@ -295,26 +295,26 @@ namespace PELRENIX.STB.Client
             // put back at once.
             int profileNumWidth = this.ArrivalsControl.Size.Width;
             this.ArrivalsControl.Text = arrivalsText;
-            string nLSText6 = Language.GetNLSText(Language.STRING_KEYS.SplitDA);
-            Size DAsize = TextRenderer.MeasureText(nLSText6, this.SplitDA.Font);
+            string splitDaText = Language.GetNLSText(Language.STRING_KEYS.SplitDA);
+            Size DAsize = TextRenderer.MeasureText(splitDaText, this.SplitDA.Font);
             DAsize.Width += profileNumWidth;
             // The split rows and radio buttons stack upward from the bottom spacer: DA at the
             // bottom, then AD, departures and arrivals.
             int y = (base.ClientSize.Height - this.WINDOW_SPACER.Height) - DAsize.Height;
-            Point DAloc = new Point(num6, y);
+            Point DAloc = new Point(viewColumnX, y);
             this.SplitDA.Location = DAloc;
             this.SplitDA.Size = DAsize;
 
-            int num8 = (DAloc.Y - this.CONTROL_MARGIN.Height) - DAsize.Height;
-            Point ADLoc = new Point(num6, num8);
+            int splitAdTop = (DAloc.Y - this.CONTROL_MARGIN.Height) - DAsize.Height;
+            Point ADLoc = new Point(viewColumnX, splitAdTop);
             this.SplitAD.Location = ADLoc;
             this.SplitAD.Size = DAsize;
 
             string dep = Language.GetNLSText(Language.STRING_KEYS.DEPARTURES);
             Size depSize = TextRenderer.MeasureText(dep, this.DeparturesControl.Font);
             depSize.Width += profileNumWidth;
-            int num10 = (ADLoc.Y - this.CONTROL_MARGIN.Height) - depSize.Height;
-            Point depLoc = new Point(num6, num10);
+            int departuresTop = (ADLoc.Y - this.CONTROL_MARGIN.Height) - depSize.Height;
+            Point depLoc = new Point(viewColumnX, departuresTop);
             this.DeparturesControl.Location = depLoc;
             this.DeparturesControl.Size = depSize;
 
@@ -322,24 +322,24 @@ namespace PELRENIX.STB.Client
             Size arrSize = TextRenderer.MeasureText(arr, this.ArrivalsControl.Font);
             arrSize.Width += profileNumWidth;
             int arrTop = (depLoc.Y - this.CONTROL_MARGIN.Height) - arrSize.Height;
-            Point arrLoc = new Point(num6, arrTop);
+            Point arrLoc = new Point(viewColumnX, arrTop);
             this.ArrivalsControl.Location = arrLoc;
             this.ArrivalsControl.Size = arrSize;
 
             // The button column starts right of the widest control in the view-selector column.
-            int i = DAloc.X + DAsize.Width;
-            int num16 = depLoc.X + depSize.Width;
-            int num17 = arrLoc.X + arrSize.Width;
-            int num18 = i;
-            if (num16 > num18)
+            int splitDaRight = DAloc.X + DAsize.Width;
+            int departuresRight = depLoc.X + depSize.Width;
+            int arrivalsRight = arrLoc.X + arrSize.Width;
+            int buttonColumnX = splitDaRight;
+            if (departuresRight > buttonColumnX)
             {
-                num18 = num16;
+                buttonColumnX = departuresRight;
             }
-            if (num17 > num18)
+            if (arrivalsRight > buttonColumnX)
             {
-                num18 = num17;
+                buttonColumnX = arrivalsRight;
             }
-            num18 += this.GROUP_MARGIN.Width;
+            buttonColumnX += this.GROUP_MARGIN.Width;
 
             string sNext = Language.GetNLSText(Language.STRING_KEYS.NEXT);
             Size nextSize = TextRenderer.MeasureText(sNext, this.NextButton.Font);
@@ -372,26 +372,26 @@ namespace PELRENIX.STB.Client
             this.PreviousButton.Size = buttonSize;
             this.NextButton.Size = buttonSize;
             this.ConnectButton.Size = buttonSize;
-            Point point10 = new Point(num18, (base.ClientSize.Height - this.WINDOW_SPACER.Height) - buttonSize.Height);
-            this.NextButton.Location = point10;
-            Point point11 = new Point(num18, (point10.Y - this.CONTROL_MARGIN.Height) - buttonSize.Height);
-            this.PreviousButton.Location = point11;
-            Point point12 = new Point(num18, (point11.Y - this.CONTROL_MARGIN.Height) - buttonSize.Height);
-            this.ConnectButton.Location = point12;
-            int num19 = this.AirportSelectionControl.Top;
-            if (this.ArrivalsControl.Top < num19)
+            Point nextLoc = new Point(buttonColumnX, (base.ClientSize.Height - this.WINDOW_SPACER.Height) - buttonSize.Height);
+            this.NextButton.Location = nextLoc;
+            Point previousLoc = new Point(buttonColumnX, (nextLoc.Y - this.CONTROL_MARGIN.Height) - buttonSize.Height);
+            this.PreviousButton.Location = previousLoc;
+            Point connectLoc = new Point(buttonColumnX, (previousLoc.Y - this.CONTROL_MARGIN.Height) - buttonSize.Height);
+            this.ConnectButton.Location = connectLoc;
+            int bandTop = this.AirportSelectionControl.Top;
+            if (this.ArrivalsControl.Top < bandTop)
             {
-                num19 = this.ArrivalsControl.Top;
+                bandTop = this.ArrivalsControl.Top;
             }
-            if (this.ConnectButton.Top < num19)
+            if (this.ConnectButton.Top < bandTop)
             {
-                num19 = this.ConnectButton.Top;
+                bandTop = this.ConnectButton.Top;
             }
             // The message area fills what is left between the button column and the right spacer.
-            int num20 = point10.X + buttonSize.Width + this.GROUP_MARGIN.Width;
-            Point point13 = new Point(num20, num19 + 1);
-            this.MessageControl.Location = point13;
-            int width = (base.ClientSize.Width - this.WINDOW_SPACER.Width) - num20;
+            int messageX = nextLoc.X + buttonSize.Width + this.GROUP_MARGIN.Width;
+            Point messageLoc = new Point(messageX, bandTop + 1);
+            this.MessageControl.Location = messageLoc;
+            int width = (base.ClientSize.Width - this.WINDOW_SPACER.Width) - messageX;
             // A negative width means the columns to the left already run past the right edge. The
             // user is told, and layout still goes on with that width.
             if (width < 0)
@@ -400,34 +400,34 @@ namespace PELRENIX.STB.Client
                 Language.Dialogue(sMsg, Language.MsgSeverity.Error, this);
             }
             // Its height runs from the top of the bottom band to the bottom spacer.
-            int height = (base.ClientSize.Height - this.WINDOW_SPACER.Height) - num19;
-            Size size2 = new Size(width, height);
-            this.MessageControl.Size = size2;
+            int height = (base.ClientSize.Height - this.WINDOW_SPACER.Height) - bandTop;
+            Size messageSize = new Size(width, height);
+            this.MessageControl.Size = messageSize;
             // Each group was built upward from the bottom edge, so the groups can end at different
             // heights. Each group is shifted up so all start at the highest top. For example, with
             // airport selection at 400, arrivals at 380 and connect at 390, the top is 380:
             // airport selection moves up 20 and the three buttons move up 10.
-            if (this.AirportSelectionControl.Top > num19)
+            if (this.AirportSelectionControl.Top > bandTop)
             {
-                int num22 = this.AirportSelectionControl.Top - num19;
-                this.AirportSelectionControl.Top -= num22;
+                int airportShift = this.AirportSelectionControl.Top - bandTop;
+                this.AirportSelectionControl.Top -= airportShift;
             }
-            if (this.ArrivalsControl.Top > num19)
+            if (this.ArrivalsControl.Top > bandTop)
             {
-                int num23 = this.ArrivalsControl.Top - num19;
-                this.ArrivalsControl.Top -= num23;
-                this.DeparturesControl.Top -= num23;
-                this.SplitAD.Top -= num23;
-                this.SplitDA.Top -= num23;
+                int viewShift = this.ArrivalsControl.Top - bandTop;
+                this.ArrivalsControl.Top -= viewShift;
+                this.DeparturesControl.Top -= viewShift;
+                this.SplitAD.Top -= viewShift;
+                this.SplitDA.Top -= viewShift;
             }
-            if (this.ConnectButton.Top > num19)
+            if (this.ConnectButton.Top > bandTop)
             {
-                int num24 = this.ConnectButton.Top - num19;
-                this.ConnectButton.Top -= num24;
-                this.PreviousButton.Top -= num24;
-                this.NextButton.Top -= num24;
+                int buttonShift = this.ConnectButton.Top - bandTop;
+                this.ConnectButton.Top -= buttonShift;
+                this.PreviousButton.Top -= buttonShift;
+                this.NextButton.Top -= buttonShift;
             }
-            return num19;
+            return bandTop;
         }
 
         private void AutoAirportSelectLabel_Click(object sender, EventArgs e)
@@ -469,9 +469,9 @@ namespace PELRENIX.STB.Client
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                 {
-                    // Cell 0x10 of each row holds the flight's id as a uint. The cast throws if
+                    // The FS_OBJECT_ID cell of each row holds the flight's id as a uint. The cast throws if
                     // that cell holds any other type.
-                    uint clicked = (uint)flightView.grid.Rows[info.RowIndex].Cells[0x10].Value;
+                    uint clicked = (uint)flightView.grid.Rows[info.RowIndex].Cells[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID].Value;
                     TraceLogEx.Write("HandleMouseDown() Clicked flight:" + clicked.ToString(), new object[0]);
                 }
                 flightView.didUserSelectRow = true;
@@ -479,17 +479,17 @@ namespace PELRENIX.STB.Client
                 {
                     if (flightView.grid.SelectedRows.Count > 0)
                     {
-                        uint num = (uint)flightView.grid.SelectedRows[0].Cells[0x10].Value;
-                        uint num2 = (uint)flightView.grid.Rows[info.RowIndex].Cells[0x10].Value;
+                        uint selectedFsId = (uint)flightView.grid.SelectedRows[0].Cells[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID].Value;
+                        uint clickedFsId = (uint)flightView.grid.Rows[info.RowIndex].Cells[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID].Value;
                         if (TraceLogEx.traceSwitch.TraceVerbose)
                         {
-                            TraceLogEx.Write("HandleMouseDown() selectedFsId:{0}, clickedFsId:{1}", new object[] { num, num2 });
+                            TraceLogEx.Write("HandleMouseDown() selectedFsId:{0}, clickedFsId:{1}", new object[] { selectedFsId, clickedFsId });
                         }
                         
                         // A left click on the row that is already selected asks for deselection
                         // and clears the user-selection flag, so a second click toggles the row
                         // off. Other buttons only mark the row as user-selected.
-                        if (num2 == num)
+                        if (clickedFsId == selectedFsId)
                         {
                             if (TraceLogEx.traceSwitch.TraceVerbose)
                             {
