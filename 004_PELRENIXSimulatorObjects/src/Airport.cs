@@ -1402,7 +1402,7 @@ namespace PELRENIX.Simulator.Objects {
         /// <param name="areDepartures">True to expand departures.</param>
         /// <returns>A list of collisions or null.</returns>
         private List<string> CheckAircraftScheduleForCollisions(List<FlightPlan> aircraftFlightPlans, bool areDepartures) {
-            List<string> trouble = null;
+            List<string> collisions = null;
 
             // times and remotes are parallel lists: index i of each describes the same expanded
             // movement.
@@ -1449,13 +1449,13 @@ namespace PELRENIX.Simulator.Objects {
                     if (deltaMinutesBetweenPlans <= 2 && remotes[i] == remotes[z])
                     {
                         // This aircraft is registered to be in two places at the same time!
-                        if (trouble == null) trouble = new List<string>();
-                        trouble.Add(string.Format("SPOT: Schedule collision at airport {0}, areDepartures {1}, remote airport {2}, thisTime {3}, otherTime {4}, aircraft ", this, areDepartures, remotes[i], thisTime, otherTime));
+                        if (collisions == null) collisions = new List<string>();
+                        collisions.Add(string.Format("SPOT: Schedule collision at airport {0}, areDepartures {1}, remote airport {2}, thisTime {3}, otherTime {4}, aircraft ", this, areDepartures, remotes[i], thisTime, otherTime));
                     }
                 }
             }
 
-            return trouble;
+            return collisions;
         }
 
 

@@ -100,7 +100,6 @@ namespace PELRENIX.STB.SimConnectWrapper
 
             if (TraceLogEx.traceSwitch.TraceInfo)
             {
-                string n = Assembly.GetEntryAssembly().GetName().Name;
                 TraceLogEx.Write("TestSubClass: {0} ({1}), {2} ({3})", Assembly.GetEntryAssembly().GetName().Name,
                            this.GetType(), Application.ProductName, Application.ProductVersion);
             }

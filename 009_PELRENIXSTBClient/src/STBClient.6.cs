@@ -186,8 +186,8 @@ namespace PELRENIX.STB.Client
 
             string departureIcao = (string)flight[18];
             Airport departure = _cacheManager.airports.Get(departureIcao, true);
-            Airport.DECREASE_MOVEMENT_OUTCOME deterror = departure.DecreaseDeparturesCount();
-            HandleDecreaseAirportCountResult("Departures", departure, deterror);
+            Airport.DECREASE_MOVEMENT_OUTCOME decreaseOutcome = departure.DecreaseDeparturesCount();
+            HandleDecreaseAirportCountResult("Departures", departure, decreaseOutcome);
 
             Airport arrival = null;
             if (flight[17] != DBNull.Value)
@@ -198,8 +198,8 @@ namespace PELRENIX.STB.Client
                     arrival = _cacheManager.airports.Get(arrivalIcao, true);
                     // The outcome of each decrease is handled separately, so departures and
                     // arrivals can each be trimmed or recounted on their own.
-                    deterror = arrival.DecreaseArrivalsCount();
-                    HandleDecreaseAirportCountResult("Arrivals", arrival, deterror);
+                    decreaseOutcome = arrival.DecreaseArrivalsCount();
+                    HandleDecreaseAirportCountResult("Arrivals", arrival, decreaseOutcome);
                 }
             }
             if(TraceLogEx.traceSwitch.TraceVerbose) if (arrival == null) TraceLogEx.Write("< DecreaseAirportCounts, Departures:{0},  No Arrival Airport.", departure);

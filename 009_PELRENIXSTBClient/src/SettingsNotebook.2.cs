@@ -314,8 +314,8 @@ namespace PELRENIX.STB.Client
 		{
 			// Find searches on the localised column header text, so the lookup depends on the
 			// current language's name for the primary key column.
-			int position = _binding1.Find(Language.GetNLSText(primaryKeyColumn), value);
-			if (position > -1) _binding1.Position = position;
+			int position = _textTableBinding.Find(Language.GetNLSText(primaryKeyColumn), value);
+			if (position > -1) _textTableBinding.Position = position;
 			else
 			{
 				Language.Dialogue($"Object {value} is not configured.  Adding a new row", Language.MsgSeverity.Info, this);
@@ -332,7 +332,7 @@ namespace PELRENIX.STB.Client
 				TextGrid.AllowUserToAddRows = false;
 				_selectedDataTable.Rows.Add(newRow);
 				TextGrid.AllowUserToAddRows = true;
-				_binding1.Position = _binding1.Find(Language.GetNLSText(primaryKeyColumn), value);
+				_textTableBinding.Position = _textTableBinding.Find(Language.GetNLSText(primaryKeyColumn), value);
 				TextGrid_ValueChanged(TextGrid, null);
 			}
 		}
@@ -373,7 +373,7 @@ namespace PELRENIX.STB.Client
 		private Dictionary<string, string> _liveCallsignOverridesDatabase = null;
 		private DataTable _callsignOverridesTable = null;
 		private DataTable _selectedDataTable = null;
-		private BindingSource _binding1 = new BindingSource();
+		private BindingSource _textTableBinding = new BindingSource();
 		private StbExeConfigFile _stbExeConfig = new StbExeConfigFile();
 		private bool _restartStb = false;
 		private bool _aircraftDataHasChanged = false;

@@ -196,12 +196,12 @@ namespace PELRENIX.STB.Client
             TextGrid.DataSource = null;
             // Clear the filter before swapping the data source, so a filter naming a column of the
             // previous table is never applied to the new one.
-            _binding1.Filter = null;
+            _textTableBinding.Filter = null;
             // Nulling the source first makes the binding rebind even when the same table is
             // selected again.
-            _binding1.DataSource = null;
-            _binding1.DataSource = _selectedDataTable;
-            TextGrid.DataSource = _binding1;
+            _textTableBinding.DataSource = null;
+            _textTableBinding.DataSource = _selectedDataTable;
+            TextGrid.DataSource = _textTableBinding;
             // Read-only is set on the grid columns after binding, because rebinding regenerates
             // them and would drop earlier settings.
             TextGrid.Columns[0].ReadOnly = col1ReadOnly;
@@ -696,7 +696,7 @@ namespace PELRENIX.STB.Client
             // This is always a prefix match on the chosen column. With the example above the
             // filter reads [col] like 'O''Ha[*]%'. Empty text gives like '%', which matches every
             // row.
-            _binding1.Filter = string.Format("[{0}] like '{1}%'", columnName, filterText);
+            _textTableBinding.Filter = string.Format("[{0}] like '{1}%'", columnName, filterText);
         }
 
         void FilterColumn1_CheckedChanged(object sender, EventArgs e)

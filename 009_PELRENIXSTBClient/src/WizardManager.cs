@@ -63,10 +63,10 @@ namespace PELRENIX.STB.Client
 
             PELRENIX.STB.Wizard.WizardBase currentPanel;
 
-            bool keepWizardingKeepWizardingKeepWizardingKeepWizardingKeep = false;
+            bool wizardEnded = false;
             // The loop ends on a NULL or FINISHED click, or on any click value it does not
             // recognise.
-            while (keepWizardingKeepWizardingKeepWizardingKeepWizardingKeep == false)
+            while (wizardEnded == false)
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show CurrentPanelIndex:{0}, previousPanelIndex:{1}", currentPanelIndex, previousPanelIndex);
 
@@ -112,7 +112,7 @@ namespace PELRENIX.STB.Client
                 switch (currentPanel.LastClick)
                 {
                     case PELRENIX.STB.Wizard.WizardBase.ButtonClick.Null:
-                        keepWizardingKeepWizardingKeepWizardingKeepWizardingKeep = true;
+                        wizardEnded = true;
 			            if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Null click, wizard complete.");
                         break;
                     case PELRENIX.STB.Wizard.WizardBase.ButtonClick.Previous:
@@ -139,10 +139,10 @@ namespace PELRENIX.STB.Client
                         break;
                     case PELRENIX.STB.Wizard.WizardBase.ButtonClick.Finished: // handles cancel and next to final.
                         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Finished Click.");
-                        keepWizardingKeepWizardingKeepWizardingKeepWizardingKeep = true;
+                        wizardEnded = true;
                         break;
                     default:
-                        keepWizardingKeepWizardingKeepWizardingKeepWizardingKeep = true;
+                        wizardEnded = true;
                         if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("WizardManager.Show Could not determine click type.");
                         break;
                 }
