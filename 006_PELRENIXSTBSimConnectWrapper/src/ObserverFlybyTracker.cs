@@ -16,7 +16,7 @@ namespace PELRENIX.STB.SimConnectWrapper
         /// <summary>
         /// Multiplying by this turns feet into nautical miles: 6076 ft gives about 1 NM.
         /// </summary>
-        private const double FeetPerNauticalMile = 0.000164579;
+        private const double NauticalMilesPerFoot = 0.000164579;
 
         /// <summary>
         /// This is the lowest speed used for planning, so a parked or slow aircraft still gets a
@@ -179,7 +179,7 @@ namespace PELRENIX.STB.SimConnectWrapper
 
                 // Drift moves the passing distance toward the camera side or away from it, so the
                 // sideways gap still holds at the time of the pass.
-                double lateralSpeedNM = simObjectSituation.lateralSpeed * AirbourneTimeToMidpoint * FeetPerNauticalMile;
+                double lateralSpeedNM = simObjectSituation.lateralSpeed * AirbourneTimeToMidpoint * NauticalMilesPerFoot;
 
                 if (_obsToTheRightOfSimObject)
                     spanNM += lateralSpeedNM;
