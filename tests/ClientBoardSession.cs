@@ -45,7 +45,7 @@ namespace Stb.Tests
         }
 
         /// <summary>
-        /// The exe.config editors (011) open the client's exe.config in Application.StartupPath, the test host's folder:
+        /// The exe.config editors (PELRENIX.STB.ExeConfigurator) open the client's exe.config in Application.StartupPath, the test host's folder:
         /// the client's exe and its exe.config go there (a fresh copy of the config when asked).
         /// </summary>
         internal static void PutClientInTestHostFolder(bool freshConfig)

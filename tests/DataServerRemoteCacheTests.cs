@@ -7,7 +7,7 @@ using Xunit;
 namespace Stb.Tests
 {
     /// <summary>
-    /// Runs the client's remote caches (004 Remote* agents over StbAirportDataClient) in an
+    /// Runs the client's remote caches (PELRENIX.Simulator.Objects' Remote* agents over StbAirportDataClient) in an
     /// application domain of their own, whose config names the data server on 127.0.0.1 the way
     /// TrafficBoardFrontEnd.exe.config does.
     /// </summary>

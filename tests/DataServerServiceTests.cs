@@ -71,7 +71,7 @@ namespace Stb.Tests
             return string.Format("net.tcp://127.0.0.1:{0}/stbdata/{1}", Port, service);
         }
 
-        /// <summary>The client the 004 remote caches use.</summary>
+        /// <summary>The client the remote caches use.</summary>
         public StbAirportDataClient AirportClient()
         {
             return new StbAirportDataClient(MakeBinding(), new EndpointAddress(Address("AirportService")));

@@ -8,7 +8,7 @@ using Xunit;
 namespace Stb.Tests
 {
     /// <summary>
-    /// The files 004 writes for the simulator: an AI flight plan and the SimConnect server and
+    /// The files PELRENIX.Simulator.Objects writes for the simulator: an AI flight plan and the SimConnect server and
     /// client configurations.
     /// </summary>
     [Collection("SimObjects")]

@@ -5,7 +5,7 @@ using Xunit;
 namespace Stb.Tests
 {
     /// <summary>
-    /// Time and schedule-time rules of 003: zulu/local day roll-over, repeat-period folding and
+    /// Time and schedule-time rules of PELRENIX.STB.Utilities: zulu/local day roll-over, repeat-period folding and
     /// expansion, BGL time decoding, and the board's rounding.
     /// </summary>
     public class UtilitiesTimeTests

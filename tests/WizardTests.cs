@@ -15,7 +15,7 @@ namespace Stb.Tests
     }
 
     /// <summary>
-    /// The exe.config editors (011) open TrafficBoardFrontEnd.exe.config in Application.StartupPath,
+    /// The exe.config editors (PELRENIX.STB.ExeConfigurator) open TrafficBoardFrontEnd.exe.config in Application.StartupPath,
     /// the folder of the process's program: in a test run the test host's folder, where the
     /// client's exe (only looked for) and its config are put (as ClientWindowsTests leaves them);
     /// the test starts from the config as shipped and the folder is left as it was found.

@@ -1,7 +1,7 @@
 using System.ServiceModel;
 
 /// <summary>
-/// Client side of the STB Data Server's service contract (StbDataTransport.IStbUt2Data in 010):
+/// Client side of the STB Data Server's service contract (StbDataTransport.IStbUt2Data in the data server):
 /// the operations that are still supported. Same contract name and namespace, so the messages
 /// match the server's.
 /// </summary>

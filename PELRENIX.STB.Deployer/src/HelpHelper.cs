@@ -4,8 +4,8 @@ using PELRENIX.STB.Messages;
 namespace PELRENIX.STB.Utilities
 {
     /// <summary>
-    /// Where users are sent for help: the support forum named in failure messages (001, 014) and
-    /// opened from the client's Help menu (009).
+    /// Where users are sent for help: the support forum named in failure messages (the deployers and the wizard) and
+    /// opened from the client's Help menu.
     /// </summary>
     public static class HelpHelper
     {
