@@ -22,9 +22,9 @@ namespace PELRENIX.STB.Client
 	  {
 		DataGridViewRow selectedRow = _view.grid.SelectedRows[0];
 
-		// Column 16 holds the UInt32 flight id that RecoverScrollPosition searches for. The cast
+		// FS_OBJECT_ID holds the UInt32 flight id that RecoverScrollPosition searches for. The cast
 		// throws if the cell holds another type.
-		_preSelectedId     = (UInt32)selectedRow.Cells[16].Value;
+		_preSelectedId     = (UInt32)selectedRow.Cells[(int)STBClient.AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID].Value;
 		// For example, selected row 12 with row 10 first on screen gives an offset of 2.
 		_preOffsetFromTop  = selectedRow.Index - _view.grid.FirstDisplayedScrollingRowIndex;
 		if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FlightScrollManager.RecordScrollPosition() Index:{0}, id:{1}, top:{2} offset:{3}",

@@ -52,7 +52,7 @@ namespace PELRENIX.STB.Client
             if (planeInfo.DBFlightID == -1)
             {
                 DataRow flightRecord = CreateFlightRecord(fsObjectId, ref aiData, null);
-                InternalData intData = (InternalData)flightRecord[33];
+                InternalData intData = (InternalData)flightRecord[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 SetNotInService(flightRecord, intData);
 
                 AddFlight(fsObjectId, flightRecord, false);
@@ -109,7 +109,7 @@ namespace PELRENIX.STB.Client
 
                     // Increment counter in datatable, fs will not report it this time
                     IncreaseAirportCounts(predictionFlight);
-                    predictionFlight[10] = NormalizeParkingData(aiData.parking);
+                    predictionFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = NormalizeParkingData(aiData.parking);
 
                     if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FSNextNonBglFlightSchedule UpdatePredicted");
                     return;
@@ -126,7 +126,7 @@ namespace PELRENIX.STB.Client
             if (_scheduleAssociations.TryGetValue(planId, out existingAiid)) 
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsNextNonBglFlightSchedule: Next departure for arrived flight #{0}# already exists as #{1}#.  The arrived flight is placed not in service.", fsObjectId, existingAiid);
-                InternalData intData = (InternalData)flightData[33];
+                InternalData intData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 SetNotInService(flightData, intData);
 
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FsNextNonBglFlightSchedule: Not in Service.");
@@ -137,7 +137,7 @@ namespace PELRENIX.STB.Client
             if (planeInfo != null)
             {
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FsNextNonBglFlightSchedule: Updating next departure #{0}# with UT2 cache data {1}", fsObjectId, Ut2Ai.PlaneInfoToString(planeInfo));
-                InternalData intData = (InternalData)flightData[33];
+                InternalData intData = (InternalData)flightData[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 UpdateIncompleteFlight(fsObjectId, flightData, intData, planeInfo);
                 // The association is made only after the row is updated, so a later arrival for
                 // the same plan id is caught by the check above.
@@ -152,18 +152,18 @@ namespace PELRENIX.STB.Client
 			if (TraceLogEx.traceSwitch.TraceVerbose) 
 			{
 				// The simulator id is read only when verbose tracing is on.
-				uint simId = (uint)flight[16];
+				uint simId = (uint)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 				TraceLogEx.Write("> IncreaseAirportCounts, AI:#{0}#", simId);
 			}
-            string departureIcao = (string)flight[18];
+            string departureIcao = (string)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
 
             Airport departure1 = _cacheManager.airports.Get(departureIcao, true);
             departure1.IncreaseDeparturesCount();
 
             Airport arrival1 = null;
-            if (flight[17] != DBNull.Value)
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] != DBNull.Value)
             {
-                string arrivalIcao = (string)flight[17];
+                string arrivalIcao = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
                 // An empty arrival ICAO is treated the same as DBNull, and no arrival airport is
                 // counted.
                 if (arrivalIcao != "")
@@ -180,19 +180,19 @@ namespace PELRENIX.STB.Client
         {
 			if (TraceLogEx.traceSwitch.TraceVerbose) 
 			{
-				uint simId = (uint)flight[16];
+				uint simId = (uint)flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 				TraceLogEx.Write("> DecreaseAirportCounts, AI:#{0}#", simId);
 			}
 
-            string departureIcao = (string)flight[18];
+            string departureIcao = (string)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
             Airport departure = _cacheManager.airports.Get(departureIcao, true);
             Airport.DECREASE_MOVEMENT_OUTCOME decreaseOutcome = departure.DecreaseDeparturesCount();
             HandleDecreaseAirportCountResult("Departures", departure, decreaseOutcome);
 
             Airport arrival = null;
-            if (flight[17] != DBNull.Value)
+            if (flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] != DBNull.Value)
             {
-                string arrivalIcao = (string)flight[17];
+                string arrivalIcao = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
                 if (arrivalIcao != "")
                 {
                     arrival = _cacheManager.airports.Get(arrivalIcao, true);
@@ -290,11 +290,11 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> StbClient.CreateWarpReplacement: Warped AI #{0}#.", fsObjectId);
 
             // Just do a simple cast to get required airports
-			string departureIcao = (string) warpedFlight[15];
-            string arrivalIcao = (string)warpedFlight[18];
-            // The departure airport comes from column 18 of the warped flight.
+			string departureIcao = (string) warpedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
+            string arrivalIcao = (string)warpedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+            // The departure airport comes from the warped flight's DEPARTURE_AIRPORT_ICAO.
             Airport departure = _cacheManager.airports.Get(arrivalIcao, false);
-            string remote = (string)warpedFlight[17];
+            string remote = (string)warpedFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
             Airport remoteAirport = _cacheManager.airports.Get(remote, false);
 
             // Simple flight plan with a complex schedule
@@ -331,7 +331,7 @@ namespace PELRENIX.STB.Client
             InternalData intData = new InternalData();
 
             // Look up the airline in the database of packaged airlines to format the flight code.
-            string callsign = (string)warpedFlight[2];
+            string callsign = (string)warpedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
             string flightCode;
             CONFIGURATION_DATA scheduledAirline;
             // A packaged airline supplies the IATA code for the flight code. Otherwise the warped
@@ -345,30 +345,30 @@ namespace PELRENIX.STB.Client
 
             DataRow flightRecord = _aiDataTable.NewRow();
 
-            flightRecord[16] = fsObjectId;
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = fsObjectId;
 
-            string simArrivalIcao = (string)warpedFlight[17];
-            flightRecord[18] = simArrivalIcao;
+            string simArrivalIcao = (string)warpedFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO] = simArrivalIcao;
 
             // Column 17 holds the remote airport of the new plan.
-            flightRecord[17] = nextFlight.flightPlan.remoteAirport;
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] = nextFlight.flightPlan.remoteAirport;
 
             // STB & the client need zulu for ulimate calculation purposes
-            flightRecord[20] = departureTimeZulu;
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = departureTimeZulu;
 
             StbDateTimeAdapter sim = new StbDateTimeAdapter((ulong)departureTimeZulu, _simTime.timeZoneOffset);
             // Times are formatted relative to the current sim time, with the same upward rounding
             // used for the day of week.
-            flightRecord[0] = sim.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
-            flightRecord[21] = sim.GetDayOfWeek(RoundingMethod.None);
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = sim.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = sim.GetDayOfWeek(RoundingMethod.None);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbClient.CreateWarpReplacement Replacement flight departure local time: {0}", sim);
 
             long arrivalTimeZulu = nextFlight.arrivalTimeZ.Absolute;
-            flightRecord[19] = arrivalTimeZulu;
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = arrivalTimeZulu;
 
             sim = new StbDateTimeAdapter((ulong)arrivalTimeZulu, _simTime.timeZoneOffset);
-            flightRecord[1] = sim.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
-            flightRecord[22] = sim.GetDayOfWeek(RoundingMethod.None);
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = sim.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = sim.GetDayOfWeek(RoundingMethod.None);
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbClient.CreateWarpReplacement Replacement flight arrival local time: {0}", sim);
 
             // The replacement starts at the gate and not yet linked to an arrival.
@@ -377,24 +377,24 @@ namespace PELRENIX.STB.Client
 
             // The aircraft columns are copied unchanged from the warped flight, because the
             // replacement is the same aircraft.
-            flightRecord[14] = warpedFlight[14];
-            flightRecord[25] = warpedFlight[25];
-            flightRecord[15] = warpedFlight[15];
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = warpedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE];
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = warpedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] = warpedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
 
-            flightRecord[2] = callsign;
-            flightRecord[3] = warpedFlight[3];
-            flightRecord[8] = TranslateDepartureState(intData.normalisedDepartureState, FLIGHT_TYPE.PASSENGER);
-            flightRecord[9] = TranslateArrivalState(intData.normalisedArrivalState, FLIGHT_TYPE.PASSENGER);
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = callsign;
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = warpedFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME];
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(intData.normalisedDepartureState, FLIGHT_TYPE.PASSENGER);
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(intData.normalisedArrivalState, FLIGHT_TYPE.PASSENGER);
 
-            flightRecord[24] = warpedFlight[24];
-            flightRecord[23] = TranslateFSState(intData.fsState);
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = warpedFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE];
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState(intData.fsState);
 
-            flightRecord[35] = warpedFlight[35];
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = warpedFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE];
 
             // Internal data
-            flightRecord[33] = intData;
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = intData;
 
-            flightRecord[23] = TranslateFSState("no data");
+            flightRecord[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState("no data");
             intData.stbOperatedFlight = STB_OPERATED_TYPE.WARP_REPLACEMENT;
             intData.flightType = warpedIntData.flightType;
             intData.fsFlightNumber = nextFlight.flightPlan.flightNumber;
@@ -421,15 +421,15 @@ namespace PELRENIX.STB.Client
 
             if (_liveSettings.foldToUpperCase)
             {
-                flightRecord[6] = departureAirport.description.ToUpper();
-                flightRecord[7] = arrivalAirport.description.ToUpper();
-                flightRecord[5] = flightCode.ToUpper();
+                flightRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = departureAirport.description.ToUpper();
+                flightRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = arrivalAirport.description.ToUpper();
+                flightRecord[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = flightCode.ToUpper();
             }
             else
             {
-                flightRecord[6] = departureAirport.description;
-                flightRecord[7] = arrivalAirport.description;
-                flightRecord[5] = flightCode;
+                flightRecord[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION] = departureAirport.description;
+                flightRecord[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] = arrivalAirport.description;
+                flightRecord[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = flightCode;
             }
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
@@ -459,8 +459,8 @@ namespace PELRENIX.STB.Client
                 simDayOfWeek = FsTime.ConvertPlanDayToSimDay(simDayOfWeek);
             }
 
-            long oldArrival = (long)warpedFlight[19];
-            long oldDeparture = (long)warpedFlight[20];
+            long oldArrival = (long)warpedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
+            long oldDeparture = (long)warpedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             long oldFlightSeconds = (oldArrival - oldDeparture);
             // Integer division drops leftover seconds. For example, 5430 seconds gives 90 minutes.
             long flightMinutes = (oldFlightSeconds / 60); 
@@ -472,7 +472,7 @@ namespace PELRENIX.STB.Client
             if (arriveWeekMinute >= 10080) arriveWeekMinute -= 10080;
             StbTime departAt = new StbTime(FsScaledTime.REPEAT_PERIOD.ONE_WEEK, departWeekMinute, arriveWeekMinute);
 
-            string departureIcao = (string)warpedFlight[18];
+            string departureIcao = (string)warpedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
             FlightPlan flightPlan = new FlightPlan(departAt, departureIcao, deadIntData.fsFlightNumber);
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("MakeCircularFlightPlan: Created circular flight plan {0}", flightPlan);
@@ -485,35 +485,35 @@ namespace PELRENIX.STB.Client
 			StringBuilder logMessage = new StringBuilder();
 			logMessage.Append(caller);
 			logMessage.Append("Simulator ID:#"); 
-			logMessage.Append(flight[16]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID]);
 			logMessage.Append("#, Flt#: "); 
-			logMessage.Append(flight[5]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER]);
 			logMessage.Append(", From: "); 
-			logMessage.Append(flight[21]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK]);
 			logMessage.Append("-");
-			logMessage.Append(flight[0]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME]);
 			logMessage.Append(" "); 
-			logMessage.Append(flight[6]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION]);
 			logMessage.Append(" (");
-			logMessage.Append(flight[18]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO]);
 			logMessage.Append("), To: ");
-			logMessage.Append(flight[22]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK]);
 			logMessage.Append("-");
-			logMessage.Append(flight[1]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME]);
 			logMessage.Append(" "); 
-			logMessage.Append(flight[7]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION]);
 			logMessage.Append(" (");
-			logMessage.Append(flight[17]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO]);
 			logMessage.Append("), Airline:");
-			logMessage.Append(flight[3]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME]);
 			logMessage.Append(" (");
-			logMessage.Append(flight[2]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME]);
 			logMessage.Append("), Aircraft: ");
-			logMessage.Append(flight[15]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID]);
 			logMessage.Append(" (");
-            logMessage.Append(flight[25]);
+            logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE]);
 			logMessage.Append(", ");
-			logMessage.Append(flight[14]);
+			logMessage.Append(flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE]);
 			logMessage.Append(")");
 			
 			TraceLogEx.Write(logMessage.ToString());			
@@ -550,11 +550,11 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("FSNewAiCreatedByStb STB Operated Flight Template: " + aiDataBroker.ToString());
 
 			// The old simulator id must be read before the row is given the new object id.
-			uint replacedId = (uint) aiDataBroker.record[16];
+			uint replacedId = (uint) aiDataBroker.record[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 			DataRow flight = aiDataBroker.record;
-			flight[16] = fsObjectId;
+			flight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = fsObjectId;
 
-            InternalData intData = (InternalData)(aiDataBroker.record[33]);
+            InternalData intData = (InternalData)(aiDataBroker.record[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS]);
 
             if (replacedId != 0 && intData.stbOperatedFlight == STB_OPERATED_TYPE.WARP_REPLACEMENT && _liveSettings.displayMode != StbSettings.DISPLAY_MODE.SUMMARY )
             {
@@ -564,7 +564,7 @@ namespace PELRENIX.STB.Client
                 // the condition above.
                 if (replaced == null) throw new ArgumentException(String.Format("Could not find replaced flight #{0}# data, STB operated AI #{1}#", replacedId, fsObjectId));
 
-                InternalData replacedData = (InternalData)replaced[33];
+                InternalData replacedData = (InternalData)replaced[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
                 replacedData.replacedBy = fsObjectId;
             }
 
@@ -595,14 +595,14 @@ namespace PELRENIX.STB.Client
                 flight = predictedFlight;
                 // From here on, the predicted row and its internal data are used for ATC data and
                 // notices.
-                intData = (InternalData)flight[33];
+                intData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             }
             else
             {
                 AddFlight(fsObjectId, aiDataBroker.record, true);
             }
 
-			string atcCallsign = (string)flight[2];
+			string atcCallsign = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
 
 			// Confident we are in the simulator, send the ATC Defaults back.
 			SetFsAiAtcData(fsObjectId, intData.fsFlightNumber, atcCallsign);

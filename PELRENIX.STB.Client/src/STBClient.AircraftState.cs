@@ -106,7 +106,7 @@ namespace PELRENIX.STB.Client
 					newNormalisedDepartureState = NORMALISED_DEPARTURE_STATE.DEPARTED;
 					if (updateAll)
 					{
-						flight[12] = System.DBNull.Value;
+						flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY] = System.DBNull.Value;
 						internalData.departureRunway = null;
 						// Flaps are retracted only when this client deployed them on taxi out.
 						// Other AI and the user aircraft keep their own flap setting.
@@ -451,17 +451,17 @@ namespace PELRENIX.STB.Client
 				newFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] = fsObjectId;
 				newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] = newInternalData;
 				newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
-				newFlight[14] = flight[14];
-				newFlight[4] = flight[4];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = flight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO] = flight[(int)AI_DATA_TABLE_COLUMNS.AIRLINE_LOGO];
 				newFlight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE] = flight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE];
 				newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME] = flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
-				newFlight[15] = flight[15];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] = flight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
 				// The departure boards at the gate where the arrival parked.
 				newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
-				newFlight[35] = flight[35];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] = flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE];
 				newFlight[(int)AI_DATA_TABLE_COLUMNS.HEADING] = flight[(int)AI_DATA_TABLE_COLUMNS.HEADING];
-				newFlight[24] = flight[24];
-				newFlight[3] = flight[3];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] = flight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE];
+				newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = flight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME];
 				// The old destination airport becomes the departure airport of the new row. The
 				// airport must be in the cache, or description throws.
 				String departureAirport = (String)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];

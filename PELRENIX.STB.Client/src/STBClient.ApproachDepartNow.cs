@@ -102,8 +102,8 @@ namespace PELRENIX.STB.Client {
 				else {
 
 					// Check departure icao is not the same as arrival ICAO
-					string selectedFlightDepartureIcao = (string)selectedFlight[18];
-					string selectedFlightArrivalIcao = (string)selectedFlight[17];
+					string selectedFlightDepartureIcao = (string)selectedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+					string selectedFlightArrivalIcao = (string)selectedFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 					// A flight that departs from and arrives at the same airport has a route
 					// distance of zero, which cannot be scaled into a time to arrival.
 					if (selectedFlightDepartureIcao == selectedFlightArrivalIcao) {
@@ -130,7 +130,7 @@ namespace PELRENIX.STB.Client {
 						else {
 
 							// Update the flight data as it's been created/modified.
-							InternalData newFlightData = (InternalData) newFlight[33];
+							InternalData newFlightData = (InternalData) newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 							// These settings detach the clone from its source schedule: no
 							// schedule ID, no UT2 neighbours (-1), and a record of which flight it
 							// duplicates.
@@ -182,8 +182,8 @@ namespace PELRENIX.STB.Client {
 								// We have a valid distance.  Setup the request now.
 
 								// Because we're duplicating, we need to add the full flight duration to the arrival time.
-								long originalDeparture = (long)newFlight[20];
-								long originalArrival = (long)newFlight[19];
+								long originalDeparture = (long)newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
+								long originalArrival = (long)newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
 								long flightTime = originalArrival - originalDeparture;   // Get original flight duration.
 								// Time to arrival is the original flight time scaled by the share
 								// of the route still to fly. For example, a 300 nm route scheduled
@@ -197,7 +197,7 @@ namespace PELRENIX.STB.Client {
 								// top, so the displayed arrival can lie later than the pure
 								// flight-time estimate.
 								long newArrivalAbsoluteTime = (_simTime.absoluteTime + distanceToArrivalSecs + _liveSettings.arrivalScheduleOffset);
-								newFlight[19] = newArrivalAbsoluteTime;
+								newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = newArrivalAbsoluteTime;
 								StbDateTimeAdapter arrivalLocalDT = new StbDateTimeAdapter((ulong)newArrivalAbsoluteTime, _simTime.timeZoneOffset);
 
 								if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ArrivalAbs:{0}, timeToArrive:{1}, arrivalLocalDT:{2}",
@@ -205,8 +205,8 @@ namespace PELRENIX.STB.Client {
 								// Arrival display text is rounded up and departure text rounded
 								// down, so the displayed window always covers the computed
 								// absolute times.
-								newFlight[1] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update arrival display time
-								newFlight[22] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.None);
+								newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update arrival display time
+								newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalLocalDT.GetDayOfWeek(RoundingMethod.None);
 
 								// The value stored here is the new departure time, not a duration:
 								// the new arrival minus the original full flight time. With
@@ -215,17 +215,17 @@ namespace PELRENIX.STB.Client {
 								// arrival stays in the future.
 								long flightDurationSecs = newArrivalAbsoluteTime - flightTime;
 								StbDateTimeAdapter departLocalDT = new StbDateTimeAdapter((ulong)flightDurationSecs, _simTime.timeZoneOffset);
-								newFlight[0] = departLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update departure display time
-								newFlight[21] = departLocalDT.GetDayOfWeek(RoundingMethod.None);
-								newFlight[20] = flightDurationSecs;
+								newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departLocalDT.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update departure display time
+								newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = departLocalDT.GetDayOfWeek(RoundingMethod.None);
+								newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = flightDurationSecs;
 
 								if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("ApproachNow: Created Request {0}, flight Record {1}", approachNowReqId, FormatFlightDescription(newFlight));
 
 								// Create the flight in the simulator.
 
 								STB_CREATED_AI stbAiReqId = (STB_CREATED_AI)Enum.ToObject(typeof(STB_CREATED_AI), approachNowReqId);
-								string aircraftModel = (string)newFlight[25];
-								string registration = (string)newFlight[15];
+								string aircraftModel = (string)newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
+								string registration = (string)newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
 								int flightNumber = 0;
 								if (!string.IsNullOrEmpty(newFlightData.fsFlightNumber))
 									flightNumber = Convert.ToInt32(newFlightData.fsFlightNumber);
@@ -298,8 +298,8 @@ namespace PELRENIX.STB.Client {
 
 			// Update new flight times.
 			// Determine departure airport from route.
-			string departureIcao = (string)newFlight[18];
-			string arrivalIcao = (string)newFlight[17];
+			string departureIcao = (string)newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+			string arrivalIcao = (string)newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
 			Airport departureAirport = _cacheManager.airports.Get(departureIcao, false);
 			Airport arrivalAirport = _cacheManager.airports.Get(arrivalIcao, false);
 
@@ -307,21 +307,21 @@ namespace PELRENIX.STB.Client {
 			double distance = arrivalAirport.GetDistance(departureAirport.latitude, departureAirport.longitude);
 
 			// Update state absolute times to represnt now.
-			long orginalDeparturetAbsolute = (long)newFlight[20];
-			long orginalArrivalAbsolute = (long)newFlight[19];
+			long orginalDeparturetAbsolute = (long)newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
+			long orginalArrivalAbsolute = (long)newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
 			long orginalFlightDuration = orginalArrivalAbsolute - orginalDeparturetAbsolute;
 
 			// Use the absolute time conversion to display the early departure time.
-			newFlight[20] = _simTime.absoluteTime;
+			newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] = _simTime.absoluteTime;
 			StbDateTimeAdapter absDate = new StbDateTimeAdapter((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset);
-			newFlight[0] = absDate.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
-			newFlight[21] = absDate.GetDayOfWeek(RoundingMethod.None);
+			newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = absDate.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None);
+			newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DAY_OF_THE_WEEK] = absDate.GetDayOfWeek(RoundingMethod.None);
 
 			long arrivalAbsoluteTime = _simTime.absoluteTime + orginalFlightDuration;
-			newFlight[19] = arrivalAbsoluteTime;
+			newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] = arrivalAbsoluteTime;
 			StbDateTimeAdapter arrivalAbsDate = new StbDateTimeAdapter((ulong)arrivalAbsoluteTime, _simTime.timeZoneOffset);
-			newFlight[1] = arrivalAbsDate.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update arrival display time
-			newFlight[22] = arrivalAbsDate.GetDayOfWeek(RoundingMethod.None);
+			newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalAbsDate.FormatForFlightList((ulong)_simTime.absoluteTime, _simTime.timeZoneOffset, RoundingMethod.None); // Update arrival display time
+			newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DAY_OF_THE_WEEK] = arrivalAbsDate.GetDayOfWeek(RoundingMethod.None);
 
 			// Create entry for this activity.
 			uint stbdsAiReqId = _stbAiRequestIdFactory.Vend();
@@ -334,8 +334,8 @@ namespace PELRENIX.STB.Client {
 
 			// Create the flight in the simulator.
 			STB_CREATED_AI stbaiReqId = (STB_CREATED_AI)Enum.ToObject(typeof(STB_CREATED_AI), stbdsAiReqId);
-			string title = (string)newFlight[25];
-			string registration = (string)newFlight[15];
+			string title = (string)newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
+			string registration = (string)newFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
 			// The new AI is created parked at the departure airport. Its sim object ID arrives
 			// later through the request ID vended above.
 			CreateFsParkedAi(stbaiReqId, title, registration, departureIcao);
@@ -397,7 +397,7 @@ namespace PELRENIX.STB.Client {
 				} else {
 					// Columns 0, 5 and 7 of the replacement row are shown to the user so they can
 					// see which aircraft will be used instead.
-					string[] msgVars = {(string)flight[0], (string)flight[5], (string)flight[7]};
+					string[] msgVars = {(string)flight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME], (string)flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER], (string)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION]};
 					Language.Dialogue(Language.STRING_KEYS.UD_INFO_USING_REPLACEMENT_AC, msgVars, Language.MsgSeverity.Info, this);
 					if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FindDepartNowAi() Complete, found repacelment flight " + _replacementObjectID);
 					return true;
@@ -457,15 +457,15 @@ namespace PELRENIX.STB.Client {
 			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> DepartMaterialisedAiNow() simObjectId:" + simObjectId);
 
 			// Determine departure airport from route.
-			string departureIcao = (string)flight[18];
-			string arrivalIcao = (string)flight[17];
-			InternalData flightData = (InternalData)flight[33];
+			string departureIcao = (string)flight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+			string arrivalIcao = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
+			InternalData flightData = (InternalData)flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
 			// Only a sleeping AI can be given a new plan. Any other state means it is already
 			// flying or taxiing and is reported as active.
 			if ( ! flightData.fsState.Equals("sleep")) {
 				string[] msgVars = {simObjectId.ToString(),
-									  (string)flight[15], // Registration
+									  (string)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID], // Registration
 									  departureIcao,
 									  arrivalIcao}; 
 				Language.Dialogue(Language.STRING_KEYS.DEPART_NOW_ALREADY_ACTIVE, msgVars, Language.MsgSeverity.Warning, this);
@@ -483,8 +483,8 @@ namespace PELRENIX.STB.Client {
 			flightData.flightPlanLoaded = true;
 
 			// Set ATC Airline here.
-			string cs = (string)flight[2];
-			// Column 2 holds the callsign that is passed to the simulator's ATC data together with
+			string cs = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
+			// ATC_AIRLINE_NAME holds the callsign that is passed to the simulator's ATC data together with
 			// the flight number.
 			SetFsAiAtcData(simObjectId, flightData.fsFlightNumber, cs);
 
@@ -507,7 +507,7 @@ namespace PELRENIX.STB.Client {
 			selectedFlight = _aiDataTable.Rows.Find(_selectedObjectID);
 			// The row can be missing here. IsDepartNowCmdValid receives the null row and data and
 			// must reject that case, because the branches below use them.
-			if (selectedFlight != null) selectedFlightData = (InternalData)selectedFlight[33];
+			if (selectedFlight != null) selectedFlightData = (InternalData)selectedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
 			DepartNowCmdStatus commandStatus = IsDepartNowCmdValid(_selectedObjectID, selectedFlight, selectedFlightData);
 			if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("StbClient.DepartNow Selected flight status:{0}", commandStatus);
@@ -583,7 +583,7 @@ namespace PELRENIX.STB.Client {
 
 				} else {
 					// Check if the flight came from a non-BGL plan and check if chasing non-BGL flights has been disabled.
-					InternalData selectedFlightData = (InternalData)selectedFlight[33];
+					InternalData selectedFlightData = (InternalData)selectedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 					// Only flights whose schedule type is Schedule may be chased by default. Other
 					// types need the non-BGL setting to be enabled.
 					if (selectedFlightData.scheduleType != SCHEDULE_TYPE.BGL && !_liveSettings.isShadowFollowChaseEnabledForNonBGL) {				

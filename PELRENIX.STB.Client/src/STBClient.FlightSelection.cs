@@ -312,27 +312,27 @@ namespace PELRENIX.STB.Client
             // flight gets one more.
             uint dynamicArrivalId = _deadAiCounter++;
 
-            uint simObjectId = (uint)aiFlight[16];  // ObjectId
+            uint simObjectId = (uint)aiFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
             if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("SetFlightEndData: Setting the simulator Object ID #{0}# to Dead Movement ID {1}", simObjectId, dynamicArrivalId);
 
             //ensure values that we may be unable to deal with correctly after the flights replacement due to it being hidden get removed
-            aiFlight[30] = System.DBNull.Value;//isPVE
-            aiFlight[28] = System.DBNull.Value;//phase
-            aiFlight[29] = System.DBNull.Value;//rang
-            aiFlight[26] = System.DBNull.Value;//LandingLights
-            aiFlight[13] = System.DBNull.Value;//AltitudeFeet
-            aiFlight[27] = System.DBNull.Value;//OnGround
-            aiFlight[12] = System.DBNull.Value;//GroundSpeedKnots
-            aiFlight[38] = System.DBNull.Value;//onGround
-            aiFlight[34] = 0;//Lock this one to 0
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.HEADING] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.SPEED] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ALTITUDE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_DISTANCE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.USER_AI_DISTANCE] = System.DBNull.Value;
+            aiFlight[(int)AI_DATA_TABLE_COLUMNS.COM1_FREQUENCY] = 0;//Lock this one to 0
 
             // The simulator id is swapped for the dead movement id only after the live values
             // above are cleared.
             ChangeObjectId(aiFlight, simObjectId, dynamicArrivalId, true);
 
 
-            InternalData internalData = (InternalData)aiFlight[33];// fsTag
+            InternalData internalData = (InternalData)aiFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
             // The end time is stamped in simulator time for both arrivals and departures.
             internalData.terminationTimeA = _simTime.absoluteTime;
 
@@ -345,9 +345,9 @@ namespace PELRENIX.STB.Client
                 // arrival state just stored.
                 string translatedState = _stateTranslations[0, (int)internalData.flightType, (int)internalData.normalisedArrivalState];
                 if (_liveSettings.foldToUpperCase)// allows toggling between upper and lower case
-                    aiFlight[9] = translatedState.ToUpper();
+                    aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = translatedState.ToUpper();
                 else
-                    aiFlight[9] = translatedState; // state
+                    aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = translatedState; // state
 
                 // An earlier arrival of the same simulator object may still be mapped. It is
                 // dropped so the map keeps only the latest dead movement id for each object.
@@ -389,11 +389,11 @@ namespace PELRENIX.STB.Client
             //And finally set ammped through to the system
             internalData.fsState = fsState.ToString();
             // fsState keeps the key name, which is later compared against names such as "rollout".
-            // Column 23 gets the translated text.
+            // NLS_FS_STATE gets the translated text.
             if (_liveSettings.foldToUpperCase)// allows toggling between upper and lower case
-                aiFlight[23] = Language.GetNLSText(fsState).ToUpper();
+                aiFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = Language.GetNLSText(fsState).ToUpper();
             else
-                aiFlight[23] = Language.GetNLSText(fsState);
+                aiFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = Language.GetNLSText(fsState);
 
 
 
@@ -470,8 +470,8 @@ namespace PELRENIX.STB.Client
                     SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.TERMINATED, Language.STRING_KEYS.DELETED_MSG);
                 else
                     SetFlightEndData(aiFlight, FLIGHT_CONTEXT.ARRIVALS, NORMALISED_ARRIVAL_STATE.TERMINATED, Language.STRING_KEYS.DELETED_SHORT_MSG);
-                // Column 11 is cleared only in the taxi-in case, after SetFlightEndData has run.
-                aiFlight[11] = System.DBNull.Value;//remove any values that we may be unable to deal with correctly after the flights replacement due to it being hidden
+                // ARRIVAL_PARKING is cleared only in the taxi-in case, after SetFlightEndData has run.
+                aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = System.DBNull.Value;//remove any values that we may be unable to deal with correctly after the flights replacement due to it being hidden
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FlightTerminated: Object ID #{0}# is being treated as a terminated (taxi-in) arrival", fsObjectId);
                 return true;
             }
@@ -487,7 +487,7 @@ namespace PELRENIX.STB.Client
             if (internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.ON_RUNWAY) || internalData.normalisedDepartureState.Equals(NORMALISED_DEPARTURE_STATE.TAXI))
             {
                 SetFlightEndData(aiFlight, FLIGHT_CONTEXT.DEPARTURES, NORMALISED_DEPARTURE_STATE.DEPARTED, Language.STRING_KEYS.WENT_AROUND_MSG);
-                aiFlight[10] = System.DBNull.Value;           //remove any values that we may be unable to deal with correctly after the flights replacement due to it being hidden
+                aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = System.DBNull.Value;           //remove any values that we may be unable to deal with correctly after the flights replacement due to it being hidden
                 if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< FlightTerminated: Object ID #{0}# is being treated as a terminated (taxi out) departure.", fsObjectId);
                 return true;
             }
@@ -498,8 +498,8 @@ namespace PELRENIX.STB.Client
                  _rtbMode.Equals(RETURN_TO_BASE.NOT_ACTIVE) &&
                 _liveSettings.removeDeparturesPeriod > 0)
             {
-                // The value in column 18 is looked up as the departure airport.
-                Airport depAirport = _cacheManager.airports.Get((string)aiFlight[18], false);
+                // The DEPARTURE_AIRPORT_ICAO value is looked up as the departure airport.
+                Airport depAirport = _cacheManager.airports.Get((string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO], false);
 
                 // Only a departure airport within trafficRadius of the user aircraft marks the
                 // flight as leaving the reality bubble. In that case the earlier departure remark

@@ -184,9 +184,9 @@ namespace PELRENIX.STB.Client
         return ArriveNowCmdStatus.NotArriving;
       else
       {
-        // Column 26 must hold a boxed double. The bound is inclusive: 10.0 gives Available and
+        // ARRIVAL_DISTANCE must hold a boxed double. The bound is inclusive: 10.0 gives Available and
         // 10.1 gives TooFar.
-        double distanceToDescentPoint = (double)(targetFlight[26]);
+        double distanceToDescentPoint = (double)(targetFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_DISTANCE]);
         if (distanceToDescentPoint > (double)10.0)
           return ArriveNowCmdStatus.TooFar;
         else
@@ -321,11 +321,11 @@ namespace PELRENIX.STB.Client
           return DepartNowCmdStatus.UserAircraft;
         else if (!internalData.fsState.Equals("sleep") && !internalData.fsState.Equals("Scheduled"))
           return DepartNowCmdStatus.FlightActive;
-        else if (theFlight[17] == System.DBNull.Value)
+        else if (theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO] == System.DBNull.Value)
           return DepartNowCmdStatus.NoArrivalAirport;
         else
         {
-          string ArrivalAirportIcao = (string)theFlight[17];
+          string ArrivalAirportIcao = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
           if (String.IsNullOrEmpty(ArrivalAirportIcao))
             return DepartNowCmdStatus.NoArrivalAirport;
           else
@@ -335,7 +335,7 @@ namespace PELRENIX.STB.Client
             // straight to Available.
             if (targetfsObjectId >= 3000000000 && targetfsObjectId <= 3999999999)
             {
-              string airportIcao = (string)theFlight[18];
+              string airportIcao = (string)theFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
               PELRENIX.Simulator.Objects.Airport departureAirport = _cacheManager.airports.Get(airportIcao, false);
 
               // Distance from the departure airport to the user aircraft's current position.
@@ -465,12 +465,12 @@ namespace PELRENIX.STB.Client
     {
       if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("> SetSelectedValues");
       // A negative row or column index leaves the previous selection fields unchanged. Otherwise
-      // column 16 must hold a boxed UInt32, since unboxing any other type throws.
+      // FS_OBJECT_ID must hold a boxed UInt32, since unboxing any other type throws.
       if (hit.RowIndex < 0 || hit.ColumnIndex < 0)
         return;
 
       // This is the object the user right clicked on:
-      _selectedObjectID = (UInt32)dataGridView.Rows[hit.RowIndex].Cells[16].Value;
+      _selectedObjectID = (UInt32)dataGridView.Rows[hit.RowIndex].Cells[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID].Value;
       _selectedColumnIndex = hit.ColumnIndex;
 
       // Apparently when the context menu is triggered with the mouse, the datagrid
@@ -546,9 +546,9 @@ namespace PELRENIX.STB.Client
         }
       }
 
-      // Column 33 must hold the flight's InternalData. The cast is unchecked and throws on any
+      // INTERNAL_FLIGHT_DETAILS must hold the flight's InternalData. The cast is unchecked and throws on any
       // other type.
-      PELRENIX.Simulator.Objects.Flights.InternalData intData = (PELRENIX.Simulator.Objects.Flights.InternalData)(selectedFlight[33]);
+      PELRENIX.Simulator.Objects.Flights.InternalData intData = (PELRENIX.Simulator.Objects.Flights.InternalData)(selectedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS]);
 
 
       // With a replacement present, the shadow, chase, follow, listen and view items are set from
@@ -556,7 +556,7 @@ namespace PELRENIX.STB.Client
       // clicked flight and its own InternalData.
       if (sel != null)
       {
-        PELRENIX.Simulator.Objects.Flights.InternalData replacementData = (PELRENIX.Simulator.Objects.Flights.InternalData)(sel[33]);
+        PELRENIX.Simulator.Objects.Flights.InternalData replacementData = (PELRENIX.Simulator.Objects.Flights.InternalData)(sel[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS]);
         ConfigureShadowAIMenu(_replacementObjectID, replacementData);
         ConfigureChaseAiMenu(_replacementObjectID, replacementData);
         ConfigureFollowAiMenu(_replacementObjectID, replacementData);

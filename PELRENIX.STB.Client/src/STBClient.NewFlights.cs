@@ -50,7 +50,7 @@ namespace PELRENIX.STB.Client
             // The replacement's gate is written before the summary-mode return, so the gate is
             // kept in every display mode. The replaced flight is only touched when the mode is not
             // SUMMARY.
-            replacement[10] = parking; // STBOperatedArrivalGate
+            replacement[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING] = parking; // STBOperatedArrivalGate
 
             // Now update the GATE data for the operated flight.
             if (_liveSettings.displayMode == StbSettings.DISPLAY_MODE.SUMMARY)
@@ -62,7 +62,7 @@ namespace PELRENIX.STB.Client
 
             // replaces is 0 when this flight is not standing in for another one, and then only the
             // replacement's own gate is updated.
-            var internalData = replacement[33] as Flights.InternalData;
+            var internalData = replacement[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
             uint operatedFlightId = internalData.replaces;
             if (operatedFlightId == 0)
             {
@@ -76,7 +76,7 @@ namespace PELRENIX.STB.Client
             DataRow operated = FindReplacedFlight( operatedFlightId, stbFlightId );
             if (operated == null)
                 throw new ArgumentException( string.Format( "FsStbOperatedArrivalGate: Could not find replaced flight #{0}# data, STB operated AI #{1}#", operatedFlightId, stbFlightId ) );
-            operated[11] = parking; // ArrivalGate.
+            operated[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING] = parking; // ArrivalGate.
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write( "< FsStbOperatedArrivalGate: replaced flight #{0}# arrivale gate {1}.", operatedFlightId, parking );
         }
@@ -206,7 +206,7 @@ namespace PELRENIX.STB.Client
 
                 if (operatedFlight != null)
                 {
-                    var intData = operatedFlight[33] as Flights.InternalData;
+                    var intData = operatedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
 
                     // Only flights that are enroute, terminated or faded are reactivated. Any
                     // other state means two live objects are claiming one schedule, so the new
@@ -246,7 +246,7 @@ namespace PELRENIX.STB.Client
                 // materialised flight as a duplicate.  Eventually the materialised flight becomes
                 // the prediction (BGL created).
                 DataRow stbOpFlight = _aiDataTable.Rows.Find( objectIdToCheck );
-                var intData = stbOpFlight[33] as Flights.InternalData;
+                var intData = stbOpFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
 
                 if (intData.stbOperatedFlight == Flights.STB_OPERATED_TYPE.WARP_REPLACEMENT)
                 {
@@ -287,7 +287,7 @@ namespace PELRENIX.STB.Client
             }
             else
             {
-                var addedInternalData = flight[33] as Flights.InternalData;
+                var addedInternalData = flight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
                 // The new row points at the object that already materialises the schedule, and its
                 // own scheduleId is cleared so the schedule is never associated with two rows.
                 addedInternalData.scheduleDuplicateOf = _scheduleAssociations[aiFlightSched.id];
@@ -309,7 +309,7 @@ namespace PELRENIX.STB.Client
         /// </summary>
         private void RemissionStbOpFlight( uint fsObjectId, DataRow flight, Flights.InternalData intData )
         {
-            var registration = (string)flight[15];
+            var registration = (string)flight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
 
             if (TraceLogEx.traceSwitch.TraceVerbose)
                 TraceLogEx.Write( "> RemissionStbOpFlight: STB AI #{0}#, registration {1}, flight number {2}", fsObjectId, registration, intData.fsFlightNumber );
@@ -329,7 +329,7 @@ namespace PELRENIX.STB.Client
                 sb[registration.Length - 2] = secondLast;
                 sb[registration.Length - 1] = last;
                 registration = sb.ToString();
-                flight[15] = registration;
+                flight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID] = registration;
                 
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write( "RemissionStbOpFlight: Changed registration to {0}", registration );
@@ -345,7 +345,7 @@ namespace PELRENIX.STB.Client
             if (uint.TryParse( intData.fsFlightNumber, out uint fsNumber ))
             {
                 var fsAirline = "";
-                var fsCode = (string)flight[5];
+                var fsCode = (string)flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER];
                 var indexOf = fsCode.IndexOf( intData.fsFlightNumber );
                 // If the number does not appear in the stored code, the airline prefix stays
                 // empty.
@@ -358,8 +358,8 @@ namespace PELRENIX.STB.Client
                 if (TraceLogEx.traceSwitch.TraceVerbose)
                     TraceLogEx.Write( "RemissionStbOpFlight: Changed flight number to {0}", intData.fsFlightNumber );
 
-                var flightType = (PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE)flight[35];
-                flight[5] = FormatFlightCode( flightType, fsAirline, intData.fsFlightNumber );
+                var flightType = (PELRENIX.Simulator.Objects.Aircraft.FLIGHT_TYPE)flight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE];
+                flight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] = FormatFlightCode( flightType, fsAirline, intData.fsFlightNumber );
 
                 if (fsObjectId != 0)
                     SetFsAiFlightNumber( fsObjectId, intData.fsFlightNumber );
@@ -424,9 +424,9 @@ namespace PELRENIX.STB.Client
 
             // Reset external data for the flight.
             if (_liveSettings.foldToUpperCase)
-                terminatedFlight[23] = TranslateFSState( intData.fsState ).ToUpper();
+                terminatedFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState( intData.fsState ).ToUpper();
             else
-                terminatedFlight[23] = TranslateFSState( intData.fsState );
+                terminatedFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = TranslateFSState( intData.fsState );
             SetDepartureRemark( terminatedFlight, intData, intData.normalisedDepartureState );
             SetArrivalRemark( terminatedFlight, intData, intData.normalisedArrivalState );
             // Counts are raised again here because the reactivated flight is once more listed at
@@ -513,17 +513,17 @@ namespace PELRENIX.STB.Client
                                                     uint fsObjectId )
         {
             if (TraceLogEx.traceSwitch.TraceVerbose )
-                TraceLogEx.Write( "> UpdatePredictedStbOpFlight: Allocating STB Replacement flight #{0}# to predicted flight {1}", fsObjectId, predictedFlight[16] );
+                TraceLogEx.Write( "> UpdatePredictedStbOpFlight: Allocating STB Replacement flight #{0}# to predicted flight {1}", fsObjectId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] );
 
             ChangeObjectId( predictedFlight, 0, fsObjectId, false );
 
-            predictedFlight[25] = stbOpFlight[25]; // UserChanged.
-            var intData = predictedFlight[33] as Flights.InternalData;
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = stbOpFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE]; // UserChanged.
+            var intData = predictedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
             intData.stbOperatedFlight = Flights.STB_OPERATED_TYPE.WARP_REPLACEMENT;
 
             // STB Operated Replacements come either from Remading a cancelled scheduled flight
             // or a diverted scheduled flight.
-            var stbIntData = stbOpFlight[33] as Flights.InternalData;
+            var stbIntData = stbOpFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
             // This copied value is overwritten below by the time computed from the replacement's
             // STD.
             intData.preBoardStartTimeA = stbIntData.preBoardStartTimeA;
@@ -532,11 +532,11 @@ namespace PELRENIX.STB.Client
             intData.initialFsState = stbIntData.initialFsState;
             intData.fsState = stbIntData.fsState;
 
-            var depAirport = (string)stbOpFlight[18];
+            var depAirport = (string)stbOpFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
             var departureAirport = _cacheManager.airports.Get( depAirport, false );
-            var destAirport = (string)stbOpFlight[17];
+            var destAirport = (string)stbOpFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
             var arrivalAirport = _cacheManager.airports.Get( destAirport, false );
-            var depTime = (long)stbOpFlight[20]; // STD of the removise
+            var depTime = (long)stbOpFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME]; // STD of the removise
             intData.preBoardStartTimeA = CalcPreboardAbsTime( fsObjectId, Flights.SCHEDULE_TYPE.BGL, depTime, departureAirport, arrivalAirport );
 
             IncreaseAirportCounts( predictedFlight );
@@ -557,19 +557,19 @@ namespace PELRENIX.STB.Client
             if (TraceLogEx.traceSwitch.TraceVerbose)
             {
                 TraceLogEx.Write( "UpdatePredictedBglFlight: Allocating AI {0} to predicted flight #{1}#.",
-                                   fsObjectId, predictedFlight[16] );
+                                   fsObjectId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID] );
                 VerifyBglPrediction( predictedFlight, ref aiData, fsObjectId );
             }
 
-            var objectId = (uint)predictedFlight[16];
+            var objectId = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
             ChangeObjectId( predictedFlight, objectId, fsObjectId, false );
 
             if (_liveSettings.foldToUpperCase)
-                predictedFlight[25] = aiData.aircraftTitle.ToUpper();
+                predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = aiData.aircraftTitle.ToUpper();
             else
-                predictedFlight[25] = aiData.aircraftTitle;
+                predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE] = aiData.aircraftTitle;
 
-            var intData = predictedFlight[33] as Flights.InternalData;
+            var intData = predictedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
 
             InterpretIntitialAircraftState( predictedFlight, ref aiData, intData );
 
@@ -601,8 +601,8 @@ namespace PELRENIX.STB.Client
             // Create a new row to put the aircraft into.
             DataRow newAiRow = CreateFlightRecord( fsObjectId, ref aiData, aiFlightSched );
 
-            var newCallsign = (string)newAiRow[2];
-            var predictedCallsign = (string)predictedFlight[2];
+            var newCallsign = (string)newAiRow[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
+            var predictedCallsign = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
             if (newCallsign != predictedCallsign)
             {
                 var message = string.Format( "Mismatch between predicted BGL callsign {0} and actual AI callsign {1} for AI #{2}#.",
@@ -612,8 +612,8 @@ namespace PELRENIX.STB.Client
                 TraceLogEx.Write( "VerifyBglPrediction: SPOT " + message, Array.Empty<object>() );
             }
 
-            var actualRegistration = (string)newAiRow[15];
-            var predictedRegistration = (string)predictedFlight[15];
+            var actualRegistration = (string)newAiRow[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
+            var predictedRegistration = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID];
             if (actualRegistration != predictedRegistration)
             {
                 var message = string.Format( "Mismatch between predicted BGL registration {0} and actual AI registration {1} for AI #{2}#.",
@@ -623,8 +623,8 @@ namespace PELRENIX.STB.Client
                 TraceLogEx.Write( "VerifyBglPrediction: SPOT " + message, Array.Empty<object>() );
             }
 
-            var actualArrivalIcao = (string)newAiRow[17];
-            var predictedArrivalIcao = (string)predictedFlight[17];
+            var actualArrivalIcao = (string)newAiRow[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
+            var predictedArrivalIcao = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO];
             if (actualArrivalIcao != predictedArrivalIcao)
             {
                 var message = string.Format( "Mismatch between predicted BGL Arrival ICAO {0} and actual AI Arrival ICAO {1} for AI #{2}#.",
@@ -634,8 +634,8 @@ namespace PELRENIX.STB.Client
                 TraceLogEx.Write( "VerifyBglPrediction: SPOT " + message, Array.Empty<object>() );
             }
 
-            var actualDepartureIcao = (string)newAiRow[18];
-            var predictedDepatureIcao = (string)predictedFlight[18];
+            var actualDepartureIcao = (string)newAiRow[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
+            var predictedDepatureIcao = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_ICAO];
             if (actualDepartureIcao != predictedDepatureIcao)
             {
                 var message = string.Format( "Mismatch between predicted BGL Departure ICAO {0} and actual AI Departure ICAO {1} for AI #{2}#.",
@@ -648,9 +648,9 @@ namespace PELRENIX.STB.Client
             // Arrival and departure times are accepted within 300 seconds either side of the
             // prediction. Example: a prediction of 10000 accepts values from 9700 to 10300, with
             // both ends included.
-            var lowbandPredictedArrivalTime = (long)predictedFlight[19] - 300;
+            var lowbandPredictedArrivalTime = (long)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME] - 300;
             var highbandPredictedArrivalTime = lowbandPredictedArrivalTime + 600;
-            var actualArrivalTime = (long)newAiRow[19];
+            var actualArrivalTime = (long)newAiRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_ABSOLUTE_TIME];
 
             if (actualArrivalTime < lowbandPredictedArrivalTime || actualArrivalTime > highbandPredictedArrivalTime)
             {
@@ -661,9 +661,9 @@ namespace PELRENIX.STB.Client
                 TraceLogEx.Write( "VerifyBglPrediction: SPOT " + message, Array.Empty<object>() );
             }
 
-            var lowbandPredictedDepartureTime = (long)predictedFlight[20] - 300;
+            var lowbandPredictedDepartureTime = (long)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME] - 300;
             var highbandPredictedDepartureTime = lowbandPredictedDepartureTime + 600;
-            var actualDepartureTime = (long)newAiRow[20];
+            var actualDepartureTime = (long)newAiRow[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_ABSOLUTE_TIME];
             if (actualDepartureTime < lowbandPredictedDepartureTime || actualDepartureTime > highbandPredictedDepartureTime)
             {
                 var message = string.Format( "Mismatch between predicted BGL Departure time {0} actual AI Departure Time {1} for AI #{2}#.",
@@ -675,8 +675,8 @@ namespace PELRENIX.STB.Client
 
             // These two names are taken from the opposite rows to what their variable names say,
             // so the message shows them the other way round.
-            var actualNlsAircraftName = (string)predictedFlight[14]; // NlsShortAircraftName
-            var predictedNlsAircraftName = (string)newAiRow[14];
+            var actualNlsAircraftName = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE]; // NlsShortAircraftName
+            var predictedNlsAircraftName = (string)newAiRow[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE];
             if (actualNlsAircraftName != predictedNlsAircraftName)
             {
                 var message = string.Format( "Mismatch between predicted BGL NLS Aircraft Name {0} actual Aircraft Name {1} for AI #{2}#.",
@@ -686,8 +686,8 @@ namespace PELRENIX.STB.Client
                 TraceLogEx.Write( "VerifyBglPrediction: SPOT " + message, Array.Empty<object>() );
             }
 
-            var predictedInternalData = predictedFlight[33] as Flights.InternalData;
-            var actualInternalData = newAiRow[33] as Flights.InternalData;
+            var predictedInternalData = predictedFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
+            var actualInternalData = newAiRow[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS] as Flights.InternalData;
             if (actualInternalData.fsFlightNumber != predictedInternalData.fsFlightNumber)
             {
                 var message = string.Format( "Mismatch between predicted BGL Flight number {0} actual flight number  {1} for AI #{2}#.",

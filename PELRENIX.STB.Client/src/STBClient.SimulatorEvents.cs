@@ -123,9 +123,9 @@ namespace PELRENIX.STB.Client
           string modelName = _aircraftDB.OverrideName(iData.fsAircraftName);
 
           if (_liveSettings.foldToUpperCase)
-            newFlight[14] = modelName.ToUpper();
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = modelName.ToUpper();
           else
-            newFlight[14] = modelName;
+            newFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TYPE] = modelName;
         }
 
         // Airline data drives the airline name, IATA code and flight type for the row, from the
@@ -133,9 +133,9 @@ namespace PELRENIX.STB.Client
         Airline.CONFIGURATION_DATA aiData = GetAirlineData(callSign, iData.fsAircraftName, data.tailReg);
 
         if (_liveSettings.foldToUpperCase)
-          newFlight[3] = aiData.publicAirlineName.ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = aiData.publicAirlineName.ToUpper();
         else
-          newFlight[3] = aiData.publicAirlineName;
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] = aiData.publicAirlineName;
 
         string iataCode = aiData.iataCode;
         string flightNumber = data.flightPlan.flightNumber;
@@ -199,8 +199,8 @@ namespace PELRENIX.STB.Client
           newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = state.ToUpper();
           newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.SCHEDULED, aiData.flightType).ToUpper();
           newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.SCHEDULED, aiData.flightType).ToUpper();
-          newFlight[0] = departureTimeStr.ToUpper();
-          newFlight[1] = arrivalTimeStr.ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureTimeStr.ToUpper();
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalTimeStr.ToUpper();
 
           // A departure (Airport.GetPlannedFlights marks the plans leaving the board airport) has
           // the board airport in the departure columns and the remote airport in the arrival
@@ -230,8 +230,8 @@ namespace PELRENIX.STB.Client
           newFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE] = state;
           newFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION] = TranslateArrivalState(Flights.NORMALISED_ARRIVAL_STATE.SCHEDULED, aiData.flightType);
           newFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION] = TranslateDepartureState(Flights.NORMALISED_DEPARTURE_STATE.SCHEDULED, aiData.flightType);
-          newFlight[0] = departureTimeStr;
-          newFlight[1] = arrivalTimeStr;
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME] = departureTimeStr;
+          newFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME] = arrivalTimeStr;
 
           if (!data.isDeparture)
           {
@@ -736,7 +736,7 @@ namespace PELRENIX.STB.Client
 
       // Column 17 must equal the user arrival ICAO code; the user arrival airport is read without
       // a null check, so it must already be set.
-      if (!aiFlight[17].Equals(_userAircraft.ArrivalAirport.icaoCode))
+      if (!aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_ICAO].Equals(_userAircraft.ArrivalAirport.icaoCode))
         return false;
 
       //
@@ -910,16 +910,16 @@ namespace PELRENIX.STB.Client
     string[] FormatFlightMsgVars(DataRow aiFlight)
     {
       string aircraftModel;
-      // Column 5 may be DBNull and then shows "N/A"; the other columns are cast straight to string
+      // TB_FLIGHT_NUMBER may be DBNull and then shows "N/A"; the other columns are cast straight to string
       // and must hold strings.
-      if (aiFlight[5] != System.DBNull.Value)
-        aircraftModel = (string)aiFlight[5];
+      if (aiFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER] != System.DBNull.Value)
+        aircraftModel = (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER];
       else
         aircraftModel = "N/A";
 
       // The order of these values must match the placeholders in the slew message texts that use
       // them.
-      string[] parms = { _simLocalTimeHHMM, (string)aiFlight[3], aircraftModel, (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID], (string)aiFlight[6], (string)aiFlight[7] };
+      string[] parms = { _simLocalTimeHHMM, (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME], aircraftModel, (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_ID], (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION], (string)aiFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION] };
       return parms;
     }
   }

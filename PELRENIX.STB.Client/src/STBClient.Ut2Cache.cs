@@ -605,7 +605,7 @@ namespace PELRENIX.STB.Client
             }
             
             // The table has no new-airline, international or route-type columns to compare.
-            string prdCol = (string)predictedFlight[25];
+            string prdCol = (string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.AIRCRAFT_TITLE];
             string cmpCol = (string)completedFlight[25];
             if (prdCol != cmpCol)
             {

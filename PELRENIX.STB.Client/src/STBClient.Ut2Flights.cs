@@ -515,7 +515,7 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("VerifyIncompleteFlight: " + message);                  
             }
 
-            string  currentCallsign = (string)existingFlight[2];
+            string  currentCallsign = (string)existingFlight[(int)AI_DATA_TABLE_COLUMNS.ATC_AIRLINE_NAME];
             // UT2's carrier name is upper-cased because the simulator callsign column holds it in
             // upper case; an empty UT2 name skips the check.
             if (ut2FlightData.PublicCarrierName != ""               &&
@@ -598,22 +598,22 @@ namespace PELRENIX.STB.Client
             // other rows in the table.
             if (_liveSettings.foldToUpperCase)
             {
-                existingFlight[8]                           = "NOT IN SERVICE";
-                existingFlight[9]                           = "NOT IN SERVICE";
-                existingFlight[7]                           = "NOT IN SERVICE";
+                existingFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION]                           = "NOT IN SERVICE";
+                existingFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION]                           = "NOT IN SERVICE";
+                existingFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION]                           = "NOT IN SERVICE";
                 existingFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION]         = "NOT IN SERVICE";
             }
             else
             {
-                existingFlight[8]                           = "Not in Service";
-                existingFlight[9]                           = "Not in Service";
-                existingFlight[7]                           = "Not in Service";
+                existingFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION]                           = "Not in Service";
+                existingFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION]                           = "Not in Service";
+                existingFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_AIRPORT_DESCRIPTION]                           = "Not in Service";
                 existingFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_AIRPORT_DESCRIPTION]         = "Not in Service";
             }
 
-            existingFlight[1]                           = "N/A";
-            existingFlight[0]                           = "N/A";
-            existingFlight[5]                           = "N/A";    
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_ARRIVAL_LOCAL_TIME]                           = "N/A";
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.SCHEDULED_DEPARTURE_LOCAL_TIME]                           = "N/A";
+            existingFlight[(int)AI_DATA_TABLE_COLUMNS.TB_FLIGHT_NUMBER]                           = "N/A";    
 
             // DATA_NLS_NN is set to true for every aircraft marked not in service.
             existingFlight[(int)AI_DATA_TABLE_COLUMNS.UT2_ORPHAN]          = true;
@@ -660,9 +660,9 @@ namespace PELRENIX.STB.Client
         {
             // These fields are copied unconditionally because the prediction cannot know them.
             // (The board's table has no nose gear adjustment or sequence columns to copy.)
-            predictedFlight[11]                     = incompleteFlight[11];
-            predictedFlight[13]                     = incompleteFlight[13];
-            predictedFlight[9]                      = incompleteFlight[9];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING]                     = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_PARKING];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY]                     = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_RUNWAY];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION]                      = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.ARRIVAL_STATE_DESCRIPTION];
 
             // Identity fields are compared, not copied: a mismatch throws when validation
             // exceptions are on, and otherwise the predicted value is kept and at most traced.
@@ -737,21 +737,21 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("CopyFlight: " + msg);
             }
 
-            predictedFlight[31]                     = incompleteFlight[31];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTED_FROM_VIEW]                     = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTED_FROM_VIEW];
 
-            predictedFlight[10]                     = incompleteFlight[10];
-            predictedFlight[12]                     = incompleteFlight[12];
-            predictedFlight[8]                      = incompleteFlight[8];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING]                     = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_PARKING];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY]                     = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_RUNWAY];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION]                      = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.DEPARTURE_STATE_DESCRIPTION];
 
             // The flight type column is unboxed straight to FLIGHT_TYPE, so it must hold that enum
             // and not DBNull.
-            if ((FLIGHT_TYPE)predictedFlight[35] != (FLIGHT_TYPE)incompleteFlight[35])
+            if ((FLIGHT_TYPE)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE] != (FLIGHT_TYPE)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE])
             {
                 uint        predObjId   = (uint)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
                 uint        incObjId    = (uint)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID];
 
                 string      msg         = string.Format("FLIGHT_TYPE mismatch between incomplete flight {0},{1} and predicted flight {2},{3}.",
-                                                         incObjId, incompleteFlight[35], predObjId, predictedFlight[35]);
+                                                         incObjId, incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE], predObjId, predictedFlight[(int)AI_DATA_TABLE_COLUMNS.FLIGHT_TYPE]);
                 
                 if (_config.reportValidationExceptions)
                     throw new ArgumentException(msg);
@@ -760,7 +760,7 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("CopyFlight: SPOT " + msg);
             }
 
-            predictedFlight[30]                     = incompleteFlight[30];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.HEADING]                     = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.HEADING];
 
             if ((string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE] != (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FLIGHT_TYPE])
             {
@@ -777,7 +777,7 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("CopyFlight: SPOT " + msg);
             }
 
-            predictedFlight[23]                     = incompleteFlight[23];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE]                     = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.NLS_FS_STATE];
 
             if ((string)predictedFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME] != (string)incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.PUBLIC_AIRLINE_NAME])
             {
@@ -794,7 +794,7 @@ namespace PELRENIX.STB.Client
                     TraceLogEx.Write("CopyFlight: " + msg);
             }
 
-            predictedFlight[28]                     = incompleteFlight[28];
+            predictedFlight[(int)AI_DATA_TABLE_COLUMNS.SPEED]                     = incompleteFlight[(int)AI_DATA_TABLE_COLUMNS.SPEED];
 
             // Only the state fields are copied across; schedule-related members such as
             // scheduleType, the UT2 ids and preBoardStartTimeA stay with the predicted flight.

@@ -23,8 +23,8 @@ namespace PELRENIX.STB.Client
 
 		foreach (DataGridViewRow row in _view.grid.Rows)
 		{
-		  // Assumes every row holds a UInt32 in column 16, as recorded.
-		  if ((UInt32)row.Cells[16].Value == _preSelectedId)
+		  // Assumes every row holds a UInt32 in FS_OBJECT_ID, as recorded.
+		  if ((UInt32)row.Cells[(int)STBClient.AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID].Value == _preSelectedId)
 		  {
 			foundRow = row;
 			break;

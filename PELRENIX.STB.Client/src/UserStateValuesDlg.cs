@@ -57,7 +57,7 @@ namespace PELRENIX.STB.Client
          _userFlight = userFlight;
          _userAircraft = userAircraft;
          if (_userFlight != null)
-            _intData = (InternalData)_userFlight[33];
+            _intData = (InternalData)_userFlight[(int)STBClient.AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
 
             // Title-casing follows the current thread's culture.
             System.Globalization.CultureInfo ci = System.Threading.Thread.CurrentThread.CurrentCulture;
