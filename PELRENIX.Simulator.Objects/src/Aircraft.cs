@@ -455,34 +455,34 @@ namespace PELRENIX.Simulator.Objects {
                     dictionary.Clear();
                 }
                 StreamReader reader = new StreamReader(path, Encoding.UTF8);
-                string str = null;
-                ushort num = 0;
-                ushort num2 = 0;
-                while ((str = reader.ReadLine()) != null) {
-                    str = str.Trim();
+                string line = null;
+                ushort lineCount = 0;
+                ushort storedCount = 0;
+                while ((line = reader.ReadLine()) != null) {
+                    line = line.Trim();
                     // Blank lines and lines starting with '#' are skipped, and neither is counted
-                    // in num.
-                    if (!str.Equals("") && (str[0] != '#')) {
-                        num = ((ushort)(num + 1));
+                    // in lineCount.
+                    if (!line.Equals("") && (line[0] != '#')) {
+                        lineCount++;
                         // A line needs exactly five comma-separated fields, for example
                         // "title,name,1,35000,450". A name that contains a comma therefore fails
                         // the field count.
-                        string[] strArray = str.Split(new char[] { ',' });
-                        if (strArray.Length == 5) {
-                            ushort num3 = 0;
-                            ushort num4 = 0;
-                            ushort num5 = 0;
+                        string[] fields = line.Split(new char[] { ',' });
+                        if (fields.Length == 5) {
+                            ushort departureFlaps = 0;
+                            ushort cruiseAltitude = 0;
+                            ushort cruiseSpeed = 0;
                             // An empty numeric field is accepted and stays 0. Only the first
                             // unparsable field of a line is reported, and the whole line is then
                             // skipped.
-                            if ((strArray[2] != "") && !ushort.TryParse(strArray[2], out num3)) {
-                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_DEPARTURE_FLAPS, new string[] { path, str, strArray[2] }, MsgSeverity.Error, null);
+                            if ((fields[2] != "") && !ushort.TryParse(fields[2], out departureFlaps)) {
+                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_DEPARTURE_FLAPS, new string[] { path, line, fields[2] }, MsgSeverity.Error, null);
                             }
-                            else if ((strArray[3] != "") && !ushort.TryParse(strArray[3], out num4)) {
-                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_CRUISE_ALTITUDE, new string[] { path, str, strArray[3] }, MsgSeverity.Error, null);
+                            else if ((fields[3] != "") && !ushort.TryParse(fields[3], out cruiseAltitude)) {
+                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_CRUISE_ALTITUDE, new string[] { path, line, fields[3] }, MsgSeverity.Error, null);
                             }
-                            else if ((strArray[4] != "") && !ushort.TryParse(strArray[4], out num5)) {
-                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_CRUISE_SPEED, new string[] { path, str, strArray[4] }, MsgSeverity.Error, null);
+                            else if ((fields[4] != "") && !ushort.TryParse(fields[4], out cruiseSpeed)) {
+                                Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_CRUISE_SPEED, new string[] { path, line, fields[4] }, MsgSeverity.Error, null);
                             }
                             else {
                                 // The table receives the raw text of every field. A
@@ -490,29 +490,29 @@ namespace PELRENIX.Simulator.Objects {
                                 // key, is logged and the line is dropped.
                                 if (aircraftDatabase is DataTable) {
                                     DataRow row = table.NewRow();
-                                    row[0] = strArray[0];
-                                    row[1] = strArray[1];
-                                    row[2] = strArray[2];
-                                    row[3] = strArray[3];
-                                    row[4] = strArray[4];
+                                    row[0] = fields[0];
+                                    row[1] = fields[1];
+                                    row[2] = fields[2];
+                                    row[3] = fields[3];
+                                    row[4] = fields[4];
                                     try {
                                         table.Rows.Add(row);
-                                        num2 = (ushort)(num2 + 1);
+                                        storedCount++;
                                     }
                                     catch (ConstraintException exception) {
                                         if (TraceLogEx.traceSwitch.TraceVerbose)
-                                            TraceLogEx.Write("LoadAircraftData: Line:{0}, Exception:{1}", str, exception);
+                                            TraceLogEx.Write("LoadAircraftData: Line:{0}, Exception:{1}", line, exception);
                                     }
                                 }
-                                else if ((aircraftDatabase is Dictionary<string, Aircraft.CONFIGURATION_DATA>) && !dictionary.ContainsKey(strArray[0])) {
-                                    Aircraft.CONFIGURATION_DATA data = new Aircraft.CONFIGURATION_DATA(strArray[1], num3, num4, num5);
-                                    dictionary.Add(strArray[0], data);
-                                    num2 = (ushort)(num2 + 1);
+                                else if ((aircraftDatabase is Dictionary<string, Aircraft.CONFIGURATION_DATA>) && !dictionary.ContainsKey(fields[0])) {
+                                    Aircraft.CONFIGURATION_DATA data = new Aircraft.CONFIGURATION_DATA(fields[1], departureFlaps, cruiseAltitude, cruiseSpeed);
+                                    dictionary.Add(fields[0], data);
+                                    storedCount++;
                                 }
                             }
                         }
                         else {
-                            Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_FIELD_COUNT, new string[] { str, path }, MsgSeverity.Error, null);
+                            Dialogue(STRING_KEYS.EXCEPTION_AIRCRAFT_CONFIGURATION_FIELD_COUNT, new string[] { line, path }, MsgSeverity.Error, null);
                         }
                     }
                 }
@@ -520,7 +520,7 @@ namespace PELRENIX.Simulator.Objects {
                 if (confirmationMessage) {
                     // Reports the number of stored lines against the number of non-comment lines
                     // read. Both counters are ushort and wrap after 65535.
-                    string[] ps = new string[] { num2.ToString(), num.ToString() };
+                    string[] ps = new string[] { storedCount.ToString(), lineCount.ToString() };
                     Dialogue(STRING_KEYS.NOTIFY_AIRCRAFT_FILE_UPDATED, ps, MsgSeverity.Info, null);
                 }
             }
