@@ -362,10 +362,10 @@ namespace PELRENIX.STB.Client {
             // The check is on one file but a different file is loaded, so FromFile throws if only
             // the checked file exists.
             if (File.Exists("Logos/SuperTrafficBoard.png")) {
-                Image imb = Image.FromFile("Logos/Airport/SuperTrafficBoard_Airport.png");
+                Image defaultLogo = Image.FromFile("Logos/Airport/SuperTrafficBoard_Airport.png");
 
                 // The logo is scaled to the configured airport logo size before it is shown.
-                BoardAirportLogo.Image = LogoHelper.ResizeImage(imb, (int)_liveSettings.airportLogoWidth, (int)_liveSettings.airportLogoHeight);
+                BoardAirportLogo.Image = LogoHelper.ResizeImage(defaultLogo, (int)_liveSettings.airportLogoWidth, (int)_liveSettings.airportLogoHeight);
                 BoardAirportLogo.Visible = true;
             }
             else {
@@ -594,8 +594,8 @@ namespace PELRENIX.STB.Client {
 
                 case StbSimConnect.FS_CONNECTION_STATE.SIMULATOR_FLYING_FIRST_TIME:
                     string[] placeholders1 = new string[] { FlightSimulator.GetSimulatorName() };
-                    string bhtFirst = ChangeCase(Language.GetNLSText(Language.STRING_KEYS.connectedAndListening, placeholders1));
-                    UpdateBoardForSimStarting(bhtFirst, true);
+                    string firstHeaderText = ChangeCase(Language.GetNLSText(Language.STRING_KEYS.connectedAndListening, placeholders1));
+                    UpdateBoardForSimStarting(firstHeaderText, true);
                     // The first flying state is recorded as plain SIMULATOR_FLYING once the board
                     // is set up, so later state changes take the non-first-time path and the
                     // closest-airport search on auto-connect runs only once.
@@ -604,8 +604,8 @@ namespace PELRENIX.STB.Client {
 
                 case StbSimConnect.FS_CONNECTION_STATE.SIMULATOR_FLYING:
                     string[] placeholders2 = new string[] { FlightSimulator.GetSimulatorName() };
-                    string bht = ChangeCase(Language.GetNLSText(Language.STRING_KEYS.connectedMsg, placeholders2));
-                    UpdateBoardForSimStarting(bht, false);
+                    string headerText = ChangeCase(Language.GetNLSText(Language.STRING_KEYS.connectedMsg, placeholders2));
+                    UpdateBoardForSimStarting(headerText, false);
                     break;
 
                 case StbSimConnect.FS_CONNECTION_STATE.APPLICATION_CLOSING:

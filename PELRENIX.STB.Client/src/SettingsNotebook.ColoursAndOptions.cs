@@ -503,10 +503,10 @@ namespace PELRENIX.STB.Client
         /// </summary>
         private bool DeployUt2StbChanges()
         {
-            int result = 0;
+            int ut2Port = 0;
             // The port must parse as an int in the range 1 to 65535; 0xffff is 65535. For example,
             // "0", "70000" or "abc" are all rejected here.
-            if ((!int.TryParse(this.ut2XmitPortControl.Text, out result) || (result < 1)) || (result > 0xffff))
+            if ((!int.TryParse(this.ut2XmitPortControl.Text, out ut2Port) || (ut2Port < 1)) || (ut2Port > 0xffff))
             {
                 Language.Dialogue(string.Format("Value {0} is invalid for the UT2 Transmission port number.  Please select a value between 1 and 65535.", this.ut2XmitPortControl.Text), Language.MsgSeverity.Warning, this);
                 return false;
@@ -520,26 +520,26 @@ namespace PELRENIX.STB.Client
             }
             // The host name is trimmed before both the blank check and its later use in Update and
             // BuildStbDeploymentString, so surrounding spaces never reach the configuration.
-            string str = this.SimHostNameCtrl.Text.Trim();
-            if (this.SimHostNameCtrl.Enabled && (str == ""))
+            string simHostName = this.SimHostNameCtrl.Text.Trim();
+            if (this.SimHostNameCtrl.Enabled && (simHostName == ""))
             {
                 Language.Dialogue(string.Format("You must specify a non-blank value for the {0} Computer Name.", FlightSimulator.GetSimulatorName()), Language.MsgSeverity.Warning, this);
                 return false;
             }
-            int num2 = 0;
-            if ((!int.TryParse(this.StbDsPortControl.Text, out num2) || (num2 < 1)) || (num2 > 0xffff))
+            int stbDsPort = 0;
+            if ((!int.TryParse(this.StbDsPortControl.Text, out stbDsPort) || (stbDsPort < 1)) || (stbDsPort > 0xffff))
             {
                 Language.Dialogue(string.Format("Value {0} is invalid for the STB Data Server port number.  Please select a value between 1 and 65535.", this.StbDsPortControl.Text), Language.MsgSeverity.Warning, this);
                 return false;
             }
             // Accumulates the text passed to UacElevated.ApplyConfiguration. The UT2 part, when
             // built, must come first, because the STB part is appended to it further down.
-            string str2 = "";
+            string deploymentText = "";
             // The UT2 set-up is deployed only when FindSimConnect returns null. The error text
             // from Deploy is collected but does not stop the remaining steps.
             if (FileHelper.FindSimConnect() == null)
             {
-                this._ut2.Set(this.ut2HotKeyControl.Text, result);
+                this._ut2.Set(this.ut2HotKeyControl.Text, ut2Port);
                 string errorMessage = null;
                 this._ut2.Deploy(ref errorMessage);
                 // The deployment strings are built and applied through the elevated helper only
@@ -548,16 +548,16 @@ namespace PELRENIX.STB.Client
                 {
                     // The UT2 deployment string is always built with "localhost" as its host, not
                     // with the simulator host name entered by the user.
-                    str2 = Helper.BuildUt2DeploymentString(this.ut2HotKeyControl.Text, "localhost", result);
+                    deploymentText = Helper.BuildUt2DeploymentString(this.ut2HotKeyControl.Text, "localhost", ut2Port);
                 }
             }
             // Runs on every successful validation, whatever the operating system version and
             // whether or not UT2 was deployed.
-            this._stbExeConfig.Update(result, str, num2);
+            this._stbExeConfig.Update(ut2Port, simHostName, stbDsPort);
             if (Platform.GetOsVersion() > 5)
             {
-                str2 = str2 + Helper.BuildStbDeploymentString(str, num2, result);
-                UacElevated.ApplyConfiguration(str2);
+                deploymentText = deploymentText + Helper.BuildStbDeploymentString(simHostName, stbDsPort, ut2Port);
+                UacElevated.ApplyConfiguration(deploymentText);
             }
             return true;
         }
