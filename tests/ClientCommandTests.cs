@@ -132,7 +132,7 @@ namespace Stb.Tests
         }
 
         /// <summary>Waits (up to 20 s) until the object's variable in the stand-in's state meets the test, and gives it.</summary>
-        private static double StateValue(string block, string variable, Func<double, bool> test)
+        internal static double StateValue(string block, string variable, Func<double, bool> test)
         {
             double value = double.NaN;
             for (DateTime stop = DateTime.UtcNow.AddSeconds(20); DateTime.UtcNow < stop && !test(value); Thread.Sleep(200))
@@ -196,6 +196,17 @@ namespace Stb.Tests
         [Fact]
         public void ViewAiCamerasAndObserversShowTheAiAndHotKeysZoomAndSwitchTheObserver()
         {
+            // The user aircraft is the last of the simulator's aircraft.
+            string state = Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE");
+            List<string> lines = File.ReadAllLines(state).ToList();
+            int user = lines.IndexOf("[user 1]"), next = lines.FindIndex(user + 1, l => l.StartsWith("["));
+            if (next >= 0)
+            {
+                File.WriteAllLines(state + ".new", lines.Take(user).Concat(lines.Skip(next)).Concat(lines.Skip(user).Take(next - user)));
+                File.Delete(state);
+                File.Move(state + ".new", state);
+                Thread.Sleep(2500);
+            }
             Run("G-STBA", "View aircraft");
             Assert.NotNull(Logged("TransmitClientEvent|0|PAUSE_SET|1|"));
             Assert.NotNull(Logged("ChangeView|AI Planes"));
@@ -211,6 +222,31 @@ namespace Stb.Tests
             Assert.NotEqual(fieldOfView, Logged("SetObserverFieldOfView|"));
             _cmd.Key(Keys.F1);
             Assert.Equal(fieldOfView, Logged("SetObserverFieldOfView|"));
+        }
+
+        [Fact]
+        public void ViewAiCamerasGoOffOnAFlightNotInTheSimulatorAndBackOnForTheNextWithTheObserverTurnedOff()
+        {
+            ObserverSetting(false);
+            try
+            {
+                Show("ArrivalsControl", "G-EUUA");
+                Assert.Contains("AI Forward View (off)", _cmd.RightClick("TB_FLIGHT_NUMBER", "124"));
+                Assert.Contains("AI Forward View", _cmd.RightClick("ATC_ID", "G-EUUA"));
+            }
+            finally
+            {
+                ObserverSetting(true);
+            }
+        }
+
+        private void ObserverSetting(bool on)
+        {
+            _board.Menu("settingsToolStripMenuItem");
+            Assert.True(_board.WaitForWindow("SettingsNotebook"));
+            _board.SetChecked("SettingsNotebook", "EnableStbObserverCtrl", on);
+            _board.Press("SettingsNotebook", "SettingsOKButton");
+            _board.WaitForWindowClosed("SettingsNotebook");
         }
 
         [Fact]
@@ -278,7 +314,7 @@ namespace Stb.Tests
             Assert.Contains("Order departure: Too far away (off)", _cmd.RightClick("TB_FLIGHT_NUMBER", "124"));
             // The user loads a flight at Manchester: the simulator stops and starts again there.
             MoveUser("PLANE LATITUDE=53.36", "PLANE LONGITUDE=-2.27");
-            string created = null;
+            string created = null, again = null;
             try
             {
                 Show("DeparturesControl", "G-STBA", "EGCC");
@@ -290,11 +326,16 @@ namespace Stb.Tests
                 created = Logged("AISetAircraftFlightPlan|");
                 Assert.StartsWith("Created STB Depart Now Flight TESTAIR 224 (TESTJET TJ1) EGCC Manchester Ringway to EGLL London Heathrow", _cmd.Message());
                 Assert.EndsWith("|LOAD_FLIGHT_PLAN", created);
+                // The predicted flight keeps its own number: departing it again makes the same flight.
+                Assert.Contains("Order departure", WaitForItem("TB_FLIGHT_NUMBER", "124", "Order departure"));
+                _cmd.Command("Order departure");
+                again = Logged("AISetAircraftFlightPlan|");
+                Assert.StartsWith("Created STB Depart Now Flight TESTAIR 224 (TESTJET TJ1)", _cmd.Message());
             }
             finally
             {
-                if (created != null)
-                    SetState("[aircraft " + created.Split('|')[1] + "]");
+                foreach (string flightPlan in new[] { created, again }.Where(p => p != null))
+                    SetState("[aircraft " + flightPlan.Split('|')[1] + "]");
                 MoveUser("PLANE LATITUDE=51.4705", "PLANE LONGITUDE=-0.4545");
             }
         }
@@ -482,6 +523,22 @@ namespace Stb.Tests
             Assert.Equal("AICreateParkedATCAircraft|STB Test Jet|G-STBA|EGCC", string.Join("|", created.Split('|').Take(4)));
             board.Check("DeparturesControl");
             Assert.Contains("124|103", board.WaitForRows("upperGrid", false, new[] { "124|103" }, "TB_FLIGHT_NUMBER", "FS_OBJECT_ID"));
+
+            // The simulator makes flight 124's own aircraft: the replacement takes another registration and flight number.
+            ClientCommandTests.SetState("[aircraft 106]", "TITLE=" + SimObjectsTestSim.AircraftTitle, "ATC ID=" + SimObjectsTestSim.Registration,
+                "ATC AIRLINE=TESTAIR", "ATC FLIGHT NUMBER=124", "ATC TYPE=TESTJET", "ATC MODEL=TJ1", "AI TRAFFIC FROMAIRPORT=EGCC", "AI TRAFFIC TOAIRPORT=EGLL",
+                "AI TRAFFIC CURRENT AIRPORT=EGCC", "AI TRAFFIC STATE=sleep", "AI TRAFFIC ETD=9000", "AI TRAFFIC ETA=12600",
+                "PLANE LATITUDE=53.36", "PLANE LONGITUDE=-2.27", "SIM ON GROUND=1");
+            try
+            {
+                Assert.Equal(224, ClientCommandTests.StateValue("[aircraft 103]", "ATC FLIGHT NUMBER", v => v == 224));
+                Assert.Matches("^ATC ID=G-ST(?!BA$)..$", File.ReadAllLines(Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE"))
+                    .SkipWhile(l => l != "[aircraft 103]").Skip(1).TakeWhile(l => !l.StartsWith("[")).First(l => l.StartsWith("ATC ID=")));
+            }
+            finally
+            {
+                ClientCommandTests.SetState("[aircraft 106]");
+            }
         }
     }
 }

@@ -127,6 +127,19 @@ namespace Stb.Tests
             Act(typeName, form => ((DataGridView)form.Controls.Find(grid, true)[0]).CurrentRow.Cells[column].Value = value);
         }
 
+        /// <summary>Types into a cell of a window's grid's current row through its editing control, then leaves the cell, as a user does.</summary>
+        public void TypeIntoCurrentGridCell(string typeName, string grid, int column, string value)
+        {
+            Act(typeName, form =>
+            {
+                DataGridView view = (DataGridView)form.Controls.Find(grid, true)[0];
+                view.CurrentCell = view.CurrentRow.Cells[column];
+                view.BeginEdit(true);
+                view.EditingControl.Text = value;
+                view.EndEdit();
+            });
+        }
+
         private static string RowText(DataGridViewRow row) { return string.Join("|", row.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.FormattedValue))); }
 
         public string SelectedTab(string typeName, string tabControl) { return OnWindow(typeName, form => ((TabControl)form.Controls.Find(tabControl, true)[0]).SelectedTab.Name); }
@@ -362,6 +375,10 @@ namespace Stb.Tests
                 _board.FlightMenu("ConfigureFlight_Aircraft", 101);
                 _board.Answer();
                 Assert.True(_board.WaitForWindow("SettingsNotebook"));
+                // A comma is refused and the cell keeps what it held.
+                _board.TypeIntoCurrentGridCell("SettingsNotebook", "TextGrid", 1, "Test, Jet");
+                Assert.Equal("Commas cannot be used in these texts.", _board.Answer());
+                Assert.Equal("TESTJET TJ1||3|10000|300", _board.CurrentGridRow("SettingsNotebook", "TextGrid"));
                 _board.SetCurrentGridCell("SettingsNotebook", "TextGrid", 1, "Test Jet");
                 _board.Press("SettingsNotebook", "SettingsSaveButton");
                 Assert.Equal("The settings were saved.", _board.Answer());

@@ -281,20 +281,20 @@ namespace PELRENIX.STB.Client {
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write($"> DepartScheduledAiNow: Creating additional departure flight based on AI #{departingFlightId}#.");
 
-			// These settings change the caller's InternalData object in place before it is passed
-			// with the clone. Both the original row and the new flight therefore see DepartNow and
-			// the cleared schedule links.
-			originalFlightData.stbOperatedFlight = STB_OPERATED_TYPE.DEPART_NOW;
+			// These settings change the clone's own InternalData, so the original row keeps its
+			// state and schedule links.
+			DataRow newFlight	 = CloneFlight(originalFlight);
+			InternalData newFlightData = (InternalData)newFlight[(int)AI_DATA_TABLE_COLUMNS.INTERNAL_FLIGHT_DETAILS];
+			newFlightData.stbOperatedFlight = STB_OPERATED_TYPE.DEPART_NOW;
 			// "sleep" matches the state DepartMaterialisedAiNow requires before it will depart a
 			// flight. It will be replaced once the simulator reports the object's real state.
-			originalFlightData.fsState = "sleep";  // Will be replaced with actual state if object actually exists in the sim.
-			originalFlightData.scheduleDuplicateOf = departingFlightId;
-			originalFlightData.scheduleId = 0;
-			originalFlightData.prevUT2DbId = -1;
-			originalFlightData.nextUT2DbId = -1;
+			newFlightData.fsState = "sleep";  // Will be replaced with actual state if object actually exists in the sim.
+			newFlightData.scheduleDuplicateOf = departingFlightId;
+			newFlightData.scheduleId = 0;
+			newFlightData.prevUT2DbId = -1;
+			newFlightData.nextUT2DbId = -1;
 
-			DataRow newFlight	 = CloneFlight(originalFlight);
-			RemissionStbOpFlight(0, newFlight, originalFlightData);
+			RemissionStbOpFlight(0, newFlight, newFlightData);
 
 			// Update new flight times.
 			// Determine departure airport from route.

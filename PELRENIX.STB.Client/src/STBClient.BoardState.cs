@@ -128,12 +128,11 @@ namespace PELRENIX.STB.Client {
                 w.Start();
             }
 
-            // The filter matches rows with the same UT2 database id whose object id is 4000000000
-            // or more. For dbId 17 it reads "UT2_DB_ID=17 AND FS_OBJECT_ID>=4000000000", using the
-            // enum member names as column names.
-            string selectStatement = string.Format("{0}={1} AND {2}>={3}",
-                AI_DATA_TABLE_COLUMNS.UT2_DB_ID.ToString(), dbId.ToString(),
-                AI_DATA_TABLE_COLUMNS.FS_OBJECT_ID.ToString(), 4000000000u);
+            // The filter matches rows with the same UT2 database id, regular and terminated
+            // flights alike. For dbId 17 it reads "UT2_DB_ID=17", using the enum member name as
+            // the column name.
+            string selectStatement = string.Format("{0}={1}",
+                AI_DATA_TABLE_COLUMNS.UT2_DB_ID.ToString(), dbId.ToString());
 
             if (TraceLogEx.traceSwitch.TraceVerbose) {
                 TraceLogEx.Write("HasUt2Duplicates: Using select statement {0}.", selectStatement);
@@ -359,9 +358,7 @@ namespace PELRENIX.STB.Client {
 
         void ShowDefaultAirportLogo ()
         {
-            // The check is on one file but a different file is loaded, so FromFile throws if only
-            // the checked file exists.
-            if (File.Exists("Logos/SuperTrafficBoard.png")) {
+            if (File.Exists("Logos/Airport/SuperTrafficBoard_Airport.png")) {
                 Image defaultLogo = Image.FromFile("Logos/Airport/SuperTrafficBoard_Airport.png");
 
                 // The logo is scaled to the configured airport logo size before it is shown.

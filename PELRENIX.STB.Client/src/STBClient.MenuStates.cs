@@ -57,6 +57,9 @@ namespace PELRENIX.STB.Client
         default:
           _flightContextMenu.MenuItems[_viewAIIndex].Enabled = true;
           _flightContextMenu.MenuItems[_viewAIIndex].Text = UiCommandNames.GetViewAiCmdName();
+          // Camera items are re-enabled whatever the observer setting, as DisableViewAiMenuItems
+          // disables them whatever it is.
+          ConfigureP3DCameraMenuItems(true, null);
 
           if (_liveSettings.enableAIObserver)
           {
@@ -72,9 +75,6 @@ namespace PELRENIX.STB.Client
             else
               ConfigureParkingObsMenu(false, ": No Parking");
 
-            // Camera items are re-enabled only inside this block. With the observer setting off
-            // they keep whatever state an earlier menu left.
-            ConfigureP3DCameraMenuItems(true, null);
             ConfigureAirportObsMenu(true, null);
             ConfigureFlybyObsMenu(true, null);
           }

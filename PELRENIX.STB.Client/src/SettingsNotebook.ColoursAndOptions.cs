@@ -60,6 +60,14 @@ namespace PELRENIX.STB.Client
         }
 
         /// <summary>
+        /// Keeps the value a cell holds as its edit begins, for TextGrid_CellEndEdit to put back.
+        /// </summary>
+        private void TextGrid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            _textCellValueBeforeEdit = ((DataGridView) sender)[e.ColumnIndex, e.RowIndex].Value;
+        }
+
+        /// <summary>
         /// Null or DBNull cell values are replaced with an empty string first, so the ToString
         /// calls below never run on null.
         /// </summary>
@@ -72,11 +80,12 @@ namespace PELRENIX.STB.Client
                 cell.Value = "";
             }
             string str = cell.Value.ToString();
-            // A comma in any cell shows warning msg374 and cancels the edit.
+            // A comma in any cell shows warning msg374 and cancels the edit: the edit has already
+            // ended here, so the value the cell held when it began is put back.
             if (str.IndexOf(',') > -1)
             {
                 Language.Dialogue(Language.STRING_KEYS.msg374, Language.MsgSeverity.Warning, this);
-                view.CancelEdit();
+                cell.Value = _textCellValueBeforeEdit;
             }
             // Codes in the first column of the airline and airport tables are folded to upper
             // case.

@@ -437,6 +437,7 @@ namespace PELRENIX.STB.Client {
 			TextGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
 			TextGrid.Size = new System.Drawing.Size(792, 409);
 			TextGrid.TabIndex = 88;
+			TextGrid.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.TextGrid_CellBeginEdit);
 			TextGrid.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.TextGrid_CellEndEdit);
 			TextGrid.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.TextGrid_ValueChanged);
 			TextGrid.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.TextGrid_DataError);

@@ -374,6 +374,7 @@ namespace PELRENIX.STB.Client
 		private DataTable _callsignOverridesTable = null;
 		private DataTable _selectedDataTable = null;
 		private BindingSource _textTableBinding = new BindingSource();
+		private object _textCellValueBeforeEdit;
 		private StbExeConfigFile _stbExeConfig = new StbExeConfigFile();
 		private bool _restartStb = false;
 		private bool _aircraftDataHasChanged = false;

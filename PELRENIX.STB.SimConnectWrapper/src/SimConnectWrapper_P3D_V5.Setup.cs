@@ -241,7 +241,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             Define<StbSimConnect.STRING8_WRAPPER>(StbSimConnect.DATA_DEFINITIONS.FLIGHT_NUMBER,
                 new Datum("ATC FLIGHT NUMBER", null, SIMCONNECT_DATATYPE.STRING8));
             Define<StbSimConnect.STRING8_WRAPPER>(StbSimConnect.DATA_DEFINITIONS.FSAI_ATC_IDENTIFICATION,
-                new Datum("ATC FLIGHT NUMBER", null, SIMCONNECT_DATATYPE.STRING8));
+                new Datum("ATC ID", null, SIMCONNECT_DATATYPE.STRING8));
             Define<StbSimConnect.ATC_HANDLE>(StbSimConnect.DATA_DEFINITIONS.FSAI_ATC_IDENTIFICATION_2,
                 new Datum("ATC FLIGHT NUMBER", null, SIMCONNECT_DATATYPE.STRING8),
                 new Datum("ATC AIRLINE", null, SIMCONNECT_DATATYPE.STRING64));

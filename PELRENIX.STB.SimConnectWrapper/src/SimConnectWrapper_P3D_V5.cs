@@ -160,7 +160,7 @@ namespace PELRENIX.STB.SimConnectWrapper
             {
                 value = flightNumber
             };
-            _simconnect.SetDataOnSimObject(StbSimConnect.DATA_DEFINITIONS.FSAI_ATC_IDENTIFICATION, fsObjectId, SIMCONNECT_DATA_SET_FLAG.DEFAULT, setData);
+            _simconnect.SetDataOnSimObject(StbSimConnect.DATA_DEFINITIONS.FLIGHT_NUMBER, fsObjectId, SIMCONNECT_DATA_SET_FLAG.DEFAULT, setData);
         }
 
 

@@ -78,15 +78,14 @@ namespace PELRENIX.Simulator.Objects
                 if (STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
                     STB.Messages.TraceLogEx.Write("AiViewer.HandleListCallback() Recevied AI {0} Index {1}", fsObjectId, _aiList.Count);
                 _aiList.Add(fsObjectId);
+            }
 
-                // The last-entry check sits inside the AI branch, so if the final entry is a user
-                // aircraft Show is never called.
-                if (entry == totalEntries)
-                {
-                    if (STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
-                        STB.Messages.TraceLogEx.Write("AiViewer.HandleListCallback() Recevied last AI in view list.");
-                    Show();
-                }
+            // The last entry moves the camera, whether it is an AI or a user aircraft.
+            if (entry == totalEntries)
+            {
+                if (STB.Messages.TraceLogEx.traceSwitch.TraceVerbose)
+                    STB.Messages.TraceLogEx.Write("AiViewer.HandleListCallback() Recevied last AI in view list.");
+                Show();
             }
         }
 

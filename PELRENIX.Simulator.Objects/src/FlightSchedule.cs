@@ -108,8 +108,7 @@ namespace PELRENIX.Simulator.Objects
 			}
 
 			/// <summary>
-			/// This overload ignores depClock and arrClock, so departureAbsTime and arrivalAbsTime
-			/// keep their default of 0.
+			/// The absolute times are taken from depClock and arrClock.
 			/// </summary>
 			public BOARD_DATA(FlightPlan flightPlan, uint period, ref StbTime.SCHEDULE_CLOCK depClock, 
 				ref StbTime.SCHEDULE_CLOCK arrClock, string tailReg, bool isDeparture,
@@ -117,7 +116,8 @@ namespace PELRENIX.Simulator.Objects
 			{
 				_flightPlan = flightPlan;
 				_scheduleId = flightPlan.id + period;
-				
+				_departureAbsTime = depClock.absoluteTime;
+				_arrivalAbsTime = arrClock.absoluteTime;
 				_tailReg = tailReg;
 				_isDeparture = isDeparture;
 				_ut2ScheduleRepeat = ut2ScheduleRepeat;
