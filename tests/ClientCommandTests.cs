@@ -330,7 +330,7 @@ namespace Stb.Tests
                 Assert.Contains("Order departure", WaitForItem("TB_FLIGHT_NUMBER", "124", "Order departure"));
                 _cmd.Command("Order departure");
                 again = Logged("AISetAircraftFlightPlan|");
-                Assert.StartsWith("Created STB Depart Now Flight TESTAIR 224 (TESTJET TJ1)", _cmd.Message());
+                Assert.StartsWith("Created STB Depart Now Flight TESTAIR 224 (TESTJET TJ1)", _cmd.Message(60));
             }
             finally
             {
