@@ -197,14 +197,11 @@ namespace Stb.Tests
         public void ViewAiCamerasAndObserversShowTheAiAndHotKeysZoomAndSwitchTheObserver()
         {
             // The user aircraft is the last of the simulator's aircraft.
-            string state = Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE");
-            List<string> lines = File.ReadAllLines(state).ToList();
+            List<string> lines = File.ReadAllLines(Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE")).ToList();
             int user = lines.IndexOf("[user 1]"), next = lines.FindIndex(user + 1, l => l.StartsWith("["));
             if (next >= 0)
             {
-                File.WriteAllLines(state + ".new", lines.Take(user).Concat(lines.Skip(next)).Concat(lines.Skip(user).Take(next - user)));
-                File.Delete(state);
-                File.Move(state + ".new", state);
+                ClientMenuTests.WriteState(lines.Take(user).Concat(lines.Skip(next)).Concat(lines.Skip(user).Take(next - user)));
                 Thread.Sleep(2500);
             }
             Run("G-STBA", "View aircraft");
@@ -532,8 +529,7 @@ namespace Stb.Tests
             try
             {
                 Assert.Equal(224, ClientCommandTests.StateValue("[aircraft 103]", "ATC FLIGHT NUMBER", v => v == 224));
-                Assert.Matches("^ATC ID=G-ST(?!BA$)..$", File.ReadAllLines(Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE"))
-                    .SkipWhile(l => l != "[aircraft 103]").Skip(1).TakeWhile(l => !l.StartsWith("[")).First(l => l.StartsWith("ATC ID=")));
+                Assert.Matches("^G-ST(?!BA$)..$", ClientMenuTests.StateValue("[aircraft 103]", "ATC ID"));
             }
             finally
             {

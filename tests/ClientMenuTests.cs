@@ -542,7 +542,7 @@ namespace Stb.Tests
         /// <summary>The stand-in's state file: its [block] lines and their name=value lines.</summary>
         private static string StateFile { get { return Environment.GetEnvironmentVariable("STB_SIMCONNECT_STATE"); } }
 
-        private static string StateValue(string block, string name)
+        internal static string StateValue(string block, string name)
         {
             string[] lines = File.ReadAllLines(StateFile);
             int start = Array.IndexOf(lines, block);
@@ -550,7 +550,7 @@ namespace Stb.Tests
         }
 
         /// <summary>Rewrites the state file in one step, as the stand-in asks.</summary>
-        private static void WriteState(IEnumerable<string> lines)
+        internal static void WriteState(IEnumerable<string> lines)
         {
             string temporary = StateFile + ".new";
             File.WriteAllLines(temporary, lines);

@@ -275,8 +275,7 @@ namespace PELRENIX.STB.Client {
 		/// <param name="departingFlightId">Simulator object ID of the departing flight.</param>
 		private void DepartScheduledAiNow(
 			uint departingFlightId,
-			DataRow originalFlight,
-			InternalData originalFlightData
+			DataRow originalFlight
 		) {
 			if (TraceLogEx.traceSwitch.TraceVerbose)
 				TraceLogEx.Write($"> DepartScheduledAiNow: Creating additional departure flight based on AI #{departingFlightId}#.");
@@ -545,7 +544,7 @@ namespace PELRENIX.STB.Client {
 						if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< StbClient.DepartNow (via UI Event) DepartMaterialisedAiNow.");
 					} else if (_selectedObjectID >= EnvironmentConstants.SCHEDULED_AI_FROM &&
 						_selectedObjectID <= EnvironmentConstants.SCHEDULED_AI_TO) {
-						this.DepartScheduledAiNow(_selectedObjectID, selectedFlight, selectedFlightData);
+						this.DepartScheduledAiNow(_selectedObjectID, selectedFlight);
 						if (TraceLogEx.traceSwitch.TraceVerbose) TraceLogEx.Write("< StbClient.DepartNow (via UI Event) DepartScheduleddAiNow.");
 					} else {
 						throw new StbUserException($"Unable to perform Depart Now for flight {FormatFlightDescription(selectedFlight)}");
